@@ -1,0 +1,8 @@
+// Replaces the program's own HyrelSTL.Matrix, which no file held. ProjectComposer.8.cs names it
+// only in the alias HyrelMatrix, which nothing uses, so it has no members.
+namespace HyrelSTL
+{
+    public class Matrix
+    {
+    }
+}
