@@ -44,7 +44,10 @@ namespace Repetrel
     public enum DirectionType
     {
         Inside = 0,
-        Outside = 1
+        Outside = 1,
+        CW = 0,
+        Clockwise = 0,
+        CCW = 1
     }
 
     /// <summary>

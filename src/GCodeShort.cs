@@ -84,6 +84,7 @@ namespace Repetrel
             // reset here but not by parse.
             a = b = c = d = x = y = z = e = f = i = j = k = l = h = s = p = t = r = v = w = Constants.UNDEFINED_VALUE;
             text = bytes;
+            parse();
         }
 
         public GCodeShort(string cmd)
@@ -93,6 +94,7 @@ namespace Repetrel
             cmd = Regex.Replace(cmd, "\0", "");
             text = Encoding.ASCII.GetBytes(cmd);
             a = b = c = d = x = y = z = e = f = i = j = k = l = h = s = p = t = r = v = w = Constants.UNDEFINED_VALUE;
+            parse(cmd);
         }
 
         public void Dispose()

@@ -1,4 +1,3 @@
-using CodeFullToolkit;
 using System;
 using System.IO;
 using System.Threading;

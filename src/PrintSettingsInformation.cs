@@ -1,5 +1,3 @@
-// Replaces the program's own PrintSettingsInformation and PrintMode, which no file held: the bed
-// of the printer. Utils.Convertion takes it, so it came with that class.
 namespace Repetrel
 {
     /// <summary>
@@ -9,10 +7,10 @@ namespace Repetrel
     public class PrintSettingsInformation
     {
         public PrintMode Mode = PrintMode.Cartesian;
-        public float BedWidth;
-        public float BedDepth;
-        public float BedHeight;
-        public float BedDiameter;
+        public float BedWidth = 300;
+        public float BedDepth = 300;
+        public float BedHeight = 300;
+        public float BedDiameter = 300;
         public float PolarArmOffsetX;
         public float PolarArmOffsetY;
     }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using HyrelUtilities;
 using System.Drawing;
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
@@ -39,7 +38,7 @@ namespace Repetrel
 
 
         public ProjectActionObject()
-            : base(Project.GCODEFILETYPE.NC)
+            : base(GCODEFILETYPE.NC)
         {
             actionType = ActionType.Project;
         }
@@ -398,7 +397,7 @@ namespace Repetrel
             if (gs.compressedCommand == (int)GCodes.LINEARRAPIDMOVE) return true;
             // In non-NC files a G1 without E counts as travel. In NC files only G0 counts as
             // rapid.
-            if (gs.compressedCommand == (int)GCodes.LINEARMOVE && GcodeFileType != Project.GCODEFILETYPE.NC)
+            if (gs.compressedCommand == (int)GCodes.LINEARMOVE && GcodeFileType != GCODEFILETYPE.NC)
             {
                 if (!gs.hasE)
                 {

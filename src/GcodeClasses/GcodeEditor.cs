@@ -5714,13 +5714,12 @@ namespace Repetrel.GcodeClasses
             // 
             this.editor.BackColor = System.Drawing.SystemColors.ActiveCaptionText;
             this.editor.ContextMenuStrip = this.contextMenuStrip;
-            this.editor.Dock = System.Windows.Forms.DockStyle.Fill;
             this.editor.Location = new System.Drawing.Point(0, 39);
             this.editor.Name = "editor";
             this.editor.Size = new System.Drawing.Size(800, 411);
             this.editor.TabIndex = 7;
             this.editor.Text = "doubleBufferPanel1";
-            this.editor.SizeChanged += new System.EventHandler(this.editor_SizeChanged);
+            this.SizeChanged += new System.EventHandler(this.editor_SizeChanged);
             this.editor.Click += new System.EventHandler(this.editor_Click);
             this.editor.Paint += new System.Windows.Forms.PaintEventHandler(this.editor_Paint);
             this.editor.Enter += new System.EventHandler(this.RepetierEditor_Enter);

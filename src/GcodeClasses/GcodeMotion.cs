@@ -1,4 +1,3 @@
-using GluonCalcNS;
 using System.Collections.Generic;
 using System.Text;
 
