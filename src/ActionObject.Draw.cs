@@ -125,6 +125,15 @@ namespace Repetrel
         }
 
         /// <summary>
+        /// Selects the element's node in the object's element tree.
+        /// </summary>
+        public void SelectTreeNodeFromElement(ZalnotraElement element)
+        {
+            if (element != null && element.TreeNode != null && element.TreeNode.TreeView == treeViewElements)
+                treeViewElements.SelectedNode = element.TreeNode;
+        }
+
+        /// <summary>
         /// A lighter colour for an object under the mouse.
         /// </summary>
         public Color GetOverColor(Color color)

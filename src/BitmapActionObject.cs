@@ -41,7 +41,7 @@ namespace Repetrel
         private polyline thePolyLine = null;
         public PointF dxfObjectCenter = new PointF();
 
-        private HyrelElement workingDXFElement = new HyrelElement();
+        private ZalnotraElement workingDXFElement = new ZalnotraElement();
 
         public PointF[] moves = new PointF[0];
 
@@ -255,7 +255,7 @@ namespace Repetrel
 
         }
 
-        public void generateGCodeFromDxfObjectList(List<HyrelElement> SourceList, RichTextBox targetRTB)
+        public void generateGCodeFromDxfObjectList(List<ZalnotraElement> SourceList, RichTextBox targetRTB)
         {
             ;
         }
@@ -399,7 +399,7 @@ namespace Repetrel
            
         }
 
-        public void Create3DVectorForLine(HyrelElement workObject)
+        public void Create3DVectorForLine(ZalnotraElement workObject)
         {
         }
         /// <summary>

@@ -5,10 +5,7 @@ using netDxf.Entities;
 using netDxf.Tables;
 using PolygonCuttingEarInterface;
 using PTCModuleLib;
-using ProjectComposer;
-using ProjectComposer.Utilities;
 using Repetrel.utils;
-using SHG.BezierTools;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -251,8 +248,8 @@ namespace Repetrel
             // Every circle becomes a hole in DrillGroup. Holes are bucketed by exact float
             // equality of the diameter, so a 5.0 and a 5.0001 diameter produce two separate drill
             // elements.
-            ZalnotraDrillElement targetDxfCircleElement = null;
-            foreach (ZalnotraDrillElement dxfCircleElement in DrillGroup.ChildObjects)
+            HyrelDrillElement targetDxfCircleElement = null;
+            foreach (HyrelDrillElement dxfCircleElement in DrillGroup.ChildObjects)
             {
                 if (dxfCircleElement.Diameter == (float)(obj.Radius * 2))
                 {
@@ -262,7 +259,7 @@ namespace Repetrel
             }
             if (targetDxfCircleElement == null)
             {
-                ZalnotraDrillElement dxfCircleElement = new ZalnotraDrillElement();
+                HyrelDrillElement dxfCircleElement = new HyrelDrillElement();
 
                 dxfCircleElement.actionObject = this;
                 dxfCircleElement.ZalnotraShapeType = ZalnotraElementType.Drill;
@@ -479,7 +476,7 @@ namespace Repetrel
                 return false;
             else
             {
-                ZalnotraLwPolylineElement dxfLwPolylineElement = new ZalnotraLwPolylineElement();
+                HyrelLwPolylineElement dxfLwPolylineElement = new HyrelLwPolylineElement();
                 dxfLwPolylineElement.ZalnotraShapeType = ZalnotraElementType.LwPolyline;
                 dxfLwPolylineElement.Name = ZalnotraElementType.LwPolyline.ToString();
                 dxfLwPolylineElement.actionObject = this;
@@ -518,7 +515,7 @@ namespace Repetrel
         // this is a section of an Spline
         public bool processDxfSplineInfo(Spline obj, int index, ZalnotraElement parent = null)
         {
-            ZalnotraSplineElement dxfSplineElement = new ZalnotraSplineElement();
+            HyrelSplineElement dxfSplineElement = new HyrelSplineElement();
             dxfSplineElement.ZalnotraShapeType = ZalnotraElementType.BezierSpline;
             dxfSplineElement.Name = ZalnotraElementType.BezierSpline.ToString();
             dxfSplineElement.actionObject = this;
@@ -557,7 +554,7 @@ namespace Repetrel
         // this is enough text to fill a text box
         public bool processDxfTextInfo(Text obj, int index, ZalnotraElement parent = null)
         {
-            ZalnotraTextElement dxfTextElement = new ZalnotraTextElement();
+            HyrelTextElement dxfTextElement = new HyrelTextElement();
             dxfTextElement.ZalnotraShapeType = ZalnotraElementType.Text;
             dxfTextElement.Name = ZalnotraElementType.Text.ToString();
             dxfTextElement.actionObject = this;
@@ -602,39 +599,39 @@ namespace Repetrel
             {
                 case TextAlignment.TopLeft:
                     dxfTextElement.Align = System.Drawing.StringAlignment.Near;
-                    dxfTextElement.VAlign = System.Windows.Forms.VisualStyles.VerticalAlignment.Top;
+                    dxfTextElement.VAlign = (int)System.Windows.Forms.VisualStyles.VerticalAlignment.Top;
                     break;
                 case TextAlignment.MiddleLeft:
                     dxfTextElement.Align = System.Drawing.StringAlignment.Near;
-                    dxfTextElement.VAlign = System.Windows.Forms.VisualStyles.VerticalAlignment.Center;
+                    dxfTextElement.VAlign = (int)System.Windows.Forms.VisualStyles.VerticalAlignment.Center;
                     break;
                 case TextAlignment.BottomLeft:
                     dxfTextElement.Align = System.Drawing.StringAlignment.Near;
-                    dxfTextElement.VAlign = System.Windows.Forms.VisualStyles.VerticalAlignment.Bottom;
+                    dxfTextElement.VAlign = (int)System.Windows.Forms.VisualStyles.VerticalAlignment.Bottom;
                     break;
                 case TextAlignment.TopCenter:
                     dxfTextElement.Align = System.Drawing.StringAlignment.Center;
-                    dxfTextElement.VAlign = System.Windows.Forms.VisualStyles.VerticalAlignment.Top;
+                    dxfTextElement.VAlign = (int)System.Windows.Forms.VisualStyles.VerticalAlignment.Top;
                     break;
                 case TextAlignment.MiddleCenter:
                     dxfTextElement.Align = System.Drawing.StringAlignment.Center;
-                    dxfTextElement.VAlign = System.Windows.Forms.VisualStyles.VerticalAlignment.Center;
+                    dxfTextElement.VAlign = (int)System.Windows.Forms.VisualStyles.VerticalAlignment.Center;
                     break;
                 case TextAlignment.BottomCenter:
                     dxfTextElement.Align = System.Drawing.StringAlignment.Center;
-                    dxfTextElement.VAlign = System.Windows.Forms.VisualStyles.VerticalAlignment.Bottom;
+                    dxfTextElement.VAlign = (int)System.Windows.Forms.VisualStyles.VerticalAlignment.Bottom;
                     break;
                 case TextAlignment.TopRight:
                     dxfTextElement.Align = System.Drawing.StringAlignment.Far;
-                    dxfTextElement.VAlign = System.Windows.Forms.VisualStyles.VerticalAlignment.Top;
+                    dxfTextElement.VAlign = (int)System.Windows.Forms.VisualStyles.VerticalAlignment.Top;
                     break;
                 case TextAlignment.MiddleRight:
                     dxfTextElement.Align = System.Drawing.StringAlignment.Far;
-                    dxfTextElement.VAlign = System.Windows.Forms.VisualStyles.VerticalAlignment.Center;
+                    dxfTextElement.VAlign = (int)System.Windows.Forms.VisualStyles.VerticalAlignment.Center;
                     break;
                 case TextAlignment.BottomRight:
                     dxfTextElement.Align = System.Drawing.StringAlignment.Far;
-                    dxfTextElement.VAlign = System.Windows.Forms.VisualStyles.VerticalAlignment.Bottom;
+                    dxfTextElement.VAlign = (int)System.Windows.Forms.VisualStyles.VerticalAlignment.Bottom;
                     break;
             }
 
@@ -652,7 +649,7 @@ namespace Repetrel
         // this is a multi-line text block
         public bool processDxfMTextInfo(MText obj, int index, ZalnotraElement parent = null)
         {
-            ZalnotraMTextElement dxfTextElement = new ZalnotraMTextElement();
+            HyrelMTextElement dxfTextElement = new HyrelMTextElement();
             dxfTextElement.ZalnotraShapeType = ZalnotraElementType.MText;
             dxfTextElement.Name = ZalnotraElementType.MText.ToString();
             dxfTextElement.actionObject = this;
@@ -681,39 +678,39 @@ namespace Repetrel
             {
                 case MTextAttachmentPoint.TopLeft: //, ///< Top left.
                     dxfTextElement.Align = System.Drawing.StringAlignment.Near;
-                    dxfTextElement.VAlign = System.Windows.Forms.VisualStyles.VerticalAlignment.Top;
+                    dxfTextElement.VAlign = (int)System.Windows.Forms.VisualStyles.VerticalAlignment.Top;
                     break;
                 case MTextAttachmentPoint.TopCenter: //, ///< Top center.
                     dxfTextElement.Align = System.Drawing.StringAlignment.Center;
-                    dxfTextElement.VAlign = System.Windows.Forms.VisualStyles.VerticalAlignment.Top;
+                    dxfTextElement.VAlign = (int)System.Windows.Forms.VisualStyles.VerticalAlignment.Top;
                     break;
                 case MTextAttachmentPoint.TopRight: //, ///< Top right.
                     dxfTextElement.Align = System.Drawing.StringAlignment.Far;
-                    dxfTextElement.VAlign = System.Windows.Forms.VisualStyles.VerticalAlignment.Top;
+                    dxfTextElement.VAlign = (int)System.Windows.Forms.VisualStyles.VerticalAlignment.Top;
                     break;
                 case MTextAttachmentPoint.MiddleLeft: //, ///< Middle left.
                     dxfTextElement.Align = System.Drawing.StringAlignment.Near;
-                    dxfTextElement.VAlign = System.Windows.Forms.VisualStyles.VerticalAlignment.Center;
+                    dxfTextElement.VAlign = (int)System.Windows.Forms.VisualStyles.VerticalAlignment.Center;
                     break;
                 case MTextAttachmentPoint.MiddleCenter: //, ///< Middle center.
                     dxfTextElement.Align = System.Drawing.StringAlignment.Center;
-                    dxfTextElement.VAlign = System.Windows.Forms.VisualStyles.VerticalAlignment.Center;
+                    dxfTextElement.VAlign = (int)System.Windows.Forms.VisualStyles.VerticalAlignment.Center;
                     break;
                 case MTextAttachmentPoint.MiddleRight: //, ///< Middle right.
                     dxfTextElement.Align = System.Drawing.StringAlignment.Far;
-                    dxfTextElement.VAlign = System.Windows.Forms.VisualStyles.VerticalAlignment.Center;
+                    dxfTextElement.VAlign = (int)System.Windows.Forms.VisualStyles.VerticalAlignment.Center;
                     break;
                 case MTextAttachmentPoint.BottomLeft: //, ///< Bottom left.
                     dxfTextElement.Align = System.Drawing.StringAlignment.Near;
-                    dxfTextElement.VAlign = System.Windows.Forms.VisualStyles.VerticalAlignment.Bottom;
+                    dxfTextElement.VAlign = (int)System.Windows.Forms.VisualStyles.VerticalAlignment.Bottom;
                     break;
                 case MTextAttachmentPoint.BottomCenter: //, ///< Bottom center.
                     dxfTextElement.Align = System.Drawing.StringAlignment.Center;
-                    dxfTextElement.VAlign = System.Windows.Forms.VisualStyles.VerticalAlignment.Bottom;
+                    dxfTextElement.VAlign = (int)System.Windows.Forms.VisualStyles.VerticalAlignment.Bottom;
                     break;
                 case MTextAttachmentPoint.BottomRight: /////< Bottom right.
                     dxfTextElement.Align = System.Drawing.StringAlignment.Far;
-                    dxfTextElement.VAlign = System.Windows.Forms.VisualStyles.VerticalAlignment.Bottom;
+                    dxfTextElement.VAlign = (int)System.Windows.Forms.VisualStyles.VerticalAlignment.Bottom;
                     break;
             }
             switch (obj.Style.FontStyle)

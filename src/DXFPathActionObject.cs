@@ -1,17 +1,9 @@
 using System.Drawing.Drawing2D;
 using Utils;
-using ReachCNCLib;
 using System.Windows.Forms;
-using hytxtLib;
-using KeyPressedClass;
-using TorchLib;
-using BraladexDashboard;
 using System.Xml.Serialization;
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
-using BinaryPacket;
-using CNCDataPacket;
-using PlannerTools;
 
 namespace Repetrel
 {

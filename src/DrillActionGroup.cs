@@ -520,7 +520,7 @@ namespace Repetrel
             y2 = (float)(centerPoint.Y + (Radius * Math.Sin(angle)));
             x2 = (float)(centerPoint.X + (Radius * Math.Cos(angle)));
 
-            for (int x = 1; x < 13; x++)
+            for (int side = 1; side < 13; side++)
             {
 
                 angle = (angle + radiansPerSide);

@@ -1,4 +1,3 @@
-using OC3DUtilityLib;
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
 using Repetrel.GcodeClasses;

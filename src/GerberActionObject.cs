@@ -153,9 +153,9 @@ namespace Repetrel
                     // Polylines with a single vertex are skipped.
                     if (pl.Vertices.Count > 1)
                     {
-                        HyrelPolylineElement polyLine = new HyrelPolylineElement();
-                        polyLine.HyrelShapeType = HyrelElementType.PolyLine;
-                        polyLine.Name = HyrelElementType.PolyLine.ToString();
+                        ZalnotraPolylineElement polyLine = new ZalnotraPolylineElement();
+                        polyLine.ZalnotraShapeType = ZalnotraElementType.PolyLine;
+                        polyLine.Name = ZalnotraElementType.PolyLine.ToString();
                         polyLine.actionObject = this;
                         polyLine.LineColor = pl.MyColor;
                         polyLine.Visible = true;

@@ -13,7 +13,7 @@ namespace Repetrel
     /// Set of holes of one diameter; each center is drawn as a circle and turned into boring,
     /// pecking or tapping commands.
     /// </summary>
-    public class HyrelDrillElement : HyrelElement
+    public class HyrelDrillElement : ZalnotraElement
     {
         [DisplayName("Hole Diameter")]
         [CategoryAttribute("Mill/Drill Information")]

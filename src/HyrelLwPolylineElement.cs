@@ -10,7 +10,7 @@ namespace Repetrel
     /// Polyline made of control points joined by straight segments or by arcs, each arc defined by
     /// the bulge stored with the segment's start vertex.
     /// </summary>
-    public class HyrelLwPolylineElement : HyrelElement
+    public class HyrelLwPolylineElement : ZalnotraElement
     {
         /// <summary>
         /// 2D vertex points

@@ -9,7 +9,7 @@ namespace Repetrel
     /// Multi-line text turned into glyph outlines; the layout matches single-line text, with a
     /// rectangle width added on save.
     /// </summary>
-    public class HyrelMTextElement : HyrelElement
+    public class HyrelMTextElement : ZalnotraElement
     {
         [System.ComponentModel.DisplayName("Text")]
         [System.ComponentModel.Category("Shape Information")]

@@ -10,7 +10,7 @@ namespace Repetrel
     /// <summary>
     /// Spline drawn through its control points and flattened to lines for display.
     /// </summary>
-    public class HyrelSplineElement : HyrelElement
+    public class HyrelSplineElement : ZalnotraElement
     {
         /// <summary>
         /// 2D vertex points

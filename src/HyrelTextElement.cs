@@ -9,7 +9,7 @@ namespace Repetrel
     /// Single-line text turned into glyph outlines placed at Position, aligned by Align and VAlign
     /// and rotated around Position.
     /// </summary>
-    public class HyrelTextElement : HyrelElement
+    public class HyrelTextElement : ZalnotraElement
     {
         [System.ComponentModel.DisplayName("Text")]
         [System.ComponentModel.Category("Shape Information")]

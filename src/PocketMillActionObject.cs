@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using HyrelUtilities;
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
 using Utils;
@@ -13,10 +12,8 @@ using System.Security.Permissions;
 using System.Runtime.Serialization.Formatters.Soap;
 using System.Xml.Serialization;
 using GerberLibrary;
-using Repetrel.Supports;
 using Repetrel.GcodeClasses;
 using Repetrel;
-using Repetrel.GCodeClasses;
 using OpenTK.Graphics;
 using System.Windows.Forms;
 

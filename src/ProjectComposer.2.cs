@@ -532,7 +532,7 @@ namespace Repetrel
         public int lastSelectedIndex = 0;
         public bool UpdatingActionObjectFlag = false;
 
-        HyrelElement workingDXFObject = new HyrelElement();
+        ZalnotraElement workingDXFObject = new ZalnotraElement();
 
         #region Laser Specific Variables
         public float DefaultMagnification = 1f;
@@ -548,9 +548,9 @@ namespace Repetrel
         public double scaleY = 1;
         public double mainScale = 1;
 
-        public List<HyrelElement> DxfObjectList = new List<HyrelElement>();
-        public List<HyrelElement> SortedDxfObjectList = new List<HyrelElement>();
-        public List<HyrelElement> WorkDxfObjectList = new List<HyrelElement>();
+        public List<ZalnotraElement> DxfObjectList = new List<ZalnotraElement>();
+        public List<ZalnotraElement> SortedDxfObjectList = new List<ZalnotraElement>();
+        public List<ZalnotraElement> WorkDxfObjectList = new List<ZalnotraElement>();
 
         public int dxfListIndex = 0;
 

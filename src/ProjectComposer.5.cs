@@ -829,32 +829,32 @@ namespace Repetrel
         public void SetTreeViewElementIcon(ActionElementTreeNode NodeToSetIcon)
         {
             // Element icons use one index for both the normal and the selected state.
-            HyrelElementType elementType = NodeToSetIcon.DXFELEMENTTYPE;
+            ZalnotraElementType elementType = NodeToSetIcon.DXFELEMENTTYPE;
             if (NodeToSetIcon.ACTIONELEMENT == null)
                 return;
             switch (elementType)
             {
-                case HyrelElementType.Arc:
+                case ZalnotraElementType.Arc:
                     NodeToSetIcon.ImageIndex = 0;
                     NodeToSetIcon.SelectedImageIndex = 0;
                     break;
-                case HyrelElementType.Line:
+                case ZalnotraElementType.Line:
                     NodeToSetIcon.ImageIndex = 1;
                     NodeToSetIcon.SelectedImageIndex = 1;
                     break;
-                case HyrelElementType.PolyLine:
+                case ZalnotraElementType.PolyLine:
                     NodeToSetIcon.ImageIndex = 2;
                     NodeToSetIcon.SelectedImageIndex = 2;
                     break;
-                case HyrelElementType.Circle:
+                case ZalnotraElementType.Circle:
                     NodeToSetIcon.ImageIndex = 3;
                     NodeToSetIcon.SelectedImageIndex = 3;
                     break;
-                case HyrelElementType.BezierSpline:
+                case ZalnotraElementType.BezierSpline:
                     NodeToSetIcon.ImageIndex = 4;
                     NodeToSetIcon.SelectedImageIndex = 4;
                     break;
-                case HyrelElementType.Rectangle:
+                case ZalnotraElementType.Rectangle:
                     NodeToSetIcon.ImageIndex = 5;
                     NodeToSetIcon.SelectedImageIndex = 5;
                     break;

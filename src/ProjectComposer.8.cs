@@ -338,7 +338,7 @@ namespace Repetrel
         {
             ActionObject Dxfobj_ = new ActionObject();
 
-            Dxfobj_.Dxfobj.HyrelShapeType = ParentElement.HyrelShapeType;
+            Dxfobj_.Dxfobj.ZalnotraShapeType = ParentElement.HyrelShapeType;
             Dxfobj_.Dxfobj.StartPoint = ParentElement.StartPoint;
             Dxfobj_.Dxfobj.EndPoint = ParentElement.EndPoint;
             Dxfobj_.Dxfobj.Length = ParentElement.Length;

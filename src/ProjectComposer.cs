@@ -140,9 +140,9 @@ namespace Repetrel
 
         public DoubleFlaotDelegate PanViewerToXYLocation;
 
-        public List<HyrelElement> currentDxfObjectList;
-        public List<HyrelElement> currentSortedDxfObjectList;
-        public HyrelElement currentHittedObject;
+        public List<ZalnotraElement> currentDxfObjectList;
+        public List<ZalnotraElement> currentSortedDxfObjectList;
+        public ZalnotraElement currentHittedObject;
 
 
         public ActionObject _workingActionObject;

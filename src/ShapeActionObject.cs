@@ -11,7 +11,6 @@ using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using Triangle;
 using Utils;
 
 using System.Drawing.Imaging;
@@ -21,12 +20,12 @@ namespace Repetrel
 {
     public class ShapeActionObject : ActionObject
     {
-        public HyrelElement HittedObject = null;
-        public HyrelElement OldSelectedSubElement; // 저장된 subelement - HittedObject가 계속 변경됨으로 사용함 
-        public List<HyrelElement> ShapesList = new List<HyrelElement>();
-        public List<HyrelElement> SortedShapesList = new List<HyrelElement>();
-        public List<HyrelElement> DrawShpesList = new List<HyrelElement>();
-        public HyrelGroupElement DrillGroup = new HyrelGroupElement();
+        public ZalnotraElement HittedObject = null;
+        public ZalnotraElement OldSelectedSubElement; // 저장된 subelement - HittedObject가 계속 변경됨으로 사용함 
+        public List<ZalnotraElement> ShapesList = new List<ZalnotraElement>();
+        public List<ZalnotraElement> SortedShapesList = new List<ZalnotraElement>();
+        public List<ZalnotraElement> DrawShpesList = new List<ZalnotraElement>();
+        public ZalnotraGroupElement DrillGroup = new ZalnotraGroupElement();
         public bool IsUpdateTreeViewElements = false;
 
         // 타이머
@@ -113,7 +112,7 @@ namespace Repetrel
                 endZ = ListLayerInfos[index].LayerHeight;
             }
             NowIsMouseOver = false;
-            foreach (HyrelElement shape in DrawShpesList)
+            foreach (ZalnotraElement shape in DrawShpesList)
             {
                 Color shapeColor = color;
                 if (shape.ProfileOffsetOnly) color = Color.DarkGray;
@@ -183,7 +182,7 @@ namespace Repetrel
                         bool CrossInRect = false;
 
 
-                        foreach (Triangle.Triangle t in shape.Triangles)
+                        foreach (Triangle t in shape.Triangles)
                         {
                             GL.Vertex3(t.Vertices[0].ToVector3());
                             GL.Vertex3(t.Vertices[1].ToVector3());
@@ -275,7 +274,7 @@ namespace Repetrel
             OldSelectedSubElement = SelectedSubElement;
             TransMatrix = GetTransformMatrixWithoutScale(xOffset, yOffset, zOffset, true);
 
-            foreach (HyrelElement shape in DrawShpesList)
+            foreach (ZalnotraElement shape in DrawShpesList)
             {
                 if (shape.IsOutline)
                 {
@@ -362,14 +361,14 @@ namespace Repetrel
         /// their leaves. As a side effect this widens XMin..YMax, so callers must reset those
         /// bounds first.
         /// </summary>
-        protected List<HyrelElement> ConvertLinearListFromTreeObjects(List<HyrelElement> treeObjects)
+        protected List<ZalnotraElement> ConvertLinearListFromTreeObjects(List<ZalnotraElement> treeObjects)
         {
-            List<HyrelElement> ret = new List<HyrelElement>();
-            foreach (HyrelElement shapeObject in treeObjects)
+            List<ZalnotraElement> ret = new List<ZalnotraElement>();
+            foreach (ZalnotraElement shapeObject in treeObjects)
             {
-                if (shapeObject.HyrelShapeType == HyrelElementType.Group || shapeObject.HyrelShapeType == HyrelElementType.Layer)
+                if (shapeObject.ZalnotraShapeType == ZalnotraElementType.Group || shapeObject.ZalnotraShapeType == ZalnotraElementType.Layer)
                 {
-                    List<HyrelElement> childlist = ConvertLinearListFromTreeObjects(shapeObject.ChildObjects);
+                    List<ZalnotraElement> childlist = ConvertLinearListFromTreeObjects(shapeObject.ChildObjects);
                     if (childlist.Count > 0)
                     {
                         ret.AddRange(childlist);
@@ -419,15 +418,15 @@ namespace Repetrel
         /// Empty groups and layers are skipped. Each node's Tag and the shape's TreeNode point at
         /// each other.
         /// </summary>
-        protected void UpdateTreeNodeELement(List<HyrelElement> element, TreeNodeCollection Nodes)
+        protected void UpdateTreeNodeELement(List<ZalnotraElement> element, TreeNodeCollection Nodes)
         {
-            foreach (HyrelElement shape in element)
+            foreach (ZalnotraElement shape in element)
             {
-                if (shape.HyrelShapeType == HyrelElementType.Group || shape.HyrelShapeType == HyrelElementType.Layer)
+                if (shape.ZalnotraShapeType == ZalnotraElementType.Group || shape.ZalnotraShapeType == ZalnotraElementType.Layer)
                 {
                     if (shape.ChildObjects.Count == 0) { continue; }
                 }
-                TreeNode node = Nodes.Add(shape.HyrelShapeType.ToString());
+                TreeNode node = Nodes.Add(shape.ZalnotraShapeType.ToString());
                 node.Tag = shape;
                 shape.TreeNode = node;
                 UpdateTreeNodeELement(shape.ChildObjects, node.Nodes);
@@ -442,14 +441,14 @@ namespace Repetrel
         {
             if (DrillGroup.ChildObjects.Count > 0)
             {
-                DrillGroup.HyrelShapeType = HyrelElementType.Group;
+                DrillGroup.ZalnotraShapeType = ZalnotraElementType.Group;
                 DrillGroup.Selected = false;
                 DrillGroup.Index = 10000;
                 DrillGroup.Name = "Drill Group";
                 TreeNode node = treeViewElements.Nodes[0].Nodes.Add(DrillGroup.Name);
                 node.Tag = DrillGroup;
                 DrillGroup.TreeNode = node;
-                foreach (HyrelElement shape in DrillGroup.ChildObjects)
+                foreach (ZalnotraElement shape in DrillGroup.ChildObjects)
                 {
                     TreeNode childnode = node.Nodes.Add(shape.Name);
                     childnode.Tag = shape;
@@ -500,7 +499,7 @@ namespace Repetrel
             Point3D EqualizationPt = new Point3D(xOffsetPt, yOffsetPt, zOffsetPt);
             // Each shape takes this object's profile settings before it rebuilds its own moves, so
             // the settings must be copied before the call.
-            foreach (HyrelElement shape in SortedShapesList)
+            foreach (ZalnotraElement shape in SortedShapesList)
             {
                 shape.Moves3D.Clear();
                 shape.OffsetMoves3D.Clear();
@@ -521,7 +520,7 @@ namespace Repetrel
             // changes.
             DrawShpesList.Clear();
             DrawShpesList.AddRange(SortedShapesList);
-            foreach (HyrelElement shape in DrillGroup.ChildObjects)
+            foreach (ZalnotraElement shape in DrillGroup.ChildObjects)
             {
                 shape.Moves3D.Clear();
                 shape.OffsetMoves3D.Clear();
@@ -548,7 +547,7 @@ namespace Repetrel
         public List<BeginEndMove3D> GenerateMovesForGcode()
         {
             List<BeginEndMove3D> list = new List<BeginEndMove3D>();
-            foreach (HyrelElement shape in SortedShapesList)
+            foreach (ZalnotraElement shape in SortedShapesList)
             {
                 if (!shape.ProfileOffsetOnly && !ProfileOffsetOnly)
                 {
@@ -583,7 +582,7 @@ namespace Repetrel
             }
             tf = GetTransformMatrix(xOffset, yOffset);
 
-            foreach (HyrelElement drill in DrillGroup.ChildObjects)
+            foreach (ZalnotraElement drill in DrillGroup.ChildObjects)
             {
                 drill.GenerateGcode(SB, tf);
             }
@@ -612,7 +611,7 @@ namespace Repetrel
                             SB.Append(CreateGCodeFromLines(list, tf));
                         }
                         tf = GetTransformMatrix(xOffset + i * RepeatXOffset, yOffset + j * RepeatYOffset);
-                        foreach (HyrelElement drill in DrillGroup.ChildObjects)
+                        foreach (ZalnotraElement drill in DrillGroup.ChildObjects)
                         {
                             drill.GenerateGcode(SB, tf);
                         }
@@ -668,13 +667,13 @@ namespace Repetrel
     /// is nearer than its start, so a sorted element begins at its near end. A null on either side
     /// compares as equal.
     /// </summary>
-    public class SortAlgrithm : IComparer<HyrelElement>
+    public class SortAlgrithm : IComparer<ZalnotraElement>
     {
 
         // 계산의 기준이 되는 좌표
         public PointF ptBase = new PointF();
 
-        public int Compare(HyrelElement x, HyrelElement y)
+        public int Compare(ZalnotraElement x, ZalnotraElement y)
 
         {
             if (x == null || y == null)

@@ -1,4 +1,4 @@
-using ZalnotraSilcer;
+using HyrelSilcer;
 using Svg;
 using Svg.Transforms;
 using System;
@@ -406,7 +406,7 @@ namespace Repetrel
 
         public bool processTextInfo(SvgText item, ZalnotraElement parent, int index, float zValue = 0)
         {
-            ZalnotraTextElement textObj = new ZalnotraTextElement();
+            HyrelTextElement textObj = new HyrelTextElement();
             textObj.ZalnotraShapeType = ZalnotraElementType.Text;
             textObj.actionObject = this;
             textObj.Text = item.Text;

@@ -1,4 +1,4 @@
-using ZalnotraSilcer;
+using HyrelSilcer;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -11,31 +11,9 @@ using Point = TriangleNet.Geometry.Point;
 using System.Text;
 using System.IO;
 using System.ComponentModel;
-using new3dboolDotNet;
 
 namespace Repetrel
 {
-    /// <summary>
-    /// Kind tag for a shape, shown read-only as Type in the property grid through ZalnotraShapeType.
-    /// </summary>
-    public enum ZalnotraElementType
-    {
-        Point,
-        Line,
-        Arc,
-        PolyLine,
-        Circle,
-        Ellipse,
-        MLine,
-        Spline,
-        Ray,
-        RawString,
-        Group,
-        Container,
-        Wave,
-        Layer,
-        Surf,
-    }
     /// <summary>
     /// Base drawing shape. Path holds the outline in drawing units, and UpdatePathPoints turns it
     /// into Moves3D, offset passes and, for filled shapes, Triangles. XMin to ZMax cache its

@@ -1,6 +1,9 @@
-using System.Threading;
+using System;
 using System.Windows.Forms;
 using Xunit;
+
+// The tests share one Windows Forms display connection, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Repetrel.Tests
 {
@@ -9,22 +12,21 @@ namespace Repetrel.Tests
         [Fact]
         public void StartOpensTheMainWindowAndCloses()
         {
-            Form opened = null;
-            var start = new Thread(() =>
+            Ui.Run(() =>
             {
-                Application.Idle += (s, e) =>
+                Form opened = null;
+                EventHandler close = (s, e) =>
                 {
                     if (opened != null || Application.OpenForms.Count == 0) return;
                     opened = Application.OpenForms[0];
                     opened.Close();
                 };
+                Application.Idle += close;
                 Program.Main();
+                Application.Idle -= close;
+                Assert.NotNull(opened);
+                Assert.Equal("Project Composer", opened.Text);
             });
-            start.SetApartmentState(ApartmentState.STA);
-            start.Start();
-            Assert.True(start.Join(60000), "the main window did not close");
-            Assert.NotNull(opened);
-            Assert.Equal("Project Composer", opened.Text);
         }
     }
 }

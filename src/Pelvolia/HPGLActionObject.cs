@@ -4,15 +4,12 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Diagnostics;
 using System.Text;
-using System.Windows.Media.Media3D;
 using System.Windows.Forms;
 using OpenTK.Graphics.OpenGL;
 using System.Drawing.Drawing2D;
 using ClipperLib;
-using cnoe.designtools.linearalgebra;
-using cnoe.designtools.libgeometry.mesh;
 
-namespace Pelvolia
+namespace Repetrel
 {
     /// <summary>
     /// Holds one loaded plot file as line moves in Moves3D, draws them with this object's rotation,

@@ -1,8 +1,7 @@
-using System.Windows.Media.Media3D;
 using System.Windows.Forms;
 using System.Windows;
 
-namespace Pelvolia
+namespace Repetrel
 {
     /// <summary>
     /// Holds the data for one cutter: H, its diameter and a Z value.

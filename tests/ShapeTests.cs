@@ -1,0 +1,176 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using netDxf;
+using netDxf.Entities;
+using Xunit;
+
+namespace Repetrel.Tests
+{
+    public class ShapeTests
+    {
+        static string TempFile(string name)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "composer-tests");
+            Directory.CreateDirectory(dir);
+            return Path.Combine(dir, name);
+        }
+
+        /// <summary>
+        /// The X/Y points the G1 moves of a G-code text reach.
+        /// </summary>
+        static List<PointF2> FeedPoints(string gcode)
+        {
+            var points = new List<PointF2>();
+            foreach (Match m in Regex.Matches(gcode, @"^G1 X(-?[\d.]+) Y(-?[\d.]+)", RegexOptions.Multiline))
+                points.Add(new PointF2(float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture)));
+            return points;
+        }
+
+        struct PointF2 { public float X, Y; public PointF2(float x, float y) { X = x; Y = y; } }
+
+        static string WriteDxf()
+        {
+            var doc = new DxfDocument();
+            doc.AddEntity(new Line(new Vector2(0, 0), new Vector2(40, 0)));
+            doc.AddEntity(new Circle { Center = new Vector3(100, 100, 0), Radius = 5 });
+            doc.AddEntity(new Arc { Center = new Vector3(60, 60, 0), Radius = 10, StartAngle = 0, EndAngle = 90 });
+            var square = new LwPolyline(new[] { new LwPolylineVertex(0, 50, 0), new LwPolylineVertex(20, 50, 0), new LwPolylineVertex(20, 70, 0), new LwPolylineVertex(0, 70, 0) }) { IsClosed = true };
+            doc.AddEntity(square);
+            doc.AddEntity(new Text { Value = "A", Position = new Vector3(150, 10, 0), Height = 10 });
+            string path = TempFile("shapes.dxf");
+            doc.Save(path);
+            return path;
+        }
+
+        [Fact]
+        public void DxfOpensIntoElementsAndItsGcodeFollowsThem()
+        {
+            Ui.Run(() =>
+            {
+                var dxf = new DXFActionObject();
+                Assert.True(dxf.LoadFile(WriteDxf()));
+
+                var kinds = dxf.SortedShapesList.Select(e => e.ZalnotraShapeType).ToList();
+                Assert.Contains(ZalnotraElementType.Arc, kinds);
+                var hole = Assert.IsType<HyrelDrillElement>(Assert.Single(dxf.DrillGroup.ChildObjects));
+                Assert.Equal(10, hole.Diameter, 3);
+                Assert.Contains(ZalnotraElementType.Text, kinds);
+                Assert.Equal(0, dxf.XMin, 3);
+                Assert.Equal(70, dxf.YMax, 1);
+
+                dxf.ZDOWN = -1;
+                dxf.GenerateGCode();
+                var points = FeedPoints(dxf.GcodeEditor.Text);
+                Assert.Contains(points, p => System.Math.Abs(p.X - 40) < 0.01 && System.Math.Abs(p.Y) < 0.01);
+                Assert.Contains(points, p => System.Math.Abs(p.X - 20) < 0.01 && System.Math.Abs(p.Y - 70) < 0.01);
+                Assert.Contains(points, p => System.Math.Abs(System.Math.Sqrt((p.X - 60) * (p.X - 60) + (p.Y - 60) * (p.Y - 60)) - 10) < 0.05);
+                Assert.Contains("Y100.00", dxf.GcodeEditor.Text);
+                Assert.Contains("Z-1", dxf.GcodeEditor.Text);
+
+                dxf.ProfilePreview = true;
+                dxf.LINENUM = 2;
+                dxf.LINESPACE = 1;
+                dxf.UpdatePathPoints();
+                dxf.GenerateGCode();
+                points = FeedPoints(dxf.GcodeEditor.Text);
+                Assert.Contains(points, p => System.Math.Abs(p.X - 2) < 0.01 && System.Math.Abs(p.Y - 52) < 0.01);
+            });
+        }
+    
+        [Fact]
+        public void SvgOpensIntoElementsAndGeneratesGcode()
+        {
+            Ui.Run(() =>
+            {
+                string path = TempFile("shapes.svg");
+                File.WriteAllText(path, "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"100\" height=\"100\">" +
+                    "<rect x=\"10\" y=\"10\" width=\"30\" height=\"20\"/><circle cx=\"70\" cy=\"70\" r=\"10\"/>" +
+                    "<path d=\"M 0 90 L 50 90 L 50 95\"/></svg>");
+                var svg = new SvgActionObject();
+                Assert.True(svg.LoadFile(path));
+                Assert.True(svg.ShapesList.Count >= 3);
+
+                svg.ReadRecipeAndHeader();
+                svg.generateGCode(false, false);
+                var points = FeedPoints(svg.GcodeEditor.Text);
+                Assert.Contains(points, p => System.Math.Abs(p.X - 40) < 0.01);
+                Assert.Contains(points, p => System.Math.Abs(p.X - 80) < 0.05);
+            });
+        }
+    
+        [Fact]
+        public void TextObjectGeneratesGcodeOfItsOutlines()
+        {
+            Ui.Run(() =>
+            {
+                var font = new FontActionObject { TEXT = "L", FONT = new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 20) };
+                font.UpdateText();
+                Assert.True(font.Moves3D.Count > 4);
+                font.GenerateGCode();
+                var points = FeedPoints(font.GcodeEditor.Text);
+                Assert.True(points.Count >= font.Moves3D.Count);
+                Assert.All(points, p => Assert.InRange(p.X, font.XMin - 0.01f, font.XMax + 0.01f));
+            });
+        }
+    
+        [Fact]
+        public void SubElementExportsToDxfAndGcode()
+        {
+            Ui.Run(() =>
+            {
+                var dxf = new DXFActionObject();
+                dxf.LoadFile(WriteDxf());
+                var square = dxf.SortedShapesList.First(e => e is HyrelLwPolylineElement);
+
+                string dxfOut = TempFile("square.dxf"), gcodeOut = TempFile("square.nc.gcode");
+                Assert.True(square.SaveToDxfActionObject(dxfOut));
+                var reopened = new DXFActionObject();
+                Assert.True(reopened.LoadFile(dxfOut));
+                Assert.Single(reopened.SortedShapesList);
+                Assert.Equal(20, reopened.XMax - reopened.XMin, 2);
+
+                Assert.True(square.SaveToGcodeActionObject(gcodeOut));
+                var gcode = new GcodeActionObject();
+                Assert.True(gcode.LoadFile(gcodeOut));
+                Assert.Contains(FeedPoints(gcode.GcodeEditor.Text), p => System.Math.Abs(p.X - 20) < 0.01 && System.Math.Abs(p.Y - 70) < 0.01);
+            });
+        }
+    
+        static double SignedArea(List<BeginEndMove3D> moves)
+        {
+            double area = 0;
+            foreach (var m in moves) area += m.start.X * m.end.Y - m.end.X * m.start.Y;
+            return area / 2;
+        }
+
+        [Fact]
+        public void ProfileDirectionAndBulgeArcs()
+        {
+            Ui.Run(() =>
+            {
+                var doc = new DxfDocument();
+                doc.AddEntity(new LwPolyline(new[] { new LwPolylineVertex(0, 0, 0), new LwPolylineVertex(10, 0, 0), new LwPolylineVertex(10, 10, 0), new LwPolylineVertex(0, 10, 0) }) { IsClosed = true });
+                doc.AddEntity(new LwPolyline(new[] { new LwPolylineVertex(0, 20, 1), new LwPolylineVertex(10, 20, 0) }));
+                string path = TempFile("profile.dxf");
+                doc.Save(path);
+                var dxf = new DXFActionObject();
+                dxf.LoadFile(path);
+                var square = dxf.SortedShapesList.Cast<HyrelLwPolylineElement>().Single(e => e.IsClosed);
+                var bulge = dxf.SortedShapesList.Cast<HyrelLwPolylineElement>().Single(e => !e.IsClosed);
+
+                foreach (var dir in new[] { DirectionType.CW, DirectionType.CCW })
+                {
+                    square.ProfileDirectionType = dir;
+                    square.UpdatePathPoints(new Point3D(1, 1, 1), new Point3D(), true);
+                    Assert.Equal(dir == DirectionType.CCW, SignedArea(square.Moves3D) > 0);
+                    Assert.Equal(100, System.Math.Abs(SignedArea(square.Moves3D)), 1);
+                }
+
+                Assert.Contains(bulge.Moves3D, m => System.Math.Abs(m.end.X - 5) < 0.2 && System.Math.Abs(m.end.Y - 15) < 0.2);
+                Assert.All(bulge.Moves3D, m => Assert.InRange(System.Math.Sqrt((m.end.X - 5) * (m.end.X - 5) + (m.end.Y - 20) * (m.end.Y - 20)), 4.95, 5.05));
+            });
+        }
+    }
+}
