@@ -1,0 +1,8 @@
+// Replaces the program's own RealCaptureEditor, which no file held. ProjectComposer.8.cs names it
+// only in "using static Repetrel.RealCaptureEditor;" and uses none of its members.
+namespace Repetrel
+{
+    public class RealCaptureEditor
+    {
+    }
+}
