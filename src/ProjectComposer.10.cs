@@ -12,6 +12,7 @@ using OpenTK;
 using OpenTK.Graphics;
 using OpenTK.Graphics.OpenGL;
 using OpenTK.Input;
+using MouseEventArgs = System.Windows.Forms.MouseEventArgs;
 using System.Xml.Linq;
 using Repetrel;
 using Repetrel.GcodeClasses;

@@ -3,18 +3,15 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Packaging;
 using System.Windows.Forms;
-using WinFormsColor;
 using System.Text;
 using System.Drawing;
 
 
 using GerberLibrary;
 using FastColoredTextBoxNS;
-using KdTree.Math;
 
 
 using Utils;
-using PolygonCutter;
 
 using netDxf.Collections;
 

@@ -2,25 +2,17 @@ using System;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using ZalnotraPrinterControls;
+using HyrelPrinterControls;
 using Repetrel.GcodeClasses;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
-using Repetrel.UsbDeviceControlProcedures;
 using Utils;
-using SharpVoice;
-using ColorBtwn.Editor;
 using AForge.Imaging.Filters;
 using FastColoredTextBoxNS;
 using AForge.Imaging;
 using Svg;
-using Gerber;
 using System.IO;
-using PolygonCreationHelperClasses;
-using Cyotek.Windows.Forms;
-using M3dSparse;
 using System.Linq;
-using GPUManager;
 
 
 namespace Repetrel

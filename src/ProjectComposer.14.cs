@@ -1,8 +1,5 @@
-using Ini;
 using netDxf.Entities;
 using Repetrel;
-using Repetrel.HelperForms;
-using Repetrel.Tools;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -11,7 +8,6 @@ using System.Text;
 using System.Windows.Forms;
 using CustomTools;
 using Repetrel.GcodeClasses;
-using Triangle;
 using Utils;
 
 namespace Repetrel

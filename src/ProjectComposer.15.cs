@@ -9,17 +9,12 @@ using System.IO.Ports;
 using System.Drawing;
 using System.IO;
 using Microsoft.Win32;
-using Gerber;
 using GerberLibrary;
-using GalacticFog.Gerber;
-using GalacticFog.Gerber.ViewModel;
 using OpenTK;
 using FastColoredTextBoxNS;
 using AForge.Imaging;
 
-using Cyotek.Windows.Forms;
 
-using test;
 using Repetrel.GcodeClasses;
 
 namespace Repetrel

@@ -16,18 +16,13 @@ using Repetrel.Panel;
 using System.Diagnostics;
 using System.Threading;
 using System.Linq.Expressions;
-using HyrelExtruderControl;
-using SharpVoice;
-using AutomaticToolPathGeneration;
 using HyrelPrinterControls;
 using PolygonCuttingEarInterface;
 using System.Xml.Serialization;
 using System.Linq;
-using IceSL;
 using System.Runtime.Serialization.Formatters.Binary;
 using static SkippedPathsDialog;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.StartPanel;
-using Utils.Zebra;
 
 namespace Repetrel
 {

@@ -15,15 +15,12 @@ using System.Threading;
 using Microsoft.Win32;
 using OpenTK;
 using Repetrel.GcodeClasses;
-using EarClip;
 
 
 
 using PTCModuleLib;
 using HyrelPrinterControls;
-using HyrelPrinterControlsExtension;
 using HyrelSilcer;
-using Voronoi2;
 
 namespace Repetrel
 {
@@ -363,7 +360,7 @@ namespace Repetrel
 
         public PrintSettingsInformation PrintSettingsInfo = new PrintSettingsInformation();
 
-        public ObjectVisualizationSettingInfo VisualizationSetting = null;
+        public ObjectVisualizationSettingInfo VisualizationSetting = new ObjectVisualizationSettingInfo(true, 1.1f, 1d, 0.2f, 0.1f, 0.7f, 0.2f, 1f, 0.8f, 4f, 4f, 20f);
 
         public ActionObjectHistory actionObjectHistory = new ActionObjectHistory();
 

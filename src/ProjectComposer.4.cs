@@ -1,10 +1,6 @@
-using OblaRen;
-using ValdetecsCNCDissertation;
 using HyrelPrinterControls;
 using netDxf;
-using NetCncCommandInterpreter;
 using OpenTK;
-using ProjectComposerInterface;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -18,86 +14,6 @@ namespace Repetrel
 {
     public partial class ProjectComposer : UserControl
     {
-        #region Slice Function Delgate Section
-        public LinkedList<STLTriangle> stlTriangleList;
-        public delegate void SlicerDelegate(string filenameandGcodepath, Point3D offsetPoint, bool bPrusa);
-        public SlicerDelegate RunSlicer = null;
-        public delegate bool BoolArrayDelagate(Bool7Array headsused, string FileName);
-        public BoolArrayDelagate CheckToSeeIfHeadsInstalledMatchesGcodeHeadsUsed = null;
-        #endregion
-
-        #region Adding Special Panels Section
-        /// <summary>
-        /// This adds a browser panel to the Project ComposerCntl, this Module is not tied to any ActionObject or property template
-        /// therefore needs to be custom created.
-        /// </summary>
-        public HyrelPrinterControls.ImagePane BitMapRenderBox = null;
-        #endregion
-
-        #region UI Control Delegate Section
-        #endregion
-
-        #region Object Tree Section
-        public MultiSelectTreeview treeViewActionObjects;
-        #endregion
-
-        #region User Interface Property templates Control
-        /// <summary>
-        /// This section creates Instances of property UserControls that need to be available to the user so they, the can add these 
-        /// actionobject intstances to the composition as needed.
-        /// </summary>
-        Panel.TextPanel panelText;
-        public Panel.OffsetPanel panelOffset;
-        Panel.NCHelperArcSpiralPanel panelNcHelperArcSpiral;
-        Panel.EZMoldPanel panelEZMold;
-        Panel.PolarPrintSimulatePanel panelPolarPrintSimulate;
-        Panel.BioScaffoldPanel panelBioScaffold;
-        Panel.ProbePanel panelProbe;
-        #endregion
-
-        #region CnC Machine Functions
-        #endregion
-
-        /// <summary>
-        /// Variables and class Objects to store the visual setting of the various object in all of the interfaces.
-        /// </summary>
-        public ObjectVisualizationSettingInfo VisualizationSetting = new ObjectVisualizationSettingInfo(true, 1.1f, 1d, 0.2f, 0.1f, 0.7f, 0.2f, 1f, 0.8f, 4f, 4f, 20f);
-        //  what is the object size, its path and whi is teh ACTIONObject.
-        #region Execution objects and variables
-        public double TotalProjectPrintTime;
-        public int NumberOfLinesToPrint = 0;
-        public STLTriangle[] triList2;
-        public string firstSTLObjecTFileName = "";
-        //========================================================================================STLActionObject memory Holders
-        public LinkedList<ActionObject> ALLActionObjectsToSlice;
-        public LinkedList<STLActionObject> STLActionActionObjectsToSlice;
-        public LinkedList<PLYActionObject> PLYActionActionObjectsToSlice;
-        //========================================================================================GcodeActionObject memory Holders
-        public LinkedList<ActionObject> GCodeDXFTextActionActionObjectsToPrint;
-        public int numberofTrianglesinAllMeshescombined;
-        public int numberOfLinesOfGCodeToPrint;
-        public string WorkingDirectory = "";
-        public GcodeActionObject ZebraGcodeActionObject;
-        public float bedWidth
-        {
-            get
-            {
-                float width = 0.0f;
-                return width;
-            }
-        }
-        public float bedHeight
-        {
-            get
-            {
-                float height = 0.0f;
-                return height;
-
-            }
-        }
-        public ActionObject WORKINGACTIONOBJECT { get; set; }
-        #endregion
-
         #region  Action Public's creation and modification tools
         /// <summary>
         /// this function sums up the small subsets of correlated functions responsoble for the creation of the resulting composed STL

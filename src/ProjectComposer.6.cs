@@ -4,15 +4,12 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using System.Windows.Media.Media3D;
-using ZalnotraPrinterControls;
+using HyrelPrinterControls;
 
 namespace Repetrel
 {
     public partial class ProjectComposer : System.Windows.Forms.UserControl
     {
-        public delegate void stringDelegate(string fullFileName);
-        public delegate void simpleDelegate();
 
         #region UI Events Handler
         private void ControlOffsetControl_ValueChanged(object sender, EventArgs e)

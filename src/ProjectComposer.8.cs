@@ -15,15 +15,10 @@ using System.Runtime.Serialization.Formatters.Soap;
 using System.Runtime.Serialization.Formatters.Binary;
 
 using HyrelPrinterControls;
-using CADPRO;
-using SharpVoice;
 using HyrelSTL;
-using HyrelExtruderControl;
-using bSquared.Geometry;
 using HyrelElement = HyrelSTL.Element;
 using HyrelPoint = HyrelSTL.Point;
 using HyrelMatrix = HyrelSTL.Matrix;
-using bSquared.Geometry.Spatial;
 using GerberLibrary;
 using Utils;
 using static Utils.MiscUtils;
@@ -31,26 +26,17 @@ using Net3dBool;
 using System.Drawing.Imaging;
 using AForge.Imaging;
 using System.Security.Policy;
-using AForge.Imaging.ComplexFilters;
-using Cyotek.Windows.Forms;
 using ClipperLib;
 using System.Threading;
-using URCommon;
 using Repetrel.GcodeClasses;
 using static Repetrel.RealCaptureEditor;
 
 using PolygonCuttingEarInterface;
-using Triangle;
 
-using GraphicEngine;
 using System.Media;
-using Repetrel.GcodeClasses.PcbCacl;
-using Repetrel.HyrelStruct;
 using PTCModuleLib;
 using System.Runtime;
 using Svg;
-using URControls;
-using Repetrel.PcbProcess;
 using netDxf.Tables;
 
 namespace Repetrel

@@ -19,10 +19,8 @@ namespace Repetrel
     using OpenTK;
     using Repetrel;
     using Repetrel.GcodeClasses;
-    using SharpVoice;
     using Svg;
     using Utils;
-    using Matrix = System.Windows.Media.Matrix;
 
     #endregion
 

@@ -7,13 +7,10 @@ using Ionic.Zip;
 using Net3dBool;
 using netDxf;
 using netDxf.Entities;
-using OC3DUtilityLib;
 using OpenTK;
 using OpenTK.Graphics;
 using OpenTK.Graphics.OpenGL;
 using PolygonCuttingEarInterface;
-using SmallMachinesProgrammingParameters;
-using SVGClasses;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -23,8 +20,6 @@ using System.Runtime.Serialization.Formatters.Soap;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using Triangle;
-using Ultimaker;
 using Utils;
 
 namespace Repetrel

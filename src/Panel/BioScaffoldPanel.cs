@@ -11,8 +11,6 @@ using HyrelPrinterControls;
 using Utils;
 using AForge.Imaging;
 using Net3dBool;
-using Numerical_Util;
-using Repetrel.Vector3DTools;
 using OpenTK.Graphics.OpenGL;
 
 namespace Repetrel.Panel

@@ -1,10 +1,8 @@
-using ProjectComposer;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Utils;
 using static Utils.GLUtils;
-using Cyotek.Windows.Forms;
 using OpenTK.Graphics.OpenGL;
 
 namespace Repetrel.Panel

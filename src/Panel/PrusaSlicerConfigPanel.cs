@@ -3,13 +3,11 @@ using Utils;
 using Microsoft.Win32;
 using OpenTK;
 using PTCModuleLib;
-using SharpVoice;
 using System;
 using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Utils.Logging;
 using System.Drawing.Design;
 using HyrelPrinterControls;
 
