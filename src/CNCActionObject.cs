@@ -4,7 +4,6 @@ using OpenTK.Graphics.OpenGL;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using CustomForms;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Reflection;
@@ -12,11 +11,10 @@ using Ionic.Zip;
 using System.Threading;
 using System.Xml.Serialization;
 using System.Xml;
-using RepetrelPTCInterface;
 using FastColoredTextBoxNS;
-using CustomMathFunctions;
 using Utils;
 using CustomTools;
+using Boolean = System.Boolean;
 
 namespace Repetrel
 {
@@ -419,7 +417,7 @@ namespace Repetrel
             
             // Splits the program into tool operations. Each line starting with M6 closes the text
             // gathered so far, so the text before the first M6 becomes entry 0 and every later
-            // entry begins with its M6 line.
+            // entry begins with its M6 line; the text after the last M6 is the last entry.
             foreach (string sourceGCode in delimiterLines)
             {
                 StrippedCommand = StripOffLineNumber(sourceGCode);
@@ -445,6 +443,7 @@ namespace Repetrel
                 }
 
             } // end of foreach loop
+            if (toolPathStringBuilder.Length > 0) ToolpathStrings.Add(toolPathStringBuilder.ToString());
 
 
             // The editor gets every line that is not an M17 line, already stripped of line

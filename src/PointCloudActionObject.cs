@@ -155,7 +155,9 @@ namespace Repetrel
                 }
             }
 
-            IsReady = true;
+            // The probed points become the surface mesh and its height bitmap; this also marks
+            // the object ready.
+            RefreshPointCloudSurface(probePoint3Ds);
         }
         /// <summary>
         /// Rebuild the surface bitmap using RBF interpolation class

@@ -16,7 +16,9 @@ if ! dotnet build tests/Composer.Tests.csproj -c Release -nologo -v q; then
 fi
 runner=$(dotnet nuget locals global-packages -l | sed 's/^[^:]*: //')/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
 log=$(mktemp)
-MONO_IOMAP=all xvfb-run -a -s "-screen 0 1600x1000x24" mono "$runner" tests/bin/Release/net48/Composer.Tests.dll -noappdomain 2>&1 | tee "$log"
+# One test at a time: Windows Forms, GDI+ and fontconfig under Mono crash now and then when
+# tests on several threads make controls and fonts at once.
+MONO_IOMAP=all xvfb-run -a -s "-screen 0 1600x1000x24" mono "$runner" tests/bin/Release/net48/Composer.Tests.dll -noappdomain -parallel none 2>&1 | tee "$log"
 summary=$(grep -E "Total: [0-9]+" "$log" | tail -n 1)
 total=$(echo "$summary" | sed -E 's/.*Total: ([0-9]+).*/\1/'); failed=$(echo "$summary" | sed -E 's/.*Failed: ([0-9]+).*/\1/')
 errors=$(echo "$summary" | sed -E 's/.*Errors: ([0-9]+).*/\1/'); skipped=$(echo "$summary" | sed -E 's/.*Skipped: ([0-9]+).*/\1/')

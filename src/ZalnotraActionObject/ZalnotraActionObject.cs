@@ -627,8 +627,8 @@ namespace Repetrel.ZalnotraActionObject
         }
 
         /// <summary>
-        /// Only line edges produce vertices: a START at the offset start point and a NORMAL at the
-        /// end point. The end point has no offset added. Other edge types add nothing.
+        /// Only line edges produce vertices: a START at the start point and a NORMAL at the end
+        /// point, both moved by the offset. Other edge types add nothing.
         /// </summary>
         public override void resampleVertexs()
         {
@@ -643,7 +643,7 @@ namespace Repetrel.ZalnotraActionObject
                     case ZALNOTRA_HATCHEDGETYPE.Line:
                         this.m_vetexOrg.Add(edge.Start.ToVector3() + this.m_offset);
                         this.m_vetexType.Add(ZALNOTRA_VERTEX_TYPE.VERTEX_START);
-                        this.m_vetexOrg.Add(edge.End.ToVector3());
+                        this.m_vetexOrg.Add(edge.End.ToVector3() + this.m_offset);
                         this.m_vetexType.Add(ZALNOTRA_VERTEX_TYPE.VERTEX_NORMAL);
                         break;
                     case ZALNOTRA_HATCHEDGETYPE.Spline:
@@ -706,7 +706,7 @@ namespace Repetrel.ZalnotraActionObject
                 {
                     case ZALNOTRA_HATCHEDGETYPE.Line:
                         ZalnotraEdge edge = new ZalnotraEdge();
-
+                        edge.Type = type;
                         edge.Start = new ZalnotraVertex3(reader.ReadSingle(), reader.ReadSingle(), reader.ReadSingle());
                         edge.End = new ZalnotraVertex3(reader.ReadSingle(), reader.ReadSingle(), reader.ReadSingle());
 

@@ -875,7 +875,7 @@ namespace Repetrel.ZalnotraActionObject
                     return Files.Remove(fl);
                 }
                 else if(fl.Delete(szuid))
-                    return false;
+                    return true;
             }
             return false;
         }
