@@ -99,6 +99,76 @@ namespace Repetrel
         }
 
         /// <summary>
+        /// G-code for point pairs (the start and end of each move, in bed millimetres), in the
+        /// way of CreateGCodeFromLines. With GenVectorDriveValues each feed move also sets the
+        /// 4th axis (A) to the move's direction in degrees, for a tool that must face its path.
+        /// </summary>
+        public string CreateGCodeFromPathPoints(bool GenVectorDriveValues, PointF[] points)
+        {
+            StringBuilder sb = new StringBuilder();
+            PointF last = new PointF(float.NaN, float.NaN);
+            string feed = " F" + FEEDRATE;
+            for (int i = 0; i + 1 < points.Length; i += 2)
+            {
+                PointF s = points[i], e = points[i + 1];
+                if (float.IsNaN(last.X) || Math.Abs(s.X - last.X) > 0.001f || Math.Abs(s.Y - last.Y) > 0.001f)
+                {
+                    sb.Append("G0 Z" + F(ZUPCLEAR + zOffset) + "\n");
+                    sb.Append("G0 X" + F(s.X) + " Y" + F(s.Y) + "\n");
+                    sb.Append("G1 Z" + F(ZDOWN + zOffset) + feed + "\n");
+                }
+                string a = GenVectorDriveValues ? " A" + F((float)(Math.Atan2(e.Y - s.Y, e.X - s.X) * 180 / Math.PI)) : "";
+                sb.Append("G1 X" + F(e.X) + " Y" + F(e.Y) + a + feed + "\n");
+                last = e;
+            }
+            if (points.Length > 1) sb.Append("G0 Z" + F(ZUPCLEAR + zOffset) + "\n");
+            return sb.ToString();
+        }
+
+        /// <summary>
+        /// Orders the runs of connected moves of Moves3D so that each run starts at the end of
+        /// the run before it, or as near to it as there is; a run whose end is nearer is turned
+        /// round. The first run stays first.
+        /// </summary>
+        public void sortMovesbyNearestNeighbor()
+        {
+            List<List<BeginEndMove3D>> runs = new List<List<BeginEndMove3D>>();
+            foreach (BeginEndMove3D move in Moves3D)
+            {
+                List<BeginEndMove3D> run = runs.Count > 0 ? runs[runs.Count - 1] : null;
+                if (run != null && run[run.Count - 1].end.IsEqual(move.start)) run.Add(move);
+                else runs.Add(new List<BeginEndMove3D> { move });
+            }
+            if (runs.Count < 2) return;
+            List<BeginEndMove3D> sorted = new List<BeginEndMove3D>(runs[0]);
+            runs.RemoveAt(0);
+            while (runs.Count > 0)
+            {
+                Point3D end = sorted[sorted.Count - 1].end;
+                int best = 0;
+                bool reverse = false;
+                double bestDistance = double.MaxValue;
+                for (int i = 0; i < runs.Count; i++)
+                {
+                    double toStart = Point3D.Distance2D(end, runs[i][0].start);
+                    double toEnd = Point3D.Distance2D(end, runs[i][runs[i].Count - 1].end);
+                    if (toStart < bestDistance) { bestDistance = toStart; best = i; reverse = false; }
+                    if (toEnd < bestDistance) { bestDistance = toEnd; best = i; reverse = true; }
+                }
+                List<BeginEndMove3D> next = runs[best];
+                runs.RemoveAt(best);
+                if (reverse)
+                {
+                    next.Reverse();
+                    next = next.ConvertAll(m => m.Invert());
+                }
+                sorted.AddRange(next);
+            }
+            Moves3D.Clear();
+            Moves3D.AddRange(sorted);
+        }
+
+        /// <summary>
         /// Takes the editor's lines, after its text was replaced, as the object's G-code and
         /// rebuilds the preview.
         /// </summary>

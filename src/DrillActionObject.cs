@@ -296,7 +296,7 @@ namespace Repetrel
 
             if (string.IsNullOrEmpty(PRERECIPEFORGCODE))
             {
-                PRERECIPEFORGCODE = ProjectComposer.getRecipe(RecipeTypes.MachineRecipe);
+                PRERECIPEFORGCODE = ProjectComposer.getRecipe((int)RecipeTypes.MachineRecipe);
             }
 
             // With no recipe file, the user can stop, and the editor is left cleared. Otherwise

@@ -204,8 +204,9 @@ namespace Repetrel
     }
 
     /// <summary>
-    /// Each member is a distinct power of two, so values can be OR-ed into masks. None is
-    /// int.MaxValue with all 31 low bits set, so it overlaps every other member under bitwise AND.
+    /// Each kind is a distinct power of two, so values can be OR-ed into masks; ContourPath,
+    /// Workable and ShowedInScreen are such masks. None is int.MaxValue with all 31 low bits set,
+    /// so it overlaps every other member under bitwise AND.
     /// </summary>
     public enum TreeNodeType
     {
@@ -238,6 +239,10 @@ namespace Repetrel
         BezierSpline = 67108864,
         PointCloud = 134217728,
         HyBMP = 268435456,
+        ContourPath = GCode | PCode,
+        Workable = STL | PLY | STEP,
+        ShowedInScreen = Text | DXF | DXFPath | Drl | DrlGroup | Photo | GCode | PCode | Group | STL | STEP | CNC | Project | PLY
+            | Gerber | GerberAperature | TextMessage | Shell | PickPlace | EMail | MillToolPath | HPGL | SVG | SVGFolder | PointCloud | HyBMP,
         None = int.MaxValue
     }
 

@@ -329,7 +329,7 @@ namespace Repetrel
             if (createNew || TN == null)
             {
                 ShellActionObject td = new ShellActionObject();
-                td.PRERECIPEFORGCODE = this.getRecipe(GCodeTemplateType.Header);
+                td.PRERECIPEFORGCODE = getRecipe((int)GCodeTemplateType.Header);
 
                 //replace any params with these new gui params
                 if (WORKINGACTIONOBJECT != null)
@@ -390,7 +390,7 @@ namespace Repetrel
             if (createNew || TN == null)
             {
                 SMSActionObject td = new SMSActionObject();
-                td.PRERECIPEFORGCODE = this.getRecipe(GCodeTemplateType.Header);
+                td.PRERECIPEFORGCODE = getRecipe((int)GCodeTemplateType.Header);
 
                 //replace any params with these new gui params
                 if (WORKINGACTIONOBJECT != null)
@@ -442,7 +442,7 @@ namespace Repetrel
             if (createNew || TN == null)
             {
                 FontActionObject td = new FontActionObject();
-                td.PRERECIPEFORGCODE = this.getRecipe(GCodeTemplateType.Header);
+                td.PRERECIPEFORGCODE = getRecipe((int)GCodeTemplateType.Header);
 
                 //replace any params with these new gui params
                 if (WORKINGACTIONOBJECT != null)
@@ -583,7 +583,7 @@ namespace Repetrel
             // must be reset here before each generation, or a second run would continue from the
             // previous heights and temperatures.
             LayerNumber = 0;
-            headIndex = 0;
+            this.headIndex = 0;
             Cyclecounter = 0;
             numberOFCycles = (int)NudZebraCycleRepeatTimes.Value;
             DesiredLayerheight = (float)NudZebraCycleLayerZ.Value;

@@ -250,12 +250,12 @@ namespace Repetrel
             // is that object.
             if (treeViewActionObjects.Nodes.Count == 2)
             {
-                if (((ActionObjectTreeNode)treeViewActionObjects.Nodes[1]).ACTIONOBJECT.actionType == ActionObject.ActionType.STLFile)
+                if (((ActionObjectTreeNode)treeViewActionObjects.Nodes[1]).ACTIONOBJECT.actionType == ActionType.STLFile)
                 {
                     SliceandgenerateGcode(true);
                     PrintAfterSlice = 20;
                 }
-                else if (((ActionObjectTreeNode)treeViewActionObjects.Nodes[1]).ACTIONOBJECT.actionType == ActionObject.ActionType.Gcode)
+                else if (((ActionObjectTreeNode)treeViewActionObjects.Nodes[1]).ACTIONOBJECT.actionType == ActionType.Gcode)
                 {
 
                     StoreGUIToActionObject();
@@ -701,7 +701,7 @@ namespace Repetrel
                 // M30 is appended so the controller ends the quick run even when the editor text
                 // has none.
                 GCode_To_Print = GCode_To_Print + "\nM30;End of quickRun routine\n";
-                StartZalnotraPrintJob(GCode_To_Print);
+                StartHyrelPrintJob(GCode_To_Print);
             }
         }
 

@@ -1254,7 +1254,7 @@ namespace Repetrel
             if (targetFile.ToUpper().EndsWith(".NC.GCODE"))
             {
                 //Backup the current file if its necessary
-                MakeBackupbeforeOverwritingFile(targetFile, 20);
+                getVisibleFCTB().MakeBackupbeforeOverwritingFile(targetFile, 20);
                 ReAnalyzeGcode();
             }
 

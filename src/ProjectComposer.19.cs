@@ -377,7 +377,7 @@ namespace Repetrel
                 (ToolStripItem) sendSelectedTextToPrinterToolStripMenuItem,
                 (ToolStripItem) openFileNewToolStripMenuItem,
                 (ToolStripItem) refreshGCODEToolStripMenuItem,
-                (ToolStripItem) TSMIConvertToZalnotraGcode,
+                (ToolStripItem) TSMIConvertToHyrelGcode,
                 (ToolStripItem) exportJobGcodeToUSBToolStripMenuItem
             });
             contextMenuStrip2.Name = "contextMenuStrip1";
@@ -386,13 +386,13 @@ namespace Repetrel
             TSMI_Cut.Click += new EventHandler (toolStripMenuItem1_Click);
             componentResourceManager.ApplyResources (TSMI_Copy, "TSMI_Copy");
             TSMI_Copy.Name = "TSMI_Copy";
-            TSMI_Copy.Click += new EventHandler (toolStripMenuItem2_Click);
+            TSMI_Copy.Click += new EventHandler (gcodeEditorCopyToolStripMenuItem_Click);
             componentResourceManager.ApplyResources (TSMI_Paste, "TSMI_Paste");
             TSMI_Paste.Name = "TSMI_Paste";
-            TSMI_Paste.Click += new EventHandler (toolStripMenuItem3_Click);
+            TSMI_Paste.Click += new EventHandler (gcodeEditorPasteToolStripMenuItem_Click);
             componentResourceManager.ApplyResources (TSMI_Delete, "TSMI_Delete");
             TSMI_Delete.Name = "TSMI_Delete";
-            TSMI_Delete.Click += new EventHandler (toolStripMenuItem4_Click);
+            TSMI_Delete.Click += new EventHandler (gcodeEditorDeleteSectionToolStripMenuItem_Click);
             componentResourceManager.ApplyResources (TSMIFind, "TSMIFind");
             TSMIFind.Name = "TSMIFind";
             TSMIFind.Click += new EventHandler (TSMIFind_Click);
@@ -537,30 +537,30 @@ namespace Repetrel
             sendSelectedTextToPrinterToolStripMenuItem.Click += new EventHandler (sendSelectedTextToPrinterToolStripMenuItem_Click);
             componentResourceManager.ApplyResources (openFileNewToolStripMenuItem, "openFileNewToolStripMenuItem");
             openFileNewToolStripMenuItem.Name = "openFileNewToolStripMenuItem";
-            openFileNewToolStripMenuItem.Click += new EventHandler (openFileNewToolStripMenuItem_Click);
+            openFileNewToolStripMenuItem.Click += new EventHandler (createEmptyGcodeToolStripMenuItem_Click);
             refreshGCODEToolStripMenuItem.Checked = true;
             refreshGCODEToolStripMenuItem.CheckState = CheckState.Checked;
             componentResourceManager.ApplyResources (refreshGCODEToolStripMenuItem, "refreshGCODEToolStripMenuItem");
             refreshGCODEToolStripMenuItem.Name = "refreshGCODEToolStripMenuItem";
             refreshGCODEToolStripMenuItem.Click += new EventHandler (refreshGCODEToolStripMenuItem_Click);
-            TSMIConvertToZalnotraGcode.DropDownItems.AddRange (new ToolStripItem[3]
+            TSMIConvertToHyrelGcode.DropDownItems.AddRange (new ToolStripItem[3]
             {
                 (ToolStripItem) flatcamGcodeToolStripMenuItem,
                 (ToolStripItem) simplyCamGcodeToolStripMenuItem,
-                (ToolStripItem) nCGCodeToZalnotraGcodeToolStripMenuItem
+                (ToolStripItem) nCGCodeToHyrelGcodeToolStripMenuItem
             });
-            componentResourceManager.ApplyResources (TSMIConvertToZalnotraGcode, "TSMIConvertToZalnotraGcode");
-            TSMIConvertToZalnotraGcode.Name = "TSMIConvertToZalnotraGcode";
-            TSMIConvertToZalnotraGcode.Click += new EventHandler (toolStripMenuItem5_Click);
+            componentResourceManager.ApplyResources (TSMIConvertToHyrelGcode, "TSMIConvertToZalnotraGcode");
+            TSMIConvertToHyrelGcode.Name = "TSMIConvertToZalnotraGcode";
+            TSMIConvertToHyrelGcode.Click += new EventHandler (toolStripMenuItem5_Click);
             flatcamGcodeToolStripMenuItem.Name = "flatcamGcodeToolStripMenuItem";
             componentResourceManager.ApplyResources (flatcamGcodeToolStripMenuItem, "flatcamGcodeToolStripMenuItem");
             flatcamGcodeToolStripMenuItem.Click += new EventHandler (flatcamGcodeToolStripMenuItem_Click);
             simplyCamGcodeToolStripMenuItem.Name = "simplyCamGcodeToolStripMenuItem";
             componentResourceManager.ApplyResources (simplyCamGcodeToolStripMenuItem, "simplyCamGcodeToolStripMenuItem");
             simplyCamGcodeToolStripMenuItem.Click += new EventHandler (simplyCamGcodeToolStripMenuItem_Click);
-            nCGCodeToZalnotraGcodeToolStripMenuItem.Name = "nCGCodeToZalnotraGcodeToolStripMenuItem";
-            componentResourceManager.ApplyResources (nCGCodeToZalnotraGcodeToolStripMenuItem, "nCGCodeToZalnotraGcodeToolStripMenuItem");
-            nCGCodeToZalnotraGcodeToolStripMenuItem.Click += new EventHandler (nCGCodeToZalnotraGcodeToolStripMenuItem_Click);
+            nCGCodeToHyrelGcodeToolStripMenuItem.Name = "nCGCodeToZalnotraGcodeToolStripMenuItem";
+            componentResourceManager.ApplyResources (nCGCodeToHyrelGcodeToolStripMenuItem, "nCGCodeToZalnotraGcodeToolStripMenuItem");
+            nCGCodeToHyrelGcodeToolStripMenuItem.Click += new EventHandler (nCGCodeToZalnotraGcodeToolStripMenuItem_Click);
             componentResourceManager.ApplyResources (exportJobGcodeToUSBToolStripMenuItem, "exportJobGcodeToUSBToolStripMenuItem");
             exportJobGcodeToUSBToolStripMenuItem.Name = "exportJobGcodeToUSBToolStripMenuItem";
             exportJobGcodeToUSBToolStripMenuItem.Click += new EventHandler (exportJobGcodeToUSBToolStripMenuItem_Click);
@@ -699,7 +699,7 @@ namespace Repetrel
             {
                 (ToolStripItem) TSMIImportRawTextGCode,
                 (ToolStripItem) TSMIImportSimplyCamFile,
-                (ToolStripItem) TSMIImportEvnovanCNCGCODE
+                (ToolStripItem) TSMIImportKarlsCNCGCODE
             });
             componentResourceManager.ApplyResources (aDDCNCFILEToolStripMenuItem, "aDDCNCFILEToolStripMenuItem");
             aDDCNCFILEToolStripMenuItem.Image = Repetrel.Properties.Resources.file_cnc_highlight;
@@ -710,9 +710,9 @@ namespace Repetrel
             TSMIImportSimplyCamFile.Name = "TSMIImportSimplyCamFile";
             componentResourceManager.ApplyResources (TSMIImportSimplyCamFile, "TSMIImportSimplyCamFile");
             TSMIImportSimplyCamFile.Click += new EventHandler (TSMIImportSimplyCamFile_Click);
-            TSMIImportEvnovanCNCGCODE.Name = "TSMIImportEvnovanCNCGCODE";
-            componentResourceManager.ApplyResources (TSMIImportEvnovanCNCGCODE, "TSMIImportEvnovanCNCGCODE");
-            TSMIImportEvnovanCNCGCODE.Click += new EventHandler (TSMIImportEvnovanCNCGCODE_Click);
+            TSMIImportKarlsCNCGCODE.Name = "TSMIImportEvnovanCNCGCODE";
+            componentResourceManager.ApplyResources (TSMIImportKarlsCNCGCODE, "TSMIImportEvnovanCNCGCODE");
+            TSMIImportKarlsCNCGCODE.Click += new EventHandler (TSMIImportEvnovanCNCGCODE_Click);
             pCBFIleToolStripMenuItem.DropDownItems.AddRange (new ToolStripItem[6]
             {
                 (ToolStripItem) addDrillFileToolStripMenuItem,
@@ -804,7 +804,7 @@ namespace Repetrel
             componentResourceManager.ApplyResources (TSMIDeleteAll, "TSMIDeleteAll");
             TSMIDeleteAll.Image = Repetrel.Properties.Resources.remove_32x32;
             TSMIDeleteAll.Name = "TSMIDeleteAll";
-            TSMIDeleteAll.Click += new EventHandler (toolStripMenuItemDeleteAll_Click);
+            TSMIDeleteAll.Click += new EventHandler (toolStripMenuItemAllDelete_Click);
             TSMIEdit_AddObjects.DropDownItems.AddRange (new ToolStripItem[14]
             {
                 (ToolStripItem) toolStripMenuItemInsertM660,

@@ -545,7 +545,7 @@ namespace Repetrel
         private void sendSelectedTextToPrinterToolStripMenuItem_Click(object sender, EventArgs e)
         {
 
-            StartZalnotraPrintJob(getVisibleFCTB().GetSelectedString());
+            StartHyrelPrintJob(getVisibleFCTB().GetSelectedString());
         }
         private void processTextToolStripMenuItem_Click(object sender, EventArgs e)
         {

@@ -1,6 +1,4 @@
 using AForge.Imaging;
-using AxCodeFullTKLib;
-using CodeFullToolkit;
 using GerberLibrary;
 using HyrelPrinterControls;
 using Ionic.Zip;

@@ -354,7 +354,7 @@ namespace Repetrel
                 string ext = Path.GetExtension(opf.FileName);
                 if (ext.ToLower().Equals(".hytxt"))
                 {
-                    CreateTextObject(opf.FileName);
+                    CreateTextObject(opf.FileName, true, false);
                 }
 
                 RegMemory.SaveToRecentFileHistory(opf.FileName);
@@ -445,7 +445,7 @@ namespace Repetrel
             treeViewActionObjects.Nodes.Clear();
 
 
-            addNode(TreeNodeType.Project, null, "Main");
+            addNode(TreeNodeType.Project, null, "Main", "");
 
             RequestRedraw3D?.Invoke();
 

@@ -56,7 +56,7 @@ namespace Repetrel.Panel
 		private bool IsUpdate = false;
 		System.Collections.Generic.List<System.Collections.Generic.List<Point3D>> point3Ds = new System.Collections.Generic.List<System.Collections.Generic.List<Point3D>>();
 
-		public ProjectComposer.ProjectComposer projectComposer = null;
+		public ProjectComposer projectComposer = null;
 		StlObject stlSphere = new StlObject();
 		NumericUpDown NUDSelected = null;
 		Point3D ptStart = new Point3D();

@@ -1,4 +1,3 @@
-using CodeFullToolkit;
 using Utils;
 using Microsoft.Win32;
 using OpenTK;

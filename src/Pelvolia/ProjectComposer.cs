@@ -1,6 +1,5 @@
-using Pelvolia;
 
-namespace Pelvolia
+namespace Repetrel
 {
     public partial class ProjectComposer
     {
@@ -733,7 +732,7 @@ namespace Pelvolia
             // btnDeletePostReceipe
             // 
             resources.ApplyResources(this.btnDeletePostReceipe, "btnDeletePostReceipe");
-            this.btnDeletePostReceipe.Image = global::Pelvolia.Properties.Resources.delete_16x16;
+            this.btnDeletePostReceipe.Image = global::Repetrel.Properties.Resources.delete_16x16;
             this.btnDeletePostReceipe.Name = "btnDeletePostReceipe";
             this.btnDeletePostReceipe.UseVisualStyleBackColor = true;
             this.btnDeletePostReceipe.Click += new System.EventHandler(this.btnDeletePostReceipe_Click);
@@ -741,7 +740,7 @@ namespace Pelvolia
             // btnDeletePrevReceipe
             // 
             resources.ApplyResources(this.btnDeletePrevReceipe, "btnDeletePrevReceipe");
-            this.btnDeletePrevReceipe.Image = global::Pelvolia.Properties.Resources.delete_16x16;
+            this.btnDeletePrevReceipe.Image = global::Repetrel.Properties.Resources.delete_16x16;
             this.btnDeletePrevReceipe.Name = "btnDeletePrevReceipe";
             this.btnDeletePrevReceipe.UseVisualStyleBackColor = true;
             this.btnDeletePrevReceipe.Click += new System.EventHandler(this.btnDeletePrevReceipe_Click);
@@ -1080,7 +1079,7 @@ namespace Pelvolia
             // 
             this.btnSaveAs.BackColor = System.Drawing.Color.Silver;
             this.btnSaveAs.ForeColor = System.Drawing.Color.Black;
-            this.btnSaveAs.Image = global::Pelvolia.Properties.Resources.save_32x32;
+            this.btnSaveAs.Image = global::Repetrel.Properties.Resources.save_32x32;
             resources.ApplyResources(this.btnSaveAs, "btnSaveAs");
             this.btnSaveAs.Name = "btnSaveAs";
             this.toolTip1.SetToolTip(this.btnSaveAs, resources.GetString("btnSaveAs.ToolTip"));
@@ -1092,7 +1091,7 @@ namespace Pelvolia
             this.btnSaveParameters.BackColor = System.Drawing.Color.Silver;
             resources.ApplyResources(this.btnSaveParameters, "btnSaveParameters");
             this.btnSaveParameters.ForeColor = System.Drawing.Color.Black;
-            this.btnSaveParameters.Image = global::Pelvolia.Properties.Resources.save_32x32;
+            this.btnSaveParameters.Image = global::Repetrel.Properties.Resources.save_32x32;
             this.btnSaveParameters.Name = "btnSaveParameters";
             this.toolTip1.SetToolTip(this.btnSaveParameters, resources.GetString("btnSaveParameters.ToolTip"));
             this.btnSaveParameters.UseVisualStyleBackColor = false;

@@ -1,5 +1,3 @@
-// Replaces the program's own GCodeTemplateType, which no file held: which saved recipe the
-// composer takes as a G-code template (ProjectComposer.10.cs).
 namespace Repetrel
 {
     /// <summary>
@@ -10,5 +8,14 @@ namespace Repetrel
     public enum GCodeTemplateType
     {
         Header = 7
+    }
+
+    /// <summary>
+    /// Which saved recipe an object takes; the machine recipe is the pre-recipe (see
+    /// GCodeTemplateType).
+    /// </summary>
+    public enum RecipeTypes
+    {
+        MachineRecipe = 7
     }
 }
