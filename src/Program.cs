@@ -17,14 +17,18 @@ namespace Repetrel
     }
 
     /// <summary>
-    /// The program's main window.
+    /// The program's main window: it holds the project composer.
     /// </summary>
     public class MainForm : Form
     {
+        public readonly ProjectComposer Composer = new ProjectComposer();
+
         public MainForm()
         {
             Text = "Project Composer";
             Size = new System.Drawing.Size(1280, 800);
+            Composer.Dock = DockStyle.Fill;
+            Controls.Add(Composer);
         }
     }
 }

@@ -875,14 +875,14 @@ namespace Repetrel
         public void UpdatePropertyGrid(PropertyGrid gird, object obj = null)
         {
             // Keeps the grid's scroll position across reselection. The scrollbar is found as the
-            // first VScrollBar in the child control whose accessible role is Table; First() throws
-            // if the grid has no such child. The old offset is restored only if it is still within
-            // range.
-            VScrollBar ps = gird.Controls.OfType<Control>().Where(ctl => ctl.AccessibilityObject.Role == AccessibleRole.Table).First().Controls.OfType<VScrollBar>().First();
-            int yOld = ps.Value;
+            // first VScrollBar in the child control whose accessible role is Table; Mono's grid has
+            // no such child, and there the position is not kept. The old offset is restored only
+            // if it is still within range.
+            VScrollBar ps = gird.Controls.OfType<Control>().Where(ctl => ctl.AccessibilityObject.Role == AccessibleRole.Table).FirstOrDefault()?.Controls.OfType<VScrollBar>().FirstOrDefault();
+            int yOld = ps != null ? ps.Value : 0;
             if (obj == null) obj = gird.SelectedObject;
             gird.SelectedObject = obj;
-            if (yOld <= ps.Maximum) ps.Value = yOld;
+            if (ps != null && yOld <= ps.Maximum) ps.Value = yOld;
         }
 
         private void NudHeadIndex_ValueChanged(object sender, EventArgs e)

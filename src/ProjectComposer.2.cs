@@ -98,8 +98,9 @@ namespace Repetrel
 
         /// <summary>
         /// Reports false only when reading the folder's access-control list throws
-        /// UnauthorizedAccessException. Any other exception, for example for a missing folder,
-        /// reaches the caller. The returned DirectorySecurity itself is not examined.
+        /// UnauthorizedAccessException, and true where the platform has no such lists. Any other
+        /// exception, for example for a missing folder, reaches the caller. The returned
+        /// DirectorySecurity itself is not examined.
         /// </summary>
         private bool hasWriteAccessToFolder(string folderPath)
         {
@@ -111,6 +112,11 @@ namespace Repetrel
             catch (UnauthorizedAccessException)
             {
                 return false;
+            }
+            catch (PlatformNotSupportedException)
+            {
+                // Mono has no access-control lists to read; the folder is then taken as writable.
+                return true;
             }
         }
 
@@ -513,7 +519,7 @@ namespace Repetrel
         public float mouseMoveDeltaX = 0;
         public float mouseMoveDeltaY = 0;
 
-        public string InstallationPath = @"c:\repetrel";
+        public string InstallationPath = Utils.Constants.InstallationPath;
 
         /// <summary>
         /// Goes one level higher than WorkingDirectory. For C:\A\B\bin\app.exe this gives

@@ -65,8 +65,8 @@ namespace Repetrel
                         else obj.ProfilePreview = chk.Checked;
                     }
                     else if (chk.Name == "CBDirection")
-                        if (zalnotraElement != null) zalnotraElement.ProfileDirectionType = (chk.Checked ? DirectionType.CCW : DirectionType.CW);
-                        else obj.ProfileDirectionType = (chk.Checked ? DirectionType.CCW : DirectionType.CW);
+                        if (zalnotraElement != null) zalnotraElement.ProfileDirectionType = (chk.Checked ? DirectionType.CW : DirectionType.CCW);
+                        else obj.ProfileDirectionType = (chk.Checked ? DirectionType.CW : DirectionType.CCW);
                     else if (chk.Name == "CBOffsetFill")
                         if (zalnotraElement != null) zalnotraElement.ProfileFill = chk.Checked;
                         else obj.ProfileFill = chk.Checked;

@@ -1060,31 +1060,31 @@ namespace Repetrel
             //
             resources.ApplyResources(this.Cut, "Cut");
             this.Cut.Name = "Cut";
-            this.Cut.Click += new System.EventHandler(this.Cut_Click);
+            this.Cut.Click += (sender, e) => this.Cut_Click(this.contextMenuStrip1.SourceControl, e);
             //
             // Copy
             //
             resources.ApplyResources(this.Copy, "Copy");
             this.Copy.Name = "Copy";
-            this.Copy.Click += new System.EventHandler(this.Copy_Click);
+            this.Copy.Click += (sender, e) => this.Copy_Click(this.contextMenuStrip1.SourceControl, e);
             //
             // Paste
             //
             resources.ApplyResources(this.Paste, "Paste");
             this.Paste.Name = "Paste";
-            this.Paste.Click += new System.EventHandler(this.Paste_Click);
+            this.Paste.Click += (sender, e) => this.Paste_Click(this.contextMenuStrip1.SourceControl, e);
             //
             // SetToDefault
             //
             resources.ApplyResources(this.SetToDefault, "SetToDefault");
             this.SetToDefault.Name = "SetToDefault";
-            this.SetToDefault.Click += new System.EventHandler(this.SetToDefault_Click);
+            this.SetToDefault.Click += (sender, e) => this.SetToDefault_Click(this.contextMenuStrip1.SourceControl, e);
             //
             // Delete
             //
             resources.ApplyResources(this.Delete, "Delete");
             this.Delete.Name = "Delete";
-            this.Delete.Click += new System.EventHandler(this.Delete_Click);
+            this.Delete.Click += (sender, e) => this.Delete_Click(this.contextMenuStrip1.SourceControl, e);
             //
             // CMSTreeviewObjectActions
             //

@@ -24,8 +24,9 @@ namespace Repetrel.Tests
                 Application.Idle += close;
                 Program.Main();
                 Application.Idle -= close;
-                Assert.NotNull(opened);
-                Assert.Equal("Project Composer", opened.Text);
+                var main = Assert.IsType<MainForm>(opened);
+                Assert.Equal("Project Composer", main.Text);
+                Assert.Equal("Main", main.Composer.treeViewActionObjects.Nodes[0].Text);
             });
         }
     }
