@@ -345,7 +345,13 @@ namespace Repetrel
                 group.ToolChangeLocationXY = new PointF(ToolChangeLocationX, ToolChangeLocationY);
                 group.ToolChangeLocationZ = ToolChangeLocationZ;
 
-                tempbuilder.Append(group.generateGCode(Headvalue, xOffset, yOffset, zOffset, isSpindle));
+                // The drill mode picks the cycle: G83 pecks, G12/G13 bore, the others drill straight.
+                if (DrillMode == DrillMode.G83)
+                    tempbuilder.Append(group.generateG83GCode(Headvalue, xOffset, yOffset, zOffset, isSpindle));
+                else if (DrillMode == DrillMode.G12 || DrillMode == DrillMode.G13)
+                    tempbuilder.Append(group.generateG13GCode(Headvalue, xOffset, yOffset, zOffset, isSpindle));
+                else
+                    tempbuilder.Append(group.generateGCode(Headvalue, xOffset, yOffset, zOffset, isSpindle));
             }
             //----------------------------------------
 

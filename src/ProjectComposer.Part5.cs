@@ -84,6 +84,7 @@ namespace Repetrel
             //
             resources.ApplyResources(this.NUDDPmm, "NUDDPmm");
             this.NUDDPmm.Name = "NUDDPmm";
+            this.NUDDPmm.Minimum = 1;
             this.NUDDPmm.ValueChanged += new System.EventHandler(this.LatheSettings_ValueChanged);
             //
             // button16
@@ -143,24 +144,32 @@ namespace Repetrel
             //
             resources.ApplyResources(this.NUDContrast, "NUDContrast");
             this.NUDContrast.Name = "NUDContrast";
+            this.NUDContrast.Minimum = -100;
             this.NUDContrast.ValueChanged += new System.EventHandler(this.LatheSettings_ValueChanged);
             //
             // NUDGamma
             //
             resources.ApplyResources(this.NUDGamma, "NUDGamma");
             this.NUDGamma.Name = "NUDGamma";
+            // Gamma in percent (100 leaves the image as it is), contrast from -100 to 100.
+            this.NUDGamma.Minimum = 10;
+            this.NUDGamma.Maximum = 300;
             this.NUDGamma.ValueChanged += new System.EventHandler(this.LatheSettings_ValueChanged);
             //
             // trackBarContrast
             //
             resources.ApplyResources(this.trackBarContrast, "trackBarContrast");
             this.trackBarContrast.Name = "trackBarContrast";
+            this.trackBarContrast.Minimum = -100;
+            this.trackBarContrast.Maximum = 100;
             this.trackBarContrast.ValueChanged += new System.EventHandler(this.LatheSettings_ValueChanged);
             //
             // trackBarGamma
             //
             resources.ApplyResources(this.trackBarGamma, "trackBarGamma");
             this.trackBarGamma.Name = "trackBarGamma";
+            this.trackBarGamma.Minimum = 10;
+            this.trackBarGamma.Maximum = 300;
             this.trackBarGamma.ValueChanged += new System.EventHandler(this.LatheSettings_ValueChanged);
             //
             // labelGamaAdjust
@@ -1236,6 +1245,21 @@ namespace Repetrel
             this.timerGcodeUpdate.Interval = 1000;
             this.timerGcodeUpdate.Enabled = true;
             this.NudDiameter.ContextMenuStrip = this.CMCutterDiameter;
+            //
+            // unionToolStripMenuItem, subtractToolStripMenuItem: boolean of the first and last STL
+            //
+            this.unionToolStripMenuItem.Name = "unionToolStripMenuItem";
+            this.unionToolStripMenuItem.Text = "Union";
+            this.unionToolStripMenuItem.Click += new System.EventHandler(this.unionToolStripMenuItem_Click);
+            this.subtractToolStripMenuItem.Name = "subtractToolStripMenuItem";
+            this.subtractToolStripMenuItem.Text = "Subtract";
+            this.subtractToolStripMenuItem.Click += new System.EventHandler(this.subtractToolStripMenuItem_Click);
+            this.contextMenuStripTreeView.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.unionToolStripMenuItem,
+            this.subtractToolStripMenuItem});
         }
+
+        private System.Windows.Forms.ToolStripMenuItem unionToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+        private System.Windows.Forms.ToolStripMenuItem subtractToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Windows.Forms;
 using FastColoredTextBoxNS;
 using OpenTK;
 using Repetrel.ZalnotraActionObject;
@@ -331,6 +332,65 @@ namespace Repetrel.Tests
                 Assert.Contains(after, m => m.start.X == 0 && m.start.Y == 3 && m.end.X == 3 && m.end.Y == 3);
                 Assert.True(back.Delete("circle"));
                 Assert.Null(back.findObject("circle"));
+            });
+        }
+        static string WriteImage(string file, Func<int, int, System.Drawing.Color> pixel, int width, int height)
+        {
+            using (var image = new System.Drawing.Bitmap(width, height))
+            {
+                for (int y = 0; y < height; y++)
+                    for (int x = 0; x < width; x++)
+                        image.SetPixel(x, y, pixel(x, y));
+                image.Save(file, System.Drawing.Imaging.ImageFormat.Png);
+            }
+            return file;
+        }
+
+        [Fact]
+        public void BitmapBecomesRasterRowsOfEngravingGcode()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                var black = System.Drawing.Color.Black;
+                var white = System.Drawing.Color.White;
+                string png = WriteImage(Path.Combine(Dir("bitmap"), "label.png"), (x, y) => y < 2 && x < 4 ? black : white, 8, 4);
+                composer.openBitMapandAdd2Treeview(png);
+                var node = composer.treeViewActionObjects.Nodes[0].Nodes.Cast<ActionObjectTreeNode>().Last();
+                var bitmap = Assert.IsType<BitmapActionObject>(node.ACTIONOBJECT);
+                composer.ProcessActionObjectTreeNode(node);
+
+                string gcode = bitmap.GcodeEditor.Text;
+                var rows = System.Text.RegularExpressions.Regex.Matches(gcode, @"^\$(.*)~$", System.Text.RegularExpressions.RegexOptions.Multiline)
+                    .Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value).ToList();
+                Assert.Equal(new[] { "<<<<{{{{", "<<<<{{{{", "{{{{{{{{", "{{{{{{{{" }, rows);
+                Assert.Contains(";x_dpmm:           " + (1 / bitmap.PixelPitchXinMM), gcode);
+                Assert.Contains("M624 X100 Y100", gcode);
+            });
+        }
+
+        [Fact]
+        public void HyBmpOpensGreyAndFollowsGammaAndContrast()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                string png = WriteImage(Path.Combine(Dir("hybmp"), "photo.png"), (x, y) => System.Drawing.Color.FromArgb(200, 100, 50), 2, 2);
+                composer.openHyBMPandAdd2Treeview(png);
+                var node = composer.treeViewActionObjects.Nodes[0].Nodes.Cast<ActionObjectTreeNode>().Last();
+                var photo = Assert.IsType<HyBitmapActionObject>(node.ACTIONOBJECT);
+                var grey = photo.workingBitMap.GetPixel(1, 1);
+                Assert.True(grey.R == grey.G && grey.G == grey.B);
+                Assert.InRange(grey.R, 100, 130);
+                composer.treeViewActionObjects.SelectedNode = node;
+
+                var settings = (NumericUpDown)composer.Controls.Find("NUDGamma", true).Single();
+                settings.Value = 200;
+                Assert.Equal(200, photo.GammaLevel);
+                int brighter = photo.workingBitMap.GetPixel(1, 1).R;
+                Assert.Equal(Math.Round(255 * Math.Sqrt(grey.R / 255.0)), brighter, 0);
+                ((NumericUpDown)composer.Controls.Find("NUDContrast", true).Single()).Value = 50;
+                Assert.Equal(Math.Round(255 * ((Math.Sqrt(grey.R / 255.0) - 0.5) * 1.5 + 0.5)), photo.workingBitMap.GetPixel(1, 1).R, 0);
+                ((NumericUpDown)composer.Controls.Find("NUDDPmm", true).Single()).Value = 20;
+                Assert.Equal(20, photo.DPmm);
             });
         }
     }

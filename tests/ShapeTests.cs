@@ -172,5 +172,61 @@ namespace Repetrel.Tests
                 Assert.All(bulge.Moves3D, m => Assert.InRange(System.Math.Sqrt((m.end.X - 5) * (m.end.X - 5) + (m.end.Y - 20) * (m.end.Y - 20)), 4.95, 5.05));
             });
         }
+        [Fact]
+        public void DxfHoleGivesBorePeckAndTapCycles()
+        {
+            Ui.Run(() =>
+            {
+                var dxf = new DXFActionObject();
+                Assert.True(dxf.LoadFile(WriteDxf()));
+                var hole = (HyrelDrillElement)dxf.DrillGroup.ChildObjects.Single();
+                var cycles = new Dictionary<DrillMode, string>
+                {
+                    { DrillMode.G13, "G13 D" }, { DrillMode.G83, "G83 Z " }, { DrillMode.G84, "G84 Z" },
+                };
+                foreach (var cycle in cycles)
+                {
+                    hole.DrillMode = cycle.Key;
+                    string gcode = hole.GenerateGcode(new System.Text.StringBuilder(), OpenTK.Matrix4.Identity);
+                    Assert.Contains(cycle.Value, gcode);
+                    Assert.Contains("X100.00 Y100.00", gcode);
+                }
+            });
+        }
+
+        [Fact]
+        public void ExcellonFileOpensIntoHolesAndGivesDrillPeckAndBoreGcode()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                string dir = ComposerTests.Dir("drill");
+                string drl = Path.Combine(dir, "board.drl"), header = Path.Combine(dir, "header.rcp");
+                File.WriteAllText(drl, "M48\nMETRIC\nT01C1.0\nT02C2.5\n%\nT01\nX1000Y2000\nX3000Y2000\nT02\nX5000Y5000\nM30\n");
+                File.WriteAllText(header, "G21 ;header recipe\n");
+                composer.openDRLandAdd2Treeview(drl);
+                var node = composer.treeViewActionObjects.Nodes[0].Nodes.Cast<ActionObjectTreeNode>().Last();
+                var drill = Assert.IsType<DrillActionObject>(node.ACTIONOBJECT);
+                Assert.Equal(new[] { 1f, 2.5f }, drill.toolList.Select(t => t.diameter));
+                Assert.Equal(new[] { 2, 1 }, drill.toolList.Select(t => t.drillCenters.Count));
+                Assert.Contains(new System.Drawing.PointF(50, 50), drill.toolList[1].drillCenters);
+                drill.PRERECIPEFORGCODE = header;
+
+                var cycles = new Dictionary<DrillMode, string>
+                {
+                    { DrillMode.G81, "G1 Z" }, { DrillMode.G83, "G83 Z" }, { DrillMode.G13, "G13 D" },
+                };
+                foreach (var cycle in cycles)
+                {
+                    drill.DrillMode = cycle.Key;
+                    composer.ProcessActionObjectTreeNode(node);
+                    string gcode = drill.GcodeEditor.Text;
+                    Assert.StartsWith(";", gcode);
+                    Assert.Contains("G21 ;header recipe", gcode);
+                    Assert.Contains(cycle.Value, gcode);
+                    Assert.Contains("X50 Y50", gcode);
+                    Assert.Equal(cycle.Key == DrillMode.G81 ? 3 : cycle.Key == DrillMode.G83 ? 2 : 3, Regex.Matches(gcode, Regex.Escape(cycle.Value)).Count);
+                }
+            });
+        }
     }
 }
