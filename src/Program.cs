@@ -1,5 +1,14 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
 using System.Windows.Forms;
+using Printer;
+using Repetrel.GcodeClasses;
+using Repetrel.Properties;
+using Utils;
 
 namespace Repetrel
 {
@@ -17,18 +26,168 @@ namespace Repetrel
     }
 
     /// <summary>
-    /// The program's main window: it holds the project composer.
+    /// The program's main window: the project composer on the left, the 3-D view of the project on
+    /// the right, and a status line. It takes the jobs the composer hands out: the 3-D view, the
+    /// slicer (prusa-slicer), the printer (here the stand-in VirtualPrinter), the STEP converter
+    /// (the FreeCAD command of the settings) and the removable drive (the USB folder of the
+    /// settings).
     /// </summary>
     public class MainForm : Form
     {
         public readonly ProjectComposer Composer = new ProjectComposer();
+        public readonly View3D View;
+        public readonly VirtualPrinter Printer = new VirtualPrinter(Constants.InstallationPath);
+        private readonly ToolStripStatusLabel status = new ToolStripStatusLabel();
+        private string lastJob = "";
 
         public MainForm()
         {
             Text = "Project Composer";
-            Size = new System.Drawing.Size(1280, 800);
+            Size = new Size(1280, 800);
+            View = new View3D(Composer) { Dock = DockStyle.Fill };
+            var split = new SplitContainer { Dock = DockStyle.Fill };
             Composer.Dock = DockStyle.Fill;
-            Controls.Add(Composer);
+            split.Panel1.Controls.Add(Composer);
+            split.Panel2.Controls.Add(View);
+            Controls.Add(split);
+            var statusStrip = new StatusStrip();
+            statusStrip.Items.Add(status);
+            Controls.Add(statusStrip);
+            Load += (sender, e) => split.SplitterDistance = split.Width * 2 / 5;
+            // The start is over: no more debug message boxes.
+            Composer.BootDebugMode = false;
+
+            Composer.RequestRedraw3D = View.Redraw;
+            Composer.RequireUpdateErrorMessages = ShowStatus;
+            Composer.RunSlicer = RunSlicer;
+            Composer.StartHyrelPrintJob = Print;
+            Composer.StartPrintJob = PrintProject;
+            Composer.RepeatLastPrintJob = () => Print(lastJob);
+            Composer.SendTextToPrint += (sender, e) => Print(e.text);
+            Composer.SendTextToPrintWithoutStartingJob += (sender, e) => Printer.Run(e.text);
+            Composer.CheckToSeeIfHeadsInstalledMatchesGcodeHeadsUsed = HeadsInstalled;
+            Composer.RequestPopulatedHeadCommandList = () => Printer.InstalledHeads().Keys.Select(tool => "T" + tool).ToList();
+            Composer.RequestHeadStatus = index => { HeadType type; return InstalledHead(index, out type) ? (int)type : -1; };
+            Composer.RequestHeadInfoForSimulation = index => { HeadType type; InstalledHead(index, out type); return type; };
+            Composer.RequestUpdateHeadPanel = index => { HeadType type; ShowStatus(InstalledHead(index, out type) ? "Head " + index + ": " + type : "Head " + index + " is not installed"); };
+            // No print-time calculator is here.
+            Composer.RequestEnabledCDll = () => false;
+            Composer.LocateFirstJumpDrive = () => Directory.CreateDirectory(Settings.Default.UsbFolder).FullName;
+            StepActionObject.ConvertToStl = ConvertStepToStl;
+        }
+
+        private void ShowStatus(string message)
+        {
+            if (InvokeRequired) BeginInvoke((Action<string>)ShowStatus, message);
+            else status.Text = message;
+        }
+
+        /// <summary>
+        /// The installed head at a head index (the index of the composer's headsUsed arrays).
+        /// </summary>
+        private bool InstalledHead(int index, out HeadType type)
+        {
+            type = default(HeadType);
+            foreach (KeyValuePair<int, string> head in Printer.InstalledHeads())
+                if (GCodeShort.convertToHeadIndex(head.Key) == index)
+                    return Enum.TryParse(head.Value, out type);
+            return false;
+        }
+
+        /// <summary>
+        /// Whether every head a job uses is installed; the heads that are not are named in the
+        /// status line.
+        /// </summary>
+        private bool HeadsInstalled(bool[] headsUsed, string fileName)
+        {
+            HeadType type;
+            var missing = Enumerable.Range(0, headsUsed.Length).Where(index => headsUsed[index] && !InstalledHead(index, out type)).ToList();
+            if (missing.Count > 0)
+                ShowStatus(Path.GetFileName(fileName) + " needs head index " + string.Join(", ", missing) + ", which is not installed");
+            return missing.Count == 0;
+        }
+
+        /// <summary>
+        /// Slices the composition with prusa-slicer. The command is the composition STL, then
+        /// the names of the print, printer and first head (filament) recipes of the slicer panel's
+        /// folders (or paths of recipe files). The composition is already placed on the bed, so it
+        /// is not arranged again. The G-code goes beside the STL, and the composer opens it from
+        /// GcodeAutoLoadFileName.
+        /// </summary>
+        private void RunSlicer(string command, Point3D center, bool bPrusa)
+        {
+            string[] lines = command.Split('\n');
+            string stl = lines[0], gcode = Path.ChangeExtension(stl, ".gcode");
+            string[] folders = { "print", "printer", "filament" };
+            string arguments = "--loglevel 1 --export-gcode --dont-arrange";
+            for (int i = 0; i < folders.Length && i + 1 < lines.Length; i++)
+            {
+                string recipe = lines[i + 1].Trim();
+                if (recipe == "") continue;
+                if (!File.Exists(recipe)) recipe = Path.Combine(Constants.SLICER_CONFIG_PATH, folders[i], recipe + ".ini");
+                arguments += " --load \"" + recipe + "\"";
+            }
+            arguments += " -o \"" + gcode + "\" \"" + stl + "\"";
+            File.Delete(gcode);
+            string error = "";
+            var slicer = new Process { EnableRaisingEvents = true };
+            slicer.StartInfo = new ProcessStartInfo("prusa-slicer", arguments) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            slicer.ErrorDataReceived += (sender, e) => { if (!string.IsNullOrWhiteSpace(e.Data)) error = e.Data; };
+            slicer.Exited += (sender, e) =>
+            {
+                if (slicer.ExitCode == 0 && File.Exists(gcode)) Composer.GcodeAutoLoadFileName = gcode;
+                else ShowStatus("Slicing failed: " + error);
+                slicer.Dispose();
+            };
+            ShowStatus("Slicing " + stl);
+            slicer.Start();
+            slicer.BeginOutputReadLine();
+            slicer.BeginErrorReadLine();
+        }
+
+        /// <summary>
+        /// Sends a job to the printer. Its answers to probes go back into the selected point
+        /// cloud, after the scan program, and the cloud is rebuilt from them.
+        /// </summary>
+        private void Print(string job)
+        {
+            lastJob = job;
+            List<string> answers = Printer.Run(job);
+            ShowStatus("Sent " + job.Split('\n').Length + " lines to the printer");
+            var cloud = Composer.GetSelectedActionObject() as PointCloudActionObject;
+            if (answers.Count == 0 || cloud == null) return;
+            foreach (string answer in answers)
+                cloud.GcodeEditor.AppendLine(answer, false);
+            cloud.RebuildPointCloudFromEditorText();
+            View.Redraw();
+        }
+
+        /// <summary>
+        /// Prints the whole project, written as one job file, when the printer has every head it
+        /// needs.
+        /// </summary>
+        private void PrintProject()
+        {
+            if (!Composer.CheckHeadsUsedRecursively()) return;
+            string file = Path.Combine(Constants.PRINT_PATH_FIRST, "Job.gcode");
+            Composer.CreateGcodeJobFile(file);
+            Print(File.ReadAllText(file));
+        }
+
+        /// <summary>
+        /// Converts a STEP file to the STL file with the FreeCAD command of the settings, running
+        /// the composer's conversion script.
+        /// </summary>
+        private bool ConvertStepToStl(string step, string stl)
+        {
+            Composer.WriteFreeCadScript(step, stl);
+            var start = new ProcessStartInfo(Composer.getFreeCADLocation(), "\"" + Composer.FreeCadScriptFileNameforConvertingStepFiles + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
+            using (Process converter = Process.Start(start))
+            {
+                ShowStatus(converter.StandardOutput.ReadToEnd());
+                converter.WaitForExit();
+            }
+            return File.Exists(stl);
         }
     }
 }

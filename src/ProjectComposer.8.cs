@@ -796,6 +796,26 @@ namespace Repetrel
 
             // The script is written to the same file name that was passed as the process argument,
             // so it must be fully written and closed before Start is called.
+            WriteFreeCadScript(inputfile, outputfile);
+
+            // The handler is attached before Start. Because EnableRaisingEvents is true, Exited
+            // fires on a thread-pool thread, which is why FileConversionExited marshals back with
+            // Invoke.
+            proccessFreeCadConverter.Exited += new EventHandler(FileConversionExited);
+            proccessFreeCadConverter.Start();
+
+            // This blocks the UI thread until the converter closes its standard output. Stdout is
+            // read to the end before the exit handler can run on a clean stream, which avoids a
+            // deadlock on a full pipe buffer.
+            RTBRawText.Text = proccessFreeCadConverter.StandardOutput.ReadToEnd();
+        }
+
+        /// <summary>
+        /// Writes the FreeCAD Python script that converts inputfile to the mesh outputfile into
+        /// FreeCadScriptFileNameforConvertingStepFiles, the file the converter is given to run.
+        /// </summary>
+        public void WriteFreeCadScript(string inputfile, string outputfile)
+        {
             StreamWriter sw = new StreamWriter(FreeCadScriptFileNameforConvertingStepFiles);   // write the python script
 
             sw.Write("import FreeCAD\n");
@@ -814,17 +834,6 @@ namespace Repetrel
             sw.Write("Mesh.export(obj, outFile)\n");
 
             sw.Close();
-
-            // The handler is attached before Start. Because EnableRaisingEvents is true, Exited
-            // fires on a thread-pool thread, which is why FileConversionExited marshals back with
-            // Invoke.
-            proccessFreeCadConverter.Exited += new EventHandler(FileConversionExited);
-            proccessFreeCadConverter.Start();
-
-            // This blocks the UI thread until the converter closes its standard output. Stdout is
-            // read to the end before the exit handler can run on a clean stream, which avoids a
-            // deadlock on a full pipe buffer.
-            RTBRawText.Text = proccessFreeCadConverter.StandardOutput.ReadToEnd();
         }
 
         private static string EscapePythonString(string value)
@@ -963,24 +972,24 @@ namespace Repetrel
         {
             // Auto-load is skipped while the save dialog of the STL-to-G-code conversion is open.
             if (this.Stl2GcodeconversionSaveFileDialogIsOpen) return;
-            // GcodeAutoLoadFileName is not cleared here, so the file is imported again on every
-            // tick until something else resets it. The name is passed on uppercased.
+            // The import clears GcodeAutoLoadFileName, so each file is imported once. The name is
+            // passed on as it is: on a case-sensitive file system an uppercased path names no file.
             if (GcodeAutoLoadFileName != "")
             {
                 if (GcodeAutoLoadFileName.ToUpper().EndsWith(".GCODE"))
                 {
-                    ImportStl2GcodeConversionGcodeFile(GcodeAutoLoadFileName.ToUpper());
+                    ImportStl2GcodeConversionGcodeFile(GcodeAutoLoadFileName);
                     if (PrintAfterSlice > 0)
                     {
                         // The flag is cleared before the job starts, so one slice triggers at most
-                        // one print even though the import repeats.
+                        // one print.
                         PrintAfterSlice = 0;
                         StartPrintJob.Invoke();
                     }
                 }
                 else if (GcodeAutoLoadFileName.ToUpper().EndsWith(".STL"))
                 {
-                    ImportStlOpenScadResultMesh(GcodeAutoLoadFileName.ToUpper());
+                    ImportStlOpenScadResultMesh(GcodeAutoLoadFileName);
                 }
             }
 

@@ -4,7 +4,7 @@
 set -u
 cd "$(dirname "$0")/.."
 need=""
-for p in mono-complete libgdiplus xvfb xauth libgl1-mesa-dri; do
+for p in mono-complete libgdiplus xvfb xauth libgl1-mesa-dri prusa-slicer; do
   dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"
 done
 if [ -n "$need" ]; then

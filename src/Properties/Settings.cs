@@ -60,12 +60,22 @@ namespace Repetrel.Properties
         }
 
         /// <summary>
-        /// The FreeCAD command that converts STEP files, found on the PATH unless a full path is set.
+        /// The FreeCAD command that converts STEP files: a full path, or a name found on the PATH
+        /// ("FreeCADCmd" for an installed FreeCAD). By default the stand-in beside the program.
         /// </summary>
         public string FreeCADPath
         {
-            get { return Get("FreeCADPath", "FreeCADCmd"); }
+            get { return Get("FreeCADPath", Path.Combine(Path.GetDirectoryName(typeof(Settings).Assembly.Location), "FreeCADCmd")); }
             set { values["FreeCADPath"] = value; }
+        }
+
+        /// <summary>
+        /// The folder that stands for the removable drive: "save to USB" dialogs open there.
+        /// </summary>
+        public string UsbFolder
+        {
+            get { return Get("UsbFolder", Path.Combine(Utils.Constants.InstallationPath, "USB")); }
+            set { values["UsbFolder"] = value; }
         }
 
         public void Save()
