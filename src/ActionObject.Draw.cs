@@ -233,19 +233,13 @@ namespace Repetrel
         public Bitmap MakeGrayscale(Bitmap original)
         {
             Bitmap grey = new Bitmap(original.Width, original.Height);
-            using (Graphics g = Graphics.FromImage(grey))
-            using (ImageAttributes attributes = new ImageAttributes())
-            {
-                attributes.SetColorMatrix(new ColorMatrix(new float[][]
+            for (int y = 0; y < original.Height; y++)
+                for (int x = 0; x < original.Width; x++)
                 {
-                    new float[] { .299f, .299f, .299f, 0, 0 },
-                    new float[] { .587f, .587f, .587f, 0, 0 },
-                    new float[] { .114f, .114f, .114f, 0, 0 },
-                    new float[] { 0, 0, 0, 1, 0 },
-                    new float[] { 0, 0, 0, 0, 1 }
-                }));
-                g.DrawImage(original, new Rectangle(0, 0, original.Width, original.Height), 0, 0, original.Width, original.Height, GraphicsUnit.Pixel, attributes);
-            }
+                    Color c = original.GetPixel(x, y);
+                    int luma = (int)Math.Round(.299 * c.R + .587 * c.G + .114 * c.B);
+                    grey.SetPixel(x, y, Color.FromArgb(c.A, luma, luma, luma));
+                }
             return grey;
         }
 

@@ -49,6 +49,9 @@ namespace Repetrel
             Composer.Dock = DockStyle.Fill;
             split.Panel1.Controls.Add(Composer);
             split.Panel2.Controls.Add(View);
+            // The pane under the view shows the bitmap object as it will be engraved.
+            Composer.BitMapRenderBox = new HyrelPrinterControls.ImagePane { Dock = DockStyle.Bottom, Height = 120 };
+            split.Panel2.Controls.Add(Composer.BitMapRenderBox);
             Controls.Add(split);
             var statusStrip = new StatusStrip();
             statusStrip.Items.Add(status);

@@ -85,6 +85,7 @@ namespace Repetrel
             resources.ApplyResources(this.NUDDPmm, "NUDDPmm");
             this.NUDDPmm.Name = "NUDDPmm";
             this.NUDDPmm.Minimum = 1;
+            this.NUDDPmm.Value = 10;
             this.NUDDPmm.ValueChanged += new System.EventHandler(this.LatheSettings_ValueChanged);
             //
             // button16
@@ -154,6 +155,7 @@ namespace Repetrel
             // Gamma in percent (100 leaves the image as it is), contrast from -100 to 100.
             this.NUDGamma.Minimum = 10;
             this.NUDGamma.Maximum = 300;
+            this.NUDGamma.Value = 100;
             this.NUDGamma.ValueChanged += new System.EventHandler(this.LatheSettings_ValueChanged);
             //
             // trackBarContrast
@@ -170,6 +172,7 @@ namespace Repetrel
             this.trackBarGamma.Name = "trackBarGamma";
             this.trackBarGamma.Minimum = 10;
             this.trackBarGamma.Maximum = 300;
+            this.trackBarGamma.Value = 100;
             this.trackBarGamma.ValueChanged += new System.EventHandler(this.LatheSettings_ValueChanged);
             //
             // labelGamaAdjust

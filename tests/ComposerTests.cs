@@ -13,64 +13,21 @@ namespace Repetrel.Tests
     /// </summary>
     public class ComposerTests
     {
-        internal static string Dir(string name)
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "composer-tests", name);
-            if (Directory.Exists(dir)) Directory.Delete(dir, true);
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
-        internal static void WithComposer(Action<ProjectComposer> body)
-        {
-            Ui.Run(() =>
-            {
-                using (var main = new MainForm())
-                {
-                    main.Show();
-                    Application.DoEvents();
-                    body(main.Composer);
-                }
-            });
-        }
+        internal static void WithComposer(Action<ProjectComposer> body) => HostTests.WithMainWindow(main => body(main.Composer));
 
         static ActionObjectTreeNode[] Objects(ProjectComposer composer) =>
             composer.treeViewActionObjects.Nodes[0].Nodes.Cast<ActionObjectTreeNode>().ToArray();
 
-        static void WriteCubeStl(string file, float x0, float size)
-        {
-            float x1 = x0 + size;
-            float[][] c =
-            {
-                new[] { x0, 0, 0 }, new[] { x1, 0, 0 }, new[] { x1, size, 0 }, new[] { x0, size, 0 },
-                new[] { x0, 0, size }, new[] { x1, 0, size }, new[] { x1, size, size }, new[] { x0, size, size },
-            };
-            int[][] faces =
-            {
-                new[] { 0, 2, 1 }, new[] { 0, 3, 2 }, new[] { 4, 5, 6 }, new[] { 4, 6, 7 },
-                new[] { 0, 1, 5 }, new[] { 0, 5, 4 }, new[] { 1, 2, 6 }, new[] { 1, 6, 5 },
-                new[] { 2, 3, 7 }, new[] { 2, 7, 6 }, new[] { 3, 0, 4 }, new[] { 3, 4, 7 },
-            };
-            var w = new StringWriter(System.Globalization.CultureInfo.InvariantCulture);
-            w.WriteLine("solid cube");
-            foreach (var f in faces)
-            {
-                w.WriteLine(" facet normal 0 0 0");
-                w.WriteLine("  outer loop");
-                foreach (int i in f) w.WriteLine(FormattableString.Invariant($"   vertex {c[i][0]} {c[i][1]} {c[i][2]}"));
-                w.WriteLine("  endloop");
-                w.WriteLine(" endfacet");
-            }
-            w.WriteLine("endsolid cube");
-            File.WriteAllText(file, w.ToString());
-        }
+        // Boolean results are added beside the project's root node.
+        static ActionObjectTreeNode[] Results(ProjectComposer composer) =>
+            composer.treeViewActionObjects.Nodes.Cast<ActionObjectTreeNode>().Skip(1).ToArray();
 
         [Fact]
         public void GcodeAndDxfOpenIntoTheTreeAndTheProjectPrintFileHoldsBoth()
         {
             WithComposer(composer =>
             {
-                string dir = Dir("project");
+                string dir = HostTests.Dir("project");
                 string gcode = Path.Combine(dir, "part.gcode");
                 File.WriteAllText(gcode, "G0 X0 Y0\nG1 X10 Y0 F600\nG1 X10 Y10\n");
                 var doc = new DxfDocument();
@@ -81,7 +38,7 @@ namespace Repetrel.Tests
                 composer.openGCodeandAdd2Treeview(gcode, 0, 0, 0);
                 composer.openDXFandAdd2Treeview(dxf);
                 var nodes = Objects(composer);
-                Assert.Equal(new[] { ActionType.Gcode, ActionType.DXFFile }, nodes.Select(n => n.ACTIONOBJECT.actionType));
+                Assert.Equal(new[] { ActionType.Gcode, ActionType.DXFFile }, nodes.Select(n => n.ACTIONOBJECT.actionType).ToArray());
                 ((DXFActionObject)nodes[1].ACTIONOBJECT).GenerateGCode();
 
                 string job = Path.Combine(dir, "job.gcode");
@@ -99,7 +56,7 @@ namespace Repetrel.Tests
         {
             WithComposer(composer =>
             {
-                string gcode = Path.Combine(Dir("undo"), "part.gcode");
+                string gcode = Path.Combine(HostTests.Dir("undo"), "part.gcode");
                 File.WriteAllText(gcode, "G1 X10 Y10 F600\n");
                 composer.openGCodeandAdd2Treeview(gcode, 0, 0, 0);
                 var node = Objects(composer)[0];
@@ -141,32 +98,32 @@ namespace Repetrel.Tests
         {
             WithComposer(composer =>
             {
-                string dir = Dir("boolean");
+                string dir = HostTests.Dir("boolean");
                 string a = Path.Combine(dir, "a.stl"), b = Path.Combine(dir, "b.stl");
-                WriteCubeStl(a, 0, 10);
-                WriteCubeStl(b, 5, 10);
+                HostTests.Cube(a, 0, 0);
+                HostTests.Cube(b, 0, 0);
                 composer.openSTLandAdd2Treeview(a);
                 composer.openSTLandAdd2Treeview(b);
                 var first = (STLActionObject)Objects(composer)[0].ACTIONOBJECT;
                 var second = (STLActionObject)Objects(composer)[1].ACTIONOBJECT;
-                second.xOffset = first.xOffset + 5;
+                second.xOffset = first.xOffset + 10;
                 second.yOffset = first.yOffset;
                 second.zOffset = first.zOffset;
 
                 var menu = composer.treeViewActionObjects.ContextMenuStrip.Items;
                 menu["unionToolStripMenuItem"].PerformClick();
-                var union = (STLActionObject)Objects(composer).Last().ACTIONOBJECT;
+                var union = (STLActionObject)Results(composer).Last().ACTIONOBJECT;
                 Assert.Equal("Result UNION ", union.TEXT);
                 float Width(STLActionObject s) =>
                     s.stlTriangleList.SelectMany(t => new[] { t.p1.X, t.p2.X, t.p3.X }).Max()
                     - s.stlTriangleList.SelectMany(t => new[] { t.p1.X, t.p2.X, t.p3.X }).Min();
-                Assert.Equal(15, Width(union), 2);
+                Assert.Equal(30, Width(union), 2);
 
                 union.SUPPRESSED = true;
                 menu["subtractToolStripMenuItem"].PerformClick();
-                var difference = (STLActionObject)Objects(composer).Last().ACTIONOBJECT;
+                var difference = (STLActionObject)Results(composer).Last().ACTIONOBJECT;
                 Assert.Equal("Result Difference", difference.TEXT);
-                Assert.Equal(5, Width(difference), 2);
+                Assert.Equal(10, Width(difference), 2);
             });
         }
     }

@@ -60,5 +60,30 @@ namespace Repetrel.Tests
                 form.Close();
             });
         }
+        [Fact]
+        public void FindReplacePanelReplacesInTheVisibleEditor()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                string file = System.IO.Path.Combine(HostTests.Dir("find"), "part.gcode");
+                System.IO.File.WriteAllText(file, "G1 X10 Y0\nG1 X10 Y10\n");
+                composer.openGCodeandAdd2Treeview(file, 0, 0, 0);
+                var page = (TabPage)composer.Controls.Find("TPGcode", true).Single();
+                ((TabControl)page.Parent).SelectedTab = page;
+                GcodeEditor ed = composer.getVisibleFCTB();
+                Assert.Same(composer.WORKINGACTIONOBJECT.GcodeEditor, ed);
+
+                ed.ProcessFindReplace();
+                Control panel = composer.Controls.Find("panelFindReplace", true).Single();
+                Assert.True(panel.Visible);
+                Control Find(string name) => panel.Controls.Find(name, true).Single();
+                Find("FindTextBox").Text = "X10";
+                Find("ReplaceTextBox").Text = "X20";
+                var messages = Ui.DismissingMessages(((Button)Find("btnReplaceAll")).PerformClick);
+                Assert.Equal("G1 X20 Y0", ed.GetLineText(0));
+                Assert.Equal("G1 X20 Y10", ed.GetLineText(1));
+                Assert.Contains("2 lines have been replaced", Assert.Single(messages));
+            });
+        }
     }
 }

@@ -17,7 +17,7 @@ namespace Repetrel.Tests
     /// </summary>
     public class HostTests
     {
-        static string Dir(string name)
+        internal static string Dir(string name)
         {
             string dir = Path.Combine(Path.GetTempPath(), "composer-tests", name);
             if (Directory.Exists(dir)) Directory.Delete(dir, true);
@@ -25,7 +25,7 @@ namespace Repetrel.Tests
             return dir;
         }
 
-        static void WithMainWindow(Action<MainForm> body)
+        internal static void WithMainWindow(Action<MainForm> body)
         {
             Ui.Run(() =>
             {
@@ -51,7 +51,7 @@ namespace Repetrel.Tests
         }
 
         // A 20 mm cube with its lower corner at (x, y, 0), as ASCII STL.
-        static string Cube(string file, float x, float y)
+        internal static string Cube(string file, float x, float y)
         {
             var corners = Enumerable.Range(0, 8).Select(i => new[] { x + 20 * (i & 1), y + 20 * (i >> 1 & 1), 20 * (i >> 2) }).ToArray();
             int[] faces = { 0, 2, 1, 1, 2, 3, 4, 5, 6, 5, 7, 6, 0, 1, 4, 1, 5, 4, 2, 6, 3, 3, 6, 7, 0, 4, 2, 2, 4, 6, 1, 3, 5, 3, 7, 5 };

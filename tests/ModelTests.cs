@@ -13,14 +13,6 @@ namespace Repetrel.Tests
 {
     public class ModelTests
     {
-        static string Dir(string name)
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "composer-tests", name);
-            if (Directory.Exists(dir)) Directory.Delete(dir, true);
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
         // A tetrahedron with bounds (0,0,0)-(10,20,30).
         static readonly Vector3[][] Tetra =
         {
@@ -58,7 +50,7 @@ namespace Repetrel.Tests
         {
             Ui.Run(() =>
             {
-                string dir = Dir("stl"), outDir = Dir("stl-out");
+                string dir = HostTests.Dir("stl"), outDir = HostTests.Dir("stl-out");
                 var ascii = new StringBuilder("solid tetra\n");
                 // The last facet has two equal corners: it is read, but not written out.
                 foreach (var f in Tetra.Concat(new[] { new[] { new Vector3(1, 1, 1), new Vector3(1, 1, 1), new Vector3(2, 1, 1) } }))
@@ -98,7 +90,7 @@ namespace Repetrel.Tests
         {
             Ui.Run(() =>
             {
-                string file = Path.Combine(Dir("stl-solid"), "s.stl");
+                string file = Path.Combine(HostTests.Dir("stl-solid"), "s.stl");
                 WriteBinaryStl(file, "solid part exported as binary");
                 var stl = OpenStl(file);
                 Assert.Equal(4, stl.stlTriangleList.Count);
@@ -111,7 +103,7 @@ namespace Repetrel.Tests
         {
             Ui.Run(() =>
             {
-                string file = Path.Combine(Dir("stl-bed"), "c.stl");
+                string file = Path.Combine(HostTests.Dir("stl-bed"), "c.stl");
                 WriteBinaryStl(file, "part");
                 var stl = OpenStl(file);
                 stl.zOffset = -40;
@@ -131,7 +123,7 @@ namespace Repetrel.Tests
         {
             Ui.Run(() =>
             {
-                string file = Path.Combine(Dir("ply"), "m.ply");
+                string file = Path.Combine(HostTests.Dir("ply"), "m.ply");
                 File.WriteAllText(file, "ply\nformat ascii 1.0\ncomment square and a roof\nelement vertex 5\n" +
                     "property float x\nproperty float y\nproperty float z\nelement face 2\n" +
                     "property list uchar int vertex_indices\nend_header\n" +
@@ -150,7 +142,7 @@ namespace Repetrel.Tests
         {
             Ui.Run(() =>
             {
-                string file = Path.Combine(Dir("ply-bin"), "b.ply");
+                string file = Path.Combine(HostTests.Dir("ply-bin"), "b.ply");
                 using (var w = new BinaryWriter(File.Create(file)))
                 {
                     w.Write(Encoding.ASCII.GetBytes("ply\r\nformat binary_little_endian 1.0\r\nelement vertex 3\r\n" +
@@ -174,7 +166,7 @@ namespace Repetrel.Tests
         {
             Ui.Run(() =>
             {
-                string file = Path.Combine(Dir("cnc"), "part.cnc");
+                string file = Path.Combine(HostTests.Dir("cnc"), "part.cnc");
                 File.WriteAllText(file, "N10 G21 G90\r\nN20 G0 Z5\r\nN30 M6 T1 (DRILL 3MM)\r\nN40 G81 X10 Y10 Z-2\r\n" +
                     "N50 M6 T12 (END MILL)\r\nN60 G1 X20 Y0 F300\r\nN70 M30\r\n");
                 var cnc = new CNCActionObject { FULLFILENAME = file, TEXT = "part.cnc", RTBGCodeEditor = new FastColoredTextBox() };
@@ -193,7 +185,7 @@ namespace Repetrel.Tests
         {
             Ui.Run(() =>
             {
-                string file = Path.Combine(Dir("pcd"), "bed.pcd");
+                string file = Path.Combine(HostTests.Dir("pcd"), "bed.pcd");
                 var lines = new List<string>();
                 for (int y = 0; y <= 20; y += 10)
                     for (int x = 0; x <= 20; x += 10)
@@ -236,7 +228,7 @@ namespace Repetrel.Tests
         {
             Ui.Run(() =>
             {
-                string file = Path.Combine(Dir("pnp"), "board.csv");
+                string file = Path.Combine(HostTests.Dir("pnp"), "board.csv");
                 File.WriteAllText(file, "Ref_Des,Enabled,Loc_X,Loc_Y,Side,Rot,Value,Part#,Package,Descripion\r\n" +
                     "R1,True,10.5,20,Top,90,10k,RC0805,0805,\"Resistor, 1%\"\r\nC2,False,30,40.25,Top,0,100n,CC0603,0603,Cap\r\n");
                 var pnp = new PickPlaceActionObject { FULLFILENAME = file, PickPlaceType = PICKPLACETYPE.PCB_CENTERS };
@@ -255,7 +247,7 @@ namespace Repetrel.Tests
         {
             Ui.Run(() =>
             {
-                string file = Path.Combine(Dir("sms"), "note.smstxt");
+                string file = Path.Combine(HostTests.Dir("sms"), "note.smstxt");
                 var sms = new SMSActionObject { TEXT = "Print done", SMSNumber = "+15551234", PRERECIPEFORGCODE = "header.rcp" };
                 sms.FONT = new System.Drawing.Font(System.Drawing.FontFamily.GenericSerif, 24);
                 SMSActionObject.WriteFileToXML(file, sms);
@@ -305,7 +297,7 @@ namespace Repetrel.Tests
                 line.Move(v(0, 5));
                 ellipse.Zoom(new ZalnotraVertex3(2, 2, 1));
 
-                string path = Path.Combine(Dir("zalnotra"), "drawing.zal");
+                string path = Path.Combine(HostTests.Dir("zalnotra"), "drawing.zal");
                 Assert.True(doc.Save(path));
                 var back = new ZalnotraDocModel();
                 Assert.True(back.Open(path));
@@ -353,16 +345,19 @@ namespace Repetrel.Tests
             {
                 var black = System.Drawing.Color.Black;
                 var white = System.Drawing.Color.White;
-                string png = WriteImage(Path.Combine(Dir("bitmap"), "label.png"), (x, y) => y < 2 && x < 4 ? black : white, 8, 4);
+                string png = WriteImage(Path.Combine(HostTests.Dir("bitmap"), "label.png"), (x, y) => y < 2 && x < 75 ? black : white, 100, 4);
                 composer.openBitMapandAdd2Treeview(png);
-                var node = composer.treeViewActionObjects.Nodes[0].Nodes.Cast<ActionObjectTreeNode>().Last();
+                var node = composer.treeViewActionObjects.Nodes.Cast<ActionObjectTreeNode>().Last();
                 var bitmap = Assert.IsType<BitmapActionObject>(node.ACTIONOBJECT);
                 composer.ProcessActionObjectTreeNode(node);
 
                 string gcode = bitmap.GcodeEditor.Text;
                 var rows = System.Text.RegularExpressions.Regex.Matches(gcode, @"^\$(.*)~$", System.Text.RegularExpressions.RegexOptions.Multiline)
                     .Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value).ToList();
-                Assert.Equal(new[] { "<<<<{{{{", "<<<<{{{{", "{{{{{{{{", "{{{{{{{{" }, rows);
+                // The capture pans 50 pixels into the image by default.
+                string top = new string('<', 25) + new string('{', 25) + new string('<', 50);
+                string bottom = new string('{', 50) + new string('<', 50);
+                Assert.Equal(new[] { top, top, bottom, bottom }, rows);
                 Assert.Contains(";x_dpmm:           " + (1 / bitmap.PixelPitchXinMM), gcode);
                 Assert.Contains("M624 X100 Y100", gcode);
             });
@@ -373,7 +368,7 @@ namespace Repetrel.Tests
         {
             ComposerTests.WithComposer(composer =>
             {
-                string png = WriteImage(Path.Combine(Dir("hybmp"), "photo.png"), (x, y) => System.Drawing.Color.FromArgb(200, 100, 50), 2, 2);
+                string png = WriteImage(Path.Combine(HostTests.Dir("hybmp"), "photo.png"), (x, y) => System.Drawing.Color.FromArgb(200, 100, 50), 2, 2);
                 composer.openHyBMPandAdd2Treeview(png);
                 var node = composer.treeViewActionObjects.Nodes[0].Nodes.Cast<ActionObjectTreeNode>().Last();
                 var photo = Assert.IsType<HyBitmapActionObject>(node.ACTIONOBJECT);

@@ -199,7 +199,7 @@ namespace Repetrel.Tests
         {
             ComposerTests.WithComposer(composer =>
             {
-                string dir = ComposerTests.Dir("drill");
+                string dir = HostTests.Dir("drill");
                 string drl = Path.Combine(dir, "board.drl"), header = Path.Combine(dir, "header.rcp");
                 File.WriteAllText(drl, "M48\nMETRIC\nT01C1.0\nT02C2.5\n%\nT01\nX1000Y2000\nX3000Y2000\nT02\nX5000Y5000\nM30\n");
                 File.WriteAllText(header, "G21 ;header recipe\n");

@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 
@@ -18,6 +21,27 @@ namespace Repetrel.Tests
             var thread = new Thread(() => { foreach (Action a in work.GetConsumingEnumerable()) a(); }) { IsBackground = true };
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
+        }
+
+        /// <summary>
+        /// Runs body on the UI thread already running tests, closing each message box the program
+        /// shows meanwhile, as its button would; returns the messages' texts.
+        /// </summary>
+        public static List<string> DismissingMessages(Action body)
+        {
+            var texts = new List<string>();
+            EventHandler close = (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    texts.Add((string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(box));
+                    box.Close();
+                }
+            };
+            Application.Idle += close;
+            try { body(); }
+            finally { Application.Idle -= close; }
+            return texts;
         }
 
         public static void Run(Action body)
