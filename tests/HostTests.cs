@@ -39,7 +39,7 @@ namespace Repetrel.Tests
             });
         }
 
-        static void PumpUntil(Func<bool> done)
+        internal static void PumpUntil(Func<bool> done)
         {
             for (DateTime end = DateTime.Now.AddSeconds(60); !done() && DateTime.Now < end; Thread.Sleep(10))
                 Application.DoEvents();

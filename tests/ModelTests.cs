@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -386,6 +387,78 @@ namespace Repetrel.Tests
                 Assert.Equal(Math.Round(255 * ((Math.Sqrt(grey.R / 255.0) - 0.5) * 1.5 + 0.5)), photo.workingBitMap.GetPixel(1, 1).R, 0);
                 ((NumericUpDown)composer.Controls.Find("NUDDPmm", true).Single()).Value = 20;
                 Assert.Equal(20, photo.DPmm);
+            });
+        }
+        [Fact]
+        public void TextDialogWritesHytxtThatOpensWithTheSameValues()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                string font = System.ComponentModel.TypeDescriptor.GetConverter(typeof(System.Drawing.Font)).ConvertToString(new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 20));
+                EventHandler fill = null;
+                fill = (sender, e) =>
+                {
+                    var dialog = Application.OpenForms.OfType<FormHyTxtObjectParam>().FirstOrDefault();
+                    if (dialog == null) return;
+                    Application.Idle -= fill;
+                    Control Find(string name) => dialog.Controls.Find(name, true).Single();
+                    Find("txtPhrase").Text = "Serial";
+                    Find("txtFont").Text = font;
+                    ((RadioButton)Find("rdSerial")).Checked = true;
+                    ((NumericUpDown)Find("NUDSerialNumber")).Value = 42;
+                    ((NumericUpDown)Find("NUDLineWidth")).Value = 3;
+                    ((NumericUpDown)Find("NUDLineSpace")).Value = 2.5m;
+                    ((ComboBox)Find("CBType")).SelectedIndex = 2;
+                    ((Button)Find("btnCreate")).PerformClick();
+                };
+                Application.Idle += fill;
+                composer.CreateNewHyTxtObject();
+
+                var text = Assert.IsType<FontActionObject>(composer.treeViewActionObjects.Nodes[0].Nodes.Cast<ActionObjectTreeNode>().Last().ACTIONOBJECT);
+                Assert.EndsWith("Serial.hytxt", text.FULLFILENAME);
+                Assert.Equal("Serial", text.TEXT);
+                Assert.Equal(font, text.FontString);
+                Assert.Equal(FontFunctionType.Serial, text.FontFunctionIndex);
+                Assert.True(text.ISSERIALNUMBER);
+                Assert.Equal(42, text.SERIALNUMBER);
+                Assert.Equal(3, text.LINENUM);
+                Assert.Equal(2.5f, text.LINESPACE);
+                Assert.Equal(ProfileOptionType.Outset, text.ProfileOptionType);
+            });
+        }
+        [Fact]
+        public void ProjectTreeIsSavedAndRebuiltWithTheSameObjects()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                string dir = HostTests.Dir("tree");
+                string gcode = Path.Combine(dir, "part.gcode"), drl = Path.Combine(dir, "board.drl");
+                File.WriteAllText(gcode, "G1 X10 Y10 F600\n");
+                File.WriteAllText(drl, "M48\nMETRIC\nT01C1.0\n%\nT01\nX1000Y2000\nM30\n");
+                composer.openGCodeandAdd2Treeview(gcode, 10, 20, 0);
+                composer.openDRLandAdd2Treeview(drl);
+                var saved = composer.treeViewActionObjects.Nodes[0].Nodes;
+                var collection = SerializableTreeCollection.convertTreeNodeCollection(saved, "Job.hyproj");
+                SerializableTreeCollection.CopyFilesToProjectDirectory(collection, "Job");
+                string project = Path.Combine(dir, "Job.hyproj");
+                var format = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                using (var stream = File.Create(project)) format.Serialize(stream, collection);
+                File.Delete(gcode);
+                File.Delete(drl);
+
+                SerializableTreeCollection back;
+                using (var stream = File.OpenRead(project)) back = (SerializableTreeCollection)format.Deserialize(stream);
+                var rebuilt = back.getTreeViewFromSerializableTreeCollection().Nodes.Cast<ActionObjectTreeNode>().Select(n => n.ACTIONOBJECT).ToArray();
+                composer.DeleteAllObjects();
+                foreach (var o in rebuilt) composer.openFromActionObject(o);
+
+                var objects = saved.Cast<ActionObjectTreeNode>().Select(n => n.ACTIONOBJECT).ToArray();
+                Assert.Equal(new[] { ActionType.Gcode, ActionType.DrillFile }, objects.Select(o => o.actionType).ToArray());
+                Assert.Equal(new[] { "part.gcode", "board.drl" }, objects.Select(o => Path.GetFileName(o.FULLFILENAME)));
+                Assert.Equal(10, objects[0].xOffset);
+                Assert.Equal(20, objects[0].yOffset);
+                Assert.Contains("G1 X10 Y10", objects[0].GcodeEditor.Text);
+                Assert.Equal(new PointF(10, 20), ((DrillActionObject)objects[1]).toolList.Single().drillCenters.Single());
             });
         }
     }

@@ -195,6 +195,33 @@ namespace Repetrel.Tests
         }
 
         [Fact]
+        public void HpglPlotOpensAndGeneratesGcodeOfItsPenDownMoves()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                string dir = HostTests.Dir("hpgl");
+                string plt = Path.Combine(dir, "plot.plt"), header = Path.Combine(dir, "header.rcp");
+                File.WriteAllText(plt, "IN;SP1;PU0,0;PD3937,0,3937,3937;PU7874,0;");
+                File.WriteAllText(header, "G21 ;header recipe\n");
+                composer.openPlotandAdd2Treeview(plt);
+                var node = composer.treeViewActionObjects.Nodes.Cast<ActionObjectTreeNode>().Last();
+                var plot = Assert.IsType<HPGLActionObject>(node.ACTIONOBJECT);
+                Assert.Equal(2, plot.Moves3D.Count);
+                // The view draws the plot, which places its moves on the bed.
+                HostTests.PumpUntil(() => plot.moves.Length > 0);
+                plot.PRERECIPEFORGCODE = header;
+                composer.ProcessActionObjectTreeNode(node);
+
+                string gcode = plot.GcodeEditor.Text;
+                Assert.Contains("G21 ;header recipe", gcode);
+                var feeds = FeedPoints(gcode);
+                Assert.Equal(new[] { 100f, 100f }, feeds.Select(p => p.X));
+                Assert.Equal(new[] { 0f, 100f }, feeds.Select(p => p.Y));
+                Assert.DoesNotContain("X200", gcode);
+            });
+        }
+
+        [Fact]
         public void ExcellonFileOpensIntoHolesAndGivesDrillPeckAndBoreGcode()
         {
             ComposerTests.WithComposer(composer =>
