@@ -77,6 +77,37 @@ namespace Repetrel
             Composer.RequestEnabledCDll = () => false;
             Composer.LocateFirstJumpDrive = () => Directory.CreateDirectory(Settings.Default.UsbFolder).FullName;
             StepActionObject.ConvertToStl = ConvertStepToStl;
+            // The printer turns on its extruders' heaters and answers with the first one's tool
+            // number, or nothing when it has no extruder.
+            Composer.TurnOnAllExtruderHeaters = () => Printer.InstalledHeads().Where(head => head.Value.StartsWith("Extruder")).Select(head => head.Key.ToString()).FirstOrDefault() ?? "";
+            Composer.OpenandLoadProject = OpenProject;
+            // The recipes are edited in prusa-slicer, on the folders the slicer panel reads.
+            Composer.OpenPrusaRecipies = () => Process.Start("prusa-slicer", "--datadir \"" + Constants.SLICER_CONFIG_PATH + "\"");
+            // No PDF viewer and no pick-and-place machine are here: their files are named in the
+            // status line.
+            Composer.loadPDFFile = file => ShowStatus("No PDF viewer here for " + file);
+            Composer.setPnpPcbCenterFileName = file => ShowStatus("PCB centres: " + file);
+            Composer.SetPnpSourceFileName = file => ShowStatus("Part sources: " + file);
+            Composer.writeDataTablepcbcentersToFile = file => ShowStatus("PCB centres to write: " + file);
+        }
+
+        /// <summary>
+        /// Opens a project file (.hyproj): a SerializableTreeCollection in binary form whose
+        /// objects' files lie in the project's folder. Its objects are added to the tree.
+        /// </summary>
+        private void OpenProject(string file)
+        {
+            if (file == "")
+            {
+                using (var dialog = new OpenFileDialog { Filter = "Projects (*.hyproj)|*.hyproj", InitialDirectory = Constants.PRINT_PATH_PROJECTDEFAULTFOLDERPATH })
+                    if (dialog.ShowDialog() != DialogResult.OK) return;
+                    else file = dialog.FileName;
+            }
+            SerializableTreeCollection project;
+            using (FileStream stream = File.OpenRead(file))
+                project = (SerializableTreeCollection)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(stream);
+            foreach (ActionObjectTreeNode node in project.getTreeViewFromSerializableTreeCollection().Nodes)
+                Composer.openFromActionObject(node.ACTIONOBJECT);
         }
 
         private void ShowStatus(string message)

@@ -446,11 +446,8 @@ namespace Repetrel.Tests
                 File.Delete(gcode);
                 File.Delete(drl);
 
-                SerializableTreeCollection back;
-                using (var stream = File.OpenRead(project)) back = (SerializableTreeCollection)format.Deserialize(stream);
-                var rebuilt = back.getTreeViewFromSerializableTreeCollection().Nodes.Cast<ActionObjectTreeNode>().Select(n => n.ACTIONOBJECT).ToArray();
                 composer.DeleteAllObjects();
-                foreach (var o in rebuilt) composer.openFromActionObject(o);
+                composer.OpenandSaveRecent(project);
 
                 var objects = saved.Cast<ActionObjectTreeNode>().Select(n => n.ACTIONOBJECT).ToArray();
                 Assert.Equal(new[] { ActionType.Gcode, ActionType.DrillFile }, objects.Select(o => o.actionType).ToArray());
