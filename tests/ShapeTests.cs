@@ -173,6 +173,25 @@ namespace Repetrel.Tests
             });
         }
         [Fact]
+        public void ElementsAreOrderedNearestFirstAndTurnedToStartAtTheNearEnd()
+        {
+            Ui.Run(() =>
+            {
+                var doc = new DxfDocument();
+                doc.AddEntity(new Line(new Vector2(0, 0), new Vector2(10, 0)));
+                doc.AddEntity(new Line(new Vector2(100, 0), new Vector2(110, 0)));
+                doc.AddEntity(new Line(new Vector2(20, 0), new Vector2(12, 0)));
+                string path = TempFile("order.dxf");
+                doc.Save(path);
+                var dxf = new DXFActionObject();
+                Assert.True(dxf.LoadFile(path));
+                dxf.SortElementsByNearestneighbor();
+                Assert.Equal(new[] { 0f, 12f, 100f }, dxf.SortedShapesList.Select(e => e.StartPoint.X));
+                Assert.Equal(new[] { 10f, 20f, 110f }, dxf.SortedShapesList.Select(e => e.EndPoint.X));
+            });
+        }
+
+        [Fact]
         public void DxfHoleGivesBorePeckAndTapCycles()
         {
             Ui.Run(() =>
