@@ -60,6 +60,7 @@ namespace Repetrel.Tests
                 form.Close();
             });
         }
+
         [Fact]
         public void FindReplacePanelReplacesInTheVisibleEditor()
         {

@@ -389,6 +389,7 @@ namespace Repetrel.Tests
                 Assert.Equal(20, photo.DPmm);
             });
         }
+
         [Fact]
         public void TextDialogWritesHytxtThatOpensWithTheSameValues()
         {
@@ -426,6 +427,7 @@ namespace Repetrel.Tests
                 Assert.Equal(ProfileOptionType.Outset, text.ProfileOptionType);
             });
         }
+
         [Fact]
         public void ProjectTreeIsSavedAndRebuiltWithTheSameObjects()
         {

@@ -172,6 +172,7 @@ namespace Repetrel.Tests
                 Assert.All(bulge.Moves3D, m => Assert.InRange(System.Math.Sqrt((m.end.X - 5) * (m.end.X - 5) + (m.end.Y - 20) * (m.end.Y - 20)), 4.95, 5.05));
             });
         }
+
         [Fact]
         public void ElementsAreOrderedNearestFirstAndTurnedToStartAtTheNearEnd()
         {
