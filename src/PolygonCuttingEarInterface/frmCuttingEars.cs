@@ -91,7 +91,7 @@ namespace PolygonCuttingEarInterface
         {
             List<PointF[]> result = new List<PointF[]>();
             List<PointF> corners = new List<PointF>(polygon);
-            if (SignedArea(corners) < 0) corners.Reverse();
+            if (Repetrel.ActionObject.SignedArea(corners) < 0) corners.Reverse();
 
             while (corners.Count > 3)
             {
@@ -127,17 +127,6 @@ namespace PolygonCuttingEarInterface
             if (corners.Count == 3 && Cross(corners[0], corners[1], corners[2]) != 0)
                 result.Add(corners.ToArray());
             return result;
-        }
-
-        private static double SignedArea(List<PointF> polygon)
-        {
-            double area = 0;
-            for (int i = 0; i < polygon.Count; i++)
-            {
-                PointF a = polygon[i], b = polygon[(i + 1) % polygon.Count];
-                area += (double)a.X * b.Y - (double)b.X * a.Y;
-            }
-            return area / 2;
         }
 
         /// <summary>

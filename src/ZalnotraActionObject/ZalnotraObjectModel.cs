@@ -43,6 +43,36 @@ namespace Repetrel.ZalnotraActionObject
         }
 
         /// <summary>
+        /// Rebuilds the outline from new shape parameters and places the object on it.
+        /// </summary>
+        protected void rebuildVertexs()
+        {
+            resampleVertexs();
+            normalizeVertexs();
+            SetActionMatrix();
+            transMatrix();
+        }
+
+        /// <summary>
+        /// Sets the outline to the arc ZalnotraRecord.Arc samples from start to end (degrees),
+        /// shifted by m_offset. A closed outline leaves out the last point, the first again, and
+        /// marks the one before it CLOSE, which draws that edge.
+        /// </summary>
+        protected void setArcVertexs(Vector3 center, Vector3 axis, float minor, float start, float end, bool closed)
+        {
+            m_vetexOrg.Clear();
+            m_vetexType.Clear();
+            List<Vector3> points = ZalnotraRecord.Arc(center + m_offset, axis, minor, start, end);
+            if (closed) points.RemoveAt(points.Count - 1);
+            for (int i = 0; i < points.Count; i++)
+            {
+                m_vetexOrg.Add(points[i]);
+                m_vetexType.Add(i == 0 ? ZALNOTRA_VERTEX_TYPE.VERTEX_START
+                    : closed && i == points.Count - 1 ? ZALNOTRA_VERTEX_TYPE.VERTEX_CLOSE : ZALNOTRA_VERTEX_TYPE.VERTEX_NORMAL);
+            }
+        }
+
+        /// <summary>
         /// Takes the centre of the outline as the object's own centre and places the object
         /// there, so that the placement starts out changing nothing.
         /// </summary>

@@ -61,10 +61,7 @@ namespace Repetrel.ZalnotraActionObject
         public void setParam(ZalnotraVertex3 position)
         {
             m_position = position;
-            resampleVertexs();
-            normalizeVertexs();
-            SetActionMatrix();
-            transMatrix();
+            rebuildVertexs();
         }
 
         public override void resampleVertexs()
@@ -116,10 +113,7 @@ namespace Repetrel.ZalnotraActionObject
         {
             m_start = start;
             m_end = end;
-            resampleVertexs();
-            normalizeVertexs();
-            SetActionMatrix();
-            transMatrix();
+            rebuildVertexs();
         }
 
         public override void resampleVertexs()
@@ -187,10 +181,7 @@ namespace Repetrel.ZalnotraActionObject
             m_controlVertexs = control;
             m_isClosed = closed;
             m_scale = scale;
-            resampleVertexs();
-            normalizeVertexs();
-            SetActionMatrix();
-            transMatrix();
+            rebuildVertexs();
         }
 
         public override void resampleVertexs()
@@ -291,24 +282,12 @@ namespace Repetrel.ZalnotraActionObject
         {
             m_center = center;
             m_radius = radius;
-            resampleVertexs();
-            normalizeVertexs();
-            SetActionMatrix();
-            transMatrix();
+            rebuildVertexs();
         }
 
         public override void resampleVertexs()
         {
-            m_vetexOrg.Clear();
-            m_vetexType.Clear();
-            List<Vector3> points = ZalnotraRecord.Arc(m_center.ToVector3() + m_offset, new Vector3(m_radius, 0, 0), 1, 0, 360);
-            // The last point is the first again; the CLOSE mark draws that edge.
-            points.RemoveAt(points.Count - 1);
-            for (int i = 0; i < points.Count; i++)
-            {
-                m_vetexOrg.Add(points[i]);
-                m_vetexType.Add(i == 0 ? ZALNOTRA_VERTEX_TYPE.VERTEX_START : i == points.Count - 1 ? ZALNOTRA_VERTEX_TYPE.VERTEX_CLOSE : ZALNOTRA_VERTEX_TYPE.VERTEX_NORMAL);
-            }
+            setArcVertexs(m_center.ToVector3(), new Vector3(m_radius, 0, 0), 1, 0, 360, true);
         }
 
         public override bool Save(BinaryWriter writer)
@@ -373,24 +352,14 @@ namespace Repetrel.ZalnotraActionObject
             m_radius = radius;
             m_startAngle = startAngle;
             m_endAngle = endAngle;
-            resampleVertexs();
-            normalizeVertexs();
-            SetActionMatrix();
-            transMatrix();
+            rebuildVertexs();
         }
 
         public override void resampleVertexs()
         {
-            m_vetexOrg.Clear();
-            m_vetexType.Clear();
             float end = m_endAngle;
             while (end <= m_startAngle) end += 360;
-            List<Vector3> points = ZalnotraRecord.Arc(m_center.ToVector3() + m_offset, new Vector3(m_radius, 0, 0), 1, m_startAngle, end);
-            for (int i = 0; i < points.Count; i++)
-            {
-                m_vetexOrg.Add(points[i]);
-                m_vetexType.Add(i == 0 ? ZALNOTRA_VERTEX_TYPE.VERTEX_START : ZALNOTRA_VERTEX_TYPE.VERTEX_NORMAL);
-            }
+            setArcVertexs(m_center.ToVector3(), new Vector3(m_radius, 0, 0), 1, m_startAngle, end, false);
         }
 
         public override bool Save(BinaryWriter writer)
@@ -469,27 +438,15 @@ namespace Repetrel.ZalnotraActionObject
             m_minorRate = minorRate;
             m_startAngle = startAngle;
             m_endAngle = endAngle;
-            resampleVertexs();
-            normalizeVertexs();
-            SetActionMatrix();
-            transMatrix();
+            rebuildVertexs();
         }
 
         public override void resampleVertexs()
         {
-            m_vetexOrg.Clear();
-            m_vetexType.Clear();
             float end = m_endAngle;
             while (end <= m_startAngle) end += 360;
-            bool whole = end - m_startAngle >= 360;
-            List<Vector3> points = ZalnotraRecord.Arc(m_center.ToVector3() + m_offset, m_endMajorAxis.ToVector3(), m_minorRate, m_startAngle, end);
-            if (whole) points.RemoveAt(points.Count - 1);
-            for (int i = 0; i < points.Count; i++)
-            {
-                m_vetexOrg.Add(points[i]);
-                m_vetexType.Add(i == 0 ? ZALNOTRA_VERTEX_TYPE.VERTEX_START
-                    : whole && i == points.Count - 1 ? ZALNOTRA_VERTEX_TYPE.VERTEX_CLOSE : ZALNOTRA_VERTEX_TYPE.VERTEX_NORMAL);
-            }
+            // The whole ellipse is a closed outline.
+            setArcVertexs(m_center.ToVector3(), m_endMajorAxis.ToVector3(), m_minorRate, m_startAngle, end, end - m_startAngle >= 360);
         }
 
         public override bool Save(BinaryWriter writer)
