@@ -100,8 +100,10 @@ namespace Repetrel
             if (file == "")
             {
                 using (var dialog = new OpenFileDialog { Filter = "Projects (*.hyproj)|*.hyproj", InitialDirectory = Constants.PRINT_PATH_PROJECTDEFAULTFOLDERPATH })
+                {
                     if (dialog.ShowDialog() != DialogResult.OK) return;
-                    else file = dialog.FileName;
+                    file = dialog.FileName;
+                }
             }
             SerializableTreeCollection project;
             using (FileStream stream = File.OpenRead(file))
