@@ -14,9 +14,12 @@ fi
 if ! dotnet build tests/Composer.Tests.csproj -c Release -nologo -v q; then
   echo "0 passed, 1 failed"; exit 1
 fi
-runner=$(dotnet nuget locals global-packages -l | sed 's/^[^:]*: //')/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
+# The runner is copied beside the tests, so the program starts from its own folder, where
+# ../data/recipes is, as it does when started itself.
+out=tests/bin/Release/net48
+cp "$(dotnet nuget locals global-packages -l | sed 's/^[^:]*: //')"/xunit.runner.console/2.9.3/tools/net48/* "$out/"
 log=$(mktemp)
-MONO_IOMAP=all xvfb-run -a -s "-screen 0 1600x1000x24" mono "$runner" tests/bin/Release/net48/Composer.Tests.dll -noappdomain 2>&1 | tee "$log"
+MONO_IOMAP=all xvfb-run -a -s "-screen 0 1600x1000x24" mono "$out/xunit.console.exe" "$out/Composer.Tests.dll" -noappdomain 2>&1 | tee "$log"
 summary=$(grep -E "Total: [0-9]+" "$log" | tail -n 1)
 total=$(echo "$summary" | sed -E 's/.*Total: ([0-9]+).*/\1/'); failed=$(echo "$summary" | sed -E 's/.*Failed: ([0-9]+).*/\1/')
 errors=$(echo "$summary" | sed -E 's/.*Errors: ([0-9]+).*/\1/'); skipped=$(echo "$summary" | sed -E 's/.*Skipped: ([0-9]+).*/\1/')

@@ -8,11 +8,12 @@ namespace Utils
     {
         /// <summary>
         /// Copies every file and subfolder of sourcePath into targetPath, creating targetPath and
-        /// its subfolders as needed and overwriting files of the same name.
+        /// its subfolders as needed and overwriting files of the same name. A missing sourcePath
+        /// creates nothing.
         /// </summary>
         public static void CopyFilesRecursively(string sourcePath, string targetPath)
         {
-            CopyFolder(new DirectoryInfo(sourcePath), targetPath);
+            if (Directory.Exists(sourcePath)) CopyFolder(new DirectoryInfo(sourcePath), targetPath);
         }
 
         private static void CopyFolder(DirectoryInfo source, string targetPath)
