@@ -127,15 +127,15 @@ namespace Repetrel
         }
 
         /// <summary>
-        /// Both branches always write to the same fixed file under c:\PrintHistory, replacing the
-        /// last job.
+        /// Both branches always write to the same fixed file in the PrintHistory folder of
+        /// Constants, replacing the last job.
         /// </summary>
         public void CreateGcodeJobFile(bool OnlyObject=false)
         {
-            string GcodeFileAddress = "c:\\PrintHistory\\CurrentZalnotraJobGcodeJobFile.Gcode";
-            if (!Directory.Exists("c:\\PrintHistory"))
+            string GcodeFileAddress = Path.Combine(Utils.Constants.PRINT_PATH_HISTORY, "CurrentZalnotraJobGcodeJobFile.Gcode");
+            if (!Directory.Exists(Utils.Constants.PRINT_PATH_HISTORY))
             {
-                Directory.CreateDirectory("c:\\PrintHistory");
+                Directory.CreateDirectory(Utils.Constants.PRINT_PATH_HISTORY);
 
             }
             if (!OnlyObject)

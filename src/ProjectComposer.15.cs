@@ -707,7 +707,8 @@ namespace Repetrel
                 if (cb == null) continue;
                 if (cb.Name.IndexOf("Scaffold") >= 0 || cb.Name.IndexOf("Zebra") >= 0) continue;
                 string str = (string)rk.GetValue(cb.Name, "");
-                if (str == "") continue;
+                // With nothing stored (a first start) the combo takes its first item.
+                if (str == "") { if (cb.Items.Count > 0) cb.SelectedIndex = 0; continue; }
                 // FindStringExact returns -1 for text not in the list, which clears the selection
                 // rather than keeping the current item.
                 cb.SelectedIndex = cb.FindStringExact(str);

@@ -265,7 +265,7 @@ namespace Repetrel
             string filename = obj.FULLFILENAME;
             string dirPath = Path.GetDirectoryName(filename);
             string ext = Path.GetExtension(filename).ToLower();
-            dirPath += "\\SlicedImages";
+            dirPath = Path.Combine(dirPath, "SlicedImages");
             // If the output folder exists, Yes deletes it and everything in it. No writes straight
             // into the folder the user picks instead, not into a SlicedImages subfolder. Cancel
             // aborts.
@@ -320,7 +320,7 @@ namespace Repetrel
             string filename = obj.FULLFILENAME;
             string dirPath = Path.GetDirectoryName(filename);
             string ext = Path.GetExtension(filename).ToLower();
-            dirPath += "\\SlicedSvgs";
+            dirPath = Path.Combine(dirPath, "SlicedSvgs");
             // Same rules as the image export: Yes wipes the SlicedSvgs folder recursively, No
             // redirects output to the chosen folder, and Cancel aborts.
             if (Directory.Exists(dirPath))

@@ -482,7 +482,7 @@ namespace Repetrel
         /// Resolves to the grandparent of the executable's folder. For an executable in C:\A\B\bin
         /// this gives C:\A\B\WorkScript.py.
         /// </summary>
-        public string FreeCadScriptFileNameforConvertingStepFiles = Directory.GetParent(Directory.GetParent(Application.ExecutablePath).FullName).FullName + "\\WorkScript.py";
+        public string FreeCadScriptFileNameforConvertingStepFiles = Path.Combine(Directory.GetParent(Directory.GetParent(Application.ExecutablePath).FullName).FullName, "WorkScript.py");
 
         /// <summary>
         /// The list of all objects sits alongside lists split by type, STL, PLY and

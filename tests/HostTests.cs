@@ -105,10 +105,7 @@ namespace Repetrel.Tests
                 string dir = Dir("slice");
                 main.Composer.WorkingDirectory = dir;
                 main.Composer.openSTLandAdd2Treeview(Cube(Path.Combine(dir, "cube.stl"), 140, 60));
-                var cube = Objects(main).Single();
-                cube.RECIPEPRINT = "Default";
-                cube.RECIPEPRINTER = "Default";
-                cube.RECIPEHEAD1 = "PLA";
+                // The object takes the bundled recipes of the default settings.
                 Assert.True(main.Composer.SliceandgenerateGcode(true));
                 PumpUntil(() => Objects(main).Length == 2);
                 var gcode = Assert.IsType<GcodeActionObject>(Objects(main).Last());
@@ -188,7 +185,6 @@ namespace Repetrel.Tests
             {
                 string dir = Dir("step"), step = Path.Combine(dir, "part.stp");
                 File.WriteAllText(step, "ISO-10303-21;\nEND-ISO-10303-21;\n");
-                main.Composer.FreeCadScriptFileNameforConvertingStepFiles = Path.Combine(dir, "WorkScript.py");
                 main.Composer.openSTEPandAdd2Treeview(step);
                 Assert.IsType<StepActionObject>(Objects(main).Single());
                 // The stand-in cannot read STEP: it writes an empty solid under the script's output name.

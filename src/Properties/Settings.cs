@@ -51,11 +51,12 @@ namespace Repetrel.Properties
 
         /// <summary>
         /// The slicer panel's saved defaults, one per line: print, printer, five filaments, then
-        /// the pre- and post-recipe paths.
+        /// the pre- and post-recipe paths. By default the bundled recipes (src/data/recipes), with
+        /// no pre-recipe: eight fields.
         /// </summary>
         public string DefaultStlSlicerRecipes
         {
-            get { return Get("DefaultStlSlicerRecipes", ""); }
+            get { return Get("DefaultStlSlicerRecipes", "Default\nDefault\nPLA\nPLA\nPLA\nPLA\nPLA\n"); }
             set { values["DefaultStlSlicerRecipes"] = value; }
         }
 

@@ -25,6 +25,11 @@ namespace Utils
         public static readonly string InstallationPath = Folder("ProjectComposer");
 
         /// <summary>
+        /// The recipes: generated pocket and spiral G-code, favourites and pre-recipes.
+        /// </summary>
+        public static readonly string RECIPES_PATH = Folder("ProjectComposer", "Recipes");
+
+        /// <summary>
         /// Generated print files, such as the calibration patterns. Callers append "\name".
         /// </summary>
         public static readonly string PRINT_PATH_FIRST = Folder("ProjectComposer", "Print");
@@ -38,6 +43,11 @@ namespace Utils
         /// Where projects (.hyproj) are saved when they have no file yet.
         /// </summary>
         public static readonly string PRINT_PATH_PROJECTDEFAULTFOLDERPATH = Folder("ProjectComposer", "Projects");
+
+        /// <summary>
+        /// The G-code file of the last job made by "Create G-code for job".
+        /// </summary>
+        public static readonly string PRINT_PATH_HISTORY = Folder("ProjectComposer", "PrintHistory");
 
         /// <summary>
         /// The G-code file that the simulation and printing modes load into the project.

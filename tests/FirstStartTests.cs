@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Repetrel.Tests
+{
+    /// <summary>
+    /// Jobs on a first start (the tests run with an empty home folder) and on this system's paths.
+    /// </summary>
+    public class FirstStartTests
+    {
+        static void Click(ProjectComposer composer, string handler) =>
+            typeof(ProjectComposer).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(composer, new object[] { null, EventArgs.Empty });
+
+        static ActionObject Last(ProjectComposer composer) =>
+            composer.treeViewActionObjects.Nodes[0].Nodes.Cast<ActionObjectTreeNode>().Last().ACTIONOBJECT;
+
+        [Fact]
+        public void PocketGcodeIsWrittenToTheRecipesFolderAndOpens()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                Click(composer, "button16_Click");
+                var pocket = Assert.IsType<GcodeActionObject>(Last(composer));
+                Assert.Equal(Path.Combine(Utils.Constants.InstallationPath, "Recipes"), Path.GetDirectoryName(pocket.FULLFILENAME.Replace('\\', '/')));
+                Assert.Contains("G1", File.ReadAllText(pocket.FULLFILENAME));
+            });
+        }
+
+        [Fact]
+        public void JobGcodeGoesToThePrintHistoryFolder()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                string gcode = Path.Combine(HostTests.Dir("history"), "part.gcode");
+                File.WriteAllText(gcode, "G1 X10 Y10 F600\n");
+                composer.openGCodeandAdd2Treeview(gcode, 0, 0, 0);
+                Click(composer, "createGcodeForJobToolStripMenuItem_Click");
+                string job = File.ReadAllText(Path.Combine(Utils.Constants.InstallationPath, "PrintHistory", "CurrentZalnotraJobGcodeJobFile.Gcode"));
+                Assert.Contains("G1 X10 Y10", job);
+                Assert.Contains("M30 ;End of Print Job", job);
+            });
+        }
+
+        [Fact]
+        public void SlaSliceWritesLayerImagesIntoTheSlicedImagesFolder()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                string dir = HostTests.Dir("sla");
+                composer.openSTLandAdd2Treeview(HostTests.Cube(Path.Combine(dir, "cube.stl"), 10, 10));
+                composer.treeViewActionObjects.SetSelectNode(Last(composer).treeNode);
+                Click(composer, "sliceAndExportImageToolStripMenuItem_Click");
+                string images = Path.Combine(dir, "SlicedImages");
+                HostTests.PumpUntil(() => File.Exists(Path.Combine(images, "cube.stl")));
+                Assert.True(Directory.GetFiles(images, "image*.png").Length > 1);
+            });
+        }
+
+        [Fact]
+        public void TextIsCreatedOnFreshSettings()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                Control Find(string name) => composer.Controls.Find(name, true).Single();
+                Find("txtPhrase").Text = "First";
+                Find("txtboxFont").Text = System.ComponentModel.TypeDescriptor.GetConverter(typeof(System.Drawing.Font)).ConvertToString(new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 20));
+                // The button lies on a tab page not shown, where PerformClick does nothing.
+                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Find("btnCreate"), new object[] { EventArgs.Empty });
+                var text = Assert.IsType<FontActionObject>(Last(composer));
+                Assert.Equal("First", text.TEXT);
+                Assert.Equal((HeadType)0, text.HeadTypeIndex);
+            });
+        }
+    }
+}
