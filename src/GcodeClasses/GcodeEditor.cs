@@ -3226,9 +3226,9 @@ namespace Repetrel.GcodeClasses
                         parentObject.EstiematedPrintTime = Utils.Convertion.ToTimeSpan(parentObject.GetParamFromText(line));
                     if (line.StartsWith("; layer_height"))
                         parentObject.LayerHeight = Utils.Convertion.ToFloat(parentObject.GetParamFromText(line));
-                    // A row starting with T marks the head it selects as used. For "T12 ..." the
-                    // number 12 is parsed, and convertToHeadIndex maps it to an index into
-                    // headsUsed.
+                    // A row starting with T marks the head it selects as used and as the head of
+                    // the layer rows that follow. For "T12 ..." the number 12 is parsed, and
+                    // convertToHeadIndex maps it to an index into headsUsed.
                     if(line[0] == 'T')
                     {
                         string[] ds = line.Split(' ');
@@ -3237,6 +3237,7 @@ namespace Repetrel.GcodeClasses
                         {
                             index = GCodeShort.convertToHeadIndex(index);
                             parentObject.headsUsed[index] = true;
+                            HeadID = (char)index;
                         }
                     }
                  
