@@ -5325,6 +5325,7 @@ namespace Repetrel.GcodeClasses
             this.repleaceToolStripMenuItem.Name = "repleaceToolStripMenuItem";
             this.repleaceToolStripMenuItem.Size = new System.Drawing.Size(292, 42);
             this.repleaceToolStripMenuItem.Text = "Replace";
+            this.repleaceToolStripMenuItem.Click += new System.EventHandler(this.replaceToolStripMenuItem_Click);
             // 
             // goToLineToolStripMenuItem
             // 
