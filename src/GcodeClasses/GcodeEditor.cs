@@ -4458,7 +4458,10 @@ namespace Repetrel.GcodeClasses
 
         private void toolStripMenuItemSendAllTextToPrintWithoutJob_Click(object sender, EventArgs e)
         {
-            
+            if (SendTextToPrintWithoutStartingJob != null)
+            {
+                SendTextToPrintWithoutStartingJob(this, new GcodeEditorEventArgs(Text, row));
+            }
         }
         private void editor_MouseHover(object sender, EventArgs e)
         {
