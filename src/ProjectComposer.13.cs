@@ -149,7 +149,7 @@ namespace Repetrel
 
             StringBuilder SB10 = new StringBuilder();
 
-            SB10.Append(RemoveLineNumberFromString(clipString));
+            SB10.Append(stripOffLineNumbers(clipString));
             SB10.Replace("G00", "G0");
             SB10.Replace("G01", "G1");
             SB10.Replace("G02", "G2");
