@@ -172,6 +172,7 @@ namespace Repetrel
 
                 foreach (ActionObject actionObject2 in actionObjectList2)
                 {
+                    if (actionObject2 == actionObject && actionObject.treeNode != null) continue;
                     switch (actionObject2.actionType)
                     {
                         case ActionType.Gcode:
