@@ -129,7 +129,7 @@ namespace Repetrel.Tests
             return file;
         }
 
-        static string LogAfter(MainForm main, Action job)
+        internal static string LogAfter(MainForm main, Action job)
         {
             long before = File.Exists(main.Printer.LogFile) ? new FileInfo(main.Printer.LogFile).Length : 0;
             job();
