@@ -73,6 +73,9 @@ namespace Repetrel
             Composer.RequestHeadStatus = index => { HeadType type; return InstalledHead(index, out type) ? (int)type : -1; };
             Composer.RequestHeadInfoForSimulation = index => { HeadType type; InstalledHead(index, out type); return type; };
             Composer.RequestUpdateHeadPanel = index => { HeadType type; ShowStatus(InstalledHead(index, out type) ? "Head " + index + ": " + type : "Head " + index + " is not installed"); };
+            // The stand-in printer is always connected; a head is registered when it is installed.
+            Composer.PrinterConnected = () => true;
+            Composer.IsHeadRegistered = index => { HeadType type; return InstalledHead(index, out type); };
             // No print-time calculator is here.
             Composer.RequestEnabledCDll = () => false;
             Composer.LocateFirstJumpDrive = () => Directory.CreateDirectory(Settings.Default.UsbFolder).FullName;
