@@ -52,6 +52,13 @@ namespace Repetrel
             // The pane under the view shows the bitmap object as it will be engraved.
             Composer.BitMapRenderBox = new HyrelPrinterControls.ImagePane { Dock = DockStyle.Bottom, Height = 120 };
             split.Panel2.Controls.Add(Composer.BitMapRenderBox);
+            // The pick-and-place grids: the board's parts and the feeders, in tabs under the view.
+            var pickPlace = new TabControl { Dock = DockStyle.Bottom, Height = 150 };
+            pickPlace.TabPages.Add("PCB parts");
+            pickPlace.TabPages.Add("Feeders");
+            pickPlace.TabPages[0].Controls.Add(Composer.DGVPickPlacePCBData = new DataGridView { Dock = DockStyle.Fill });
+            pickPlace.TabPages[1].Controls.Add(Composer.DGVPickPlaceFeederData = new DataGridView { Dock = DockStyle.Fill });
+            split.Panel2.Controls.Add(pickPlace);
             Controls.Add(split);
             var statusStrip = new StatusStrip();
             statusStrip.Items.Add(status);

@@ -208,12 +208,12 @@ namespace Repetrel
                     UseVision,
                     xPosition,
                     yPosition,
-                    Nozzle,
-                    Rotation,
-                    FeederID,
-                    Height,
                     Side,
-                    PartNumber
+                    Rotation,
+                    Height,
+                    PartNumber,
+                    Nozzle,
+                    FeederID
                     );
             }
             DGVPickPlacePCBData.DataSource = DT_PickandPlacePCBData;

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using netDxf;
 using netDxf.Entities;
@@ -16,6 +17,26 @@ namespace Repetrel.Tests
     {
         static ActionObjectTreeNode[] Objects(ProjectComposer composer) =>
             composer.treeViewActionObjects.Nodes[0].Nodes.Cast<ActionObjectTreeNode>().ToArray();
+
+        // Runs body, answering each file dialog it opens with file, as its Open or Save button would.
+        static void Choosing(string file, Action body)
+        {
+            EventHandler choose = (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "DialogForm").ToList())
+                {
+                    var dialog = (FileDialog)form.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Text = file;
+                    typeof(FileDialog).GetMethod("OnClickOpenSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, EventArgs.Empty });
+                }
+            };
+            Application.Idle += choose;
+            try { body(); }
+            finally { Application.Idle -= choose; }
+        }
+
+        static void Click(ProjectComposer composer, string handler) =>
+            typeof(ProjectComposer).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(composer, new object[] { null, EventArgs.Empty });
 
         [Fact]
         public void ConvertToGcodeFromTheTreeMenuAsksOnlyForAHeadThatIsNotInstalled()
@@ -40,6 +61,37 @@ namespace Repetrel.Tests
                 // Position 5 is T21, not installed.
                 composer.NudHeadIndex.Value = 5;
                 Assert.Contains("Current Head is NOT Registered?", Ui.DismissingMessages(convert.PerformClick));
+            });
+        }
+    
+        [Fact]
+        public void PickAndPlaceImportsFillThePcbGridInItsColumns()
+        {
+            HostTests.WithMainWindow(main =>
+            {
+                ProjectComposer composer = main.Composer;
+                string dir = HostTests.Dir("pnp"), csv = Path.Combine(dir, "board.csv"), asc = Path.Combine(dir, "board.asc");
+                File.WriteAllText(csv, "Designator\tSide\tX\tY\t\t\t\t\tNozzle\tRotation\tFeeder\n\"R1\"\t\"T\"\t\"12.5mm\"\t\"7mm\"\t\t\t\t\t\"N1\"\t\"90\"\t\"F1\"\n");
+                Choosing(csv, () => Click(composer, "iMPORTEASYEDAPNPFileToolStripMenuItem_Click"));
+                DataGridViewRow row = composer.DGVPickPlacePCBData.Rows[0];
+                Assert.Equal(new object[] { "R1", "True", "12.5", "7", "T", "90" }, row.Cells.Cast<DataGridViewCell>().Take(6).Select(c => c.Value).ToArray());
+                Assert.Equal("R1", row.Cells["Part#"].Value);
+
+                // A DipTrace component: its fields at their line offsets in the component block.
+                var lines = new string[56];
+                lines[0] = "\"RES\"R2";
+                lines[1] = "(Value \"10k\")";
+                lines[2] = "(Pattern \"0805\")";
+                lines[4] = "(X 3.5)";
+                lines[5] = "(Y 4)";
+                lines[15] = "(Description \"Resistor\")";
+                lines[32] = "(Angle 2)";
+                lines[45] = "(Enabled \"Y\")";
+                lines[54] = "(Side \"s\" \"Top\")";
+                File.WriteAllText(asc, "(Components\n(Component " + string.Join("\n", lines));
+                Choosing(asc, () => Click(composer, "importDipTraceASCFileToolStripMenuItem_Click"));
+                row = composer.DGVPickPlacePCBData.Rows[0];
+                Assert.Equal(new object[] { "R2", "Y", "3.5", "4", "Top", "180", "10k", "RES", "0805", "Resistor" }, row.Cells.Cast<DataGridViewCell>().Select(c => c.Value).ToArray());
             });
         }
     }
