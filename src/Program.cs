@@ -83,6 +83,8 @@ namespace Repetrel
             // The stand-in printer is always connected; a head is registered when it is installed.
             Composer.PrinterConnected = () => true;
             Composer.IsHeadRegistered = index => { HeadType type; return InstalledHead(index, out type); };
+            // One filament colour per head index (index 8 also marks a selected CNC object).
+            Composer.HeadFilamentColors = new[] { Color.Red, Color.Blue, Color.Lime, Color.Yellow, Color.Orange, Color.Magenta, Color.Cyan, Color.Purple, Color.White, Color.Brown, Color.Pink, Color.Olive, Color.Teal, Color.Navy, Color.Gray };
             // No print-time calculator is here.
             Composer.RequestEnabledCDll = () => false;
             Composer.LocateFirstJumpDrive = () => Directory.CreateDirectory(Settings.Default.UsbFolder).FullName;

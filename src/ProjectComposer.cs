@@ -66,7 +66,7 @@ namespace Repetrel
         Net3dBool.Solid ResultMesh;
         public HyrelPrinterControls.LogMasterRichTextBox MainlogBox;
         public GcodeClasses.GcodeEditor CurrentRTB;
-        public FastColoredTextBoxNS.FastColoredTextBox RTBGCodeEditor;
+        public FastColoredTextBoxNS.FastColoredTextBox RTBGCodeEditor = new FastColoredTextBoxNS.FastColoredTextBox();
         private ActionObjectTreeNode LastNodeAddedtoTreeView;
         private STLActionObject LastSTLActionObjectEdited;
         public Process proccessFreeCadConverter;

@@ -63,7 +63,7 @@ namespace Repetrel.Tests
                 Assert.Contains("Current Head is NOT Registered?", Ui.DismissingMessages(convert.PerformClick));
             });
         }
-    
+
         [Fact]
         public void PickAndPlaceImportsFillThePcbGridInItsColumns()
         {
@@ -92,6 +92,22 @@ namespace Repetrel.Tests
                 Choosing(asc, () => Click(composer, "importDipTraceASCFileToolStripMenuItem_Click"));
                 row = composer.DGVPickPlacePCBData.Rows[0];
                 Assert.Equal(new object[] { "R2", "Y", "3.5", "4", "Top", "180", "10k", "RES", "0805", "Resistor" }, row.Cells.Cast<DataGridViewCell>().Select(c => c.Value).ToArray());
+            });
+        }
+
+        [Fact]
+        public void ACncFileOpensIntoTheEditorAndTheViewPaintsIt()
+        {
+            HostTests.WithMainWindow(main =>
+            {
+                ProjectComposer composer = main.Composer;
+                string cnc = Path.Combine(HostTests.Dir("cnc"), "square.nc");
+                File.WriteAllText(cnc, "N10 G0 X100 Y100 Z5\nN20 G1 Z-1 F100\nN30 G1 X200 Y100\nN40 G1 X200 Y200\nN50 M30\n");
+                Choosing(cnc, () => Click(composer, "aDDCNCFILEToolStripMenuItem_Click"));
+                Assert.IsType<CNCActionObject>(Objects(composer).Single().ACTIONOBJECT);
+                Assert.Contains("G1 X200 Y200", composer.RTBGCodeEditor.Text);
+                // The view paints it with the head colours.
+                main.View.Refresh();
             });
         }
     }
