@@ -85,8 +85,12 @@ namespace Repetrel
             Composer.IsHeadRegistered = index => { HeadType type; return InstalledHead(index, out type); };
             // One filament colour per head index (index 8 also marks a selected CNC object).
             Composer.HeadFilamentColors = new[] { Color.Red, Color.Blue, Color.Lime, Color.Yellow, Color.Orange, Color.Magenta, Color.Cyan, Color.Purple, Color.White, Color.Brown, Color.Pink, Color.Olive, Color.Teal, Color.Navy, Color.Gray };
-            // No print-time calculator is here.
-            Composer.RequestEnabledCDll = () => false;
+            // The print time is calculated (src/PTCModuleLib); the summary of the objects goes to
+            // the status line.
+            Composer.RequestEnabledCDll = () => true;
+            Composer.ChangedSelectedActionObjectInformation = (heads, estimated, calculated, moveLength, rapidLength) =>
+                ShowStatus("Heads used: " + string.Join(", ", Enumerable.Range(0, heads.Length).Where(index => heads[index])) + "; estimated " + TimeSpan.FromSeconds(estimated)
+                    + ", calculated " + (calculated == long.MaxValue ? "(calculating)" : TimeSpan.FromSeconds(calculated).ToString()) + "; moves " + moveLength.ToString("0.#") + " mm, rapid " + rapidLength.ToString("0.#") + " mm");
             Composer.LocateFirstJumpDrive = () => Directory.CreateDirectory(Settings.Default.UsbFolder).FullName;
             StepActionObject.ConvertToStl = ConvertStepToStl;
             // The printer turns on its extruders' heaters and answers with the first one's tool

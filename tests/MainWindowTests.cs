@@ -110,5 +110,20 @@ namespace Repetrel.Tests
                 main.View.Refresh();
             });
         }
+    
+        [Fact]
+        public void TheStatusLineShowsTheHeadsAndCalculatedPrintTimeOfAGcodeFile()
+        {
+            HostTests.WithMainWindow(main =>
+            {
+                string gcode = Path.Combine(HostTests.Dir("printtime"), "line.gcode");
+                File.WriteAllText(gcode, "G21\nG90\nT11\nG1 X0 Y0 F6000\nG1 X100 Y0 E5 F600\nG0 X0 Y50 F6000\nM30\n");
+                Choosing(gcode, () => Click(main.Composer, "addGcodeFileToolStripMenuItem_Click"));
+                var status = (ToolStripStatusLabel)typeof(MainForm).GetField("status", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+                HostTests.PumpUntil(() => status.Text.Contains("calculated") && !status.Text.Contains("(calculating)"));
+                // 100 mm at 10 mm/s, with acceleration, and the rapid move back.
+                Assert.Matches(@"^Heads used: 0; estimated [\d:]+, calculated 00:00:11; moves 100 mm, rapid 111.8 mm$", status.Text);
+            });
+        }
     }
 }
