@@ -60,6 +60,14 @@ namespace Repetrel
             pickPlace.TabPages[1].Controls.Add(Composer.DGVPickPlaceFeederData = new DataGridView { Dock = DockStyle.Fill });
             split.Panel2.Controls.Add(pickPlace);
             Controls.Add(split);
+            // The Project menu: projects (.hyproj) opened into the tree and the tree saved as one.
+            var menu = new MenuStrip();
+            var project = new ToolStripMenuItem("Project") { Name = "Project" };
+            project.DropDownItems.Add(new ToolStripMenuItem("Open project...", null, (sender, e) => OpenProject("")) { Name = "OpenProject" });
+            project.DropDownItems.Add(new ToolStripMenuItem("Save project...", null, (sender, e) => SaveProject()) { Name = "SaveProject" });
+            menu.Items.Add(project);
+            Controls.Add(menu);
+            MainMenuStrip = menu;
             var statusStrip = new StatusStrip();
             statusStrip.Items.Add(status);
             Controls.Add(statusStrip);
@@ -125,13 +133,43 @@ namespace Repetrel
             using (FileStream stream = File.OpenRead(file))
                 project = (SerializableTreeCollection)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(stream);
             foreach (ActionObjectTreeNode node in project.getTreeViewFromSerializableTreeCollection().Nodes)
+            {
                 Composer.openFromActionObject(node.ACTIONOBJECT);
+                // A project node (the tree's root, Main) holds the objects.
+                if (node.TREENODETYPE == TreeNodeType.Project)
+                    foreach (ActionObjectTreeNode child in node.Nodes)
+                        Composer.openFromActionObject(child.ACTIONOBJECT);
+            }
         }
 
+        /// <summary>
+        /// Saves the tree as a project file (.hyproj) named in a save dialog: its objects' files are
+        /// copied into the project's folder, and the tree is written in the binary form OpenProject
+        /// reads.
+        /// </summary>
+        private void SaveProject()
+        {
+            string file;
+            using (var dialog = new SaveFileDialog { Filter = "Projects (*.hyproj)|*.hyproj", InitialDirectory = Constants.PRINT_PATH_PROJECTDEFAULTFOLDERPATH })
+            {
+                if (dialog.ShowDialog() != DialogResult.OK) return;
+                file = dialog.FileName;
+            }
+            string name = Path.GetFileNameWithoutExtension(file);
+            SerializableTreeCollection project = SerializableTreeCollection.convertTreeNodeCollection(Composer.treeViewActionObjects.Nodes, name);
+            SerializableTreeCollection.CopyFilesToProjectDirectory(project, name);
+            using (FileStream stream = File.Create(file))
+                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, project);
+        }
+
+        /// <summary>
+        /// Shows a message in the status line; any thread may call it. Messages from other threads
+        /// (the print-time calculation) that come after the window has closed are dropped.
+        /// </summary>
         private void ShowStatus(string message)
         {
-            if (InvokeRequired) BeginInvoke((Action<string>)ShowStatus, message);
-            else status.Text = message;
+            if (!InvokeRequired) status.Text = message;
+            else if (IsHandleCreated && !IsDisposed) BeginInvoke((Action<string>)ShowStatus, message);
         }
 
         /// <summary>

@@ -125,5 +125,29 @@ namespace Repetrel.Tests
                 Assert.Matches(@"^Heads used: 0; estimated [\d:]+, calculated 00:00:11; moves 100 mm, rapid 111.8 mm$", status.Text);
             });
         }
+    
+        [Fact]
+        public void ASavedProjectOpensItsObjectsFromTheProjectFolder()
+        {
+            HostTests.WithMainWindow(main =>
+            {
+                ProjectComposer composer = main.Composer;
+                string dir = HostTests.Dir("project-menu"), gcode = Path.Combine(dir, "part.gcode"), file = Path.Combine(dir, "job.hyproj");
+                composer.openSTLandAdd2Treeview(HostTests.Cube(Path.Combine(dir, "cube.stl"), 0, 0));
+                File.WriteAllText(gcode, "G1 X10 Y10 F600\n");
+                composer.openGCodeandAdd2Treeview(gcode, 0, 0, 0);
+                Objects(composer)[0].ACTIONOBJECT.xOffset = 12;
+                var menu = (ToolStripMenuItem)main.MainMenuStrip.Items["Project"];
+                Choosing(file, () => menu.DropDownItems["SaveProject"].PerformClick());
+                Choosing(file, () => menu.DropDownItems["OpenProject"].PerformClick());
+
+                var opened = Objects(composer).Skip(2).Select(n => n.ACTIONOBJECT).ToArray();
+                Assert.Equal(new[] { ActionType.STLFile, ActionType.Gcode }, opened.Select(o => o.actionType).ToArray());
+                Assert.Equal(12, opened[0].xOffset);
+                string folder = Path.Combine(SerializableTreeCollection.InstallationProjectPath, "job").Replace('\\', '/');
+                Assert.Equal(new[] { Path.Combine(folder, "cube.stl"), Path.Combine(folder, "part.gcode") }, opened.Select(o => o.FULLFILENAME.Replace('\\', '/')).ToArray());
+                Assert.Contains("G1 X10 Y10", opened[1].GcodeEditor.Text);
+            });
+        }
     }
 }
