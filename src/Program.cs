@@ -52,7 +52,22 @@ namespace Repetrel
             // The pane under the view shows the bitmap object as it will be engraved.
             Composer.BitMapRenderBox = new HyrelPrinterControls.ImagePane { Dock = DockStyle.Bottom, Height = 120 };
             split.Panel2.Controls.Add(Composer.BitMapRenderBox);
+            // The pick-and-place grids: the board's parts and the feeders, in tabs under the view.
+            var pickPlace = new TabControl { Dock = DockStyle.Bottom, Height = 150 };
+            pickPlace.TabPages.Add("PCB parts");
+            pickPlace.TabPages.Add("Feeders");
+            pickPlace.TabPages[0].Controls.Add(Composer.DGVPickPlacePCBData = new DataGridView { Dock = DockStyle.Fill });
+            pickPlace.TabPages[1].Controls.Add(Composer.DGVPickPlaceFeederData = new DataGridView { Dock = DockStyle.Fill });
+            split.Panel2.Controls.Add(pickPlace);
             Controls.Add(split);
+            // The Project menu: projects (.hyproj) opened into the tree and the tree saved as one.
+            var menu = new MenuStrip();
+            var project = new ToolStripMenuItem("Project") { Name = "Project" };
+            project.DropDownItems.Add(new ToolStripMenuItem("Open project...", null, (sender, e) => OpenProject("")) { Name = "OpenProject" });
+            project.DropDownItems.Add(new ToolStripMenuItem("Save project...", null, (sender, e) => SaveProject()) { Name = "SaveProject" });
+            menu.Items.Add(project);
+            Controls.Add(menu);
+            MainMenuStrip = menu;
             var statusStrip = new StatusStrip();
             statusStrip.Items.Add(status);
             Controls.Add(statusStrip);
@@ -73,8 +88,17 @@ namespace Repetrel
             Composer.RequestHeadStatus = index => { HeadType type; return InstalledHead(index, out type) ? (int)type : -1; };
             Composer.RequestHeadInfoForSimulation = index => { HeadType type; InstalledHead(index, out type); return type; };
             Composer.RequestUpdateHeadPanel = index => { HeadType type; ShowStatus(InstalledHead(index, out type) ? "Head " + index + ": " + type : "Head " + index + " is not installed"); };
-            // No print-time calculator is here.
-            Composer.RequestEnabledCDll = () => false;
+            // The stand-in printer is always connected; a head is registered when it is installed.
+            Composer.PrinterConnected = () => true;
+            Composer.IsHeadRegistered = index => { HeadType type; return InstalledHead(index, out type); };
+            // One filament colour per head index (index 8 also marks a selected CNC object).
+            Composer.HeadFilamentColors = new[] { Color.Red, Color.Blue, Color.Lime, Color.Yellow, Color.Orange, Color.Magenta, Color.Cyan, Color.Purple, Color.White, Color.Brown, Color.Pink, Color.Olive, Color.Teal, Color.Navy, Color.Gray };
+            // The print time is calculated (src/PTCModuleLib); the summary of the objects goes to
+            // the status line.
+            Composer.RequestEnabledCDll = () => true;
+            Composer.ChangedSelectedActionObjectInformation = (heads, estimated, calculated, moveLength, rapidLength) =>
+                ShowStatus("Heads used: " + string.Join(", ", Enumerable.Range(0, heads.Length).Where(index => heads[index])) + "; estimated " + TimeSpan.FromSeconds(estimated)
+                    + ", calculated " + (calculated == long.MaxValue ? "(calculating)" : TimeSpan.FromSeconds(calculated).ToString()) + "; moves " + moveLength.ToString("0.#") + " mm, rapid " + rapidLength.ToString("0.#") + " mm");
             Composer.LocateFirstJumpDrive = () => Directory.CreateDirectory(Settings.Default.UsbFolder).FullName;
             StepActionObject.ConvertToStl = ConvertStepToStl;
             // The printer turns on its extruders' heaters and answers with the first one's tool
@@ -109,13 +133,43 @@ namespace Repetrel
             using (FileStream stream = File.OpenRead(file))
                 project = (SerializableTreeCollection)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(stream);
             foreach (ActionObjectTreeNode node in project.getTreeViewFromSerializableTreeCollection().Nodes)
+            {
                 Composer.openFromActionObject(node.ACTIONOBJECT);
+                // A project node (the tree's root, Main) holds the objects.
+                if (node.TREENODETYPE == TreeNodeType.Project)
+                    foreach (ActionObjectTreeNode child in node.Nodes)
+                        Composer.openFromActionObject(child.ACTIONOBJECT);
+            }
         }
 
+        /// <summary>
+        /// Saves the tree as a project file (.hyproj) named in a save dialog: its objects' files are
+        /// copied into the project's folder, and the tree is written in the binary form OpenProject
+        /// reads.
+        /// </summary>
+        private void SaveProject()
+        {
+            string file;
+            using (var dialog = new SaveFileDialog { Filter = "Projects (*.hyproj)|*.hyproj", InitialDirectory = Constants.PRINT_PATH_PROJECTDEFAULTFOLDERPATH })
+            {
+                if (dialog.ShowDialog() != DialogResult.OK) return;
+                file = dialog.FileName;
+            }
+            string name = Path.GetFileNameWithoutExtension(file);
+            SerializableTreeCollection project = SerializableTreeCollection.convertTreeNodeCollection(Composer.treeViewActionObjects.Nodes, name);
+            SerializableTreeCollection.CopyFilesToProjectDirectory(project, name);
+            using (FileStream stream = File.Create(file))
+                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, project);
+        }
+
+        /// <summary>
+        /// Shows a message in the status line; any thread may call it. Messages from other threads
+        /// (the print-time calculation) that come after the window has closed are dropped.
+        /// </summary>
         private void ShowStatus(string message)
         {
-            if (InvokeRequired) BeginInvoke((Action<string>)ShowStatus, message);
-            else status.Text = message;
+            if (!InvokeRequired) status.Text = message;
+            else if (IsHandleCreated && !IsDisposed) BeginInvoke((Action<string>)ShowStatus, message);
         }
 
         /// <summary>

@@ -1,0 +1,153 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using netDxf;
+using netDxf.Entities;
+using Xunit;
+
+namespace Repetrel.Tests
+{
+    /// <summary>
+    /// What the main window hands the composer: printer state, grids, editor, colours, print
+    /// time and projects.
+    /// </summary>
+    public class MainWindowTests
+    {
+        static ActionObjectTreeNode[] Objects(ProjectComposer composer) =>
+            composer.treeViewActionObjects.Nodes[0].Nodes.Cast<ActionObjectTreeNode>().ToArray();
+
+        // Runs body, answering each file dialog it opens with file, as its Open or Save button would.
+        static void Choosing(string file, Action body)
+        {
+            EventHandler choose = (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "DialogForm").ToList())
+                {
+                    var dialog = (FileDialog)form.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Text = file;
+                    typeof(FileDialog).GetMethod("OnClickOpenSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, EventArgs.Empty });
+                }
+            };
+            Application.Idle += choose;
+            try { body(); }
+            finally { Application.Idle -= choose; }
+        }
+
+        static void Click(ProjectComposer composer, string handler) =>
+            typeof(ProjectComposer).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(composer, new object[] { null, EventArgs.Empty });
+
+        [Fact]
+        public void ConvertToGcodeFromTheTreeMenuAsksOnlyForAHeadThatIsNotInstalled()
+        {
+            HostTests.WithMainWindow(main =>
+            {
+                ProjectComposer composer = main.Composer;
+                var doc = new DxfDocument();
+                doc.AddEntity(new Line(new Vector2(0, 0), new Vector2(30, 0)));
+                string dxf = Path.Combine(HostTests.Dir("convert"), "line.dxf");
+                doc.Save(dxf);
+                composer.openDXFandAdd2Treeview(dxf);
+                var node = Objects(composer).Single();
+                composer.treeViewActionObjects.SelectedNode = node;
+                var convert = ((ToolStripMenuItem)composer.treeViewActionObjects.ContextMenuStrip.Items["propertiesToolStripMenuItem"]).DropDownItems["toolStripMenuItem23"];
+
+                // Position 0 is T11, installed.
+                composer.NudHeadIndex.Value = 0;
+                Assert.DoesNotContain("Current Head is NOT Registered?", Ui.DismissingMessages(convert.PerformClick));
+                Assert.Contains("X30", node.ACTIONOBJECT.GcodeEditor.Text);
+                Assert.Contains("M30", node.ACTIONOBJECT.GcodeEditor.Text);
+                // Position 5 is T21, not installed.
+                composer.NudHeadIndex.Value = 5;
+                Assert.Contains("Current Head is NOT Registered?", Ui.DismissingMessages(convert.PerformClick));
+            });
+        }
+
+        [Fact]
+        public void PickAndPlaceImportsFillThePcbGridInItsColumns()
+        {
+            HostTests.WithMainWindow(main =>
+            {
+                ProjectComposer composer = main.Composer;
+                string dir = HostTests.Dir("pnp"), csv = Path.Combine(dir, "board.csv"), asc = Path.Combine(dir, "board.asc");
+                File.WriteAllText(csv, "Designator\tSide\tX\tY\t\t\t\t\tNozzle\tRotation\tFeeder\n\"R1\"\t\"T\"\t\"12.5mm\"\t\"7mm\"\t\t\t\t\t\"N1\"\t\"90\"\t\"F1\"\n");
+                Choosing(csv, () => Click(composer, "iMPORTEASYEDAPNPFileToolStripMenuItem_Click"));
+                DataGridViewRow row = composer.DGVPickPlacePCBData.Rows[0];
+                Assert.Equal(new object[] { "R1", "True", "12.5", "7", "T", "90" }, row.Cells.Cast<DataGridViewCell>().Take(6).Select(c => c.Value).ToArray());
+                Assert.Equal("R1", row.Cells["Part#"].Value);
+
+                // A DipTrace component: its fields at their line offsets in the component block.
+                var lines = new string[56];
+                lines[0] = "\"RES\"R2";
+                lines[1] = "(Value \"10k\")";
+                lines[2] = "(Pattern \"0805\")";
+                lines[4] = "(X 3.5)";
+                lines[5] = "(Y 4)";
+                lines[15] = "(Description \"Resistor\")";
+                lines[32] = "(Angle 2)";
+                lines[45] = "(Enabled \"Y\")";
+                lines[54] = "(Side \"s\" \"Top\")";
+                File.WriteAllText(asc, "(Components\n(Component " + string.Join("\n", lines));
+                Choosing(asc, () => Click(composer, "importDipTraceASCFileToolStripMenuItem_Click"));
+                row = composer.DGVPickPlacePCBData.Rows[0];
+                Assert.Equal(new object[] { "R2", "Y", "3.5", "4", "Top", "180", "10k", "RES", "0805", "Resistor" }, row.Cells.Cast<DataGridViewCell>().Select(c => c.Value).ToArray());
+            });
+        }
+
+        [Fact]
+        public void ACncFileOpensIntoTheEditorAndTheViewPaintsIt()
+        {
+            HostTests.WithMainWindow(main =>
+            {
+                ProjectComposer composer = main.Composer;
+                string cnc = Path.Combine(HostTests.Dir("cnc"), "square.nc");
+                File.WriteAllText(cnc, "N10 G0 X100 Y100 Z5\nN20 G1 Z-1 F100\nN30 G1 X200 Y100\nN40 G1 X200 Y200\nN50 M30\n");
+                Choosing(cnc, () => Click(composer, "aDDCNCFILEToolStripMenuItem_Click"));
+                Assert.IsType<CNCActionObject>(Objects(composer).Single().ACTIONOBJECT);
+                Assert.Contains("G1 X200 Y200", composer.RTBGCodeEditor.Text);
+                // The view paints it with the head colours.
+                main.View.Refresh();
+            });
+        }
+    
+        [Fact]
+        public void TheStatusLineShowsTheHeadsAndCalculatedPrintTimeOfAGcodeFile()
+        {
+            HostTests.WithMainWindow(main =>
+            {
+                string gcode = Path.Combine(HostTests.Dir("printtime"), "line.gcode");
+                File.WriteAllText(gcode, "G21\nG90\nT11\nG1 X0 Y0 F6000\nG1 X100 Y0 E5 F600\nG0 X0 Y50 F6000\nM30\n");
+                Choosing(gcode, () => Click(main.Composer, "addGcodeFileToolStripMenuItem_Click"));
+                var status = (ToolStripStatusLabel)typeof(MainForm).GetField("status", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+                HostTests.PumpUntil(() => status.Text.Contains("calculated") && !status.Text.Contains("(calculating)"));
+                // 100 mm at 10 mm/s, with acceleration, and the rapid move back.
+                Assert.Matches(@"^Heads used: 0; estimated [\d:]+, calculated 00:00:11; moves 100 mm, rapid 111.8 mm$", status.Text);
+            });
+        }
+    
+        [Fact]
+        public void ASavedProjectOpensItsObjectsFromTheProjectFolder()
+        {
+            HostTests.WithMainWindow(main =>
+            {
+                ProjectComposer composer = main.Composer;
+                string dir = HostTests.Dir("project-menu"), gcode = Path.Combine(dir, "part.gcode"), file = Path.Combine(dir, "job.hyproj");
+                composer.openSTLandAdd2Treeview(HostTests.Cube(Path.Combine(dir, "cube.stl"), 0, 0));
+                File.WriteAllText(gcode, "G1 X10 Y10 F600\n");
+                composer.openGCodeandAdd2Treeview(gcode, 0, 0, 0);
+                Objects(composer)[0].ACTIONOBJECT.xOffset = 12;
+                var menu = (ToolStripMenuItem)main.MainMenuStrip.Items["Project"];
+                Choosing(file, () => menu.DropDownItems["SaveProject"].PerformClick());
+                Choosing(file, () => menu.DropDownItems["OpenProject"].PerformClick());
+
+                var opened = Objects(composer).Skip(2).Select(n => n.ACTIONOBJECT).ToArray();
+                Assert.Equal(new[] { ActionType.STLFile, ActionType.Gcode }, opened.Select(o => o.actionType).ToArray());
+                Assert.Equal(12, opened[0].xOffset);
+                string folder = Path.Combine(SerializableTreeCollection.InstallationProjectPath, "job").Replace('\\', '/');
+                Assert.Equal(new[] { Path.Combine(folder, "cube.stl"), Path.Combine(folder, "part.gcode") }, opened.Select(o => o.FULLFILENAME.Replace('\\', '/')).ToArray());
+                Assert.Contains("G1 X10 Y10", opened[1].GcodeEditor.Text);
+            });
+        }
+    }
+}
