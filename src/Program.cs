@@ -89,6 +89,15 @@ namespace Repetrel
             Composer.setPnpPcbCenterFileName = file => ShowStatus("PCB centres: " + file);
             Composer.SetPnpSourceFileName = file => ShowStatus("Part sources: " + file);
             Composer.writeDataTablepcbcentersToFile = file => ShowStatus("PCB centres to write: " + file);
+
+            // The menu: the composer's operation modes.
+            var menu = new MenuStrip();
+            var modes = new ToolStripMenuItem("Mode");
+            foreach (OperationMode mode in Enum.GetValues(typeof(OperationMode)))
+                modes.DropDownItems.Add(mode.ToString(), null, (sender, e) => Composer.ChangeOperationMode(mode));
+            menu.Items.Add(modes);
+            Controls.Add(menu);
+            MainMenuStrip = menu;
         }
 
         /// <summary>
@@ -188,6 +197,8 @@ namespace Repetrel
         private void Print(string job)
         {
             lastJob = job;
+            // The simulation and printing modes load the last job sent.
+            File.WriteAllText(Constants.PRINT_PATH_SIMUATIONFILE, job);
             List<string> answers = Printer.Run(job);
             ShowStatus("Sent " + job.Split('\n').Length + " lines to the printer");
             var cloud = Composer.GetSelectedActionObject() as PointCloudActionObject;

@@ -1,0 +1,56 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Repetrel.GcodeClasses;
+using Utils;
+using Xunit;
+
+namespace Repetrel.Tests
+{
+    /// <summary>
+    /// The main window's Mode and Edit menus, and the host jobs and menu entries of the composer
+    /// it joins: the multi-print editor, raster G-code, recent files, undo and redo.
+    /// </summary>
+    public class ModeAndHistoryTests
+    {
+        static T Field<T>(ProjectComposer composer, string name) =>
+            (T)typeof(ProjectComposer).GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(composer);
+
+        static void Click(ToolStrip menu, params string[] path)
+        {
+            ToolStripItemCollection items = menu.Items;
+            foreach (string text in path.Take(path.Length - 1))
+                items = ((ToolStripMenuItem)items.Cast<ToolStripItem>().Single(i => i.Text == text)).DropDownItems;
+            items.Cast<ToolStripItem>().Single(i => i.Text == path.Last()).PerformClick();
+        }
+
+        static string WriteGcode(string dir)
+        {
+            string file = Path.Combine(dir, "part.gcode");
+            File.WriteAllText(file, "T11\nG1 X10 Y10 F1200\nG1 X20 Y10\n");
+            return file;
+        }
+
+        [Fact]
+        public void SimulationModeLoadsTheLastJobSentAndComposingGoesBack()
+        {
+            HostTests.WithMainWindow(main =>
+            {
+                ProjectComposer composer = main.Composer;
+                composer.openGCodeandAdd2Treeview(WriteGcode(HostTests.Dir("mode")));
+                composer.StartPrintJob();
+                Click(main.MainMenuStrip, "Mode", "Simulation");
+                Assert.Equal(OperationMode.Simulation, composer.Mode);
+                Assert.Contains("G1 X20 Y10", composer.GetProjectActionObject().GcodeEditor.Text);
+                Assert.True(Field<SplitContainer>(composer, "splitContainerComposeer").Panel1Collapsed);
+                Click(main.MainMenuStrip, "Mode", "Composing");
+                Assert.Equal(OperationMode.Composing, composer.Mode);
+                Assert.False(Field<SplitContainer>(composer, "splitContainerComposeer").Panel1Collapsed);
+            });
+        }
+    }
+}
