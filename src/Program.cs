@@ -89,6 +89,8 @@ namespace Repetrel
             Composer.setPnpPcbCenterFileName = file => ShowStatus("PCB centres: " + file);
             Composer.SetPnpSourceFileName = file => ShowStatus("Part sources: " + file);
             Composer.writeDataTablepcbcentersToFile = file => ShowStatus("PCB centres to write: " + file);
+            // The project's STL objects open in prusa-slicer's window, one file each.
+            Composer.ConvertHyrelViewToSlic3rMultiMaterialFileSet = () => Process.Start("prusa-slicer", "--datadir \"" + Constants.SLICER_CONFIG_PATH + "\"" + string.Concat(Composer.GetListActionObjects(Composer.treeViewActionObjects.Nodes, TreeNodeType.STL).Select(stl => " \"" + stl.FULLFILENAME + "\"")));
 
             // The menu: the composer's operation modes.
             var menu = new MenuStrip();

@@ -52,5 +52,24 @@ namespace Repetrel.Tests
                 Assert.False(Field<SplitContainer>(composer, "splitContainerComposeer").Panel1Collapsed);
             });
         }
+
+        [Fact]
+        public void MultiPrintEditorOpensEachStlObjectInTheSlicer()
+        {
+            HostTests.WithMainWindow(main =>
+            {
+                string dir = HostTests.Dir("multi-print"), a = Path.Combine(dir, "a.stl"), b = Path.Combine(dir, "b.stl");
+                main.Composer.openSTLandAdd2Treeview(HostTests.Cube(a, 0, 0));
+                main.Composer.openSTLandAdd2Treeview(HostTests.Cube(b, 30, 0));
+                Field<ToolStripMenuItem>(main.Composer, "openSlic3rMultiPrintEditorToolStripMenuItem").PerformClick();
+                string CommandLine(Process p) { try { return File.ReadAllText("/proc/" + p.Id + "/cmdline"); } catch (IOException) { return ""; } }
+                Process slicer = null;
+                HostTests.PumpUntil(() => (slicer = Process.GetProcessesByName("prusa-slicer").FirstOrDefault(p => CommandLine(p).Contains(dir))) != null);
+                Assert.NotNull(slicer);
+                string[] arguments = CommandLine(slicer).Split('\0');
+                slicer.Kill();
+                Assert.Equal(new[] { a, b }, arguments.Where(arg => arg.EndsWith(".stl")));
+            });
+        }
     }
 }
