@@ -91,6 +91,7 @@ namespace Repetrel
             Composer.writeDataTablepcbcentersToFile = file => ShowStatus("PCB centres to write: " + file);
             // The project's STL objects open in prusa-slicer's window, one file each.
             Composer.ConvertHyrelViewToSlic3rMultiMaterialFileSet = () => Process.Start("prusa-slicer", "--datadir \"" + Constants.SLICER_CONFIG_PATH + "\"" + string.Concat(Composer.GetListActionObjects(Composer.treeViewActionObjects.Nodes, TreeNodeType.STL).Select(stl => " \"" + stl.FULLFILENAME + "\"")));
+            Composer.RequestCreateRasteGcode = selectedOnly => CreateRasterGcode(Composer.treeViewActionObjects.Nodes, selectedOnly);
 
             // The menu: the composer's operation modes.
             var menu = new MenuStrip();
@@ -100,6 +101,20 @@ namespace Repetrel
             menu.Items.Add(modes);
             Controls.Add(menu);
             MainMenuStrip = menu;
+        }
+
+        /// <summary>
+        /// Makes the raster G-code of the bitmap objects under the nodes, or of the selected one
+        /// only, through the composer's own generation.
+        /// </summary>
+        private void CreateRasterGcode(TreeNodeCollection nodes, bool selectedOnly)
+        {
+            foreach (ActionObjectTreeNode node in nodes)
+            {
+                if (node.ACTIONOBJECT is BitmapActionObject && (!selectedOnly || node == Composer.treeViewActionObjects.SelectedNode))
+                    Composer.ProcessActionObjectTreeNode(node);
+                CreateRasterGcode(node.Nodes, selectedOnly);
+            }
         }
 
         /// <summary>

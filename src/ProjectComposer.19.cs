@@ -167,7 +167,7 @@ namespace Repetrel
             hScrollBarCapturePan.Maximum = 800;
             hScrollBarCapturePan.Minimum = -400;
             hScrollBarCapturePan.Name = "hScrollBarCapturePan";
-            hScrollBarCapturePan.Value = 50;
+            hScrollBarCapturePan.Value = 0;
             hScrollBarCapturePan.Scroll += new ScrollEventHandler (hScrollBarCapturePan_Scroll);
             componentResourceManager.ApplyResources (checkBoxInvertLabelImage, "checkBoxInvertLabelImage");
             checkBoxInvertLabelImage.ForeColor = Color.Cyan;

@@ -545,6 +545,8 @@ namespace Repetrel
             ao.TEXT = fi.Name + "\n";
 
             ao.loadFile(fi.FullName);    // load the bitmap
+            // Set first: the target-size controls below redraw the current object's output.
+            CurrentActionObject = ao;
 
             // 128 x 128 is only a fallback; when the bitmap loads, its own size is written to the
             // target-size controls.
@@ -558,8 +560,6 @@ namespace Repetrel
                 NUDTargetWidthInPixels.Value = targetWidthInPixels;
                 NUDTargetHeightInPixels.Value = targetHeightInPixels;
             }
-
-            CurrentActionObject = ao;
 
             takepictureROI(BitMapRenderBox);
 

@@ -71,5 +71,29 @@ namespace Repetrel.Tests
                 Assert.Equal(new[] { a, b }, arguments.Where(arg => arg.EndsWith(".stl")));
             });
         }
+
+        [Fact]
+        public void RasterGcodeRowsComeFromTheImagesPixels()
+        {
+            HostTests.WithMainWindow(main =>
+            {
+                string dir = HostTests.Dir("raster"), file = Path.Combine(dir, "image.png"), other = Path.Combine(dir, "other.png");
+                using (var image = new Bitmap(60, 2))
+                {
+                    using (var g = Graphics.FromImage(image)) g.Clear(Color.White);
+                    for (int x = 0; x < 60; x += 2) image.SetPixel(x, 1, Color.Black);
+                    image.Save(file);
+                }
+                using (var image = new Bitmap(80, 4)) image.Save(other);
+                main.Composer.openBitMapandAdd2Treeview(file);
+                // A larger image opened next leaves the first one's rows as they are.
+                main.Composer.openBitMapandAdd2Treeview(other);
+                Field<ToolStripMenuItem>(main.Composer, "toolStripMenuItemCreateRasterGcode").PerformClick();
+                var bitmap = main.Composer.GetListActionObjects(main.Composer.treeViewActionObjects.Nodes, TreeNodeType.Gerber).OfType<BitmapActionObject>().First();
+                // White is '{', black '<': one character per pixel, a row per line.
+                string rows = "$" + new string('{', 60) + "~\n$" + string.Concat(Enumerable.Repeat("<{", 30)) + "~\n";
+                Assert.Contains(rows, bitmap.GcodeEditor.Text.Replace("\r", ""));
+            });
+        }
     }
 }
