@@ -687,6 +687,8 @@ namespace Repetrel
             // because parameter loading and saving go through these arrays by index.
             InitializeParamterNudArray();
             InitializeCheckBoxArray();
+            // Recent-file entries filled without a handler open through this composer.
+            Utils.RegMemory.OpenRecentFile = OpenRecentFileHandler;
             this.ClientSize = new Size(292, 273);
             this.Text = "Pen Cap App";
             ((TreeView)treeViewActionObjects).DrawMode = TreeViewDrawMode.OwnerDrawText;

@@ -95,5 +95,20 @@ namespace Repetrel.Tests
                 Assert.Contains(rows, bitmap.GcodeEditor.Text.Replace("\r", ""));
             });
         }
+
+        [Fact]
+        public void ARecentGcodeFileEntryOpensTheFile()
+        {
+            HostTests.WithMainWindow(main =>
+            {
+                string file = WriteGcode(HostTests.Dir("recent"));
+                Assert.True(RegMemory.RegisterFileToOpen(file));
+                var addGcode = Field<ToolStripMenuItem>(main.Composer, "tsmiAddGCode");
+                typeof(ProjectComposer).GetMethod("addGcodeFileToolStripMenuItem_MouseOver", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(main.Composer, new object[] { addGcode, EventArgs.Empty });
+                addGcode.DropDownItems.OfType<ToolStripRecentFileMenuItem>().Single(i => (string)i.Tag == file).PerformClick();
+                Assert.Equal(file, main.Composer.treeViewActionObjects.Nodes[0].Nodes.Cast<ActionObjectTreeNode>().Single().ACTIONOBJECT.FULLFILENAME);
+            });
+        }
     }
 }

@@ -35,6 +35,12 @@ namespace Utils
         public const string SMSFileHistory = "SMSFileHistory";
         public const string ShellFileHistory = "ShellFileHistory";
 
+        /// <summary>
+        /// Handles a click on an entry whose caller passes no handler: the composer's
+        /// OpenRecentFileHandler, set by the composer.
+        /// </summary>
+        public static EventHandler OpenRecentFile;
+
         private const string AllFilesHistory = "RecentFileHistory";
         private const int MaxFiles = 10;
 
@@ -115,7 +121,8 @@ namespace Utils
         /// Fills the menu item's drop-down with an entry that opens a file dialog (Tag "OPEN." and
         /// the file type, e.g. "OPEN.STL") and one entry per file of the recent list that still
         /// exists (Tag: the full path). Entries from an earlier fill are replaced; entries the
-        /// menu was designed with stay in front. onClick handles a click on any of them.
+        /// menu was designed with stay in front. onClick (without one, OpenRecentFile) handles a
+        /// click on any of them.
         /// </summary>
         public static void PopulateTSMIWithRecentFiles(ToolStripMenuItem tsmi, string history, string fileType, EventHandler onClick = null)
         {
@@ -196,7 +203,7 @@ namespace Utils
         private static void AddItem(ToolStripMenuItem tsmi, ToolStripRecentFileMenuItem item, EventHandler onClick)
         {
             item.Tag = item.FULLFILENAME;
-            if (onClick != null) item.Click += onClick;
+            item.Click += onClick ?? OpenRecentFile;
             tsmi.DropDownItems.Add(item);
         }
     }
