@@ -93,12 +93,13 @@ namespace Repetrel
             Composer.ConvertHyrelViewToSlic3rMultiMaterialFileSet = () => Process.Start("prusa-slicer", "--datadir \"" + Constants.SLICER_CONFIG_PATH + "\"" + string.Concat(Composer.GetListActionObjects(Composer.treeViewActionObjects.Nodes, TreeNodeType.STL).Select(stl => " \"" + stl.FULLFILENAME + "\"")));
             Composer.RequestCreateRasteGcode = selectedOnly => CreateRasterGcode(Composer.treeViewActionObjects.Nodes, selectedOnly);
 
-            // The menu: the composer's operation modes.
+            // The menu: the composer's operation modes, and its history of moves.
             var menu = new MenuStrip();
             var modes = new ToolStripMenuItem("Mode");
             foreach (OperationMode mode in Enum.GetValues(typeof(OperationMode)))
                 modes.DropDownItems.Add(mode.ToString(), null, (sender, e) => Composer.ChangeOperationMode(mode));
             menu.Items.Add(modes);
+            menu.Items.Add(new ToolStripMenuItem("Edit", null, new ToolStripMenuItem("Undo move", null, (sender, e) => Composer.undoAction()), new ToolStripMenuItem("Redo move", null, (sender, e) => Composer.redoAction())));
             Controls.Add(menu);
             MainMenuStrip = menu;
         }

@@ -834,12 +834,14 @@ namespace Repetrel
 
         private void gcodeEditorUndoToolStripMenuItem1_Click(object sender, EventArgs e)
         {
-
+            GcodeEditor workingFctb = getVisibleFCTB();
+            if (workingFctb != null) workingFctb.UndoEdit();
         }
 
         private void gcodeEditorRedoToolStripMenuItem_Click(object sender, EventArgs e)
         {
-
+            GcodeEditor workingFctb = getVisibleFCTB();
+            if (workingFctb != null) workingFctb.RedoEdit();
         }
 
         private void gcodeEditorClearALLToolStripMenuItem_Click(object sender, EventArgs e)

@@ -110,5 +110,35 @@ namespace Repetrel.Tests
                 Assert.Equal(file, main.Composer.treeViewActionObjects.Nodes[0].Nodes.Cast<ActionObjectTreeNode>().Single().ACTIONOBJECT.FULLFILENAME);
             });
         }
+
+        [Fact]
+        public void EditUndoRedoActOnTheEditorAndUndoMoveOnTheObject()
+        {
+            HostTests.WithMainWindow(main =>
+            {
+                ProjectComposer composer = main.Composer;
+                composer.openGCodeandAdd2Treeview(WriteGcode(HostTests.Dir("undo-redo")));
+                var page = (TabPage)composer.Controls.Find("TPGcode", true).Single();
+                ((TabControl)page.Parent).SelectedTab = page;
+                GcodeEditor editor = composer.getVisibleFCTB();
+                editor.GotoLastLine();
+                editor.InsertString("G1 X30 Y10\n");
+                Assert.Contains("G1 X30 Y10", editor.Text);
+                Field<ToolStripMenuItem>(composer, "toolStripMenuItemUndo").PerformClick();
+                Assert.DoesNotContain("G1 X30 Y10", editor.Text);
+                Field<ToolStripMenuItem>(composer, "toolStripMenuItemRedo").PerformClick();
+                Assert.Contains("G1 X30 Y10", editor.Text);
+
+                var node = (ActionObjectTreeNode)composer.treeViewActionObjects.Nodes[0].Nodes[0];
+                composer.treeViewActionObjects.SelectedNode = node;
+                composer.PushActionObjectMoveHistory();
+                node.ACTIONOBJECT.xOffset = 25;
+                composer.PushActionObjectMoveHistory();
+                Click(main.MainMenuStrip, "Edit", "Undo move");
+                Assert.Equal(0, node.ACTIONOBJECT.xOffset);
+                Click(main.MainMenuStrip, "Edit", "Redo move");
+                Assert.Equal(25, node.ACTIONOBJECT.xOffset);
+            });
+        }
     }
 }

@@ -3686,6 +3686,14 @@ namespace Repetrel.GcodeClasses
         {
             InsertString(Clipboard.GetText());
         }
+        public void UndoEdit()
+        {
+            cur.Undo();
+        }
+        public void RedoEdit()
+        {
+            cur.Redo();
+        }
         public string GetLineText(int line)
         {
             // Returns "" past the end; a negative line throws.
