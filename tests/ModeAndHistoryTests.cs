@@ -41,7 +41,7 @@ namespace Repetrel.Tests
             HostTests.WithMainWindow(main =>
             {
                 ProjectComposer composer = main.Composer;
-                composer.openGCodeandAdd2Treeview(WriteGcode(HostTests.Dir("mode")));
+                composer.openGCodeandAdd2Treeview(WriteGcode(HostTests.Dir("mode-simulation")));
                 composer.StartPrintJob();
                 Click(main.MainMenuStrip, "Mode", "Simulation");
                 Assert.Equal(OperationMode.Simulation, composer.Mode);
@@ -77,7 +77,7 @@ namespace Repetrel.Tests
         {
             HostTests.WithMainWindow(main =>
             {
-                string dir = HostTests.Dir("raster"), file = Path.Combine(dir, "image.png"), other = Path.Combine(dir, "other.png");
+                string dir = HostTests.Dir("raster-rows"), file = Path.Combine(dir, "image.png"), other = Path.Combine(dir, "other.png");
                 using (var image = new Bitmap(60, 2))
                 {
                     using (var g = Graphics.FromImage(image)) g.Clear(Color.White);
@@ -101,7 +101,7 @@ namespace Repetrel.Tests
         {
             HostTests.WithMainWindow(main =>
             {
-                string file = WriteGcode(HostTests.Dir("recent"));
+                string file = WriteGcode(HostTests.Dir("recent-gcode-entry"));
                 Assert.True(RegMemory.RegisterFileToOpen(file));
                 var addGcode = Field<ToolStripMenuItem>(main.Composer, "tsmiAddGCode");
                 typeof(ProjectComposer).GetMethod("addGcodeFileToolStripMenuItem_MouseOver", BindingFlags.NonPublic | BindingFlags.Instance)
@@ -117,7 +117,7 @@ namespace Repetrel.Tests
             HostTests.WithMainWindow(main =>
             {
                 ProjectComposer composer = main.Composer;
-                composer.openGCodeandAdd2Treeview(WriteGcode(HostTests.Dir("undo-redo")));
+                composer.openGCodeandAdd2Treeview(WriteGcode(HostTests.Dir("undo-redo-edit")));
                 var page = (TabPage)composer.Controls.Find("TPGcode", true).Single();
                 ((TabControl)page.Parent).SelectedTab = page;
                 GcodeEditor editor = composer.getVisibleFCTB();

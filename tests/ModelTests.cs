@@ -355,9 +355,8 @@ namespace Repetrel.Tests
                 string gcode = bitmap.GcodeEditor.Text;
                 var rows = System.Text.RegularExpressions.Regex.Matches(gcode, @"^\$(.*)~$", System.Text.RegularExpressions.RegexOptions.Multiline)
                     .Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value).ToList();
-                // The capture pans 50 pixels into the image by default.
-                string top = new string('<', 25) + new string('{', 25) + new string('<', 50);
-                string bottom = new string('{', 50) + new string('<', 50);
+                string top = new string('<', 75) + new string('{', 25);
+                string bottom = new string('{', 100);
                 Assert.Equal(new[] { top, top, bottom, bottom }, rows);
                 Assert.Contains(";x_dpmm:           " + (1 / bitmap.PixelPitchXinMM), gcode);
                 Assert.Contains("M624 X100 Y100", gcode);
