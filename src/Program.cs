@@ -60,7 +60,7 @@ namespace Repetrel
             pickPlace.TabPages[1].Controls.Add(Composer.DGVPickPlaceFeederData = new DataGridView { Dock = DockStyle.Fill });
             split.Panel2.Controls.Add(pickPlace);
             Controls.Add(split);
-            // The Project menu: projects (.hyproj) opened into the tree and the tree saved as one.
+            // The menu bar. Project: projects (.hyproj) opened into the tree and the tree saved as one.
             var menu = new MenuStrip();
             var project = new ToolStripMenuItem("Project") { Name = "Project" };
             project.DropDownItems.Add(new ToolStripMenuItem("Open project...", null, (sender, e) => OpenProject("")) { Name = "OpenProject" });
@@ -113,6 +113,30 @@ namespace Repetrel
             Composer.setPnpPcbCenterFileName = file => ShowStatus("PCB centres: " + file);
             Composer.SetPnpSourceFileName = file => ShowStatus("Part sources: " + file);
             Composer.writeDataTablepcbcentersToFile = file => ShowStatus("PCB centres to write: " + file);
+            // The project's STL objects open in prusa-slicer's window, one file each.
+            Composer.ConvertHyrelViewToSlic3rMultiMaterialFileSet = () => Process.Start("prusa-slicer", "--datadir \"" + Constants.SLICER_CONFIG_PATH + "\"" + string.Concat(Composer.GetListActionObjects(Composer.treeViewActionObjects.Nodes, TreeNodeType.STL).Select(stl => " \"" + stl.FULLFILENAME + "\"")));
+            Composer.RequestCreateRasteGcode = selectedOnly => CreateRasterGcode(Composer.treeViewActionObjects.Nodes, selectedOnly);
+
+            // The menu's operation modes, and the composer's history of moves.
+            var modes = new ToolStripMenuItem("Mode");
+            foreach (OperationMode mode in Enum.GetValues(typeof(OperationMode)))
+                modes.DropDownItems.Add(mode.ToString(), null, (sender, e) => Composer.ChangeOperationMode(mode));
+            menu.Items.Add(modes);
+            menu.Items.Add(new ToolStripMenuItem("Edit", null, new ToolStripMenuItem("Undo move", null, (sender, e) => Composer.undoAction()), new ToolStripMenuItem("Redo move", null, (sender, e) => Composer.redoAction())));
+        }
+
+        /// <summary>
+        /// Makes the raster G-code of the bitmap objects under the nodes, or of the selected one
+        /// only, through the composer's own generation.
+        /// </summary>
+        private void CreateRasterGcode(TreeNodeCollection nodes, bool selectedOnly)
+        {
+            foreach (ActionObjectTreeNode node in nodes)
+            {
+                if (node.ACTIONOBJECT is BitmapActionObject && (!selectedOnly || node == Composer.treeViewActionObjects.SelectedNode))
+                    Composer.ProcessActionObjectTreeNode(node);
+                CreateRasterGcode(node.Nodes, selectedOnly);
+            }
         }
 
         /// <summary>
@@ -242,6 +266,8 @@ namespace Repetrel
         private void Print(string job)
         {
             lastJob = job;
+            // The simulation and printing modes load the last job sent.
+            File.WriteAllText(Constants.PRINT_PATH_SIMUATIONFILE, job);
             List<string> answers = Printer.Run(job);
             ShowStatus("Sent " + job.Split('\n').Length + " lines to the printer");
             var cloud = Composer.GetSelectedActionObject() as PointCloudActionObject;

@@ -3687,6 +3687,14 @@ namespace Repetrel.GcodeClasses
         {
             InsertString(Clipboard.GetText());
         }
+        public void UndoEdit()
+        {
+            cur.Undo();
+        }
+        public void RedoEdit()
+        {
+            cur.Redo();
+        }
         public string GetLineText(int line)
         {
             // Returns "" past the end; a negative line throws.
