@@ -451,6 +451,7 @@ namespace Repetrel
             RTBGCodeEditor.AppendText(GcodeStringBuilder.ToString());
             RTBGCodeEditor.SelectionStart = 0;
             GcodeEditor.Text = GcodeStringBuilder.ToString();
+            CreatePreviewArray(GcodeEditor.Text);
             colorizeGCode(RTBGCodeEditor);
             string ParamValueString = "";
             int openParenIndex = 0;

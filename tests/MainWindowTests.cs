@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -106,8 +107,10 @@ namespace Repetrel.Tests
                 Choosing(cnc, () => Click(composer, "aDDCNCFILEToolStripMenuItem_Click"));
                 Assert.IsType<CNCActionObject>(Objects(composer).Single().ACTIONOBJECT);
                 Assert.Contains("G1 X200 Y200", composer.RTBGCodeEditor.Text);
-                // The view paints it with the head colours.
+                // The view paints its cuts in red.
                 main.View.Refresh();
+                using (Bitmap shot = main.View.GrabScreenshot())
+                    Assert.Contains(Enumerable.Range(0, shot.Width * shot.Height).Select(i => shot.GetPixel(i % shot.Width, i / shot.Width)), c => c.R > 150 && c.G < 80 && c.B < 80);
             });
         }
     
