@@ -96,7 +96,7 @@ namespace Repetrel
         private void addHPGLFIleToolStripMenuItem_Click(object sender, EventArgs e)
         {
             TSBFileOperations.HideDropDown();
-            openHyBMPandAdd2Treeview();
+            openPlotandAdd2Treeview();
         }
 
         private void addHPGLFIleToolStripMenuItem_MouseOver(object sender, EventArgs e)

@@ -1,0 +1,64 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Repetrel.Tests
+{
+    /// <summary>
+    /// Object jobs of the composer's menus, tabs and panels, started as a user starts them.
+    /// </summary>
+    public class ObjectJobTests
+    {
+        const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        static ActionObject[] Objects(ProjectComposer composer) =>
+            composer.treeViewActionObjects.Nodes[0].Nodes.Cast<ActionObjectTreeNode>().Select(n => n.ACTIONOBJECT).ToArray();
+
+        static void Handler(object owner, string name) =>
+            owner.GetType().GetMethod(name, Private).Invoke(owner, new object[] { null, EventArgs.Empty });
+
+        /// <summary>
+        /// Runs body, answering the file and folder dialogs it shows with paths in turn, as typing
+        /// the name and pressing OK would.
+        /// </summary>
+        static void Picking(Action body, params string[] paths)
+        {
+            int next = 0;
+            EventHandler pick = (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm" && f.Visible);
+                if (form == null || next == paths.Length) return;
+                object dialog = form.GetType().GetField("owner", Private).GetValue(form);
+                if (dialog is FolderBrowserDialog folder)
+                {
+                    folder.SelectedPath = paths[next++];
+                    form.DialogResult = DialogResult.OK;
+                    return;
+                }
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Private).GetValue(dialog)).Text = paths[next++];
+                ((Button)typeof(FileDialog).GetField("openSaveButton", Private).GetValue(dialog)).PerformClick();
+            };
+            Application.Idle += pick;
+            try { body(); }
+            finally { Application.Idle -= pick; }
+            Assert.Equal(paths.Length, next);
+        }
+
+        [Fact]
+        public void AddHpglFileOpensAPlotObject()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                string plt = Path.Combine(HostTests.Dir("hpgl"), "square.plt");
+                File.WriteAllText(plt, "IN;SP1;PU0,0;PD3937,0,3937,3937;PU;\n");
+                Picking(() => Handler(composer, "addHPGLFIleToolStripMenuItem_Click"), plt);
+                // Plots open beside the project node.
+                var plot = Assert.IsType<HPGLActionObject>(composer.treeViewActionObjects.Nodes.Cast<ActionObjectTreeNode>().Last().ACTIONOBJECT);
+                Assert.Equal(100, plot.Moves3D.Max(m => m.end.X), 1);
+            });
+        }
+    }
+}
