@@ -497,6 +497,7 @@ namespace Repetrel
 
         private void toolStripMenuItemIceSLSVG_Click(object sender, EventArgs e)
         {
+            openSvgFolderOpenAdd2Treeview();
         }
 
         private void convertToPolarGCodeToolStripMenuItem_Click(object sender, EventArgs e)

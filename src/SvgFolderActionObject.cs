@@ -14,7 +14,7 @@ namespace Repetrel
   public class SvgFolderActionObject : SvgActionObject
   {
     private List<string> filelist = new List<string>();
-    private int SelectedLayerIndex = 0;
+    private int SelectedLayerIndex = -1;
     public SLASliceParam slaSliceParams = (SLASliceParam) null;
 
     public SvgFolderActionObject()
