@@ -912,6 +912,7 @@ namespace Repetrel
                         if (IsClosedShape)
                         {
                             dxf.IsClosed = true;
+                            listDxfs.RemoveAt(j);
                             break;
                         }
 
@@ -1198,10 +1199,11 @@ namespace Repetrel
 
             cutterEars.rdoSelect.Checked = true;
 
-            cutterEars.m_alSelectedPts.Add(new PointF((int)(Moves3D[0].start.X), (int)Moves3D[0].start.Y));
-            cutterEars.DrawCross((int)Moves3D[0].start.X, (int)Moves3D[0].start.Y);
+            List<BeginEndMove3D> moves = GenerateMovesForGcode();
+            cutterEars.m_alSelectedPts.Add(new PointF((int)(moves[0].start.X), (int)moves[0].start.Y));
+            cutterEars.DrawCross((int)moves[0].start.X, (int)moves[0].start.Y);
             int i = 0;
-            foreach (BeginEndMove3D mv in Moves3D)
+            foreach (BeginEndMove3D mv in moves)
             {
                 i++;
                 cutterEars.m_alSelectedPts.Add(new PointF((int)(mv.end.X), (int)mv.end.Y));

@@ -78,5 +78,47 @@ namespace Repetrel.Tests
                 Assert.Equal(40, stack.XMax, 1);
             });
         }
+
+        // A 20 mm square of four LINE entities, opened into the tree and selected.
+        static DXFActionObject OpenSquare(ProjectComposer composer, string name)
+        {
+            var doc = new netDxf.DxfDocument();
+            var corners = new[] { new netDxf.Vector2(0, 0), new netDxf.Vector2(20, 0), new netDxf.Vector2(20, 20), new netDxf.Vector2(0, 20) };
+            for (int i = 0; i < 4; i++) doc.AddEntity(new netDxf.Entities.Line(corners[i], corners[(i + 1) % 4]));
+            string file = Path.Combine(HostTests.Dir(name), "square.dxf");
+            doc.Save(file);
+            composer.openDXFandAdd2Treeview(file);
+            var dxf = (DXFActionObject)Objects(composer).Single();
+            composer.treeViewActionObjects.SelectedNode = dxf.treeNode;
+            return dxf;
+        }
+
+        [Fact]
+        public void ShowDxfDialogShowsTheOutlinesCorners()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                OpenSquare(composer, "dxfdialog");
+                Handler(composer, "showDXFDialogToolStripMenuItem_Click");
+                using (var dialog = Application.OpenForms.OfType<PolygonCuttingEarInterface.frmCuttingEars>().Single())
+                {
+                    var corners = dialog.m_alSelectedPts.Cast<System.Drawing.PointF>().ToList();
+                    Assert.Contains(new System.Drawing.PointF(20, 20), corners);
+                    Assert.Equal(corners.First(), corners.Last());
+                }
+            });
+        }
+
+        [Fact]
+        public void AClosedDxfOutlineIsCutOnce()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                var dxf = OpenSquare(composer, "dxfclosed");
+                Ui.DismissingMessages(() => composer.ProcessActionObjectTreeNode(dxf.treeNode));
+                string gcode = dxf.GcodeEditor.Text;
+                Assert.Equal(4, System.Text.RegularExpressions.Regex.Matches(gcode, @"^G1 X", System.Text.RegularExpressions.RegexOptions.Multiline).Count);
+            });
+        }
     }
 }
