@@ -389,18 +389,18 @@ namespace Repetrel
 			if (WORKINGACTIONOBJECT.actionType != ActionType.DXFFile) return;
 			DXFActionObject TheDXFObject = (DXFActionObject)WORKINGACTIONOBJECT;
 			// A DXF with no detected holes yields no program at all.
-			if (TheDXFObject.toolList.Count < 1)
+			if (TheDXFObject.DrillGroup.ChildObjects.Count < 1)
 			{
 				MessageBox.Show("No Holes detected in DXF FILE");
 				return;
 			}
 			StringBuilder sbgcCode = new StringBuilder();
-			foreach (DrillActionGroup dtList in TheDXFObject.toolList)
+			foreach (HyrelDrillElement dtList in TheDXFObject.DrillGroup.ChildObjects)
 			{
-				sbgcCode.Append(";drill action Tool " + dtList.toolNumber + " D=" + dtList.diameter + "\n");
+				sbgcCode.Append(";drill action Tool " + dtList.ToolNumber + " D=" + dtList.Diameter + "\n");
 				sbgcCode.Append("M5 T" + (TheDXFObject.ToolPosition + 10) + ";stop motor spinning\n");
 				sbgcCode.Append("G0 X" + TheDXFObject.ToolChangeLocationX + " Y" + TheDXFObject.ToolChangeLocationX + " Z" + TheDXFObject.ToolChangeLocationZ + "\n");
-				sbgcCode.Append("M0 ;load " + dtList.diameter + "mm tool and press START\n");
+				sbgcCode.Append("M0 ;load " + dtList.Diameter + "mm tool and press START\n");
 				sbgcCode.Append("M3 T" + (TheDXFObject.ToolPosition + 10) + " S5000;start motor spinning\n");
 				foreach (System.Drawing.PointF point in dtList.drillCenters)
 				{

@@ -120,5 +120,23 @@ namespace Repetrel.Tests
                 Assert.Equal(4, System.Text.RegularExpressions.Regex.Matches(gcode, @"^G1 X", System.Text.RegularExpressions.RegexOptions.Multiline).Count);
             });
         }
+
+        [Fact]
+        public void ExportDrillGcodeDrillsTheHolesOfADxf()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                var doc = new netDxf.DxfDocument();
+                doc.AddEntity(new netDxf.Entities.Circle { Center = new netDxf.Vector3(30, 40, 0), Radius = 2.5 });
+                string file = Path.Combine(HostTests.Dir("dxfdrill"), "holes.dxf");
+                doc.Save(file);
+                composer.openDXFandAdd2Treeview(file);
+                var dxf = (DXFActionObject)Objects(composer).Single();
+                composer.treeViewActionObjects.SelectedNode = dxf.treeNode;
+                Assert.Empty(Ui.DismissingMessages(() => Handler(composer, "toolStripMenuItemExportDrillGcode_Click")));
+                Assert.Contains(";drill action Tool 0 D=5\n", composer.RTBRawText.Text);
+                Assert.Contains($"G0 X{30 + dxf.xOffset} Y{40 + dxf.yOffset}\nG1 Z{dxf.ZDOWN}", composer.RTBRawText.Text.Replace("\r", ""));
+            });
+        }
     }
 }
