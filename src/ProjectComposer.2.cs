@@ -624,7 +624,7 @@ namespace Repetrel
 
         public GcodeEditor FCTBGCODEEditor = new GcodeEditor();
         public GcodeEditor rtbZebraCode = null;
-        public GcodeEditor RTBRawText = new GcodeEditor();
+        public GcodeEditor RTBRawText = new ActionObject().GcodeEditor;
         public GcodeActionObject ZebraGcodeActionObject = new GcodeActionObject(GCODEFILETYPE.NC);
 
 

@@ -138,5 +138,18 @@ namespace Repetrel.Tests
                 Assert.Contains($"G0 X{30 + dxf.xOffset} Y{40 + dxf.yOffset}\nG1 Z{dxf.ZDOWN}", composer.RTBRawText.Text.Replace("\r", ""));
             });
         }
+
+        [Fact]
+        public void CreateAnchorDrillFileWritesTheDrillFileAndThePadsGcode()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                string dir = HostTests.Dir("anchor"), drl = Path.Combine(dir, "anchor.drl"), gcode = Path.Combine(dir, "anchor.gcode");
+                Picking(() => Handler(composer, "button14_Click"), drl, gcode);
+                Assert.StartsWith("M48", File.ReadAllText(drl).TrimStart());
+                Assert.Contains("G28 X0 Y0  ; home X and Y", File.ReadAllText(gcode));
+                Assert.Equal(new[] { ActionType.DrillFile, ActionType.Gcode }, Objects(composer).Select(o => o.actionType).ToArray());
+            });
+        }
     }
 }
