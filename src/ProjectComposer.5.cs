@@ -88,10 +88,8 @@ namespace Repetrel
                     if (!((StepActionObject)ObjectToDraw).IsAfterRendering)
                         ((StepActionObject)ObjectToDraw).Add3DVectorsToGL();
                     break;
-                // A PLY object is cast to GerberActionObject, so it must actually be of that type
-                // or the cast throws InvalidCastException.
                 case ActionType.PLYFile:
-                    ((GerberActionObject)ObjectToDraw).Add3DVectorsToGL();
+                    ((PLYActionObject)ObjectToDraw).AddPLYModeltoGL();
                     break;
                 case ActionType.Gerber:
                     ((GerberActionObject)ObjectToDraw).Add3DVectorsToGL();

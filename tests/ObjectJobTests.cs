@@ -151,5 +151,25 @@ namespace Repetrel.Tests
                 Assert.Equal(new[] { ActionType.DrillFile, ActionType.Gcode }, Objects(composer).Select(o => o.actionType).ToArray());
             });
         }
+
+        [Fact]
+        public void ADroppedPlyMeshIsDrawnInTheView()
+        {
+            HostTests.WithMainWindow(main =>
+            {
+                // A 20 mm cube in the middle of the bed, where the view looks.
+                float x = main.Composer.bedWidth / 2 - 10, y = main.Composer.bedDepth / 2 - 10;
+                string ply = Path.Combine(HostTests.Dir("ply"), "cube.ply");
+                File.WriteAllText(ply, "ply\nformat ascii 1.0\nelement vertex 8\nproperty float x\nproperty float y\nproperty float z\nelement face 6\nproperty list uchar int vertex_indices\nend_header\n" +
+                    string.Concat(Enumerable.Range(0, 8).Select(i => $"{x + 20 * (i & 1)} {y + 20 * (i >> 1 & 1)} {20 * (i >> 2)}\n")) +
+                    "4 0 2 3 1\n4 4 5 7 6\n4 0 1 5 4\n4 2 6 7 3\n4 0 4 6 2\n4 1 3 7 5\n");
+                main.Composer.OpenandSaveRecent(ply, true);
+                var mesh = Assert.IsType<PLYActionObject>(main.Composer.treeViewActionObjects.Nodes.Cast<ActionObjectTreeNode>().Last().ACTIONOBJECT);
+                Assert.Equal(36, mesh.plyMesh.Indices.Count);
+                main.View.Refresh();
+                using (var shot = main.View.GrabScreenshot())
+                    Assert.NotEqual(shot.GetPixel(2, 2).ToArgb(), shot.GetPixel(main.View.Width / 2, main.View.Height / 2).ToArgb());
+            });
+        }
     }
 }
