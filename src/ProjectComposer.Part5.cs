@@ -943,6 +943,7 @@ namespace Repetrel
             //
             resources.ApplyResources(this.toolStripMenuItem47, "toolStripMenuItem47");
             this.toolStripMenuItem47.Name = "toolStripMenuItem47";
+            this.toolStripMenuItem47.Click += new System.EventHandler(this.sliceWithSlic3rToolStripMenuItem1_Click);
             //
             // openSlic3rMultiPrintEditorToolStripMenuItem
             //
@@ -966,6 +967,7 @@ namespace Repetrel
             //
             resources.ApplyResources(this.toolStripMenuItem49, "toolStripMenuItem49");
             this.toolStripMenuItem49.Name = "toolStripMenuItem49";
+            this.toolStripMenuItem49.Click += new System.EventHandler(this.toolStripMenuItemPrusaSlice_Click);
             //
             // sliceAndSvgStripMenuItem
             //

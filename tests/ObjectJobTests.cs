@@ -171,5 +171,28 @@ namespace Repetrel.Tests
                     Assert.NotEqual(shot.GetPixel(2, 2).ToArgb(), shot.GetPixel(main.View.Width / 2, main.View.Height / 2).ToArgb());
             });
         }
+
+        [Fact]
+        public void SliceWithPrusaSlicerAndWithSlic3rOpenTheSlicersGcode()
+        {
+            HostTests.WithMainWindow(main =>
+            {
+                string dir = HostTests.Dir("slicemenu");
+                main.Composer.WorkingDirectory = dir;
+                main.Composer.openSTLandAdd2Treeview(HostTests.Cube(Path.Combine(dir, "cube.stl"), 140, 60));
+                var cube = Objects(main.Composer).Single();
+                cube.RECIPEPRINT = cube.RECIPEPRINTER = "Default";
+                cube.RECIPEHEAD1 = "PLA";
+                foreach (string item in new[] { "toolStripMenuItem49", "toolStripMenuItem47" })
+                {
+                    // A slice suppresses the model it took its recipe from; it is shown again to slice it again.
+                    cube.SUPPRESSED = false;
+                    int before = Objects(main.Composer).Length;
+                    ((ToolStripMenuItem)typeof(ProjectComposer).GetField(item, Private).GetValue(main.Composer)).PerformClick();
+                    HostTests.PumpUntil(() => Objects(main.Composer).Length > before);
+                    Assert.IsType<GcodeActionObject>(Objects(main.Composer).Last());
+                }
+            });
+        }
     }
 }
