@@ -163,6 +163,7 @@ namespace Repetrel
             CBApplyCannyToImage.Name = "CBApplyCannyToImage";
             CBApplyCannyToImage.UseCompatibleTextRendering = true;
             CBApplyCannyToImage.UseVisualStyleBackColor = false;
+            CBApplyCannyToImage.CheckedChanged += new EventHandler (checkBoxInvertLabelImage_CheckedChanged);
             componentResourceManager.ApplyResources (hScrollBarCapturePan, "hScrollBarCapturePan");
             hScrollBarCapturePan.Maximum = 800;
             hScrollBarCapturePan.Minimum = -400;

@@ -327,7 +327,7 @@ namespace Repetrel.Tests
                 Assert.Null(back.findObject("circle"));
             });
         }
-        static string WriteImage(string file, Func<int, int, System.Drawing.Color> pixel, int width, int height)
+        internal static string WriteImage(string file, Func<int, int, System.Drawing.Color> pixel, int width, int height)
         {
             using (var image = new System.Drawing.Bitmap(width, height))
             {

@@ -194,5 +194,24 @@ namespace Repetrel.Tests
                 }
             });
         }
+
+        [Fact]
+        public void ApplyCannyEdgesRedrawsTheEngravingPaneAsEdges()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                string png = ModelTests.WriteImage(Path.Combine(HostTests.Dir("canny"), "label.png"), (x, y) => x < 150 ? System.Drawing.Color.Black : System.Drawing.Color.White, 300, 100);
+                composer.openBitMapandAdd2Treeview(png);
+                Func<string> pane = () =>
+                {
+                    var image = (System.Drawing.Bitmap)composer.BitMapRenderBox.Image;
+                    return string.Concat(Enumerable.Range(0, image.Width).Select(x => image.GetPixel(x, image.Height / 2).R > 127 ? "1" : "0"));
+                };
+                string plain = pane();
+                Assert.Contains("01", plain);
+                composer.CBApplyCannyToImage.Checked = true;
+                Assert.NotEqual(plain, pane());
+            });
+        }
     }
 }
