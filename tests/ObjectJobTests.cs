@@ -213,5 +213,26 @@ namespace Repetrel.Tests
                 Assert.NotEqual(plain, pane());
             });
         }
+
+        [Fact]
+        public void AScaffoldOnAGcodeOutlineWithASkirtIsHomedWithG28()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                string gcode = Path.Combine(HostTests.Dir("scaffold"), "outline.gcode");
+                File.WriteAllText(gcode, "G1 Z0.2\nG1 X0 Y0 E1\nG1 X10 Y0 E1\nG1 X10 Y10 E1\nG1 X0 Y10 E1\nG1 X0 Y0 E1\n");
+                composer.openGCodeandAdd2Treeview(gcode, 0, 0, 0);
+                composer.treeViewActionObjects.SelectedNode = Objects(composer).Single().treeNode;
+                var panel = (Panel.BioScaffoldPanel)typeof(ProjectComposer).GetField("panelBioScaffold", Private).GetValue(composer);
+                Control Find(string name) => panel.Controls.Find(name, true).Single();
+                ((ComboBox)Find("cmbScaffoldShapeType")).SelectedIndex = (int)Panel.SCAFFOLDSHAPETYPE.GCODE;
+                ((NumericUpDown)Find("NUDScaffoldSkirtTimes")).Value = 2;
+                ((CheckBox)Find("cbScaffoldAddG28Code")).Checked = true;
+                Assert.Empty(Ui.DismissingMessages(() => Handler(panel, "buttonAutoCreateScaffoldGCode_Click")));
+                var scaffold = Assert.IsType<GcodeActionObject>(Objects(composer).Last());
+                Assert.Contains("\nG28 X0 Y0; home x and y", scaffold.GcodeEditor.Text.Replace("\r", ""));
+                Assert.Contains("G1 X", scaffold.GcodeEditor.Text);
+            });
+        }
     }
 }

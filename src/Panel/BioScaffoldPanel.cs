@@ -440,7 +440,7 @@ namespace Repetrel.Panel
       // FirstGcodeX/Y/Z mark the first printed point. That is the outermost skirt point when
       // skirts are printed, otherwise the first perimeter point, otherwise the first infill point.
       // All G-code moves are written relative to this point.
-      if (SkirtTimes > 0)
+      if (SkirtTimes > 0 && this.ScaffoldSkirt.Count > 0)
       {
         IsFirstTimeForSkirtAnlge = true;
         FirstGcodeX = this.ScaffoldSkirt.First().X;
@@ -2216,7 +2216,7 @@ namespace Repetrel.Panel
 
       if (this.cbScaffoldAddG28Code.Checked)
       {
-        tmp.AppendLine("Z28 X0 Y0; home x and y");
+        tmp.AppendLine("G28 X0 Y0; home x and y");
       }
 
       if (!OffsetPt.IsZero()) 
