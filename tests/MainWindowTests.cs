@@ -135,7 +135,7 @@ namespace Repetrel.Tests
             HostTests.WithMainWindow(main =>
             {
                 ProjectComposer composer = main.Composer;
-                string dir = HostTests.Dir("project-menu"), gcode = Path.Combine(dir, "part.gcode"), file = Path.Combine(dir, "job.hyproj");
+                string dir = HostTests.Dir("project-menu"), gcode = Path.Combine(dir, "part.gcode"), file = Path.Combine(dir, "menu.hyproj");
                 composer.openSTLandAdd2Treeview(HostTests.Cube(Path.Combine(dir, "cube.stl"), 0, 0));
                 File.WriteAllText(gcode, "G1 X10 Y10 F600\n");
                 composer.openGCodeandAdd2Treeview(gcode, 0, 0, 0);
@@ -147,7 +147,7 @@ namespace Repetrel.Tests
                 var opened = Objects(composer).Skip(2).Select(n => n.ACTIONOBJECT).ToArray();
                 Assert.Equal(new[] { ActionType.STLFile, ActionType.Gcode }, opened.Select(o => o.actionType).ToArray());
                 Assert.Equal(12, opened[0].xOffset);
-                string folder = Path.Combine(SerializableTreeCollection.InstallationProjectPath, "job").Replace('\\', '/');
+                string folder = Path.Combine(SerializableTreeCollection.InstallationProjectPath, "menu").Replace('\\', '/');
                 Assert.Equal(new[] { Path.Combine(folder, "cube.stl"), Path.Combine(folder, "part.gcode") }, opened.Select(o => o.FULLFILENAME.Replace('\\', '/')).ToArray());
                 Assert.Contains("G1 X10 Y10", opened[1].GcodeEditor.Text);
             });
