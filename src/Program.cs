@@ -66,6 +66,12 @@ namespace Repetrel
             project.DropDownItems.Add(new ToolStripMenuItem("Open project...", null, (sender, e) => OpenProject("")) { Name = "OpenProject" });
             project.DropDownItems.Add(new ToolStripMenuItem("Save project...", null, (sender, e) => SaveProject()) { Name = "SaveProject" });
             menu.Items.Add(project);
+            // Mode: the composer's operation modes. Edit: its history of moves.
+            var modes = new ToolStripMenuItem("Mode");
+            foreach (OperationMode mode in Enum.GetValues(typeof(OperationMode)))
+                modes.DropDownItems.Add(mode.ToString(), null, (sender, e) => Composer.ChangeOperationMode(mode));
+            menu.Items.Add(modes);
+            menu.Items.Add(new ToolStripMenuItem("Edit", null, new ToolStripMenuItem("Undo move", null, (sender, e) => Composer.undoAction()), new ToolStripMenuItem("Redo move", null, (sender, e) => Composer.redoAction())));
             Controls.Add(menu);
             MainMenuStrip = menu;
             var statusStrip = new StatusStrip();
@@ -106,7 +112,8 @@ namespace Repetrel
             Composer.TurnOnAllExtruderHeaters = () => Printer.InstalledHeads().Where(head => head.Value.StartsWith("Extruder")).Select(head => head.Key.ToString()).FirstOrDefault() ?? "";
             Composer.OpenandLoadProject = OpenProject;
             // The recipes are edited in prusa-slicer, on the folders the slicer panel reads.
-            Composer.OpenPrusaRecipies = () => Process.Start("prusa-slicer", "--datadir \"" + Constants.SLICER_CONFIG_PATH + "\"");
+            string slicerData = "--datadir \"" + Constants.SLICER_CONFIG_PATH + "\"";
+            Composer.OpenPrusaRecipies = () => Process.Start("prusa-slicer", slicerData);
             // No PDF viewer and no pick-and-place machine are here: their files are named in the
             // status line.
             Composer.loadPDFFile = file => ShowStatus("No PDF viewer here for " + file);
@@ -114,15 +121,8 @@ namespace Repetrel
             Composer.SetPnpSourceFileName = file => ShowStatus("Part sources: " + file);
             Composer.writeDataTablepcbcentersToFile = file => ShowStatus("PCB centres to write: " + file);
             // The project's STL objects open in prusa-slicer's window, one file each.
-            Composer.ConvertHyrelViewToSlic3rMultiMaterialFileSet = () => Process.Start("prusa-slicer", "--datadir \"" + Constants.SLICER_CONFIG_PATH + "\"" + string.Concat(Composer.GetListActionObjects(Composer.treeViewActionObjects.Nodes, TreeNodeType.STL).Select(stl => " \"" + stl.FULLFILENAME + "\"")));
+            Composer.ConvertHyrelViewToSlic3rMultiMaterialFileSet = () => Process.Start("prusa-slicer", slicerData + string.Concat(Composer.GetListActionObjects(Composer.treeViewActionObjects.Nodes, TreeNodeType.STL).Select(stl => " \"" + stl.FULLFILENAME + "\"")));
             Composer.RequestCreateRasteGcode = selectedOnly => CreateRasterGcode(Composer.treeViewActionObjects.Nodes, selectedOnly);
-
-            // The menu's operation modes, and the composer's history of moves.
-            var modes = new ToolStripMenuItem("Mode");
-            foreach (OperationMode mode in Enum.GetValues(typeof(OperationMode)))
-                modes.DropDownItems.Add(mode.ToString(), null, (sender, e) => Composer.ChangeOperationMode(mode));
-            menu.Items.Add(modes);
-            menu.Items.Add(new ToolStripMenuItem("Edit", null, new ToolStripMenuItem("Undo move", null, (sender, e) => Composer.undoAction()), new ToolStripMenuItem("Redo move", null, (sender, e) => Composer.redoAction())));
         }
 
         /// <summary>

@@ -45,7 +45,7 @@ namespace Repetrel.Properties
         /// </summary>
         public string DefaultRecipeDirectory
         {
-            get { return Get("DefaultRecipeDirectory", Path.Combine(Utils.Constants.InstallationPath, "Recipes")); }
+            get { return Get("DefaultRecipeDirectory", Utils.Constants.RECIPES_PATH); }
             set { values["DefaultRecipeDirectory"] = value; }
         }
 
