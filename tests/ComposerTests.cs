@@ -15,7 +15,7 @@ namespace Repetrel.Tests
     {
         internal static void WithComposer(Action<ProjectComposer> body) => HostTests.WithMainWindow(main => body(main.Composer));
 
-        static ActionObjectTreeNode[] Objects(ProjectComposer composer) =>
+        internal static ActionObjectTreeNode[] Objects(ProjectComposer composer) =>
             composer.treeViewActionObjects.Nodes[0].Nodes.Cast<ActionObjectTreeNode>().ToArray();
 
         // Boolean results are added beside the project's root node.

@@ -13,9 +13,6 @@ namespace Repetrel.Tests
     /// </summary>
     public class EditorJobTests
     {
-        static void Click(object owner, string handler) =>
-            owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(owner, new object[] { null, EventArgs.Empty });
-
         static ToolStripItem Item(GcodeEditor ed, string name) =>
             (ToolStripItem)typeof(GcodeEditor).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ed);
 
@@ -37,18 +34,18 @@ namespace Repetrel.Tests
                 string Layer(int n) => $";announce new layer {n}\nM790 ;execute any new layer actions\n" + (n == 3 ? "T1\n" : "") + $"G1 Z{n * 0.2:0.0}\nG1 X{n} Y0 E{n}\n";
                 GcodeEditor ed = Open(composer, "heads", "G21\nT0\n" + string.Concat(Enumerable.Range(1, 4).Select(Layer)));
                 ed.Goto(5);
-                Click(composer, "btnSelctHeadtype_Click");
+                Ui.Click(composer, "btnSelctHeadtype_Click");
                 string first = ed.GetSelectedString();
                 Assert.Contains("X1 ", first);
                 Assert.Contains("X2 ", first);
                 Assert.DoesNotContain("X3 ", first);
-                Click(composer, "btnNextHeadtype_Click");
+                Ui.Click(composer, "btnNextHeadtype_Click");
                 string next = ed.GetSelectedString();
                 Assert.StartsWith("M790", next);
                 Assert.Contains("T1", next);
                 Assert.Contains("X4 ", next);
                 Assert.DoesNotContain("X2 ", next);
-                Click(composer, "btnPrevHeadtype_Click");
+                Ui.Click(composer, "btnPrevHeadtype_Click");
                 Assert.Equal(first, ed.GetSelectedString());
             });
         }
@@ -90,7 +87,7 @@ namespace Repetrel.Tests
                 Assert.Same(ed, composer.getVisibleFCTB());
                 ed.Text = "";
                 Clipboard.SetText("N10 G00 X0 Y0 Z5\nN20 G01 Z-0.5 F300\nN30 G01 X10 F600\n");
-                Click(composer, "pasteModifiedSImplyCamCodeToolStripMenuItem_Click");
+                Ui.Click(composer, "pasteModifiedSImplyCamCodeToolStripMenuItem_Click");
                 Assert.StartsWith("G0 X0 Y0 Z5\nG1 Z-0.5 F300\nG1 X10 F600\n", ed.Text.Replace("\r", ""));
             });
         }
@@ -106,11 +103,11 @@ namespace Repetrel.Tests
                 composer.NUDRepeatNumberY.Value = 2;
                 composer.NUDXRepeatOffset.Value = 30;
                 composer.NUDYRepeatOffset.Value = 40;
-                Click(composer, "RepeatActionOjbectApply_Click");
+                Ui.Click(composer, "RepeatActionOjbectApply_Click");
                 var objects = composer.treeViewActionObjects.Nodes[0].Nodes.Cast<ActionObjectTreeNode>().Select(n => n.ACTIONOBJECT).ToList();
                 Assert.Equal(4, objects.Distinct().Count());
                 Assert.Equal(new[] { "0,0", "30,0", "0,40", "30,40" }, objects.Select(o => $"{o.xOffset - objects[0].xOffset},{o.yOffset - objects[0].yOffset}"));
-                Ui.DismissingMessages(() => Click(composer, "toolStripMenuItemAllDelete_Click"));
+                Ui.DismissingMessages(() => Ui.Click(composer, "toolStripMenuItemAllDelete_Click"));
                 Assert.Empty(composer.treeViewActionObjects.Nodes[0].Nodes);
             });
         }

@@ -12,9 +12,6 @@ namespace Repetrel.Tests
     /// </summary>
     public class FirstStartTests
     {
-        static void Click(ProjectComposer composer, string handler) =>
-            typeof(ProjectComposer).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(composer, new object[] { null, EventArgs.Empty });
-
         static ActionObject Last(ProjectComposer composer) =>
             composer.treeViewActionObjects.Nodes[0].Nodes.Cast<ActionObjectTreeNode>().Last().ACTIONOBJECT;
 
@@ -23,7 +20,7 @@ namespace Repetrel.Tests
         {
             ComposerTests.WithComposer(composer =>
             {
-                Click(composer, "button16_Click");
+                Ui.Click(composer, "button16_Click");
                 var pocket = Assert.IsType<GcodeActionObject>(Last(composer));
                 Assert.Equal(Path.Combine(Utils.Constants.InstallationPath, "Recipes"), Path.GetDirectoryName(pocket.FULLFILENAME.Replace('\\', '/')));
                 Assert.Contains("G1", File.ReadAllText(pocket.FULLFILENAME));
@@ -38,7 +35,7 @@ namespace Repetrel.Tests
                 string gcode = Path.Combine(HostTests.Dir("history"), "part.gcode");
                 File.WriteAllText(gcode, "G1 X10 Y10 F600\n");
                 composer.openGCodeandAdd2Treeview(gcode, 0, 0, 0);
-                Click(composer, "createGcodeForJobToolStripMenuItem_Click");
+                Ui.Click(composer, "createGcodeForJobToolStripMenuItem_Click");
                 string job = File.ReadAllText(Path.Combine(Utils.Constants.InstallationPath, "PrintHistory", "CurrentZalnotraJobGcodeJobFile.Gcode"));
                 Assert.Contains("G1 X10 Y10", job);
                 Assert.Contains("M30 ;End of Print Job", job);
@@ -53,7 +50,7 @@ namespace Repetrel.Tests
                 string dir = HostTests.Dir("sla");
                 composer.openSTLandAdd2Treeview(HostTests.Cube(Path.Combine(dir, "cube.stl"), 10, 10));
                 composer.treeViewActionObjects.SetSelectNode(Last(composer).treeNode);
-                Click(composer, "sliceAndExportImageToolStripMenuItem_Click");
+                Ui.Click(composer, "sliceAndExportImageToolStripMenuItem_Click");
                 string images = Path.Combine(dir, "SlicedImages");
                 HostTests.PumpUntil(() => File.Exists(Path.Combine(images, "cube.stl")));
                 Assert.True(Directory.GetFiles(images, "image*.png").Length > 1);

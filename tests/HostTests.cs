@@ -170,8 +170,7 @@ namespace Repetrel.Tests
                 main.Composer.openPCDandAdd2Treeview(scan);
                 var cloud = Assert.IsType<PointCloudActionObject>(Objects(main).Single());
                 main.Composer.treeViewActionObjects.SetSelectNode(cloud.treeNode);
-                typeof(ProjectComposer).GetMethod("startProbeScaneToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(main.Composer, new object[] { null, EventArgs.Empty });
+                Ui.Click(main.Composer, "startProbeScaneToolStripMenuItem_Click");
                 Assert.EndsWith("M30\n>TO X10 Y20 Z0\n>TO X30.5 Y20 Z0\n", cloud.GcodeEditor.Text.Replace("\r", ""));
                 Assert.Equal(0, cloud.ProbeMinZ);
                 Assert.Equal(0, cloud.ProbeMaxZ);

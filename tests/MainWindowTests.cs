@@ -16,29 +16,6 @@ namespace Repetrel.Tests
     /// </summary>
     public class MainWindowTests
     {
-        static ActionObjectTreeNode[] Objects(ProjectComposer composer) =>
-            composer.treeViewActionObjects.Nodes[0].Nodes.Cast<ActionObjectTreeNode>().ToArray();
-
-        // Runs body, answering each file dialog it opens with file, as its Open or Save button would.
-        static void Choosing(string file, Action body)
-        {
-            EventHandler choose = (s, e) =>
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "DialogForm").ToList())
-                {
-                    var dialog = (FileDialog)form.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Text = file;
-                    typeof(FileDialog).GetMethod("OnClickOpenSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, EventArgs.Empty });
-                }
-            };
-            Application.Idle += choose;
-            try { body(); }
-            finally { Application.Idle -= choose; }
-        }
-
-        static void Click(ProjectComposer composer, string handler) =>
-            typeof(ProjectComposer).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(composer, new object[] { null, EventArgs.Empty });
-
         [Fact]
         public void ConvertToGcodeFromTheTreeMenuAsksOnlyForAHeadThatIsNotInstalled()
         {
@@ -50,7 +27,7 @@ namespace Repetrel.Tests
                 string dxf = Path.Combine(HostTests.Dir("convert"), "line.dxf");
                 doc.Save(dxf);
                 composer.openDXFandAdd2Treeview(dxf);
-                var node = Objects(composer).Single();
+                var node = ComposerTests.Objects(composer).Single();
                 composer.treeViewActionObjects.SelectedNode = node;
                 var convert = ((ToolStripMenuItem)composer.treeViewActionObjects.ContextMenuStrip.Items["propertiesToolStripMenuItem"]).DropDownItems["toolStripMenuItem23"];
 
@@ -73,7 +50,7 @@ namespace Repetrel.Tests
                 ProjectComposer composer = main.Composer;
                 string dir = HostTests.Dir("pnp"), csv = Path.Combine(dir, "board.csv"), asc = Path.Combine(dir, "board.asc");
                 File.WriteAllText(csv, "Designator\tSide\tX\tY\t\t\t\t\tNozzle\tRotation\tFeeder\n\"R1\"\t\"T\"\t\"12.5mm\"\t\"7mm\"\t\t\t\t\t\"N1\"\t\"90\"\t\"F1\"\n");
-                Choosing(csv, () => Click(composer, "iMPORTEASYEDAPNPFileToolStripMenuItem_Click"));
+                Ui.Picking(() => Ui.Click(composer, "iMPORTEASYEDAPNPFileToolStripMenuItem_Click"), csv);
                 DataGridViewRow row = composer.DGVPickPlacePCBData.Rows[0];
                 Assert.Equal(new object[] { "R1", "True", "12.5", "7", "T", "90" }, row.Cells.Cast<DataGridViewCell>().Take(6).Select(c => c.Value).ToArray());
                 Assert.Equal("R1", row.Cells["Part#"].Value);
@@ -90,7 +67,7 @@ namespace Repetrel.Tests
                 lines[45] = "(Enabled \"Y\")";
                 lines[54] = "(Side \"s\" \"Top\")";
                 File.WriteAllText(asc, "(Components\n(Component " + string.Join("\n", lines));
-                Choosing(asc, () => Click(composer, "importDipTraceASCFileToolStripMenuItem_Click"));
+                Ui.Picking(() => Ui.Click(composer, "importDipTraceASCFileToolStripMenuItem_Click"), asc);
                 row = composer.DGVPickPlacePCBData.Rows[0];
                 Assert.Equal(new object[] { "R2", "Y", "3.5", "4", "Top", "180", "10k", "RES", "0805", "Resistor" }, row.Cells.Cast<DataGridViewCell>().Select(c => c.Value).ToArray());
             });
@@ -104,8 +81,8 @@ namespace Repetrel.Tests
                 ProjectComposer composer = main.Composer;
                 string cnc = Path.Combine(HostTests.Dir("cnc"), "square.nc");
                 File.WriteAllText(cnc, "N10 G0 X100 Y100 Z5\nN20 G1 Z-1 F100\nN30 G1 X200 Y100\nN40 G1 X200 Y200\nN50 M30\n");
-                Choosing(cnc, () => Click(composer, "aDDCNCFILEToolStripMenuItem_Click"));
-                Assert.IsType<CNCActionObject>(Objects(composer).Single().ACTIONOBJECT);
+                Ui.Picking(() => Ui.Click(composer, "aDDCNCFILEToolStripMenuItem_Click"), cnc);
+                Assert.IsType<CNCActionObject>(ComposerTests.Objects(composer).Single().ACTIONOBJECT);
                 Assert.Contains("G1 X200 Y200", composer.RTBGCodeEditor.Text);
                 // The view paints its cuts in red.
                 main.View.Refresh();
@@ -121,7 +98,7 @@ namespace Repetrel.Tests
             {
                 string gcode = Path.Combine(HostTests.Dir("printtime"), "line.gcode");
                 File.WriteAllText(gcode, "G21\nG90\nT11\nG1 X0 Y0 F6000\nG1 X100 Y0 E5 F600\nG0 X0 Y50 F6000\nM30\n");
-                Choosing(gcode, () => Click(main.Composer, "addGcodeFileToolStripMenuItem_Click"));
+                Ui.Picking(() => Ui.Click(main.Composer, "addGcodeFileToolStripMenuItem_Click"), gcode);
                 var status = (ToolStripStatusLabel)typeof(MainForm).GetField("status", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
                 HostTests.PumpUntil(() => status.Text.Contains("calculated") && !status.Text.Contains("(calculating)"));
                 // 100 mm at 10 mm/s, with acceleration, and the rapid move back.
@@ -139,12 +116,12 @@ namespace Repetrel.Tests
                 composer.openSTLandAdd2Treeview(HostTests.Cube(Path.Combine(dir, "cube.stl"), 0, 0));
                 File.WriteAllText(gcode, "G1 X10 Y10 F600\n");
                 composer.openGCodeandAdd2Treeview(gcode, 0, 0, 0);
-                Objects(composer)[0].ACTIONOBJECT.xOffset = 12;
+                ComposerTests.Objects(composer)[0].ACTIONOBJECT.xOffset = 12;
                 var menu = (ToolStripMenuItem)main.MainMenuStrip.Items["Project"];
-                Choosing(file, () => menu.DropDownItems["SaveProject"].PerformClick());
-                Choosing(file, () => menu.DropDownItems["OpenProject"].PerformClick());
+                Ui.Picking(() => menu.DropDownItems["SaveProject"].PerformClick(), file);
+                Ui.Picking(() => menu.DropDownItems["OpenProject"].PerformClick(), file);
 
-                var opened = Objects(composer).Skip(2).Select(n => n.ACTIONOBJECT).ToArray();
+                var opened = ComposerTests.Objects(composer).Skip(2).Select(n => n.ACTIONOBJECT).ToArray();
                 Assert.Equal(new[] { ActionType.STLFile, ActionType.Gcode }, opened.Select(o => o.actionType).ToArray());
                 Assert.Equal(12, opened[0].xOffset);
                 string folder = Path.Combine(SerializableTreeCollection.InstallationProjectPath, "menu").Replace('\\', '/');

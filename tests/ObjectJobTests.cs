@@ -17,36 +17,6 @@ namespace Repetrel.Tests
         static ActionObject[] Objects(ProjectComposer composer) =>
             composer.treeViewActionObjects.Nodes[0].Nodes.Cast<ActionObjectTreeNode>().Select(n => n.ACTIONOBJECT).ToArray();
 
-        static void Handler(object owner, string name) =>
-            owner.GetType().GetMethod(name, Private).Invoke(owner, new object[] { null, EventArgs.Empty });
-
-        /// <summary>
-        /// Runs body, answering the file and folder dialogs it shows with paths in turn, as typing
-        /// the name and pressing OK would.
-        /// </summary>
-        static void Picking(Action body, params string[] paths)
-        {
-            int next = 0;
-            EventHandler pick = (s, e) =>
-            {
-                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm" && f.Visible);
-                if (form == null || next == paths.Length) return;
-                object dialog = form.GetType().GetField("owner", Private).GetValue(form);
-                if (dialog is FolderBrowserDialog folder)
-                {
-                    folder.SelectedPath = paths[next++];
-                    form.DialogResult = DialogResult.OK;
-                    return;
-                }
-                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Private).GetValue(dialog)).Text = paths[next++];
-                ((Button)typeof(FileDialog).GetField("openSaveButton", Private).GetValue(dialog)).PerformClick();
-            };
-            Application.Idle += pick;
-            try { body(); }
-            finally { Application.Idle -= pick; }
-            Assert.Equal(paths.Length, next);
-        }
-
         [Fact]
         public void AddHpglFileOpensAPlotObject()
         {
@@ -54,7 +24,7 @@ namespace Repetrel.Tests
             {
                 string plt = Path.Combine(HostTests.Dir("hpgl"), "square.plt");
                 File.WriteAllText(plt, "IN;SP1;PU0,0;PD3937,0,3937,3937;PU;\n");
-                Picking(() => Handler(composer, "addHPGLFIleToolStripMenuItem_Click"), plt);
+                Ui.Picking(() => Ui.Click(composer, "addHPGLFIleToolStripMenuItem_Click"), plt);
                 // Plots open beside the project node.
                 var plot = Assert.IsType<HPGLActionObject>(composer.treeViewActionObjects.Nodes.Cast<ActionObjectTreeNode>().Last().ACTIONOBJECT);
                 Assert.Equal(100, plot.Moves3D.Max(m => m.end.X), 1);
@@ -70,7 +40,7 @@ namespace Repetrel.Tests
                 for (int layer = 0; layer < 2; layer++)
                     File.WriteAllText(Path.Combine(dir, $"slice{layer}.svg"), "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"100\" height=\"100\">" +
                         $"<rect x=\"10\" y=\"10\" width=\"{30 + layer * 10}\" height=\"20\"/></svg>");
-                Picking(() => Handler(main.Composer, "toolStripMenuItemIceSLSVG_Click"), dir);
+                Ui.Picking(() => Ui.Click(main.Composer, "toolStripMenuItemIceSLSVG_Click"), dir);
                 var stack = Assert.IsType<SvgFolderActionObject>(Objects(main.Composer).Single());
                 Assert.Equal(2, stack.ListLayerInfos.Count);
                 main.View.Refresh();
@@ -99,7 +69,7 @@ namespace Repetrel.Tests
             ComposerTests.WithComposer(composer =>
             {
                 OpenSquare(composer, "dxfdialog");
-                Handler(composer, "showDXFDialogToolStripMenuItem_Click");
+                Ui.Click(composer, "showDXFDialogToolStripMenuItem_Click");
                 using (var dialog = Application.OpenForms.OfType<PolygonCuttingEarInterface.frmCuttingEars>().Single())
                 {
                     var corners = dialog.m_alSelectedPts.Cast<System.Drawing.PointF>().ToList();
@@ -133,7 +103,7 @@ namespace Repetrel.Tests
                 composer.openDXFandAdd2Treeview(file);
                 var dxf = (DXFActionObject)Objects(composer).Single();
                 composer.treeViewActionObjects.SelectedNode = dxf.treeNode;
-                Assert.Empty(Ui.DismissingMessages(() => Handler(composer, "toolStripMenuItemExportDrillGcode_Click")));
+                Assert.Empty(Ui.DismissingMessages(() => Ui.Click(composer, "toolStripMenuItemExportDrillGcode_Click")));
                 Assert.Contains(";drill action Tool 0 D=5\n", composer.RTBRawText.Text);
                 Assert.Contains($"G0 X{30 + dxf.xOffset} Y{40 + dxf.yOffset}\nG1 Z{dxf.ZDOWN}", composer.RTBRawText.Text.Replace("\r", ""));
             });
@@ -145,7 +115,7 @@ namespace Repetrel.Tests
             ComposerTests.WithComposer(composer =>
             {
                 string dir = HostTests.Dir("anchor"), drl = Path.Combine(dir, "anchor.drl"), gcode = Path.Combine(dir, "anchor.gcode");
-                Picking(() => Handler(composer, "button14_Click"), drl, gcode);
+                Ui.Picking(() => Ui.Click(composer, "button14_Click"), drl, gcode);
                 Assert.StartsWith("M48", File.ReadAllText(drl).TrimStart());
                 Assert.Contains("G28 X0 Y0  ; home X and Y", File.ReadAllText(gcode));
                 Assert.Equal(new[] { ActionType.DrillFile, ActionType.Gcode }, Objects(composer).Select(o => o.actionType).ToArray());
@@ -228,7 +198,7 @@ namespace Repetrel.Tests
                 ((ComboBox)Find("cmbScaffoldShapeType")).SelectedIndex = (int)Panel.SCAFFOLDSHAPETYPE.GCODE;
                 ((NumericUpDown)Find("NUDScaffoldSkirtTimes")).Value = 2;
                 ((CheckBox)Find("cbScaffoldAddG28Code")).Checked = true;
-                Assert.Empty(Ui.DismissingMessages(() => Handler(panel, "buttonAutoCreateScaffoldGCode_Click")));
+                Assert.Empty(Ui.DismissingMessages(() => Ui.Click(panel, "buttonAutoCreateScaffoldGCode_Click")));
                 var scaffold = Assert.IsType<GcodeActionObject>(Objects(composer).Last());
                 Assert.Contains("\nG28 X0 Y0; home x and y", scaffold.GcodeEditor.Text.Replace("\r", ""));
                 Assert.Contains("G1 X", scaffold.GcodeEditor.Text);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Runtime.ExceptionServices;
 using System.Threading;
@@ -42,6 +43,40 @@ namespace Repetrel.Tests
             try { body(); }
             finally { Application.Idle -= close; }
             return texts;
+        }
+
+        /// <summary>
+        /// Calls the event handler named handler on owner, as a click on its control would.
+        /// </summary>
+        public static void Click(object owner, string handler) =>
+            owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(owner, new object[] { null, EventArgs.Empty });
+
+        /// <summary>
+        /// Runs body, answering the file and folder dialogs it shows with paths in turn, as typing
+        /// the name and pressing OK would.
+        /// </summary>
+        public static void Picking(Action body, params string[] paths)
+        {
+            const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+            int next = 0;
+            EventHandler pick = (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm" && f.Visible);
+                if (form == null || next == paths.Length) return;
+                object dialog = form.GetType().GetField("owner", Private).GetValue(form);
+                if (dialog is FolderBrowserDialog folder)
+                {
+                    folder.SelectedPath = paths[next++];
+                    form.DialogResult = DialogResult.OK;
+                    return;
+                }
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Private).GetValue(dialog)).Text = paths[next++];
+                ((Button)typeof(FileDialog).GetField("openSaveButton", Private).GetValue(dialog)).PerformClick();
+            };
+            Application.Idle += pick;
+            try { body(); }
+            finally { Application.Idle -= pick; }
+            Xunit.Assert.Equal(paths.Length, next);
         }
 
         public static void Run(Action body)
