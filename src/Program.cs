@@ -59,6 +59,13 @@ namespace Repetrel
             pickPlace.TabPages[0].Controls.Add(Composer.DGVPickPlacePCBData = new DataGridView { Dock = DockStyle.Fill });
             pickPlace.TabPages[1].Controls.Add(Composer.DGVPickPlaceFeederData = new DataGridView { Dock = DockStyle.Fill });
             split.Panel2.Controls.Add(pickPlace);
+            // The layer range bar over the view: the first and the last layer shown, counted from 1
+            // (the composer counts from 0).
+            var firstLayer = new NumericUpDown { Name = "FirstLayer", Minimum = 1, Width = 60 };
+            var lastLayer = new NumericUpDown { Name = "LastLayer", Minimum = 1, Width = 60 };
+            var layers = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
+            layers.Controls.AddRange(new Control[] { new Label { Text = "Layers", AutoSize = true }, firstLayer, new Label { Text = "to", AutoSize = true }, lastLayer });
+            split.Panel2.Controls.Add(layers);
             Controls.Add(split);
             // The menu bar. Project: projects (.hyproj) opened into the tree and the tree saved as one.
             var menu = new MenuStrip();
@@ -82,6 +89,25 @@ namespace Repetrel
             Composer.BootDebugMode = false;
 
             Composer.RequestRedraw3D = View.Redraw;
+            // The composer asks for the layer range bar to show its range (also from its G-code
+            // preview worker); the user's choice goes back to it.
+            bool showingLayers = false;
+            Action showLayers = () =>
+            {
+                showingLayers = true;
+                ObjectVisualizationSettingInfo setting = Composer.VisualizationSetting;
+                firstLayer.Maximum = lastLayer.Maximum = Math.Max(1, setting.MaxLayerNumber);
+                firstLayer.Value = Math.Min(setting.FirstLayerNumber + 1, firstLayer.Maximum);
+                lastLayer.Value = Math.Min(setting.LastLayerNumber + 1, lastLayer.Maximum);
+                showingLayers = false;
+            };
+            Composer.RequestControlStatusChange = () => { if (InvokeRequired) BeginInvoke(showLayers); else showLayers(); };
+            EventHandler chooseLayers = (sender, e) =>
+            {
+                if (!showingLayers) Composer.updateRangeBarValue(0, Composer.VisualizationSetting.MaxLayerNumber, (int)firstLayer.Value - 1, (int)lastLayer.Value - 1);
+            };
+            firstLayer.ValueChanged += chooseLayers;
+            lastLayer.ValueChanged += chooseLayers;
             Composer.RequireUpdateErrorMessages = ShowStatus;
             Composer.RunSlicer = RunSlicer;
             Composer.StartHyrelPrintJob = Print;

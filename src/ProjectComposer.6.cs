@@ -881,7 +881,8 @@ namespace Repetrel
             WORKINGACTIONOBJECT.ISSELECTED = true;
             LoadGUIFromActionObjectProperties(WORKINGACTIONOBJECT);
 
-            updateGcodeLayerRangeBar(actionObject, true);
+            // The folder shows one file, that of the last layer, which is not reset to the top.
+            updateGcodeLayerRangeBar(actionObject);
 
             UpdatingActionObjectFlag = false;
             this.RequestRedraw3D?.Invoke();

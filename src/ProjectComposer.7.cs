@@ -345,7 +345,8 @@ namespace Repetrel
         public void updateMaxNumberOfLayerToPrint()
         {
             // In modes other than FullGui, the layer count comes from the project object alone. In
-            // FullGui it is the tallest PCode in the tree, and stays 0 when there is none.
+            // FullGui it is the tallest PCode, G-code or SVG folder in the tree, and stays 0 when
+            // there is none.
             MaxNumberOfLayersToPrint = 0;
             if (Mode != OperationMode.FullGui)
             {
@@ -355,7 +356,7 @@ namespace Repetrel
             {
                 MaxNumberOfLayersToPrint = 0;
 
-                List<ActionObject> listPcodes = GetListActionObjects(treeViewActionObjects.Nodes, TreeNodeType.PCode);
+                List<ActionObject> listPcodes = GetListActionObjects(treeViewActionObjects.Nodes, TreeNodeType.PCode | TreeNodeType.GCode | TreeNodeType.SVGFolder);
                 foreach (ActionObject obj in listPcodes)
                 {
                     MaxNumberOfLayersToPrint = Math.Max(MaxNumberOfLayersToPrint, obj.numberOfLayersTall);

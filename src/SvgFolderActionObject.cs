@@ -63,12 +63,16 @@ namespace Repetrel
 
     public override void Add3DVectorsToGL()
     {
-      // Parses a file only when the displayed layer number differs from the cached one.
-      // LastLayerNumber must be a valid index into filelist.
-      if (this.SelectedLayerIndex != this.displayinfo.LastLayerNumber)
+      // Parses a file only when the displayed layer number differs from the cached one. A last
+      // layer past the top file shows the top file. The folder keeps its layers, one a file,
+      // through the file's parse.
+      int index = Math.Min(this.displayinfo.LastLayerNumber, this.filelist.Count - 1);
+      if (this.SelectedLayerIndex != index)
       {
-        this.SelectedLayerIndex = this.displayinfo.LastLayerNumber;
+        this.SelectedLayerIndex = index;
+        List<LayerInfo> layers = new List<LayerInfo>(this.ListLayerInfos);
         base.LoadFile(this.filelist[this.SelectedLayerIndex], false);
+        this.ListLayerInfos = layers;
       }
       base.Add3DVectorsToGL();
     }
