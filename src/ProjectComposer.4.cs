@@ -165,9 +165,7 @@ namespace Repetrel
             if (spacy == null) return;
             // Shows the primary selected object's new offset in the panel. When nothing is
             // selected, the panel is left unchanged.
-            panelOffset.XOFFSET = spacy.xOffset;
-            panelOffset.YOFFSET = spacy.yOffset;
-            panelOffset.ZOFFSET = spacy.zOffset;
+            panelOffset.setActionObject(spacy);
         }
 
 

@@ -151,6 +151,7 @@ namespace Repetrel
             if (composer.IsPickObjectByMouse())
             {
                 moving = true;
+                composer.PushActionObjectMoveHistory();
                 composer.ModifyXYZOffInitial();
             }
             else selecting = true;

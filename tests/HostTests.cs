@@ -62,7 +62,7 @@ namespace Repetrel.Tests
             return file;
         }
 
-        static void Mouse(Control view, string handler, MouseButtons button, Point p)
+        internal static void Mouse(Control view, string handler, MouseButtons button, Point p)
         {
             typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { new MouseEventArgs(button, 1, p.X, p.Y, 0) });
         }

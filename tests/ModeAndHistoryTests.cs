@@ -20,7 +20,7 @@ namespace Repetrel.Tests
         static T Field<T>(ProjectComposer composer, string name) =>
             (T)typeof(ProjectComposer).GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(composer);
 
-        static void Click(ToolStrip menu, params string[] path)
+        internal static void Click(ToolStrip menu, params string[] path)
         {
             ToolStripItemCollection items = menu.Items;
             foreach (string text in path.Take(path.Length - 1))
