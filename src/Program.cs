@@ -156,6 +156,7 @@ namespace Repetrel
             SerializableTreeCollection project;
             using (FileStream stream = File.OpenRead(file))
                 project = (SerializableTreeCollection)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(stream);
+            Composer.CurrentJobName = Path.GetFileNameWithoutExtension(file);
             foreach (ActionObjectTreeNode node in project.getTreeViewFromSerializableTreeCollection().Nodes)
             {
                 Composer.openFromActionObject(node.ACTIONOBJECT);
@@ -180,6 +181,7 @@ namespace Repetrel
                 file = dialog.FileName;
             }
             string name = Path.GetFileNameWithoutExtension(file);
+            Composer.CurrentJobName = name;
             SerializableTreeCollection project = SerializableTreeCollection.convertTreeNodeCollection(Composer.treeViewActionObjects.Nodes, name);
             SerializableTreeCollection.CopyFilesToProjectDirectory(project, name);
             using (FileStream stream = File.Create(file))

@@ -2,6 +2,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Repetrel.Properties;
 using Xunit;
 
 namespace Repetrel.Tests
@@ -41,6 +42,31 @@ namespace Repetrel.Tests
                 Assert.NotEqual(dragged, (part.xOffset, part.yOffset));
                 ModeAndHistoryTests.Click(main.MainMenuStrip, "Edit", "Undo move");
                 Assert.Equal(dragged, (part.xOffset, part.yOffset));
+            });
+        }
+
+        [Fact]
+        public void ExportJobGcodeToUsbWritesTheJobUnderTheProjectsName()
+        {
+            HostTests.WithMainWindow(main =>
+            {
+                ProjectComposer composer = main.Composer;
+                string dir = HostTests.Dir("usb-job"), gcode = Path.Combine(dir, "usbpart.gcode"), file = Path.Combine(dir, "usbjob.hyproj");
+                File.WriteAllText(gcode, "T11\nG1 X10 Y10 F600\n");
+                composer.openGCodeandAdd2Treeview(gcode);
+                var menu = (ToolStripMenuItem)main.MainMenuStrip.Items["Project"];
+                Ui.Picking(() => menu.DropDownItems["SaveProject"].PerformClick(), file);
+                string exported = Path.Combine(Settings.Default.UsbFolder, "usbjob.gcode");
+                File.Delete(exported);
+                // The offered name, taken as it is in the folder the dialog opens.
+                Assert.Empty(Ui.DismissingMessages(() => Ui.Picking(() => Ui.Click(composer, "exportJobGcodeToUSBToolStripMenuItem_Click"), "usbjob.gcode")));
+                string job = File.ReadAllText(exported);
+                Assert.Contains("G1 X10 Y10 F600", job);
+                Assert.EndsWith("M30 ;End of Print Job\n\n", job);
+
+                composer.CurrentJobName = "";
+                Ui.Picking(() => menu.DropDownItems["OpenProject"].PerformClick(), file);
+                Assert.Equal("usbjob", composer.CurrentJobName);
             });
         }
     }
