@@ -92,6 +92,7 @@ namespace Repetrel
             IsReady = false;
 
             GcodeEditor.ReadFile(filename, true);
+            RebuildPointCloudFromEditorText();
 
             return true;
         }

@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Xunit;
+
+namespace Repetrel.Tests
+{
+    /// <summary>
+    /// Objects > Add point cloud of a file that holds a scan's probe answers.
+    /// </summary>
+    public class PointCloudTests
+    {
+        [Fact]
+        public void APointCloudFileWithItsProbeAnswersOpensAsASurface()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                string dir = HostTests.Dir("cloudsurface"), moves = "G90\n", answers = "";
+                for (int y = 0; y <= 40; y += 10)
+                    for (int x = 0; x <= 40; x += 10)
+                    {
+                        moves += $"G0 X{x} Y{y} Z5\nG30 ;probe\n";
+                        answers += $">TO X{x} Y{y} Z{x * 0.01 + y * 0.02}\n";
+                    }
+                File.WriteAllText(Path.Combine(dir, "answered.pcd"), moves + "M30\n" + answers);
+                File.WriteAllText(Path.Combine(dir, "moves.pcd"), moves + "M30\n");
+                foreach (var (file, points, triangles) in new[] { ("answered.pcd", 25, 32), ("moves.pcd", 0, 0) })
+                {
+                    Ui.Picking(() => Ui.Click(composer, "addPCDLFIleToolStripMenuItem_Click"), Path.Combine(dir, file));
+                    var cloud = (PointCloudActionObject)ComposerTests.Objects(composer).Last().ACTIONOBJECT;
+                    var probed = (List<Point3D>)typeof(PointCloudActionObject).GetField("probePoint3Ds", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cloud);
+                    Assert.Equal(points, probed.Count);
+                    Assert.Equal(triangles, cloud.listMesh.Count);
+                }
+            });
+        }
+    }
+}
