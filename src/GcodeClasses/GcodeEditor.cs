@@ -3611,8 +3611,9 @@ namespace Repetrel.GcodeClasses
             string line;
             // IndexOf finds the row with a plain string search. Regex.Replace then treats szfind
             // as a pattern and replaces every match on that row, not only the one found, and
-            // characters such as '.' or '(' keep their regex meaning. The IndexOf that follows
-            // selects the next match after the cursor.
+            // characters such as '.' or '(' keep their regex meaning. The cursor then goes past
+            // the replacement, within the changed row, and the IndexOf that follows selects the
+            // next match after it.
             line = Encoding.ASCII.GetString (gcodeBytesList.ElementAt<byte[]>(p.Line));
             
                 // replace match
@@ -3620,6 +3621,7 @@ namespace Repetrel.GcodeClasses
                 // change buffer
 
                 gcodeBytesList[p.Line] = Encoding.ASCII.GetBytes(line);
+                col = Math.Min(p.Offset + szReplace.Length, line.Length);
             // Re-Index      
                 IndexOf(szfind, bCase);
               
