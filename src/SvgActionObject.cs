@@ -225,6 +225,9 @@ namespace Repetrel
                     case "Svg.SvgPolygon":
                         processPolygonInfo((SvgPolygon)elem, parent, index, zValue);
                         break;
+                    case "Svg.SvgPolyline":
+                        processPolylineInfo((SvgPolyline)elem, parent, index, zValue);
+                        break;
                     default: break;
                 }
             }
