@@ -862,7 +862,7 @@ namespace Repetrel
 
         private void newTextObjectToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            MessageBox.Show("Please enter new text phrase for creation");
+            NewActionObjecthandler(sender, e);
         }
 
         private void btnSave_Click(object sender, EventArgs e)

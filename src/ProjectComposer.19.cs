@@ -694,6 +694,7 @@ namespace Repetrel
             tsmiAddText.Click += new EventHandler (addHyTextFileToolStripMenuItem_Click);
             tsmiAddText.MouseHover += new EventHandler (addHyTextFileToolStripMenuItem_MouseOver);
             newTextObjectToolStripMenuItem.Name = "newTextObjectToolStripMenuItem";
+            newTextObjectToolStripMenuItem.Tag = "HYTXT";
             componentResourceManager.ApplyResources (newTextObjectToolStripMenuItem, "newTextObjectToolStripMenuItem");
             newTextObjectToolStripMenuItem.Click += new EventHandler (newTextObjectToolStripMenuItem_Click);
             aDDCNCFILEToolStripMenuItem.DropDownItems.AddRange (new ToolStripItem[3]

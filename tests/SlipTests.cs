@@ -1,0 +1,95 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Repetrel.GcodeClasses;
+using Xunit;
+
+namespace Repetrel.Tests
+{
+    /// <summary>
+    /// Slips seen by use: the editor's Replace, the SVG polyline and the new text object dialog.
+    /// </summary>
+    public class SlipTests
+    {
+        [Fact]
+        public void ReplaceWithAShorterTextChangesTheRowAndSelectsTheNextMatch()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                string file = Path.Combine(HostTests.Dir("slipreplace"), "part.gcode");
+                File.WriteAllText(file, "G1 X20 Y40 E8.0\nG1 X30 Y40 E8.0\nG1 X5 Y5\n");
+                composer.openGCodeandAdd2Treeview(file, 0, 0, 0);
+                var page = (TabPage)composer.Controls.Find("TPGcode", true).Single();
+                ((TabControl)page.Parent).SelectedTab = page;
+                GcodeEditor ed = composer.getVisibleFCTB();
+                ed.ProcessFindReplace();
+                Control panel = composer.Controls.Find("panelFindReplace", true).Single();
+                void Replace(string find, string with)
+                {
+                    panel.Controls.Find("FindTextBox", true).Single().Text = find;
+                    panel.Controls.Find("ReplaceTextBox", true).Single().Text = with;
+                    ((Button)panel.Controls.Find("btnReplace", true).Single()).PerformClick();
+                }
+
+                Replace("E8.0", "E8");
+                Assert.Equal("G1 X20 Y40 E8", ed.GetLineText(0));
+                Assert.Equal("E8.0", ed.GetSelectedString());
+                Replace("G1 X5 Y5", "G0");
+                Assert.Equal("G0", ed.GetLineText(2));
+            });
+        }
+
+        [Fact]
+        public void SvgPolylineGivesItsElementAndItsMoves()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                string file = Path.Combine(HostTests.Dir("slippolyline"), "shapes.svg");
+                File.WriteAllText(file, "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"100\" height=\"100\">" +
+                    "<rect x=\"10\" y=\"10\" width=\"30\" height=\"20\"/><circle cx=\"70\" cy=\"70\" r=\"10\"/><line x1=\"0\" y1=\"0\" x2=\"5\" y2=\"5\"/>" +
+                    "<polyline points=\"61,11 83,11 83,37\"/><path d=\"M 0 90 L 50 90\"/></svg>");
+                composer.openSVGandAdd2Treeview(file);
+                var node = ComposerTests.Objects(composer).Single();
+                var svg = (SvgActionObject)node.ACTIONOBJECT;
+                Assert.Equal(5, svg.ShapesList.Count);
+                Ui.DismissingMessages(() => composer.ProcessActionObjectTreeNode(node));
+                Assert.Contains("G0 X61 Y11\nG1 Z0 F1000\nG1 X83 Y11 Z0 F1000\nG1 X83 Y37 Z0 F1000\nG0 Z5\n", svg.GcodeEditor.Text.Replace("\r", ""));
+            });
+        }
+
+        [Fact]
+        public void NewTextObjectOpensTheTextDialogAndOkAddsTheObject()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                var item = (ToolStripMenuItem)typeof(ProjectComposer).GetField("newTextObjectToolStripMenuItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(composer);
+                // Answers the text object dialog: with the phrase and a font and Create, or closes it.
+                void Answer(bool create)
+                {
+                    EventHandler answer = (s, e) =>
+                    {
+                        Form form = Application.OpenForms.OfType<FormHyTxtObjectParam>().FirstOrDefault(f => f.Visible);
+                        if (form == null) return;
+                        if (!create) { form.Close(); return; }
+                        form.Controls.Find("txtPhrase", true).Single().Text = "SlipPhrase";
+                        form.Controls.Find("txtFont", true).Single().Text = "Arial, 20pt";
+                        ((Button)form.Controls.Find("btnCreate", true).Single()).PerformClick();
+                    };
+                    Application.Idle += answer;
+                    try { Ui.DismissingMessages(item.PerformClick); }
+                    finally { Application.Idle -= answer; }
+                }
+
+                Answer(false);
+                Assert.Empty(ComposerTests.Objects(composer));
+                Answer(true);
+                var text = Assert.IsType<FontActionObject>(ComposerTests.Objects(composer).Single().ACTIONOBJECT);
+                Assert.Equal("SlipPhrase", text.TEXT);
+                Assert.True(File.Exists(text.FULLFILENAME));
+                Assert.EndsWith("SlipPhrase.hytxt", text.FULLFILENAME);
+            });
+        }
+    }
+}
