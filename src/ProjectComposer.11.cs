@@ -399,7 +399,7 @@ namespace Repetrel
 			{
 				sbgcCode.Append(";drill action Tool " + dtList.ToolNumber + " D=" + dtList.Diameter + "\n");
 				sbgcCode.Append("M5 T" + (TheDXFObject.ToolPosition + 10) + ";stop motor spinning\n");
-				sbgcCode.Append("G0 X" + TheDXFObject.ToolChangeLocationX + " Y" + TheDXFObject.ToolChangeLocationX + " Z" + TheDXFObject.ToolChangeLocationZ + "\n");
+				sbgcCode.Append("G0 X" + TheDXFObject.ToolChangeLocationX + " Y" + TheDXFObject.ToolChangeLocationY + " Z" + TheDXFObject.ToolChangeLocationZ + "\n");
 				sbgcCode.Append("M0 ;load " + dtList.Diameter + "mm tool and press START\n");
 				sbgcCode.Append("M3 T" + (TheDXFObject.ToolPosition + 10) + " S5000;start motor spinning\n");
 				foreach (System.Drawing.PointF point in dtList.drillCenters)

@@ -116,9 +116,9 @@ namespace Repetrel
 
         private void slicePrintToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            SliceandgenerateGcode(true);
-            // Set after slicing starts; the value 20 is then used by other parts of the code.
-            PrintAfterSlice = 20;
+            // Set only when slicing starts; the value 20 is then used by other parts of the code.
+            if (SliceandgenerateGcode(true))
+                PrintAfterSlice = 20;
         }
 
         private void createGcodeFromSelectedObjectForJobToolStripMenuItem_Click(object sender, EventArgs e)
@@ -252,8 +252,8 @@ namespace Repetrel
             {
                 if (((ActionObjectTreeNode)treeViewActionObjects.Nodes[1]).ACTIONOBJECT.actionType == ActionType.STLFile)
                 {
-                    SliceandgenerateGcode(true);
-                    PrintAfterSlice = 20;
+                    if (SliceandgenerateGcode(true))
+                        PrintAfterSlice = 20;
                 }
                 else if (((ActionObjectTreeNode)treeViewActionObjects.Nodes[1]).ACTIONOBJECT.actionType == ActionType.Gcode)
                 {
@@ -462,7 +462,7 @@ namespace Repetrel
             float feedrate = (float)NudFeedRate.Value;
             P1 = new PointF(XCenter - XX1, YCenter - YY1);
             P2 = new PointF(XCenter + XX1, YCenter + YY1);
-            GEODE.Append("G0 X" + X1 + " Y" + Y1 + " Z" + NudZUpClear.Value + "\n");
+            GEODE.Append("G0 X" + P1.X + " Y" + P1.Y + " Z" + NudZUpClear.Value + "\n");
  
             GEODE.Append("G1 E.1 F" + feedrate + " X" + P1.X + " Y" + P1.Y +" Z"+ZStartDepth+"\n");
 

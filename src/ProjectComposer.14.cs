@@ -424,9 +424,9 @@ namespace Repetrel
                 if (saveFileDialog1.ShowDialog() != DialogResult.OK)
                     return;
 
-                // The path is uppercased before writing, so the saved name is uppercase.
-                var filename = saveFileDialog1.FileName.ToUpper();
-                getVisibleFCTB().WriteFile(filename);
+                // With no editor shown (another tab up), the current object's editor is written.
+                var filename = saveFileDialog1.FileName;
+                (getVisibleFCTB() ?? CurrentActionObject.GcodeEditor).WriteFile(filename);
                 saveFileDialog1.Dispose();
                 RegMemory.RegisterFileToOpen(filename);
                 var item = filename;

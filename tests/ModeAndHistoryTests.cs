@@ -17,7 +17,7 @@ namespace Repetrel.Tests
     /// </summary>
     public class ModeAndHistoryTests
     {
-        static T Field<T>(ProjectComposer composer, string name) =>
+        internal static T Field<T>(ProjectComposer composer, string name) =>
             (T)typeof(ProjectComposer).GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(composer);
 
         static void Click(ToolStrip menu, params string[] path)
