@@ -194,8 +194,6 @@ namespace Repetrel.Tests
                 File.WriteAllText(file, string.Join("\n", lines) + "\n");
                 var cloud = new PointCloudActionObject();
                 Assert.True(cloud.LoadFile(file));
-                // The host rebuilds the cloud from the editor when the editor reports the new text.
-                cloud.RebuildPointCloudFromEditorText();
 
                 Assert.True(cloud.IsReady);
                 Assert.Equal(8, cloud.listMesh.Count);
