@@ -388,16 +388,20 @@ namespace Repetrel.Tests
         }
 
         [Fact]
-        public void TextDialogWritesHytxtThatOpensWithTheSameValues()
+        public void NewTextObjectOpensTheTextDialogWhoseHytxtOpensWithTheSameValues()
         {
             ComposerTests.WithComposer(composer =>
             {
                 string font = System.ComponentModel.TypeDescriptor.GetConverter(typeof(System.Drawing.Font)).ConvertToString(new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 20));
+                // Objects > Add text > New text object: the dialog closed first adds nothing.
+                var item = ModeAndHistoryTests.Field<ToolStripMenuItem>(composer, "newTextObjectToolStripMenuItem");
+                bool cancel = true;
                 EventHandler fill = null;
                 fill = (sender, e) =>
                 {
-                    var dialog = Application.OpenForms.OfType<FormHyTxtObjectParam>().FirstOrDefault();
+                    var dialog = Application.OpenForms.OfType<FormHyTxtObjectParam>().FirstOrDefault(f => f.Visible);
                     if (dialog == null) return;
+                    if (cancel) { dialog.Close(); return; }
                     Application.Idle -= fill;
                     Control Find(string name) => dialog.Controls.Find(name, true).Single();
                     Find("txtPhrase").Text = "Serial";
@@ -410,9 +414,13 @@ namespace Repetrel.Tests
                     ((Button)Find("btnCreate")).PerformClick();
                 };
                 Application.Idle += fill;
-                composer.CreateNewHyTxtObject();
+                Ui.DismissingMessages(item.PerformClick);
+                Assert.Empty(ComposerTests.Objects(composer));
+                cancel = false;
+                Ui.DismissingMessages(item.PerformClick);
 
-                var text = Assert.IsType<FontActionObject>(composer.treeViewActionObjects.Nodes[0].Nodes.Cast<ActionObjectTreeNode>().Last().ACTIONOBJECT);
+                var text = Assert.IsType<FontActionObject>(ComposerTests.Objects(composer).Single().ACTIONOBJECT);
+                Assert.True(File.Exists(text.FULLFILENAME));
                 Assert.EndsWith("Serial.hytxt", text.FULLFILENAME);
                 Assert.Equal("Serial", text.TEXT);
                 Assert.Equal(font, text.FontString);

@@ -1,7 +1,5 @@
-using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Repetrel.GcodeClasses;
 using Xunit;
@@ -9,7 +7,7 @@ using Xunit;
 namespace Repetrel.Tests
 {
     /// <summary>
-    /// Slips seen by use: the editor's Replace, the SVG polyline and the new text object dialog.
+    /// Slips seen by use: the editor's Replace, and the SVG polyline.
     /// </summary>
     public class SlipTests
     {
@@ -21,8 +19,7 @@ namespace Repetrel.Tests
                 string file = Path.Combine(HostTests.Dir("slipreplace"), "part.gcode");
                 File.WriteAllText(file, "G1 X20 Y40 E8.0\nG1 X30 Y40 E8.0\nG1 X5 Y5\n");
                 composer.openGCodeandAdd2Treeview(file, 0, 0, 0);
-                var page = (TabPage)composer.Controls.Find("TPGcode", true).Single();
-                ((TabControl)page.Parent).SelectedTab = page;
+                composer.tabControlActionObjectProperties.SelectedTab = composer.TPGcode;
                 GcodeEditor ed = composer.getVisibleFCTB();
                 ed.ProcessFindReplace();
                 Control panel = composer.Controls.Find("panelFindReplace", true).Single();
@@ -56,39 +53,6 @@ namespace Repetrel.Tests
                 Assert.Equal(5, svg.ShapesList.Count);
                 Ui.DismissingMessages(() => composer.ProcessActionObjectTreeNode(node));
                 Assert.Contains("G0 X61 Y11\nG1 Z0 F1000\nG1 X83 Y11 Z0 F1000\nG1 X83 Y37 Z0 F1000\nG0 Z5\n", svg.GcodeEditor.Text.Replace("\r", ""));
-            });
-        }
-
-        [Fact]
-        public void NewTextObjectOpensTheTextDialogAndOkAddsTheObject()
-        {
-            ComposerTests.WithComposer(composer =>
-            {
-                var item = (ToolStripMenuItem)typeof(ProjectComposer).GetField("newTextObjectToolStripMenuItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(composer);
-                // Answers the text object dialog: with the phrase and a font and Create, or closes it.
-                void Answer(bool create)
-                {
-                    EventHandler answer = (s, e) =>
-                    {
-                        Form form = Application.OpenForms.OfType<FormHyTxtObjectParam>().FirstOrDefault(f => f.Visible);
-                        if (form == null) return;
-                        if (!create) { form.Close(); return; }
-                        form.Controls.Find("txtPhrase", true).Single().Text = "SlipPhrase";
-                        form.Controls.Find("txtFont", true).Single().Text = "Arial, 20pt";
-                        ((Button)form.Controls.Find("btnCreate", true).Single()).PerformClick();
-                    };
-                    Application.Idle += answer;
-                    try { Ui.DismissingMessages(item.PerformClick); }
-                    finally { Application.Idle -= answer; }
-                }
-
-                Answer(false);
-                Assert.Empty(ComposerTests.Objects(composer));
-                Answer(true);
-                var text = Assert.IsType<FontActionObject>(ComposerTests.Objects(composer).Single().ACTIONOBJECT);
-                Assert.Equal("SlipPhrase", text.TEXT);
-                Assert.True(File.Exists(text.FULLFILENAME));
-                Assert.EndsWith("SlipPhrase.hytxt", text.FULLFILENAME);
             });
         }
     }
