@@ -669,7 +669,7 @@ namespace Repetrel
         /// </summary>
         private void flatcamGcodeToolStripMenuItem_Click(object sender, EventArgs e)
         {
-
+            FCTBGCODEEditor = getVisibleFCTB() ?? FCTBGCODEEditor;
             FCTBGCODEEditor.ReplaceAll("G00", "G0", true);
             FCTBGCODEEditor.ReplaceAll("G01", "G1 E.1", true);
             FCTBGCODEEditor.ReplaceAll("G02", "G2", true);
@@ -1244,7 +1244,7 @@ namespace Repetrel
                     return;
                 }
 
-                targetFile = SFD.FileName.ToUpper();
+                targetFile = SFD.FileName;
                 SFD.Dispose();
             }
 

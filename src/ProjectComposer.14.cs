@@ -675,6 +675,7 @@ namespace Repetrel
         {
             firstSync = true;
             if (IsSelectEventStop) return;
+            lastNode = e.Node as ActionObjectTreeNode;
 
             UpdatingActionObjectFlag = false;
             ActionObject actionObject = GetSelectedActionObject();

@@ -681,6 +681,7 @@ namespace Repetrel
             RTBRawText.ParseMode = PARSE_MODE.OTHER;
             // Only the raw-text editor forwards its print requests through this control's handlers
             // here; the Zebra editor gets no such subscription in this constructor.
+            RTBRawText.RequestFindReplace = FindRelpaceStringInGcodeEditor;
             RTBRawText.SendTextToPrint += GcodeEditor_SendTextToPrint;
             RTBRawText.SendTextToPrintWithoutStartingJob += GcodeEditor_SendTextToPrintWithoutStartingJob;
             // Both array fills must come after InitializeComponent and before LoadParameters,

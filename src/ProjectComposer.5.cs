@@ -690,6 +690,13 @@ namespace Repetrel
             }
             return null;
         }
+        /// <summary>
+        /// The editor the Find and replace panel works on: the raw text while its tab is shown, else the visible object editor.
+        /// </summary>
+        public GcodeEditor getFindReplaceFCTB()
+        {
+            return RTBRawText.Visible ? RTBRawText : getVisibleFCTB();
+        }
         public string RemoveExtensionFromFileName(string fileNameToRemoveExtensionfrom)
         {
             string strippedfileName = "NoName";

@@ -882,7 +882,7 @@ namespace Repetrel
             LoadGUIFromActionObjectProperties(WORKINGACTIONOBJECT);
 
             // The folder shows one file, that of the last layer, which is not reset to the top.
-            updateGcodeLayerRangeBar(actionObject);
+            updateGcodeLayerRangeBar(actionObject, true);
 
             UpdatingActionObjectFlag = false;
             this.RequestRedraw3D?.Invoke();

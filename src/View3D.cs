@@ -25,6 +25,7 @@ namespace Repetrel
         private Point last;
         private Vector3 downOnBed, onBed;
         private bool moving, selecting;
+        private UndoRedoAction moveStart;
 
         public View3D(ProjectComposer composer)
         {
@@ -151,7 +152,7 @@ namespace Repetrel
             if (composer.IsPickObjectByMouse())
             {
                 moving = true;
-                composer.PushActionObjectMoveHistory();
+                moveStart = composer.PushActionObjectMoveHistory(false);
                 composer.ModifyXYZOffInitial();
             }
             else selecting = true;
@@ -191,8 +192,12 @@ namespace Repetrel
             setting.MouseButtons = e.Button;
             setting.MouseStatus = MouseStatus.Up;
             setting.PickObjectByMouse = false;
-            if (moving)
+            // A press and release that moved nothing records nothing.
+            if (moving && moveStart != null && composer.CanAddPushHistory(moveStart))
+            {
+                composer.actionObjectHistory.push(moveStart);
                 composer.PushActionObjectMoveHistory();
+            }
             if (selecting)
             {
                 selecting = false;

@@ -42,6 +42,11 @@ namespace Repetrel.Tests
                 Assert.NotEqual(dragged, (part.xOffset, part.yOffset));
                 ModeAndHistoryTests.Click(main.MainMenuStrip, "Edit", "Undo move");
                 Assert.Equal(dragged, (part.xOffset, part.yOffset));
+                // A press and release on it that moves nothing records nothing.
+                HostTests.Mouse(main.View, "OnMouseDown", MouseButtons.Left, new Point(middle.X, middle.Y - 45));
+                HostTests.Mouse(main.View, "OnMouseUp", MouseButtons.Left, new Point(middle.X, middle.Y - 45));
+                ModeAndHistoryTests.Click(main.MainMenuStrip, "Edit", "Undo move");
+                Assert.Equal((0f, 10f), (part.xOffset, part.yOffset));
             });
         }
 

@@ -111,5 +111,70 @@ namespace Repetrel.Tests
                 Assert.Empty(composer.treeViewActionObjects.Nodes[0].Nodes);
             });
         }
+
+        static void Show(TabPage page)
+        {
+            ((TabControl)page.Parent).SelectedTab = page;
+            Application.DoEvents();
+        }
+
+        [Fact]
+        public void SaveToFileWritesTheSelectedObjectsEditorAndDrillHolesFindItsNode()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                GcodeEditor ed = Open(composer, "savetofile", "G1 X10 Y10\n");
+                string dir = Path.GetDirectoryName(composer.WORKINGACTIONOBJECT.FULLFILENAME), file = composer.WORKINGACTIONOBJECT.FULLFILENAME;
+                Show(composer.TPGcode);
+                ed.GotoLastLine();
+                EditorTests.Keys_(ed, Keys.None, "G1 X20");
+                Assert.Empty(Ui.DismissingMessages(() => Ui.Click(composer, "saveToFileToolStripMenuItem1_Click")));
+                Assert.Contains("G1 X20", File.ReadAllText(file));
+                // With its file gone, the path chosen is written as chosen.
+                File.Delete(file);
+                Ui.Picking(() => Ui.Click(composer, "saveToFileToolStripMenuItem1_Click"), Path.Combine(dir, "Chosen.gcode"));
+                Assert.Equal(new[] { "Chosen.gcode" }, Directory.GetFiles(dir).Select(Path.GetFileName));
+                Ui.Click(composer, "button13_Click_2");
+            });
+        }
+
+        [Fact]
+        public void FlatcamGcodeConvertsTheShownObjectIntoARepetrelFile()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                Open(composer, "board_top", "G00 X0 Y0\nM03\nG01 X10 Y0 F100\nG04 P1\nM05\n");
+                ActionObject board = composer.WORKINGACTIONOBJECT;
+                string converted = Path.Combine(Path.GetDirectoryName(board.FULLFILENAME), "board_top.Repetrel.Gcode");
+                Show(composer.TPGcode);
+                Ui.DismissingMessages(() => Ui.Click(composer, "flatcamGcodeToolStripMenuItem_Click"));
+                Assert.Equal("G0 X0 Y0\nM3\nG1 E.1 X10 Y0 F100\nG4 P1\nM5\n", File.ReadAllText(converted).Replace("\r", ""));
+                Assert.EndsWith("board_top.Repetrel.Gcode", board.FULLFILENAME);
+                Assert.Equal(System.Drawing.Color.Red.ToArgb(), board.COLOR.ToArgb());
+            });
+        }
+
+        [Fact]
+        public void FindInTheRawTextEditorSearchesAndReplacesTheRawText()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                Open(composer, "rawfind", "G1 X10 Y0\n");
+                GcodeEditor raw = composer.RTBRawText;
+                raw.Text = "G1 X10 Y0\nG1 X10 Y10\n";
+                Show((TabPage)raw.Parent);
+                raw.SelectRange(1, 1);
+                Item(raw, "findToolStripMenuItem").PerformClick();
+                Control panel = composer.Controls.Find("panelFindReplace", true).Single();
+                Control Find(string name) => panel.Controls.Find(name, true).Single();
+                Assert.True(panel.Visible);
+                Assert.Equal("G1 X10 Y10", Find("FindTextBox").Text);
+                Find("FindTextBox").Text = "X10";
+                Find("ReplaceTextBox").Text = "X20";
+                Ui.DismissingMessages(((Button)Find("btnReplaceAll")).PerformClick);
+                Assert.StartsWith("G1 X20 Y0\nG1 X20 Y10\n", raw.Text.Replace("\r", ""));
+                Assert.Equal("G1 X10 Y0", composer.WORKINGACTIONOBJECT.GcodeEditor.GetLineText(0));
+            });
+        }
     }
 }

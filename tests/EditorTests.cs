@@ -11,7 +11,7 @@ namespace Repetrel.Tests
         /// <summary>
         /// Raises the key events of the editor's text area, as the keyboard does.
         /// </summary>
-        static void Keys_(GcodeEditor ed, Keys key, string typed = null)
+        internal static void Keys_(GcodeEditor ed, Keys key, string typed = null)
         {
             Control area = ed.Controls.Find("editor", true).FirstOrDefault() ?? ed.Controls.OfType<Control>().SelectMany(c => c.Controls.OfType<DoubleBufferPanel>()).First();
             var args = new KeyEventArgs(key);

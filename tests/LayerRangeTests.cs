@@ -51,10 +51,13 @@ namespace Repetrel.Tests
                 Ui.Picking(() => Ui.Click(main.Composer, "toolStripMenuItemIceSLSVG_Click"), dir);
                 var stack = (SvgFolderActionObject)ComposerTests.Objects(main.Composer).Single().ACTIONOBJECT;
                 main.View.Refresh();
-                Assert.Equal(40, stack.XMax, 1);
-                Assert.Equal(3, stack.ListLayerInfos.Count);
+                // It opens on its top file, the bar at 1 to 3.
+                Assert.Equal(new decimal[] { 1, 3 }, new[] { "FirstLayer", "LastLayer" }.Select(n => ((NumericUpDown)main.Controls.Find(n, true).Single()).Value));
+                Assert.Equal(60, stack.XMax, 1);
                 Choose(main, "LastLayer", 2);
                 Assert.Equal(50, stack.XMax, 1);
+                Choose(main, "LastLayer", 1);
+                Assert.Equal(40, stack.XMax, 1);
                 // A taller object opened sets the last layer to its top: the folder shows its top file.
                 string gcode = Path.Combine(HostTests.Dir("layerrangetall"), "tall.gcode");
                 File.WriteAllText(gcode, string.Concat(Enumerable.Repeat("M790 ;execute any new layer actions\nG1 X5 Y5 E1\n", 4)));

@@ -31,24 +31,6 @@ namespace Repetrel.Tests
             });
         }
 
-        [Fact]
-        public void IceSlSvgOpensAFolderOfLayersAndTheViewShowsTheFirstLayersOutline()
-        {
-            HostTests.WithMainWindow(main =>
-            {
-                string dir = HostTests.Dir("icesl");
-                for (int layer = 0; layer < 2; layer++)
-                    File.WriteAllText(Path.Combine(dir, $"slice{layer}.svg"), "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"100\" height=\"100\">" +
-                        $"<rect x=\"10\" y=\"10\" width=\"{30 + layer * 10}\" height=\"20\"/></svg>");
-                Ui.Picking(() => Ui.Click(main.Composer, "toolStripMenuItemIceSLSVG_Click"), dir);
-                var stack = Assert.IsType<SvgFolderActionObject>(Objects(main.Composer).Single());
-                Assert.Equal(2, stack.ListLayerInfos.Count);
-                main.View.Refresh();
-                Assert.NotEmpty(stack.ShapesList);
-                Assert.Equal(40, stack.XMax, 1);
-            });
-        }
-
         // A 20 mm square of four LINE entities, opened into the tree and selected.
         static DXFActionObject OpenSquare(ProjectComposer composer, string name)
         {

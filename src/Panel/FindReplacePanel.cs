@@ -23,7 +23,7 @@ namespace Repetrel.Panel
             if (projectComposer == null)
                 return;
 
-            GcodeClasses.GcodeEditor fctb = projectComposer.getVisibleFCTB();
+            GcodeClasses.GcodeEditor fctb = projectComposer.getFindReplaceFCTB();
             if (fctb != null)
                 fctb.LastIndexOf(FindTextBox.Text, MatchCase.Checked, -1);
         }
@@ -33,7 +33,7 @@ namespace Repetrel.Panel
             if (projectComposer == null)
                 return;
 
-            GcodeClasses.GcodeEditor fctb = projectComposer.getVisibleFCTB();
+            GcodeClasses.GcodeEditor fctb = projectComposer.getFindReplaceFCTB();
             if (fctb != null)
                 fctb.IndexOf(FindTextBox.Text, MatchCase.Checked, -1);
         }
@@ -53,7 +53,7 @@ namespace Repetrel.Panel
             if ( projectComposer == null )
                 return;
 
-            GcodeClasses.GcodeEditor fctb = projectComposer.getVisibleFCTB();
+            GcodeClasses.GcodeEditor fctb = projectComposer.getFindReplaceFCTB();
             if ( fctb != null )
                 fctb.Replace(FindTextBox.Text,ReplaceTextBox.Text, MatchCase.Checked);
         }
@@ -63,7 +63,7 @@ namespace Repetrel.Panel
             if (projectComposer == null)
                 return;
 
-            GcodeClasses.GcodeEditor fctb = projectComposer.getVisibleFCTB();
+            GcodeClasses.GcodeEditor fctb = projectComposer.getFindReplaceFCTB();
             if (fctb != null)
                 fctb.GotoLayer(projectComposer.VisualizationSetting.LastLayerNumber , !CBMovePrintBedInGode.Checked );
         }
@@ -81,7 +81,7 @@ namespace Repetrel.Panel
             if (projectComposer == null)
                 return;
 
-            GcodeClasses.GcodeEditor fctb = projectComposer.getVisibleFCTB();
+            GcodeClasses.GcodeEditor fctb = projectComposer.getFindReplaceFCTB();
             if (fctb != null)
                 fctb.ReplaceAll(FindTextBox.Text, ReplaceTextBox.Text , MatchCase.Checked);
         }
