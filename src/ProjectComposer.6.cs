@@ -881,7 +881,7 @@ namespace Repetrel
             WORKINGACTIONOBJECT.ISSELECTED = true;
             LoadGUIFromActionObjectProperties(WORKINGACTIONOBJECT);
 
-            // The folder shows one file, that of the last layer, which is not reset to the top.
+            // The folder shows one file, that of the last layer, which opening sets to the top.
             updateGcodeLayerRangeBar(actionObject, true);
 
             UpdatingActionObjectFlag = false;

@@ -85,8 +85,11 @@ namespace Repetrel.Tests
                 composer.openDXFandAdd2Treeview(file);
                 var dxf = (DXFActionObject)Objects(composer).Single();
                 composer.treeViewActionObjects.SelectedNode = dxf.treeNode;
+                dxf.ToolChangeLocationX = 10;
+                dxf.ToolChangeLocationY = 20;
                 Assert.Empty(Ui.DismissingMessages(() => Ui.Click(composer, "toolStripMenuItemExportDrillGcode_Click")));
                 Assert.Contains(";drill action Tool 0 D=5\n", composer.RTBRawText.Text);
+                Assert.Contains("G0 X10 Y20 Z0\n", composer.RTBRawText.Text.Replace("\r", ""));
                 Assert.Contains($"G0 X{30 + dxf.xOffset} Y{40 + dxf.yOffset}\nG1 Z{dxf.ZDOWN}", composer.RTBRawText.Text.Replace("\r", ""));
             });
         }

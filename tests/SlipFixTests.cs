@@ -6,7 +6,7 @@ using Xunit;
 namespace Repetrel.Tests
 {
     /// <summary>
-    /// Slips seen by use: pocket start, drill tool change, Save as and print after a failed slice.
+    /// Slips seen by use: pocket start, Save as and print after a failed slice.
     /// </summary>
     public class SlipFixTests
     {
@@ -21,25 +21,6 @@ namespace Repetrel.Tests
                 var lines = File.ReadAllLines(ComposerTests.Objects(composer).Last().ACTIONOBJECT.FULLFILENAME);
                 Assert.StartsWith("G0 X45 Y40 Z", lines[0]);
                 Assert.StartsWith("G1 E.1 F" + composer.NudFeedRate.Value + " X45 Y40 Z", lines[1]);
-            });
-        }
-
-        [Fact]
-        public void ExportDrillGcodeMovesToTheToolChangeXAndY()
-        {
-            ComposerTests.WithComposer(composer =>
-            {
-                var doc = new netDxf.DxfDocument();
-                doc.AddEntity(new netDxf.Entities.Circle { Center = new netDxf.Vector3(30, 40, 0), Radius = 2.5 });
-                string file = Path.Combine(HostTests.Dir("toolchange"), "holes.dxf");
-                doc.Save(file);
-                composer.openDXFandAdd2Treeview(file);
-                var dxf = (DXFActionObject)ComposerTests.Objects(composer).Single().ACTIONOBJECT;
-                composer.treeViewActionObjects.SelectedNode = dxf.treeNode;
-                dxf.ToolChangeLocationX = 10;
-                dxf.ToolChangeLocationY = 20;
-                Ui.Click(composer, "toolStripMenuItemExportDrillGcode_Click");
-                Assert.Contains("G0 X10 Y20 Z0\n", composer.RTBRawText.Text.Replace("\r", ""));
             });
         }
 
