@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Collections.Generic;
+using System.Globalization;
 using OpenTK;
 using Utils;
 
@@ -47,7 +48,7 @@ namespace Repetrel
         /// Greedy nearest-neighbour ordering that starts from (0,200), the default tool change XY.
         /// Each pass picks the remaining centre closest to the last picked one and removes it from
         /// drillCenters, so the list is emptied and then replaced. This takes O(n²) work. An empty
-        /// list still runs the do loop once and comes out holding a single point at (0,0).
+        /// list still runs the do loop once and comes out empty.
         /// </summary>
         public void sortDrillCenters()
         {
@@ -74,7 +75,8 @@ namespace Repetrel
                         k = j;
                     }
                 }
-                newPoints.Add(entryPoint);
+                if (drillCenters.Count > 0)
+                    newPoints.Add(entryPoint);
                 startPoint = entryPoint;
                 // The guard only matters for the empty-list pass, where k still points at index 0
                 // of nothing.
@@ -96,20 +98,20 @@ namespace Repetrel
             PointF tempPoint = new PointF(0, 0);
 
             System.Text.StringBuilder gcode = new System.Text.StringBuilder();
-            gcode.Append(";drill action Tool " + toolNumber.ToString() + " D=" + diameter.ToString() + "\n");
+            gcode.Append(";drill action Tool " + toolNumber.ToString() + " D=" + diameter.ToString(CultureInfo.InvariantCulture) + "\n");
             if (!IsInspector)
             {
                 // Stop the spindle, lift, then travel. Moving sideways before the lift would drag
                 // the tool through the work.
                 gcode.Append("M5 T" + drillMotorYokePosition.ToString() + ";stop motor spinning\n");
-                gcode.Append("G0 +Z" + ToolChangeLocationZ.ToString() + " ; raise up the drill first before moving to prevent drill damage \n");
+                gcode.Append("G0 +Z" + ToolChangeLocationZ.ToString(CultureInfo.InvariantCulture) + " ; raise up the drill first before moving to prevent drill damage \n");
                 // The tool change move is made with G53 in force and G54 is restored afterwards,
                 // so the change point stays fixed whatever work offset the job uses.
                 gcode.Append("G53 ;clear out the tool offset so we can return back to the same place \n");
-                gcode.Append("G0 X" + ToolChangeLocationXY.X.ToString() + " Y" + ToolChangeLocationXY.Y.ToString() + " Z" + ToolChangeLocationZ.ToString() + "\n");
+                gcode.Append("G0 X" + ToolChangeLocationXY.X.ToString(CultureInfo.InvariantCulture) + " Y" + ToolChangeLocationXY.Y.ToString(CultureInfo.InvariantCulture) + " Z" + ToolChangeLocationZ.ToString(CultureInfo.InvariantCulture) + "\n");
                 // M0 holds the program until the operator confirms that the tool has been swapped.
-                gcode.Append("M0 ;load " + diameter.ToString() + "mm tool and press START\n");
-                gcode.Append("M3 T" + drillMotorYokePosition.ToString() + " S" + RPM.ToString() + ";start motor spinning\n");
+                gcode.Append("M0 ;load " + diameter.ToString(CultureInfo.InvariantCulture) + "mm tool and press START\n");
+                gcode.Append("M3 T" + drillMotorYokePosition.ToString() + " S" + RPM.ToString(CultureInfo.InvariantCulture) + ";start motor spinning\n");
                 gcode.Append("G54 ;turn back on any offset that might have been used \n");
             }
 
@@ -117,10 +119,10 @@ namespace Repetrel
             foreach (PointF cp in drillCenters)
             {
                 tempPoint.X = cp.X * scaleX;
-                tempPoint.Y = cp.Y * scaleX;
+                tempPoint.Y = cp.Y * scaleY;
                 // The offsets are added after scaling, so they are in output units and are not
                 // scaled themselves.
-                gcode.Append("G0 X" + (tempPoint.X + offsetX).ToString() + " Y" + (tempPoint.Y + offsetY).ToString() + "\n");
+                gcode.Append("G0 X" + (tempPoint.X + offsetX).ToString(CultureInfo.InvariantCulture) + " Y" + (tempPoint.Y + offsetY).ToString(CultureInfo.InvariantCulture) + "\n");
                 if (IsInspector)
                 {
                     gcode.Append("G4 S1200\n");
@@ -131,8 +133,8 @@ namespace Repetrel
                 {
                     // The hole depth and clearance come straight from zDepth and Zclear; offsetZ
                     // is not applied to them.
-                    gcode.Append("G1 Z" + zDepth.ToString() + " F" + zFeedRate.ToString() + "\n");
-                    gcode.Append("G0 Z" + Zclear.ToString() + "\n");
+                    gcode.Append("G1 Z" + zDepth.ToString(CultureInfo.InvariantCulture) + " F" + zFeedRate.ToString(CultureInfo.InvariantCulture) + "\n");
+                    gcode.Append("G0 Z" + Zclear.ToString(CultureInfo.InvariantCulture) + "\n");
                 }
             }
             return gcode.ToString();
@@ -144,15 +146,15 @@ namespace Repetrel
             bool OKToChangeTool = true ;
 
             System.Text.StringBuilder gcode = new System.Text.StringBuilder();
-            gcode.Append(";drill action Tool " + toolNumber.ToString() + " D=" + diameter.ToString() + "\n");
+            gcode.Append(";drill action Tool " + toolNumber.ToString() + " D=" + diameter.ToString(CultureInfo.InvariantCulture) + "\n");
             gcode.Append("M5 T" + drillMotorYokePosition.ToString() + ";stop motor spinning\n");
             // Coolant is switched off during the manual tool change and switched back on after the
             // spindle starts.
             if (Coolant)
                 gcode.Append("M9;turn OFF coolant\n");
-            gcode.Append("G0 X" + ToolChangeLocationXY.X.ToString() + " Y" + ToolChangeLocationXY.Y.ToString() + " H0 Z" + ToolChangeLocationZ.ToString() + "\n");
-            gcode.Append("M0 ;load" + diameter.ToString() + "mm tool and press START\n;\n"); 
-            gcode.Append("M3 T" + drillMotorYokePosition.ToString() + " S" + RPM.ToString() + ";start motor spinning\n");
+            gcode.Append("G0 X" + ToolChangeLocationXY.X.ToString(CultureInfo.InvariantCulture) + " Y" + ToolChangeLocationXY.Y.ToString(CultureInfo.InvariantCulture) + " H0 Z" + ToolChangeLocationZ.ToString(CultureInfo.InvariantCulture) + "\n");
+            gcode.Append("M0 ;load" + diameter.ToString(CultureInfo.InvariantCulture) + "mm tool and press START\n;\n"); 
+            gcode.Append("M3 T" + drillMotorYokePosition.ToString() + " S" + RPM.ToString(CultureInfo.InvariantCulture) + ";start motor spinning\n");
             if(Coolant)
                 gcode.Append("M7;turn on coolant\n");
 
@@ -160,18 +162,18 @@ namespace Repetrel
             foreach (PointF cp in drillCenters)
             {
                 tempPoint.X = cp.X * scaleX;
-                tempPoint.Y = cp.Y * scaleX;
+                tempPoint.Y = cp.Y * scaleY;
                 // This is also where the tool length offset H is applied, at a fixed Z of 20,
                 // before the first cycle runs.
                 if (OKToChangeTool) //first location always does a Z drop
                 {
-                    gcode.Append("G0 Z" + 20 + " H" + toolNumber.ToString() + " X" + (tempPoint.X + offsetX).ToString() + " Y" + (tempPoint.Y + offsetY).ToString() + "\n");
-                    gcode.Append("G83 Z" + zDepth.ToString() + " F" + zFeedRate.ToString() + " I" + Zclear.ToString() + " X" + (tempPoint.X + offsetX).ToString() + " Y" + (tempPoint.Y + offsetY).ToString() + " P" + ZIncrement.ToString() + "\n");
+                    gcode.Append("G0 Z" + 20 + " H" + toolNumber.ToString() + " X" + (tempPoint.X + offsetX).ToString(CultureInfo.InvariantCulture) + " Y" + (tempPoint.Y + offsetY).ToString(CultureInfo.InvariantCulture) + "\n");
+                    gcode.Append("G83 Z" + zDepth.ToString(CultureInfo.InvariantCulture) + " F" + zFeedRate.ToString(CultureInfo.InvariantCulture) + " I" + Zclear.ToString(CultureInfo.InvariantCulture) + " X" + (tempPoint.X + offsetX).ToString(CultureInfo.InvariantCulture) + " Y" + (tempPoint.Y + offsetY).ToString(CultureInfo.InvariantCulture) + " P" + ZIncrement.ToString(CultureInfo.InvariantCulture) + "\n");
                     OKToChangeTool = false;
                 }
                 else
                 {
-                    gcode.Append("G83 X" + (tempPoint.X + offsetX).ToString() + " Y" + (tempPoint.Y + offsetY).ToString() + "\n");
+                    gcode.Append("G83 X" + (tempPoint.X + offsetX).ToString(CultureInfo.InvariantCulture) + " Y" + (tempPoint.Y + offsetY).ToString(CultureInfo.InvariantCulture) + "\n");
                 }
             }
             return gcode.ToString();
@@ -188,18 +190,18 @@ namespace Repetrel
             PointF tempPoint = new PointF(0, 0);
 
             System.Text.StringBuilder gcode = new System.Text.StringBuilder();
-            gcode.Append(";drill action Tool " + toolNumber.ToString() + " D=" + diameter.ToString() + "\n");
+            gcode.Append(";drill action Tool " + toolNumber.ToString() + " D=" + diameter.ToString(CultureInfo.InvariantCulture) + "\n");
 
             foreach (PointF cp in drillCenters)
             {
                 tempPoint.X = cp.X * scaleX;
-                tempPoint.Y = cp.Y * scaleX;
+                tempPoint.Y = cp.Y * scaleY;
 
-                gcode.Append("G0 Z" + Zclear.ToString() + "\t\t\t\t;lift head to be sure we are clear\n");
-                gcode.Append("G0 X" + (tempPoint.X + offsetX).ToString() + " Y" + (tempPoint.Y + offsetY).ToString() + "\t\t;go to center of hole to be bored\n");
-                gcode.Append("G1 Z" + zDepth.ToString() + " F" + feedrate.ToString() + "\t\t\t;Drop down into clearance hole\n");
+                gcode.Append("G0 Z" + Zclear.ToString(CultureInfo.InvariantCulture) + "\t\t\t\t;lift head to be sure we are clear\n");
+                gcode.Append("G0 X" + (tempPoint.X + offsetX).ToString(CultureInfo.InvariantCulture) + " Y" + (tempPoint.Y + offsetY).ToString(CultureInfo.InvariantCulture) + "\t\t;go to center of hole to be bored\n");
+                gcode.Append("G1 Z" + zDepth.ToString(CultureInfo.InvariantCulture) + " F" + feedrate.ToString(CultureInfo.InvariantCulture) + "\t\t\t;Drop down into clearance hole\n");
 
-                gcode.Append("G13 D" + ToolDiameter.ToString() + " F" + feedrate.ToString() + " I" + roughCutDiamter.ToString() + " J" + diameter.ToString() + "E1.0;\n");
+                gcode.Append("G13 D" + ToolDiameter.ToString(CultureInfo.InvariantCulture) + " F" + feedrate.ToString(CultureInfo.InvariantCulture) + " I" + roughCutDiamter.ToString(CultureInfo.InvariantCulture) + " J" + diameter.ToString(CultureInfo.InvariantCulture) + "E1.0;\n");
 
             }
             gcode.Append(";\n");
@@ -233,8 +235,8 @@ namespace Repetrel
                 inColor = Color.FromArgb(70, inColor.R, inColor.G, inColor.B);
             }
             Pen p = new Pen(inColor, .1f);
-            X2Max = Y2Max = float.MaxValue;
-            X2Min = Y2Min = float.MinValue;
+            X2Max = Y2Max = float.MinValue;
+            X2Min = Y2Min = float.MaxValue;
             bool iSPartialPart = AllDrillSelected || ISSELECTED;
 
             foreach (PointF pt in drillCenters)
@@ -407,7 +409,7 @@ namespace Repetrel
             foreach (PointF cp in drillCenters)
             {
                 tempPoint.X = cp.X * scaleX;
-                tempPoint.Y = cp.Y * scaleX;
+                tempPoint.Y = cp.Y * scaleY;
                 OpenTK.Graphics.OpenGL.GL.Vertex3(tempPoint.X + xOffset - tempDistance, tempPoint.Y + yOffset, 0.0f);
 
                 OpenTK.Graphics.OpenGL.GL.Vertex3(tempPoint.X + xOffset + tempDistance, tempPoint.Y + yOffset, 0.0f);

@@ -248,13 +248,14 @@ namespace Repetrel.Tests
             {
                 string dir = HostTests.Dir("drill");
                 string drl = Path.Combine(dir, "board.drl"), header = Path.Combine(dir, "header.rcp");
-                File.WriteAllText(drl, "M48\nMETRIC\nT01C1.0\nT02C2.5\n%\nT01\nX1000Y2000\nX3000Y2000\nT02\nX5000Y5000\nM30\n");
+                File.WriteAllText(drl, "M48\nMETRIC\nT01C1.0\nT02C2.5\nT03C3.0\n%\nT01\nX1000Y2000\nX3000Y2000\nT02\nX5000Y5000\nM30\n");
                 File.WriteAllText(header, "G21 ;header recipe\n");
                 composer.openDRLandAdd2Treeview(drl);
                 var node = composer.treeViewActionObjects.Nodes[0].Nodes.Cast<ActionObjectTreeNode>().Last();
                 var drill = Assert.IsType<DrillActionObject>(node.ACTIONOBJECT);
-                Assert.Equal(new[] { 1f, 2.5f }, drill.toolList.Select(t => t.diameter));
-                Assert.Equal(new[] { 2, 1 }, drill.toolList.Select(t => t.drillCenters.Count));
+                // A tool with no holes gets none when the holes are sorted.
+                Assert.Equal(new[] { 1f, 2.5f, 3f }, drill.toolList.Select(t => t.diameter));
+                Assert.Equal(new[] { 2, 1, 0 }, drill.toolList.Select(t => t.drillCenters.Count));
                 Assert.Contains(new System.Drawing.PointF(50, 50), drill.toolList[1].drillCenters);
                 drill.PRERECIPEFORGCODE = header;
 
