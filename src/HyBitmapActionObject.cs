@@ -31,8 +31,6 @@ namespace Repetrel
 		public override bool LoadFile(string filename, bool IsReload = false)
 		{
 			base.LoadFile(filename);
-			if (workingBitMap != null)
-				workingBitMap.Dispose();
 			Bitmap image = null;
 			// Only BMP, GIF, PNG and JPG are decoded. HYBMP, PDF and any other extension return
 			// false.
@@ -51,10 +49,13 @@ namespace Repetrel
 			}
 			if (image == null) return false;
 			// The decoded image is replaced by a grayscale copy and then disposed.
-			workingBitMap = MakeGrayscale(image);
+			var gray = MakeGrayscale(image);
 			image.Dispose();
-			if (workingBitMap == null)
+			if (gray == null)
 				return false;
+			if (workingBitMap != null)
+				workingBitMap.Dispose();
+			workingBitMap = gray;
 			updateBitmap();
 
 			return true;
