@@ -78,9 +78,10 @@ namespace Repetrel
             meanCenter.Y = meanCenter.Y / id;
             meanCenter.Z = meanCenter.Z / id;
             // The first object in the list provides the recipe for the whole composition. It is
-            // also marked SUPPRESSED, so the next CreateStl_PLYLists leaves it out of the slice
-            // list until that flag is cleared.
+            // marked SUPPRESSED only while the slice runs, and its earlier flag is put back
+            // afterwards.
             STLActionObject ProjectRecipeSource = STLActionActionObjectsToSlice.First();
+            bool recipeSourceWasSuppressed = ProjectRecipeSource.SUPPRESSED;
             ProjectRecipeSource.SUPPRESSED = true;
             // setup the slicer parameters, this section will pass onto the slicer the information need to create the machine specific gcode.
             //  for now compositions cannot be made with instances from two different machines, eg; Fcm and Starter object are not allowed
@@ -95,6 +96,7 @@ namespace Repetrel
 
             // RUN THE SLICER
             RunSlicer(ComposedObjectSlicePath + "\n" + GCodeRecipe, meanCenter, bPrusa);
+            ProjectRecipeSource.SUPPRESSED = recipeSourceWasSuppressed;
             return true;
         }
 

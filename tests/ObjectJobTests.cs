@@ -140,12 +140,12 @@ namespace Repetrel.Tests
                 cube.RECIPEHEAD1 = "PLA";
                 foreach (string item in new[] { "toolStripMenuItem49", "toolStripMenuItem47" })
                 {
-                    // A slice suppresses the model it took its recipe from; it is shown again to slice it again.
-                    cube.SUPPRESSED = false;
                     int before = Objects(main.Composer).Length;
                     ((ToolStripMenuItem)typeof(ProjectComposer).GetField(item, Private).GetValue(main.Composer)).PerformClick();
                     HostTests.PumpUntil(() => Objects(main.Composer).Length > before);
                     Assert.IsType<GcodeActionObject>(Objects(main.Composer).Last());
+                    // The model that gave the recipe is still shown and sliced again.
+                    Assert.False(cube.SUPPRESSED);
                 }
             });
         }
