@@ -85,9 +85,9 @@ namespace Repetrel
 
 
 
-            // latestNode is assigned even when the extension is not ".shelltxt" and no node was
-            // added here. In that case the new empty ActionObject goes onto whatever node was
-            // added last.
+            // latestNode is assigned only when the extension is ".shelltxt" and a node was added
+            // here. Any other extension returns before touching the node added last.
+            if (!exten.Equals(".shelltxt")) return;
             latestNode.ACTIONOBJECT = actionObject;
             CurrentActionObject = WORKINGACTIONOBJECT = actionObject;
             LoadGUIFromActionObjectProperties();
@@ -127,9 +127,9 @@ namespace Repetrel
 
 
 
-            // As with the shell loader, this runs whether or not the ".smstxt" branch added a
-            // node. A file with another extension leaves an empty ActionObject on the previous
-            // latestNode.
+            // As with the shell loader, this runs only when the ".smstxt" branch added a node. A
+            // file with another extension returns and leaves the previous latestNode untouched.
+            if (!exten.Equals(".smstxt")) return;
             latestNode.ACTIONOBJECT = actionObject;
             CurrentActionObject = WORKINGACTIONOBJECT = actionObject;
             LoadGUIFromActionObjectProperties();

@@ -244,7 +244,7 @@ namespace Repetrel.Tests
         [Fact]
         public void SmsObjectSavesToItsFileAndOpensBack()
         {
-            Ui.Run(() =>
+            ComposerTests.WithComposer(composer =>
             {
                 string file = Path.Combine(HostTests.Dir("sms"), "note.smstxt");
                 var sms = new SMSActionObject { TEXT = "Print done", SMSNumber = "+15551234", PRERECIPEFORGCODE = "header.rcp" };
@@ -255,6 +255,15 @@ namespace Repetrel.Tests
                 Assert.Equal(new[] { "Print done", "+15551234", "header.rcp", file }, new[] { back.TEXT, back.SMSNumber, back.PRERECIPEFORGCODE, back.FULLFILENAME });
                 Assert.Equal(24, back.FONT.Size);
                 Assert.Equal(ActionType.TextMessage, back.actionType);
+                // Opened into the tree; a file of another kind picked in the same dialog leaves it as it is.
+                composer.openSMSTEXTandAdd2Treeview(file);
+                var node = composer.treeViewActionObjects.Nodes.Cast<ActionObjectTreeNode>().Last();
+                Assert.Equal("+15551234", node.Text);
+                string other = Path.Combine(Path.GetDirectoryName(file), "note.txt");
+                File.WriteAllText(other, "Print done");
+                composer.openSMSTEXTandAdd2Treeview(other);
+                composer.openShellTEXTandAdd2Treeview(other);
+                Assert.IsType<SMSActionObject>(node.ACTIONOBJECT);
             });
         }
 
