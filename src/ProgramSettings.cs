@@ -1,5 +1,5 @@
 // The program's own ProgramSettings, which no file held; written from its callers
-// (CNCActionObject.LoadFile, ProjectComposer.14.cs LoadDataFromFile).
+// (CNCActionObject.LoadFile, ProjectComposer.SelectionAndProperties.cs LoadDataFromFile).
 using System.IO;
 
 namespace Repetrel

@@ -1,5 +1,5 @@
 // Replaces the program's own HyrelSTL.Element, which no file held: a drawing element as
-// ProjectComposer.8.cs (alias HyrelElement) copies it into an action object's Dxfobj. Its
+// ProjectComposer.OpenImagesAndBoards.cs (alias HyrelElement) copies it into an action object's Dxfobj. Its
 // members have the types of the same members of ZalnotraElement, so the copy fits that class.
 // It needs Point3D (BeginEndMove3D.cs), so it joins the build with that file.
 using Repetrel;

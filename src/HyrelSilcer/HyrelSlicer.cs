@@ -1,5 +1,5 @@
 // Replaces the program's own built-in slicer (HyrelSilcer.HyrelSlicer), which no file held: it
-// slices an STL mesh into layers for ProjectComposer.17.cs and writes them as G-code perimeters,
+// slices an STL mesh into layers for ProjectComposer.RecipesAndSliceExport.cs and writes them as G-code perimeters,
 // one SVG, a sequence of SVG files or a sequence of layer images.
 using System;
 using System.Collections.Generic;

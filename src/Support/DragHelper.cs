@@ -3,7 +3,7 @@
 namespace Repetrel
 {
     /// <summary>
-    /// The drag-image call the tree's auto-scroll makes (ProjectComposer.8.cs). Win32 hides the
+    /// The drag-image call the tree's auto-scroll makes (ProjectComposer.OpenImagesAndBoards.cs). Win32 hides the
     /// image that follows the mouse while the tree repaints and shows it again after. Managed
     /// Windows Forms has no such image, and the tree's drag is a plain DoDragDrop of the node's file
     /// name that begins none, so there is nothing to show or hide: the call changes nothing

@@ -1,5 +1,5 @@
 // Replaces the program's own EcosystemConfiguration, which no file held: where the outside programs
-// the composer starts are found (ProjectComposer.8.cs asks it for FreeCAD).
+// the composer starts are found (ProjectComposer.OpenImagesAndBoards.cs asks it for FreeCAD).
 namespace Repetrel
 {
     public class EcosystemConfiguration

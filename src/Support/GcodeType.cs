@@ -1,4 +1,4 @@
-// Replaces the program's own GcodeType, which no file held: ProjectComposer.16.cs compares a G-code
+// Replaces the program's own GcodeType, which no file held: ProjectComposer.ArrangeAndConvert.cs compares a G-code
 // line's GcodeShortType with GcodeType.BlockStart.
 namespace Repetrel
 {

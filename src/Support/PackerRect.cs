@@ -1,4 +1,4 @@
-// PackerPos and PackerRect, moved here unchanged from ProjectComposer.20.cs so that RectPacker,
+// PackerPos and PackerRect, moved here unchanged from ProjectComposer.Delegates.cs so that RectPacker,
 // which places them, compiles before the ProjectComposer pieces do.
 namespace Repetrel
 {

@@ -1,5 +1,5 @@
 // Replaces the program's own ProgressDialog, which no file held: the modal dialog that
-// ProjectComposer.17.cs shows while a slice is exported on another thread, and the progress
+// ProjectComposer.RecipesAndSliceExport.cs shows while a slice is exported on another thread, and the progress
 // object it follows.
 using System;
 using System.Windows.Forms;

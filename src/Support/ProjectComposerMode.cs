@@ -1,4 +1,4 @@
-// Replaces the program's own ProjectComposerMode, which no file held: ProjectComposer.14.cs
+// Replaces the program's own ProjectComposerMode, which no file held: ProjectComposer.SelectionAndProperties.cs
 // compares the composer's Mode, an OperationMode, with ProjectComposerMode.Default.
 using Utils;
 

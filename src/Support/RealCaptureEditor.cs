@@ -1,4 +1,4 @@
-// Replaces the program's own RealCaptureEditor, which no file held. ProjectComposer.8.cs names it
+// Replaces the program's own RealCaptureEditor, which no file held. ProjectComposer.OpenImagesAndBoards.cs names it
 // only in "using static Repetrel.RealCaptureEditor;" and uses none of its members.
 namespace Repetrel
 {

@@ -1,5 +1,5 @@
 // Replaces the program's own RectPacker, which no file held: it packs the parts' footprints onto
-// the bed for ProjectComposer.11.cs (Autoposition).
+// the bed for ProjectComposer.TreeMenus.cs (Autoposition).
 using System;
 using System.Collections.Generic;
 

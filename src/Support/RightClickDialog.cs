@@ -1,5 +1,5 @@
 // Replaces the program's own RightClickDialog, which no file held: the node-properties dialog that
-// ProjectComposeralt.cs (lockNode) opens for a tree node's object.
+// ProjectComposer.NodeSelection.cs (lockNode) opens for a tree node's object.
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,5 +1,5 @@
 // Replaces the program's own SafeLoader, which no file held: it puts values from an object into
-// the parameter controls, written from its calls in ProjectComposer.2.2.cs and BioScaffoldPanel.cs.
+// the parameter controls, written from its calls in ProjectComposer.GuiValues.cs and BioScaffoldPanel.cs.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,6 +1,6 @@
 // Replaces the program's own undo history (ActionObjectHistory, UndoRedoAction, ObjectLog), which
 // no file held: the composer's record of ADD, REMOVE and POSITION changes, written from
-// ProjectComposer.2.cs, .5.cs and .6.cs.
+// ProjectComposer.Fields.cs, ProjectComposer.NodesAndViews.cs and ProjectComposer.OffsetsAndHistory.cs.
 using System.Collections.Generic;
 
 namespace Repetrel

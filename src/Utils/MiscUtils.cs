@@ -1,4 +1,4 @@
-// Replaces the program's own Utils.MiscUtils, which no file held. ProjectComposer.8.cs imports it
+// Replaces the program's own Utils.MiscUtils, which no file held. ProjectComposer.OpenImagesAndBoards.cs imports it
 // with "using static" and calls none of its members, so it has none.
 namespace Utils
 {

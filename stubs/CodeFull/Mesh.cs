@@ -1,5 +1,5 @@
 // Replaces Mesh of the CodeFull toolkit (namespace CodeFull.Graphics3D): a triangle mesh, which
-// the program keeps for a PLY object (PLYActionObject.plyMesh, ProjectComposer.7.cs and .20.cs).
+// the program keeps for a PLY object (PLYActionObject.plyMesh, ProjectComposer.OpenFiles.cs and ProjectComposer.Delegates.cs).
 // Here it only holds the mesh; PLYActionObject reads the PLY file into it.
 using System.Collections.Generic;
 

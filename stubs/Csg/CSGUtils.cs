@@ -1,5 +1,5 @@
-// Replaces the outside library CSGLib (class CSGUtils) as src/ProjectComposer.16.cs and
-// src/ProjectComposer.17.cs call it: STL files are read (binary or ASCII), placed by a matrix,
+// Replaces the outside library CSGLib (class CSGUtils) as src/ProjectComposer.ArrangeAndConvert.cs and
+// src/ProjectComposer.RecipesAndSliceExport.cs call it: STL files are read (binary or ASCII), placed by a matrix,
 // mirrored, split or combined by the BSP boolean in Bsp.cs, and written as binary STL.
 using System;
 using System.Collections.Generic;

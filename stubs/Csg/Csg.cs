@@ -1,5 +1,5 @@
 // Replaces the outside library Csg (namespace Csg): Vector3D and Matrix4x4 as
-// src/ProjectComposer.16.cs and src/ProjectComposer.17.cs use them. Vec is the internal point
+// src/ProjectComposer.ArrangeAndConvert.cs and src/ProjectComposer.RecipesAndSliceExport.cs use them. Vec is the internal point
 // type of the BSP boolean in Bsp.cs.
 using System;
 

@@ -1,5 +1,5 @@
 // Replaces the outside library Net3dBool (Solid, Point3d, Color3f, BooleanModeller) as
-// src/ProjectComposer.5.cs, .7.cs and .9.cs use it. The boolean itself is the BSP boolean in
+// src/ProjectComposer.NodesAndViews.cs, ProjectComposer.OpenFiles.cs and ProjectComposer.SettingsAndEditorMenus.cs use it. The boolean itself is the BSP boolean in
 // stubs/Csg/Bsp.cs.
 using System.Collections.Generic;
 using Csg;
