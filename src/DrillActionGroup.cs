@@ -47,11 +47,13 @@ namespace Repetrel
         /// <summary>
         /// Greedy nearest-neighbour ordering that starts from (0,200), the default tool change XY.
         /// Each pass picks the remaining centre closest to the last picked one and removes it from
-        /// drillCenters, so the list is emptied and then replaced. This takes O(n²) work. An empty
-        /// list still runs the do loop once and comes out empty.
+        /// drillCenters, so the list is emptied and then replaced. This takes O(n²) work.
         /// </summary>
         public void sortDrillCenters()
         {
+            // With no centres the loop below would still add one (0,0) point, so an empty list is
+            // returned unchanged, as AperatureActionGroup.sortDrillCenters does.
+            if (drillCenters.Count == 0) return;
             List<PointF> newPoints = new List<PointF>();
             PointF startPoint = new PointF(0, 200);
             PointF entryPoint = new PointF(0,0);
@@ -75,13 +77,9 @@ namespace Repetrel
                         k = j;
                     }
                 }
-                if (drillCenters.Count > 0)
-                    newPoints.Add(entryPoint);
+                newPoints.Add(entryPoint);
                 startPoint = entryPoint;
-                // The guard only matters for the empty-list pass, where k still points at index 0
-                // of nothing.
-                if (drillCenters.Count > 0)
-                    drillCenters.RemoveAt(k);
+                drillCenters.RemoveAt(k);
             } while (drillCenters.Count > 0);
 
             // From here on, every G-code generator visits the holes in this sorted order.

@@ -75,19 +75,12 @@ namespace Repetrel
         {
 
             if (!RegMemory.RegisterFileToOpen(fullFileName)) return;
-            ActionObject actionObject = new ActionObject();
             string exten = Path.GetExtension(fullFileName).ToLower();
-            if (exten.Equals(".shelltxt"))
-            {
-                actionObject = ShellActionObject.getShellActionObjectFromXML(fullFileName);
-                addNode(TreeNodeType.Shell, actionObject, actionObject.TEXT, fullFileName);
-            }
-
-
-
-            // latestNode is assigned only when the extension is ".shelltxt" and a node was added
-            // here. Any other extension returns before touching the node added last.
+            // Only ".shelltxt" is handled here. Any other extension returns before touching the
+            // node added last.
             if (!exten.Equals(".shelltxt")) return;
+            ActionObject actionObject = ShellActionObject.getShellActionObjectFromXML(fullFileName);
+            addNode(TreeNodeType.Shell, actionObject, actionObject.TEXT, fullFileName);
             latestNode.ACTIONOBJECT = actionObject;
             CurrentActionObject = WORKINGACTIONOBJECT = actionObject;
             LoadGUIFromActionObjectProperties();
@@ -115,21 +108,13 @@ namespace Repetrel
         {
 
             if (!RegMemory.RegisterFileToOpen(fullFileName)) return;
-            ActionObject actionObject = new ActionObject();
             string exten = Path.GetExtension(fullFileName).ToLower();
-            if (exten.Equals(".smstxt"))
-            {
-                actionObject = SMSActionObject.getSMSActionObjectFromXML(fullFileName);
-                // The node text is the SMS number, not the file name. The cast holds because
-                // getSMSActionObjectFromXML produced the object on the line above.
-                addNode(TreeNodeType.TextMessage, actionObject, ((SMSActionObject)actionObject).SMSNumber, fullFileName);
-            }
-
-
-
-            // As with the shell loader, this runs only when the ".smstxt" branch added a node. A
-            // file with another extension returns and leaves the previous latestNode untouched.
+            // As with the shell loader, a file with another extension returns and leaves the
+            // previous latestNode untouched.
             if (!exten.Equals(".smstxt")) return;
+            SMSActionObject actionObject = SMSActionObject.getSMSActionObjectFromXML(fullFileName);
+            // The node text is the SMS number, not the file name.
+            addNode(TreeNodeType.TextMessage, actionObject, actionObject.SMSNumber, fullFileName);
             latestNode.ACTIONOBJECT = actionObject;
             CurrentActionObject = WORKINGACTIONOBJECT = actionObject;
             LoadGUIFromActionObjectProperties();

@@ -77,12 +77,9 @@ namespace Repetrel
             meanCenter.X = meanCenter.X / id;
             meanCenter.Y = meanCenter.Y / id;
             meanCenter.Z = meanCenter.Z / id;
-            // The first object in the list provides the recipe for the whole composition. It is
-            // marked SUPPRESSED only while the slice runs, and its earlier flag is put back
-            // afterwards.
+            // The first object in the list provides the recipe for the whole composition. It stays
+            // shown and in the next slice list.
             STLActionObject ProjectRecipeSource = STLActionActionObjectsToSlice.First();
-            bool recipeSourceWasSuppressed = ProjectRecipeSource.SUPPRESSED;
-            ProjectRecipeSource.SUPPRESSED = true;
             // setup the slicer parameters, this section will pass onto the slicer the information need to create the machine specific gcode.
             //  for now compositions cannot be made with instances from two different machines, eg; Fcm and Starter object are not allowed
             //  hence we take the first Printerinfo.
@@ -96,7 +93,6 @@ namespace Repetrel
 
             // RUN THE SLICER
             RunSlicer(ComposedObjectSlicePath + "\n" + GCodeRecipe, meanCenter, bPrusa);
-            ProjectRecipeSource.SUPPRESSED = recipeSourceWasSuppressed;
             return true;
         }
 
