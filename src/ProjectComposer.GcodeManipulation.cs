@@ -205,8 +205,8 @@ namespace Repetrel
             string OutWorkLine = "";
 
             // Only lines that begin with a G word are scaled; any other line is returned as it is,
-            // without the comment that was cut off above.
-            if (!workString.StartsWith("G")) return workString;
+            // with its comment put back.
+            if (!workString.StartsWith("G")) return workString + workComment;
             float InchX = 0;
             foreach (string StringPart in StringParts)
             {
