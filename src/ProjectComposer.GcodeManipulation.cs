@@ -745,7 +745,8 @@ namespace Repetrel
 
             string injectText = "";
             // A laser head needs an E word on each cutting move, so " E1.0" is appended to G1, G2,
-            // G3 and bare-coordinate lines. Every other head type gets nothing extra.
+            // G3 lines and to the bare-coordinate lines that follow them. Every other head type
+            // gets nothing extra.
             if (cmbHeadType.SelectedItem != null && cmbHeadType.SelectedItem.ToString().ToUpper().Contains("LASER")) injectText = " E1.0";
 
             string[] GcodeLines = ClipString.Split('\n');
@@ -784,17 +785,6 @@ namespace Repetrel
                     SB3.AppendLine(workLine);
 
                     continue;
-
-
-                }
-                else if (workLine.StartsWith("M"))
-                {
-                    // its not Gcode and its a command
-
-                    SB3.AppendLine(workLine);
-
-                    continue;
-
 
 
                 }
@@ -847,7 +837,7 @@ namespace Repetrel
                 else if ((workLine.StartsWith("X") || workLine.StartsWith("Y") || workLine.StartsWith("Z")))
                 {
 
-                    SB3.AppendLine(lastCommand + workLine + injectText);
+                    SB3.AppendLine(lastCommand + workLine + (lastCommand.StartsWith("G0") ? "" : injectText));
                 }
 
                 else if (workLine.StartsWith("G04"))
@@ -866,6 +856,17 @@ namespace Repetrel
                 {
 
                     SB3.AppendLine(workLine.Replace("M05", "M5"));
+
+                }
+                else if (workLine.StartsWith("M"))
+                {
+                    // its not Gcode and its a command
+
+                    SB3.AppendLine(workLine);
+
+                    continue;
+
+
 
                 }
 
