@@ -485,8 +485,7 @@ namespace Repetrel
 			afterParse.Replace("G02", "G2 E.1 ");
 			afterParse.Replace("G03", "G3 E.1");
 			afterParse.Replace("G04", "G4");
-			// Only lower-case m03 is matched here. Upper-case M03 passes through unchanged.
-			afterParse.Replace("m03", replacementString);
+			afterParse.Replace("M03", replacementString);
 			afterParse.Replace("M05", "M5");
 			afterParse.AppendLine("M9 ; turn off pump and accesories");
 			afterParse.AppendLine("M106 S0 P0 W0 ; turn off pump and accesories");
