@@ -300,11 +300,10 @@ namespace Repetrel
         {
             ActionObject ao = this.GetSelectedActionObject();
             string FromCursor = ao.GcodeEditor.GetSelectedPosToEnd();
-            // The warning does not stop the method; printing still starts with whatever text
-            // follows the cursor, even if it is empty.
             if (FromCursor.Length < 2)
             {
                 MessageBox.Show("Please put cursor to where you wish to start printing in file");
+                return;
             }
             this.StoreGUIToActionObject();
             StartHyrelPrintJob(FromCursor);
