@@ -128,11 +128,6 @@ namespace Repetrel
             }
         }
 
-        private void TSMIFind_Click(object sender, EventArgs e)
-        {
-            var fc = getVisibleFCTB();
-        }
-
         private void buttonCreatePrimeTestCode_Click(object sender, EventArgs e)
         {
             var ScaffoldDeltaX = (float)panelBioScaffold.NUDScaffoldLinesX.Value;
