@@ -16,7 +16,7 @@ namespace Repetrel.Tests
         static ToolStripItem Item(GcodeEditor ed, string name) =>
             (ToolStripItem)typeof(GcodeEditor).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ed);
 
-        static GcodeEditor Open(ProjectComposer composer, string name, string text)
+        internal static GcodeEditor Open(ProjectComposer composer, string name, string text)
         {
             string file = Path.Combine(HostTests.Dir(name), name + ".gcode");
             File.WriteAllText(file, text);
@@ -112,7 +112,7 @@ namespace Repetrel.Tests
             });
         }
 
-        static void Show(TabPage page)
+        internal static void Show(TabPage page)
         {
             ((TabControl)page.Parent).SelectedTab = page;
             Application.DoEvents();
