@@ -396,7 +396,7 @@ namespace Repetrel
             TSMI_Delete.Click += new EventHandler (gcodeEditorDeleteSectionToolStripMenuItem_Click);
             componentResourceManager.ApplyResources (TSMIFind, "TSMIFind");
             TSMIFind.Name = "TSMIFind";
-            TSMIFind.Click += new EventHandler (gcodeEditorFindToolStripMenuItem_Click);
+            TSMIFind.Click += new EventHandler (TSMIFind_Click);
             TSMIQuickEdit.DropDownItems.AddRange (new ToolStripItem[8]
             {
                 (ToolStripItem) TSMIAddG660ToolOffset,

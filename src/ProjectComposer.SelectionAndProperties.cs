@@ -128,6 +128,12 @@ namespace Repetrel
             }
         }
 
+        private void TSMIFind_Click(object sender, EventArgs e)
+        {
+            var fc = getVisibleFCTB();
+            if (fc != null) fc.ProcessFindReplace(true);
+        }
+
         private void buttonCreatePrimeTestCode_Click(object sender, EventArgs e)
         {
             var ScaffoldDeltaX = (float)panelBioScaffold.NUDScaffoldLinesX.Value;
