@@ -427,20 +427,22 @@ namespace Repetrel
             if (STLActionActionObjectsToSlice.Count < 2) return;
             STLActionObject stlClass1 = STLActionActionObjectsToSlice.First();
             STLActionObject stlClass2 = STLActionActionObjectsToSlice.Last();
-            int length1 = stlClass1.stlTriangleList.Count;
-            int length2 = stlClass2.stlTriangleList.Count;
+            STLTriangle[] triangles1 = PrepSTLTriangleMesh(stlClass1);
+            STLTriangle[] triangles2 = PrepSTLTriangleMesh(stlClass2);
+            int length1 = triangles1.Length;
+            int length2 = triangles2.Length;
 
             // The Solid takes a flat vertex list with three entries per triangle, indices 0..3n-1
-            // in order, and one colour per vertex. length1 is the untransformed triangle count, so
-            // it must match the array that PrepSTLTriangleMesh returns.
+            // in order, and one colour per vertex. The lengths are those of the triangles that
+            // PrepSTLTriangleMesh keeps.
             Solid solid1 = new Solid(
-            ConvertstlTriangleListToVertices(PrepSTLTriangleMesh(stlClass1)),
+            ConvertstlTriangleListToVertices(triangles1),
             IndicesList(length1),     //add the all vertices indices that form the triangles.
             getColorArray(length1 * 3/* no. of vertices*/, Color.Red)
             );
 
             Solid solid2 = new Solid(
-                ConvertstlTriangleListToVertices(PrepSTLTriangleMesh(stlClass2)),
+                ConvertstlTriangleListToVertices(triangles2),
                 IndicesList(length2),
                 getColorArray(length2 * 3, Color.Cyan)
                 );
@@ -460,17 +462,19 @@ namespace Repetrel
             if (STLActionActionObjectsToSlice.Count < 2) return;
             STLActionObject stlClass1 = STLActionActionObjectsToSlice.First();
             STLActionObject stlClass2 = STLActionActionObjectsToSlice.Last();
-            int length1 = stlClass1.stlTriangleList.Count;
-            int length2 = stlClass2.stlTriangleList.Count;
+            STLTriangle[] triangles1 = PrepSTLTriangleMesh(stlClass1);
+            STLTriangle[] triangles2 = PrepSTLTriangleMesh(stlClass2);
+            int length1 = triangles1.Length;
+            int length2 = triangles2.Length;
 
             Solid solid1 = new Solid(
-            ConvertstlTriangleListToVertices(PrepSTLTriangleMesh(stlClass1)),
+            ConvertstlTriangleListToVertices(triangles1),
             IndicesList(length1),     //add the all vertices indices that form the triangles.
             getColorArray(length1 * 3/* no. of vertices*/, Color.Red)
             );
 
             Solid solid2 = new Solid(
-                ConvertstlTriangleListToVertices(PrepSTLTriangleMesh(stlClass2)),
+                ConvertstlTriangleListToVertices(triangles2),
                 IndicesList(length2),
                 getColorArray(length2 * 3, Color.Cyan)
                 );
@@ -485,9 +489,8 @@ namespace Repetrel
         }
 
         /// <summary>
-        /// Returns an array sized to the full input, but only the first newCount slots are filled.
-        /// Triangles that fail the NaN or minimum-distance checks leave null entries at the end, so
-        /// callers get the original length with trailing nulls rather than a shorter array.
+        /// Returns the placed triangles that pass the NaN and minimum-distance checks; the ones that
+        /// fail are left out, so the array can be shorter than the input.
         /// </summary>
         public STLTriangle[] PrepSTLTriangleMesh(STLActionObject stl)
         {
@@ -540,6 +543,7 @@ namespace Repetrel
                 }
 
             }
+            Array.Resize(ref newtriangleList, newCount);
             return newtriangleList;
         }
         private void sendSelectedTextToPrinterToolStripMenuItem_Click(object sender, EventArgs e)

@@ -101,7 +101,8 @@ namespace Repetrel.Tests
                 string dir = HostTests.Dir("boolean");
                 string a = Path.Combine(dir, "a.stl"), b = Path.Combine(dir, "b.stl");
                 HostTests.Cube(a, 0, 0);
-                HostTests.Cube(b, 0, 0);
+                // The second cube holds a degenerate facet too, which the booleans leave out.
+                File.WriteAllText(b, File.ReadAllText(HostTests.Cube(b, 0, 0)).Replace("endsolid", "facet normal 0 0 0\nouter loop\nvertex 0 0 0\nvertex 0 0 0\nvertex 0 0 0\nendloop\nendfacet\nendsolid"));
                 composer.openSTLandAdd2Treeview(a);
                 composer.openSTLandAdd2Treeview(b);
                 var first = (STLActionObject)Objects(composer)[0].ACTIONOBJECT;
