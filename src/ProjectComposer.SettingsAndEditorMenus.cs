@@ -899,10 +899,9 @@ namespace Repetrel
                 return;
             }
             decimal factor = 2;
-            // The raft uses MinX-5, MinY+5, MaxX-5 and MaxY+5, which shifts X down by 5 and Y up
-            // by 5 rather than growing the box evenly. The remaining arguments are a factor of 2
-            // and two values of 0.2.
-            GenerateRTBRaftFromPrams((decimal)MinX - 5, (decimal)MinY + 5, (decimal)MaxX - 5, (decimal)MaxY + 5, factor, (decimal).2, (decimal).2);
+            // The raft is the skirt's box grown by 5 on every side. The remaining arguments are a
+            // factor of 2 and two values of 0.2.
+            GenerateRTBRaftFromPrams((decimal)MinX - 5, (decimal)MinY - 5, (decimal)MaxX + 5, (decimal)MaxY + 5, factor, (decimal).2, (decimal).2);
             if (CurrentActionObject == null) return;
             // The raft is generated into FCTBGCODEEditor and then copied to the current object's
             // own editor, so the object keeps the change.
@@ -990,7 +989,7 @@ namespace Repetrel
                 return;
             }
             decimal factor = 2;
-            GenerateRTBRaftFromPrams((decimal)MinX - 5, (decimal)MinY + 5, (decimal)MaxX - 5, (decimal)MaxY + 5, factor, (decimal).2, (decimal).2);
+            GenerateRTBRaftFromPrams((decimal)MinX - 5, (decimal)MinY - 5, (decimal)MaxX + 5, (decimal)MaxY + 5, factor, (decimal).2, (decimal).2);
             if (CurrentActionObject == null) return;
             CurrentActionObject.GcodeEditor.Text = FCTBGCODEEditor.Text;
             if (CurrentActionObject.actionType == ActionType.Gcode)

@@ -1,0 +1,75 @@
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Repetrel.Tests
+{
+    /// <summary>
+    /// Slips of the G-code generators: the polar conversion's feeds, the auto raft's box and the
+    /// zebra print's layer heights.
+    /// </summary>
+    public class GeneratorSlipTests
+    {
+        [Fact]
+        public void PolarFeedsComeFromEachSegmentsOwnLengthAndTheAnglesOfTheMoveBefore()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                string dir = HostTests.Dir("polar"), pcode = Path.Combine(dir, "part.pcode");
+                File.WriteAllText(Path.Combine(dir, "part.gcode"), "G1 X110 Y100 F1000\nG1 X113.4 Y100\nG1 X113.9 Y100\n;end\n");
+                composer.openGCodeandAdd2Treeview(Path.Combine(dir, "part.gcode"), 0, 0, 0);
+                composer.treeViewActionObjects.SelectedNode = ComposerTests.Objects(composer).Single();
+                Ui.Click(composer, "convertToPolarGCodeToolStripMenuItem_Click");
+                string text = "";
+                HostTests.PumpUntil(() => { try { text = File.ReadAllText(pcode); } catch (IOException) { } return text.Contains(";end"); });
+                var feeds = Regex.Matches(text, @"F([\d.]+)").Cast<Match>().Select(m => float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)).ToList();
+                // The steps of the second move (to X111, X112, then X113.4) and the short third
+                // move: the bed turns by A = -atan2(Y - 150, X - 150) degrees over each length.
+                Assert.Equal(705.6, feeds[feeds.Count - 4], 1);
+                Assert.Equal(736.2, feeds[feeds.Count - 2], 1);
+                Assert.Equal(749.7, feeds[feeds.Count - 1], 1);
+            });
+        }
+
+        [Fact]
+        public void AutoRaftsGrowTheSkirtsBoxBy5mmOnEverySide()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                string gcode = Path.Combine(HostTests.Dir("autoraft"), "part.gcode");
+                File.WriteAllText(gcode, "G1 X50 Y60 ;skirt\nG1 X100 Y60 ;skirt\nG1 X100 Y110 ;skirt\nG1 X50 Y110 ;skirt\nG1 X70 Y80 E1\n");
+                composer.openGCodeandAdd2Treeview(gcode, 0, 0, 0);
+                composer.tabControlActionObjectProperties.SelectedTab = composer.TPGcode;
+                Ui.Click(composer, "toolStripMenuItem15_Click");
+                // Auto raft reads the editor the menu item above left in FCTBGCODEEditor.
+                Ui.Click(composer, "GenerateAutoRaft_click");
+                string text = ComposerTests.Objects(composer).Single().ACTIONOBJECT.GcodeEditor.Text;
+                var rafts = Regex.Matches(text, @";raft\s(.*?);end of raft", RegexOptions.Singleline).Cast<Match>().Select(m => m.Groups[1].Value).ToList();
+                Assert.Equal(2, rafts.Count);
+                foreach (string raft in rafts)
+                {
+                    float[] At(string axis) => Regex.Matches(raft, axis + @"([\d.]+)").Cast<Match>().Select(m => float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)).ToArray();
+                    Assert.Equal(new[] { 45f, 105f, 55f, 115f }, new[] { At("X").Min(), At("X").Max(), At("Y").Min(), At("Y").Max() });
+                }
+            });
+        }
+
+        [Fact]
+        public void ZebraLayersWithoutRoundTripRiseByOneLayerHeight()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                foreach (var (name, value) in new[] { ("NudZebraZStart", 0.2m), ("NudZebraCycleLayerZ", 0.3m), ("NudZebraZEnd", 2m), ("NudZebraCycleRepeatTimes", 1m),
+                    ("NudZebraHead1LayersPerCycl", 3m), ("NudZebraHead2LayersPerCycl", 0m), ("NudZebraHead3LayersPerCycl", 0m), ("NudZebraHead4LayersPerCycl", 0m), ("NudZebraHead5LayersPerCycl", 0m) })
+                    ModeAndHistoryTests.Field<NumericUpDown>(composer, name).Value = value;
+                ModeAndHistoryTests.Field<CheckBox>(composer, "cbZebraRoundTripGcode").Checked = false;
+                Ui.Click(composer, "ButtonCreateZebraPrint_Click");
+                string text = ComposerTests.Objects(composer).Last().ACTIONOBJECT.GcodeEditor.Text;
+                Assert.Equal(new[] { "0.2", "0.5", "0.8" }, Regex.Matches(text, @"G1 Z([\d.]+)").Cast<Match>().Select(m => m.Groups[1].Value));
+            });
+        }
+    }
+}
