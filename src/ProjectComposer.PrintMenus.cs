@@ -877,13 +877,13 @@ namespace Repetrel
                 //functional extrusion
                 sb.Append("\n" + SubroutineString + "\n");
 
-                // The height is checked after the forward pass so the return trip is never printed
-                // above ZebraZEnd.
-                currentLayerHeight += ActualLayerHeight;
-                if (currentLayerHeight > ZebraZEnd) return;
-
                 if (cbZebraRoundTripGcode.Checked)
                 {
+                    // The height is checked after the forward pass so the return trip is never
+                    // printed above ZebraZEnd.
+                    currentLayerHeight += ActualLayerHeight;
+                    if (currentLayerHeight > ZebraZEnd) return;
+
                     LayerNumber++;
                     sb.AppendLine(";Return trip now");
                     //return 
