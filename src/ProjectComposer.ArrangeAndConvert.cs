@@ -710,9 +710,7 @@ namespace Repetrel
             {
                 discMovement = Math.Abs(Aangle - lastDiscRotationA);
                 armMovement = Math.Abs(Bangle - lastArmRotationB);
-                // The final segment's feed is computed from the full linearDistance rather than
-                // from lastDistance, the distance since the last intermediate point.
-                polarDistance = Convertion.CalculateFeedRate((float)linearDistance, discMovement, armMovement, this.LastCartesionFeedRate);
+                polarDistance = Convertion.CalculateFeedRate((float)lastDistance, discMovement, armMovement, this.LastCartesionFeedRate);
                 if (polarDistance != LastPolarFeedRate)
                     sz += " F" + polarDistance.ToString("0.0000");
 
