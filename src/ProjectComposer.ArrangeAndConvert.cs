@@ -554,8 +554,8 @@ namespace Repetrel
                     break;
             }
 
-            float lastDiscRotationA = 0;
-            float lastArmRotationB = 0;
+            float lastDiscRotationA = LastDiscRotationA;
+            float lastArmRotationB = LastArmRotationB;
             float Aangle = 0;
             float Bangle = 0;
 
@@ -578,7 +578,7 @@ namespace Repetrel
                 sz += " B" + Bangle.ToString("0.000");
                 // In this short-move branch the deltas come from the
                 // LastDiscRotationA/LastArmRotationB members, which persist across calls. The
-                // local copies used further down start at 0 on every call.
+                // local copies used further down start from them.
                 discMovement = Math.Abs(Aangle - LastDiscRotationA);
                 armMovement = Math.Abs(Bangle - LastArmRotationB);
                 if (gs.hasE) sz += " E" + gs.e.ToString("0.0000");
@@ -659,7 +659,7 @@ namespace Repetrel
                     // the raw gs.z.
                     if (lastNewPos.Z != newNewPos.Z) sz += " Z" + (newNewPos.Z - offset.Z).ToString("0.000");
                     // A and B are only written when they change from the previous step. On the
-                    // first step they are compared with 0, not with the last move's angles.
+                    // first step they are compared with the last move's angles.
                     if (lastDiscRotationA != Aangle) sz += " A" + Aangle.ToString("0.000");
                     if (lastArmRotationB != Bangle) sz += " B" + Bangle.ToString("0.000");
                     if (gs.hasE) sz += " E" + gs.e.ToString("0.0000");
@@ -717,8 +717,8 @@ namespace Repetrel
                 LastPolarFeedRate = polarDistance;
             }
 
-            lastDiscRotationA = Aangle;
-            lastArmRotationB = Bangle;
+            LastDiscRotationA = Aangle;
+            LastArmRotationB = Bangle;
             if (gs.Type < GcodeType.BlockStart)
                 sz += " " + gs.comment;
 
