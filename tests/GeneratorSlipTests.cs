@@ -26,8 +26,9 @@ namespace Repetrel.Tests
                 string text = "";
                 HostTests.PumpUntil(() => { try { text = File.ReadAllText(pcode); } catch (IOException) { } return text.Contains(";end"); });
                 var feeds = Regex.Matches(text, @"F([\d.]+)").Cast<Match>().Select(m => float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)).ToList();
-                // The steps of the second move (to X111, X112, then X113.4) and the short third
-                // move: the bed turns by A = -atan2(Y - 150, X - 150) degrees over each length.
+                // The feeds of the second move's first step (to X111) and last segment (X112 to
+                // X113.4), then of the short third move: with the default polar settings each is
+                // the turn of A = -atan2(Y - 150, X - 150) degrees over the segment's length, at F1000.
                 Assert.Equal(705.6, feeds[feeds.Count - 4], 1);
                 Assert.Equal(736.2, feeds[feeds.Count - 2], 1);
                 Assert.Equal(749.7, feeds[feeds.Count - 1], 1);
