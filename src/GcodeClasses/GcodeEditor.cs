@@ -1564,19 +1564,18 @@ namespace Repetrel.GcodeClasses
         /// </summary>
         public bool ValidateG2G3Code(GCodeShort GS)
         {
-            int first = GS.LineNumber;
+            int first = GS.LineNumber - 1;
             GS.parse(PARSE_MODE.GCODE);
             float lastX=0,lastY=0;
             bool bfoundX = false, bfoundY = false;
             while (!(bfoundY && bfoundX))
             {
-                // Row 0 is never read. If no X or Y is found before reaching it, that coordinate
-                // of the start stays 0.
-                if (first == 0) break;
+                // If no X or Y is found down to row 0, that coordinate of the start stays 0.
+                if (first < 0) break;
                 GCodeShort s = new GCodeShort(gcodeBytesList[first]);
 
-                if (s.hasX) { lastX = s.x; bfoundX = true; }
-                if (s.hasY) { lastY = s.y; bfoundY = true; }
+                if (s.hasX && !bfoundX) { lastX = s.x; bfoundX = true; }
+                if (s.hasY && !bfoundY) { lastY = s.y; bfoundY = true; }
 
                 first--;
 
