@@ -3159,7 +3159,7 @@ namespace Repetrel.GcodeClasses
                         firstFound = false;
                        
                         LayerInfo lastLayerInfo = new LayerInfo();
-                        lastLayerInfo.LayerID = gs.layer;
+                        lastLayerInfo.LayerID = layerID;
                         lastLayerInfo.StartLine = counter;
                         lastLayerInfo.Index = layers.Count;
                         layers.Add(lastLayerInfo);
