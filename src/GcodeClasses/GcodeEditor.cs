@@ -4590,7 +4590,7 @@ namespace Repetrel.GcodeClasses
             }
             else
             {
-                if (LI.Index + 1 < parentObject.ListLayerInfos[maxCount - 1].Index)
+                if (LI.Index + 1 < maxCount)
                 {
                     GotoLayer(LI.Index + 1,true);
                 }
@@ -4625,7 +4625,7 @@ namespace Repetrel.GcodeClasses
 
             if (LI == null)
                 return;
-            if (LI.Index + 1 < parentObject.ListLayerInfos[maxCount - 1].Index)
+            if (LI.Index + 1 < maxCount)
             {
                 row = parentObject.ListLayerInfos[LI.Index + 1].StartLine;
                 col = 0;
