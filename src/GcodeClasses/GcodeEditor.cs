@@ -4640,10 +4640,10 @@ namespace Repetrel.GcodeClasses
         private void splitGcodeToolStripMenuItem_Click(object sender, EventArgs e)
         {
            // Writes two files beside the owner's file. _01 holds the rows before the next layer's
-           // start; _02 holds the rows from there up to, but not including, the last layer's
-           // EndLine. Rows from that one onward go to neither file. Existing files with those
-           // names are overwritten. Requires two or more layers and a cursor inside a layer that
-           // is not the last. Both paths are then handed to RequestOpenFiles.
+           // start; _02 holds the rows from there up to and including the last layer's EndLine.
+           // Rows after it go to neither file. Existing files with those names are overwritten.
+           // Requires two or more layers and a cursor inside a layer that is not the last. Both
+           // paths are then handed to RequestOpenFiles.
            int maxCount = parentObject.ListLayerInfos.Count;
             if (!(maxCount>1))
                 return;
@@ -4680,7 +4680,7 @@ namespace Repetrel.GcodeClasses
                     }
                     else
                     {
-                        if (i < LIEnd.EndLine)
+                        if (i <= LIEnd.EndLine)
                         {
                             sb2.AppendLine(Encoding.ASCII.GetString( line));
                             i++;
