@@ -1465,7 +1465,7 @@ namespace Repetrel.GcodeClasses
                     {
                         if(e.Control && e.Shift)
                         convertFiberToPerimeterToolStripMenuItem_Click(this, null);
-                        if(e.Control)
+                        else if(e.Control)
                         convertPerimeterToFiberToolStripMenuItem_Click(this, null);
                     }
                     break;
