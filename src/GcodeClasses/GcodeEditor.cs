@@ -4974,11 +4974,12 @@ namespace Repetrel.GcodeClasses
             if (headStat > -1)
             {
                 HeadType ht = (HeadType)headStat;
-                gs.Text = string.Format("T{0} ;  {1}", devIndex, ht);
+                gs.Text = string.Format("T{0} ;  {1}", gs.tool, ht);
             }else
             {
-                gs.Text = string.Format("T{0} ;  Not Installed", devIndex);
+                gs.Text = string.Format("T{0} ;  Not Installed", gs.tool);
             }
+            gcodeBytesList[row] = gs.text;
             editor.Invalidate();
         }
 
