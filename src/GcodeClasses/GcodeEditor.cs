@@ -5519,6 +5519,7 @@ namespace Repetrel.GcodeClasses
             this.toolStripMenuItemRefreshGcode.Name = "toolStripMenuItemRefreshGcode";
             this.toolStripMenuItemRefreshGcode.Size = new System.Drawing.Size(546, 38);
             this.toolStripMenuItemRefreshGcode.Text = "Refresh GCode";
+            this.toolStripMenuItemRefreshGcode.Click += new System.EventHandler(this.refreshGcodeToolStripMenuItem_Click);
             // 
             // commentOutToolStripMenuItem
             // 
