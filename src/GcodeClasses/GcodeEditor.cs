@@ -1859,7 +1859,7 @@ namespace Repetrel.GcodeClasses
                         if (word[index] == ' ') { beginsWithSpace = true; }
                         if (endOfWord == word.Length) { endsWithSpace = true; }
 
-                        if (word[endOfWord] == ' ') { endsWithSpace = true; }
+                        else if (word[endOfWord] == ' ') { endsWithSpace = true; }
 
 
                         if (beginsWithSpace && endsWithSpace)
