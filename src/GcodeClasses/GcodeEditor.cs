@@ -1133,6 +1133,8 @@ namespace Repetrel.GcodeClasses
         public void DeleteChar()
         {
             string l = Encoding.ASCII.GetString( gcodeBytesList[row]);
+            if (col > l.Length)
+                col = l.Length;
             //Merge with next line, if at end of line
             if (l.Length == col)
             {
