@@ -13,10 +13,10 @@ namespace Repetrel.Tests
     /// </summary>
     public class EditorJobTests
     {
-        static ToolStripItem Item(GcodeEditor ed, string name) =>
+        internal static ToolStripItem Item(GcodeEditor ed, string name) =>
             (ToolStripItem)typeof(GcodeEditor).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ed);
 
-        static GcodeEditor Open(ProjectComposer composer, string name, string text)
+        internal static GcodeEditor Open(ProjectComposer composer, string name, string text)
         {
             string file = Path.Combine(HostTests.Dir(name), name + ".gcode");
             File.WriteAllText(file, text);

@@ -39,6 +39,7 @@ namespace Repetrel.Tests
                 Assert.Equal(0.2f, ao.ListLayerInfos[0].LayerHeight, 3);
                 Assert.Equal(0.4f, ao.ListLayerInfos[1].LayerHeight, 3);
                 Assert.Equal(0.2f, ao.ListLayerInfos[1].LayerStep, 3);
+                Assert.Equal(1, ao.ListLayerInfos[1].LayerID);
                 Assert.True(ao.IsReadyGcodePreview);
                 Assert.Equal(-5, ao.XMin, 1);
                 Assert.Equal(10, ao.XMax, 3);
