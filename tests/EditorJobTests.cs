@@ -13,7 +13,7 @@ namespace Repetrel.Tests
     /// </summary>
     public class EditorJobTests
     {
-        static ToolStripItem Item(GcodeEditor ed, string name) =>
+        internal static ToolStripItem Item(GcodeEditor ed, string name) =>
             (ToolStripItem)typeof(GcodeEditor).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ed);
 
         internal static GcodeEditor Open(ProjectComposer composer, string name, string text)

@@ -1133,6 +1133,8 @@ namespace Repetrel.GcodeClasses
         public void DeleteChar()
         {
             string l = Encoding.ASCII.GetString( gcodeBytesList[row]);
+            if (col > l.Length)
+                col = l.Length;
             //Merge with next line, if at end of line
             if (l.Length == col)
             {
@@ -1465,7 +1467,7 @@ namespace Repetrel.GcodeClasses
                     {
                         if(e.Control && e.Shift)
                         convertFiberToPerimeterToolStripMenuItem_Click(this, null);
-                        if(e.Control)
+                        else if(e.Control)
                         convertPerimeterToFiberToolStripMenuItem_Click(this, null);
                     }
                     break;
@@ -1564,19 +1566,18 @@ namespace Repetrel.GcodeClasses
         /// </summary>
         public bool ValidateG2G3Code(GCodeShort GS)
         {
-            int first = GS.LineNumber;
+            int first = GS.LineNumber - 1;
             GS.parse(PARSE_MODE.GCODE);
             float lastX=0,lastY=0;
             bool bfoundX = false, bfoundY = false;
             while (!(bfoundY && bfoundX))
             {
-                // Row 0 is never read. If no X or Y is found before reaching it, that coordinate
-                // of the start stays 0.
-                if (first == 0) break;
+                // If no X or Y is found down to row 0, that coordinate of the start stays 0.
+                if (first < 0) break;
                 GCodeShort s = new GCodeShort(gcodeBytesList[first]);
 
-                if (s.hasX) { lastX = s.x; bfoundX = true; }
-                if (s.hasY) { lastY = s.y; bfoundY = true; }
+                if (s.hasX && !bfoundX) { lastX = s.x; bfoundX = true; }
+                if (s.hasY && !bfoundY) { lastY = s.y; bfoundY = true; }
 
                 first--;
 
@@ -1860,7 +1861,7 @@ namespace Repetrel.GcodeClasses
                         if (word[index] == ' ') { beginsWithSpace = true; }
                         if (endOfWord == word.Length) { endsWithSpace = true; }
 
-                        if (word[endOfWord] == ' ') { endsWithSpace = true; }
+                        else if (word[endOfWord] == ' ') { endsWithSpace = true; }
 
 
                         if (beginsWithSpace && endsWithSpace)
@@ -3160,7 +3161,7 @@ namespace Repetrel.GcodeClasses
                         firstFound = false;
                        
                         LayerInfo lastLayerInfo = new LayerInfo();
-                        lastLayerInfo.LayerID = gs.layer;
+                        lastLayerInfo.LayerID = layerID;
                         lastLayerInfo.StartLine = counter;
                         lastLayerInfo.Index = layers.Count;
                         layers.Add(lastLayerInfo);
@@ -4591,7 +4592,7 @@ namespace Repetrel.GcodeClasses
             }
             else
             {
-                if (LI.Index + 1 < parentObject.ListLayerInfos[maxCount - 1].Index)
+                if (LI.Index + 1 < maxCount)
                 {
                     GotoLayer(LI.Index + 1,true);
                 }
@@ -4626,7 +4627,7 @@ namespace Repetrel.GcodeClasses
 
             if (LI == null)
                 return;
-            if (LI.Index + 1 < parentObject.ListLayerInfos[maxCount - 1].Index)
+            if (LI.Index + 1 < maxCount)
             {
                 row = parentObject.ListLayerInfos[LI.Index + 1].StartLine;
                 col = 0;
@@ -4641,10 +4642,10 @@ namespace Repetrel.GcodeClasses
         private void splitGcodeToolStripMenuItem_Click(object sender, EventArgs e)
         {
            // Writes two files beside the owner's file. _01 holds the rows before the next layer's
-           // start; _02 holds the rows from there up to, but not including, the last layer's
-           // EndLine. Rows from that one onward go to neither file. Existing files with those
-           // names are overwritten. Requires two or more layers and a cursor inside a layer that
-           // is not the last. Both paths are then handed to RequestOpenFiles.
+           // start; _02 holds the rows from there up to and including the last layer's EndLine.
+           // Rows after it go to neither file. Existing files with those names are overwritten.
+           // Requires two or more layers and a cursor inside a layer that is not the last. Both
+           // paths are then handed to RequestOpenFiles.
            int maxCount = parentObject.ListLayerInfos.Count;
             if (!(maxCount>1))
                 return;
@@ -4681,7 +4682,7 @@ namespace Repetrel.GcodeClasses
                     }
                     else
                     {
-                        if (i < LIEnd.EndLine)
+                        if (i <= LIEnd.EndLine)
                         {
                             sb2.AppendLine(Encoding.ASCII.GetString( line));
                             i++;
@@ -4975,11 +4976,12 @@ namespace Repetrel.GcodeClasses
             if (headStat > -1)
             {
                 HeadType ht = (HeadType)headStat;
-                gs.Text = string.Format("T{0} ;  {1}", devIndex, ht);
+                gs.Text = string.Format("T{0} ;  {1}", gs.tool, ht);
             }else
             {
-                gs.Text = string.Format("T{0} ;  Not Installed", devIndex);
+                gs.Text = string.Format("T{0} ;  Not Installed", gs.tool);
             }
+            gcodeBytesList[row] = gs.text;
             editor.Invalidate();
         }
 
@@ -5519,6 +5521,7 @@ namespace Repetrel.GcodeClasses
             this.toolStripMenuItemRefreshGcode.Name = "toolStripMenuItemRefreshGcode";
             this.toolStripMenuItemRefreshGcode.Size = new System.Drawing.Size(546, 38);
             this.toolStripMenuItemRefreshGcode.Text = "Refresh GCode";
+            this.toolStripMenuItemRefreshGcode.Click += new System.EventHandler(this.refreshGcodeToolStripMenuItem_Click);
             // 
             // commentOutToolStripMenuItem
             // 
