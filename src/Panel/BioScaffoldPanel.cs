@@ -268,7 +268,7 @@ namespace Repetrel.Panel
       ScaffoldSkirt.Reverse();
     }
 
-    public string GetG21CodeForSkirt(float Z)
+    public string GetG21CodeForSkirt(float Z, Point3D FirstPoint)
     {
       if (ScaffoldSkirt.Count == 0) return "";
 
@@ -284,8 +284,6 @@ namespace Repetrel.Panel
       float gap = (float)this.NUDScaffoldSkirtSpace.Value;
       int skirtTimes = (int)this.NUDScaffoldSkirtTimes.Value;
 
-      float rc = (float)Math.Sqrt(p.X * p.X + p.Y * p.Y);
-
       Point3D Center = new Point3D(width + w / 2, height + h / 2, 0);
       string h1Code = "";
 
@@ -298,12 +296,11 @@ namespace Repetrel.Panel
         IsInsertedHParam = true;
       }
 
-      // Emits one rapid move to (p.X + r, p.Y), where r is p's distance from the origin, followed
-      // by one G2.1 line. That line carries I/J as the negated coordinates of p, P as the ring
-      // spacing (0 for a single loop) and L as the loop count. Example: p = (−11, 0) gives G0
-      // X0.00 Y0.00 and G2.1 I11.00 J0.00. These coordinates are not shifted by the FirstPoint
-      // offset that the other moves receive.
-      res = string.Format("G0 X{0} Y{1} Z{2} {3}\n", (p.X + rc).ToString("0.00"), p.Y.ToString("0.00"), Z, h1Code);
+      // Emits one rapid move to p shifted by FirstPoint, as the other moves are, followed by one
+      // G2.1 line. That line carries I/J as the negated coordinates of p, P as the ring spacing
+      // (0 for a single loop) and L as the loop count. Example: p = (−11, 0) with FirstPoint
+      // (11, 0) gives G0 X0.00 Y0.00 and G2.1 I11.00 J0.00.
+      res = string.Format("G0 X{0} Y{1} Z{2} {3}\n", (p.X + FirstPoint.X).ToString("0.00"), (p.Y + FirstPoint.Y).ToString("0.00"), Z, h1Code);
       res += string.Format("G2.1 I{0} J{1} P{2} L{3} R0", (-p.X).ToString("0.00"), (-p.Y).ToString("0.00"), skirtTimes == 1 ? 0 : gap, skirtTimes);
 
       return res;
@@ -2419,7 +2416,7 @@ namespace Repetrel.Panel
         if (preHead != -1 && preHead != info.LayerToolIndex)
         {
           result.AppendLine(String.Format("T{0}", info.LayerToolIndex));
-          preHead = info.LayerToolIndex;          
+          preHead = info.LayerToolIndex;
         }
 
         result.AppendLine(";---");
@@ -2476,7 +2473,7 @@ namespace Repetrel.Panel
           float zVal = info.LayerZ * RateZ + FirstPoint.Z;
           if (this.cmbScaffoldShapeType.SelectedIndex == (int)SCAFFOLDSHAPETYPE.CIRCLE)
           {
-            result.AppendLine(GetG21CodeForSkirt(zVal) + "; Skirt");
+            result.AppendLine(GetG21CodeForSkirt(zVal, FirstPoint) + "; Skirt");
           }
           else
           {
