@@ -2416,8 +2416,8 @@ namespace Repetrel.Panel
         if (preHead != -1 && preHead != info.LayerToolIndex)
         {
           result.AppendLine(String.Format("T{0}", info.LayerToolIndex));
-          preHead = info.LayerToolIndex;
         }
+        preHead = info.LayerToolIndex;
 
         result.AppendLine(";---");
         result.AppendLine(String.Format("M756 S{0}", info.LayerHeight));
