@@ -2410,7 +2410,7 @@ namespace Repetrel.Panel
 
       foreach (ScaffoldLayerInfo info in ScaffoldLayerInfos)
       {
-        if (info.LayerHeight > EndZ)
+        if (info.LayerZ * RateZ + FirstPoint.Z > EndZ)
           continue;
         result.AppendLine(String.Format(";announce new layer <{0}>", numMovesPerHeightCalc));
         if (preHead != -1 && preHead != info.LayerToolIndex)
