@@ -2496,6 +2496,7 @@ namespace Repetrel.Panel
               }
               else if (isFirst)
               {
+                result.AppendLine(string.Format("G0 X{0} Y{1} Z{2}", pt.X.ToString("0.00"), pt.Y.ToString("0.00"), zVal));
                 result.AppendLine("G1 F" + FeedRate.ToString("#"));
                 isFirst = false;
               }
