@@ -2205,6 +2205,8 @@ namespace Repetrel.Panel
 
       tmp.Append(";specify head here if more than 1 head, use M104 Txx Sxxx " + "\n");
       Point3D OffsetPt = new Point3D();
+      // Rebuilds the layers even with the preview off, before FirstGcodeX/Y are read.
+      UpdateScaffold(true);
       // Moves are written relative to the first printed point, and G54 receives centre + first
       // point, so together they place geometry point p at centre + p. Example: centre (26, 26)
       // with first point (−11, −10) gives G54 X15.00 Y16.00, and p = (0, 0) is written as X11 Y10.
@@ -2404,9 +2406,6 @@ namespace Repetrel.Panel
       int preHead = -1;
 
       string E1Command = this.cbScaffoldContinueMode.Checked ? "E1 " : "";
-
-      // Rebuilds the layers even with the preview off, once for each repeat copy.
-      UpdateScaffold(true);
 
       foreach (ScaffoldLayerInfo info in ScaffoldLayerInfos)
       {
