@@ -1148,7 +1148,6 @@ namespace Repetrel.Panel
             0});
             this.NudScaffoldM721S.ValueChanged += new System.EventHandler(this.Settings_ValueChanged);
             this.NudScaffoldM721S.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.NUDM660HeadOffset_MouseDoubleClick);
-            this.NudScaffoldM721S.MouseDown += new System.Windows.Forms.MouseEventHandler(this.NUDM660HeadOffset_MouseDown);
             // 
             // label22
             // 
@@ -1195,7 +1194,6 @@ namespace Repetrel.Panel
             0});
             this.NudScaffoldM721E.ValueChanged += new System.EventHandler(this.Settings_ValueChanged);
             this.NudScaffoldM721E.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.NUDM660HeadOffset_MouseDoubleClick);
-            this.NudScaffoldM721E.MouseDown += new System.Windows.Forms.MouseEventHandler(this.NUDM660HeadOffset_MouseDown);
             // 
             // NudScaffoldM721P
             // 
@@ -1218,7 +1216,6 @@ namespace Repetrel.Panel
             0});
             this.NudScaffoldM721P.ValueChanged += new System.EventHandler(this.Settings_ValueChanged);
             this.NudScaffoldM721P.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.NUDM660HeadOffset_MouseDoubleClick);
-            this.NudScaffoldM721P.MouseDown += new System.Windows.Forms.MouseEventHandler(this.NUDM660HeadOffset_MouseDown);
             // 
             // label24
             // 
@@ -1248,7 +1245,6 @@ namespace Repetrel.Panel
             this.toolTip1.SetToolTip(this.NudScaffoldM721I, resources.GetString("NudScaffoldM721I.ToolTip"));
             this.NudScaffoldM721I.ValueChanged += new System.EventHandler(this.Settings_ValueChanged);
             this.NudScaffoldM721I.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.NUDM660HeadOffset_MouseDoubleClick);
-            this.NudScaffoldM721I.MouseDown += new System.Windows.Forms.MouseEventHandler(this.NUDM660HeadOffset_MouseDown);
             // 
             // label25
             // 
@@ -1283,7 +1279,6 @@ namespace Repetrel.Panel
             0});
             this.NudScaffoldM721T.ValueChanged += new System.EventHandler(this.Settings_ValueChanged);
             this.NudScaffoldM721T.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.NUDM660HeadOffset_MouseDoubleClick);
-            this.NudScaffoldM721T.MouseDown += new System.Windows.Forms.MouseEventHandler(this.NUDM660HeadOffset_MouseDown);
             // 
             // label26
             // 
