@@ -304,7 +304,6 @@ namespace Repetrel.Panel
             this.CBPreview.UseCompatibleTextRendering = true;
             this.CBPreview.UseVisualStyleBackColor = true;
             this.CBPreview.CheckedChanged += new System.EventHandler(this.CBPreview_CheckedChanged);
-            this.CBPreview.Click += new System.EventHandler(this.CBOffsetOnly_Click);
             // 
             // printDialog1
             // 
