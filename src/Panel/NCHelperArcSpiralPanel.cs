@@ -419,8 +419,8 @@ namespace Repetrel.Panel
 
 						int R = 0;
 						// d1 < d2 means the end lies farther from the center than the start, so
-						// the path spirals out. Spiraling out reverses the direction: G2.x becomes
-						// CCW with R=2, and G3.x becomes CW with R=0.
+						// the path spirals out with R=2, and in with R=0. Spiraling out reverses
+						// the direction: G2.x becomes CCW, and G3.x becomes CW.
 						if (d1 < d2)
 						{
 							if (CMBType.Text == "G2.2" || CMBType.Text == "G2.3")
@@ -431,7 +431,7 @@ namespace Repetrel.Panel
 							else
 							{
 								cwccw = true;
-								R = 0;
+								R = 2;
 							}
 						}else
 						{
@@ -443,7 +443,7 @@ namespace Repetrel.Panel
 							else
 							{
 								cwccw = false;
-								R = 2;
+								R = 0;
 							}
 						}
 
