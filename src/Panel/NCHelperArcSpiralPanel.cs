@@ -800,7 +800,7 @@ namespace Repetrel.Panel
 			// sweep direction.
 			if (segs < 3)
 			{
-				float cir = (float)(radius * 2.0f * Math.PI) * (dAngle / 360.0f);
+				float cir = (float)(radius * 2.0f * Math.PI) * Math.Sign(dAngle);
 				float angleToArcLength = segs / cir;
 				angleNext = 360.0f * angleToArcLength;
 			}
