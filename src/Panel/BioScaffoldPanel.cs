@@ -268,7 +268,7 @@ namespace Repetrel.Panel
       ScaffoldSkirt.Reverse();
     }
 
-    public string GetG21CodeForSkirt(float Z)
+    public string GetG21CodeForSkirt(float Z, Point3D FirstPoint)
     {
       if (ScaffoldSkirt.Count == 0) return "";
 
@@ -284,8 +284,6 @@ namespace Repetrel.Panel
       float gap = (float)this.NUDScaffoldSkirtSpace.Value;
       int skirtTimes = (int)this.NUDScaffoldSkirtTimes.Value;
 
-      float rc = (float)Math.Sqrt(p.X * p.X + p.Y * p.Y);
-
       Point3D Center = new Point3D(width + w / 2, height + h / 2, 0);
       string h1Code = "";
 
@@ -298,12 +296,11 @@ namespace Repetrel.Panel
         IsInsertedHParam = true;
       }
 
-      // Emits one rapid move to (p.X + r, p.Y), where r is p's distance from the origin, followed
-      // by one G2.1 line. That line carries I/J as the negated coordinates of p, P as the ring
-      // spacing (0 for a single loop) and L as the loop count. Example: p = (−11, 0) gives G0
-      // X0.00 Y0.00 and G2.1 I11.00 J0.00. These coordinates are not shifted by the FirstPoint
-      // offset that the other moves receive.
-      res = string.Format("G0 X{0} Y{1} Z{2} {3}\n", (p.X + rc).ToString("0.00"), p.Y.ToString("0.00"), Z, h1Code);
+      // Emits one rapid move to p shifted by FirstPoint, as the other moves are, followed by one
+      // G2.1 line. That line carries I/J as the negated coordinates of p, P as the ring spacing
+      // (0 for a single loop) and L as the loop count. Example: p = (−11, 0) with FirstPoint
+      // (11, 0) gives G0 X0.00 Y0.00 and G2.1 I11.00 J0.00.
+      res = string.Format("G0 X{0} Y{1} Z{2} {3}\n", (p.X + FirstPoint.X).ToString("0.00"), (p.Y + FirstPoint.Y).ToString("0.00"), Z, h1Code);
       res += string.Format("G2.1 I{0} J{1} P{2} L{3} R0", (-p.X).ToString("0.00"), (-p.Y).ToString("0.00"), skirtTimes == 1 ? 0 : gap, skirtTimes);
 
       return res;
@@ -2208,6 +2205,8 @@ namespace Repetrel.Panel
 
       tmp.Append(";specify head here if more than 1 head, use M104 Txx Sxxx " + "\n");
       Point3D OffsetPt = new Point3D();
+      // Rebuilds the layers even with the preview off, before FirstGcodeX/Y are read.
+      UpdateScaffold(true);
       // Moves are written relative to the first printed point, and G54 receives centre + first
       // point, so together they place geometry point p at centre + p. Example: centre (26, 26)
       // with first point (−11, −10) gives G54 X15.00 Y16.00, and p = (0, 0) is written as X11 Y10.
@@ -2408,19 +2407,16 @@ namespace Repetrel.Panel
 
       string E1Command = this.cbScaffoldContinueMode.Checked ? "E1 " : "";
 
-      // Rebuilds the layers even with the preview off, once for each repeat copy.
-      UpdateScaffold(true);
-
       foreach (ScaffoldLayerInfo info in ScaffoldLayerInfos)
       {
-        if (info.LayerHeight > EndZ)
+        if (info.LayerZ * RateZ + FirstPoint.Z > EndZ)
           continue;
         result.AppendLine(String.Format(";announce new layer <{0}>", numMovesPerHeightCalc));
         if (preHead != -1 && preHead != info.LayerToolIndex)
         {
           result.AppendLine(String.Format("T{0}", info.LayerToolIndex));
-          preHead = info.LayerToolIndex;          
         }
+        preHead = info.LayerToolIndex;
 
         result.AppendLine(";---");
         result.AppendLine(String.Format("M756 S{0}", info.LayerHeight));
@@ -2476,7 +2472,7 @@ namespace Repetrel.Panel
           float zVal = info.LayerZ * RateZ + FirstPoint.Z;
           if (this.cmbScaffoldShapeType.SelectedIndex == (int)SCAFFOLDSHAPETYPE.CIRCLE)
           {
-            result.AppendLine(GetG21CodeForSkirt(zVal) + "; Skirt");
+            result.AppendLine(GetG21CodeForSkirt(zVal, FirstPoint) + "; Skirt");
           }
           else
           {
@@ -2499,6 +2495,7 @@ namespace Repetrel.Panel
               }
               else if (isFirst)
               {
+                result.AppendLine(string.Format("G0 X{0} Y{1} Z{2}", pt.X.ToString("0.00"), pt.Y.ToString("0.00"), zVal));
                 result.AppendLine("G1 F" + FeedRate.ToString("#"));
                 isFirst = false;
               }
