@@ -51,16 +51,17 @@ namespace Repetrel
 			float dMax = xPPM;
 			string offsetOut = "xOffset";
 			int directionOut = -1;
-			// Each test compares against the left clearance, and a later test that passes
-			// overrides an earlier one. The last side found roomier than the left is the one used.
-			// If none is roomier, the copy goes to the left.
+			// Each test compares against the largest room found so far, so the copy goes to the
+			// roomiest side; on a tie the earlier side (left, right, front, back) is kept.
 			if (dMax < xPPN)
 			{
+				dMax = xPPN;
 				offsetOut = "xOffset";
 				directionOut = 1;
 			}
 			if (dMax <  yPPM)
 			{
+				dMax = yPPM;
 				offsetOut = "yOffset";
 				directionOut = -1;
 			}
@@ -85,9 +86,9 @@ namespace Repetrel
 					else
 					{
 						if (directionOut < 0)
-							fin.Y = actionObject.yOffset - actionObject.Height - aTiny;
+							fin.Y = actionObject.yOffset - actionObject.Length - aTiny;
 						else
-							fin.Y = actionObject.yOffset + actionObject.Height + aTiny;
+							fin.Y = actionObject.yOffset + actionObject.Length + aTiny;
 					}
 					rtn.Add(fin);
 					break;
