@@ -144,7 +144,7 @@ namespace Repetrel
                 foreach (var item in list)
                 {
                     Rect3D paste = item.GetRect();
-                    paste.Offset(item.xOffsetDown, item.yOffsetDown, item.zOffsetDown);
+                    paste.Offset(item.xOffsetDown - item.xOffset, item.yOffsetDown - item.yOffset, item.zOffsetDown - item.zOffset);
                     rect.Union(paste);
                 }
                 moveX = (float)rect.LeftFrontTop.X + DeltaX;

@@ -47,6 +47,15 @@ namespace Repetrel.Tests
                 HostTests.Mouse(main.View, "OnMouseUp", MouseButtons.Left, new Point(middle.X, middle.Y - 45));
                 ModeAndHistoryTests.Click(main.MainMenuStrip, "Edit", "Undo move");
                 Assert.Equal((0f, 10f), (part.xOffset, part.yOffset));
+                // With a 4 mm grid each step of a drag leaves the part's front edge on the grid.
+                composer.VisualizationSetting.GridSnap = 4;
+                HostTests.Mouse(main.View, "OnMouseDown", MouseButtons.Left, middle);
+                for (int step = 1; step <= 2; step++)
+                {
+                    HostTests.Mouse(main.View, "OnMouseMove", MouseButtons.Left, new Point(middle.X, middle.Y - 15 * step));
+                    Assert.Equal(0, System.Math.IEEERemainder(part.GetRect().LeftFrontTop.Y, 4), 3);
+                }
+                HostTests.Mouse(main.View, "OnMouseUp", MouseButtons.Left, new Point(middle.X, middle.Y - 30));
             });
         }
 
