@@ -71,11 +71,7 @@ namespace Repetrel
                     else
                     {
                         position = dropNode.Parent.Nodes.IndexOf(dropNode);
-                        // The index is taken from the target's parent collection, but the insert
-                        // goes into the target's own child list, so a non-root target gets the
-                        // node as a child at that position. Insert throws if the index is greater
-                        // than the target's child count.
-                        dropNode.Nodes.Insert(position, DownDropNode);
+                        dropNode.Parent.Nodes.Insert(position, DownDropNode);
                     }
 
                 }
