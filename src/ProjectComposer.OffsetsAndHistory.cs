@@ -125,11 +125,11 @@ namespace Repetrel
                 // A sub-element is rebuilt with its parent's scale plus an offset that keeps the
                 // scaled shape centred on the parent's bounds.
                 Point3D scale = new Point3D(obj.scaleX, obj.scaleY, obj.scaleZ);
-                // For example, XMax - XMin = 10 and scaleX = 0.8 give (10 * 0.2) / 2 = 1, so the
-                // shape moves in by 1 on each side.
-                float scaleOffsetX = (obj.XMax - obj.XMin) * (1 - obj.scaleX) / 2;
-                float scaleOffsetY = (obj.YMax - obj.YMin) * (1 - obj.scaleY) / 2;
-                float scaleOffsetZ = (obj.ZMax - obj.ZMin) * (1 - obj.scaleZ) / 2;
+                // For example, XMin 100, XMax 110 and scaleX 0.8 give (210 * 0.2) / 2 = 21, so X
+                // 100..110 becomes 101..109 about the same centre 105.
+                float scaleOffsetX = (obj.XMax + obj.XMin) * (1 - obj.scaleX) / 2;
+                float scaleOffsetY = (obj.YMax + obj.YMin) * (1 - obj.scaleY) / 2;
+                float scaleOffsetZ = (obj.ZMax + obj.ZMin) * (1 - obj.scaleZ) / 2;
                 Point3D scaleOffset = new Point3D(scaleOffsetX, scaleOffsetY, scaleOffsetZ);
 
                 zalnotraElement.UpdatePathPoints(scale, scaleOffset, true);
