@@ -666,7 +666,7 @@ namespace Repetrel
             if (UpdatingActionObjectFlag)
                 return;
             FEEDRATE = (int)NudFeedRate.Value;
-            ZUPCLEAR = (int)NudZUpClear.Value;
+            ZUPCLEAR = (float)NudZUpClear.Value;
 
             SetAllActionObjectNudValues(workNud);
             if (RequestRedraw3D == null)

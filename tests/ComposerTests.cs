@@ -79,7 +79,8 @@ namespace Repetrel.Tests
             {
                 var nud = composer.ParameterNuds.First(n => n != null && n.Maximum > n.Minimum + 2);
                 var box = composer.ParameterCheckBoxes.First(c => c != null);
-                decimal saved = nud.Minimum + 1;
+                // The first such box is the Z up clearance, whose fraction is kept.
+                decimal saved = nud.Minimum + 1.5m;
                 nud.Value = saved;
                 box.Checked = true;
                 string file = "composer-test.txt";
