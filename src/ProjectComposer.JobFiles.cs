@@ -246,16 +246,15 @@ namespace Repetrel
                     return;
                 
             }
-            // This runs only when the tree holds exactly the project node plus one object. Node 1
-            // is that object.
-            if (treeViewActionObjects.Nodes.Count == 2)
+            // This runs only when the project node holds exactly one object, its node 0.
+            if (treeViewActionObjects.Nodes[0].Nodes.Count == 1)
             {
-                if (((ActionObjectTreeNode)treeViewActionObjects.Nodes[1]).ACTIONOBJECT.actionType == ActionType.STLFile)
+                if (((ActionObjectTreeNode)treeViewActionObjects.Nodes[0].Nodes[0]).ACTIONOBJECT.actionType == ActionType.STLFile)
                 {
                     if (SliceandgenerateGcode(true))
                         PrintAfterSlice = 20;
                 }
-                else if (((ActionObjectTreeNode)treeViewActionObjects.Nodes[1]).ACTIONOBJECT.actionType == ActionType.Gcode)
+                else if (((ActionObjectTreeNode)treeViewActionObjects.Nodes[0].Nodes[0]).ACTIONOBJECT.actionType == ActionType.Gcode)
                 {
 
                     StoreGUIToActionObject();

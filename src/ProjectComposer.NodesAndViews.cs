@@ -560,9 +560,9 @@ namespace Repetrel
         // if there is no model in the composer, deactivate the ezPrint Buttons. otherwise, enable and adj. the text of the ezPrint Buttons
         public void ConfigureEnableEzPrintButtons()
         {
-            // Nodes[0] is always the project node, so a model is present only when there is more
-            // than one root.
-            bool modelPresent = treeViewActionObjects.Nodes.Count > 1;
+            // Nodes[0] is always the project node, and the loaders add objects under it, so a
+            // model is present when the project node has a child.
+            bool modelPresent = treeViewActionObjects.Nodes[0].Nodes.Count > 0;
             // The repeat-last-print button is on only when the composer is empty, and the
             // slice-and-print button only when it holds a model.
             SetEnabledPropertyOfButton(buttonRepeateLastPrint, !modelPresent);
@@ -573,18 +573,17 @@ namespace Repetrel
                 textBoxEzSliceInstructions.Text = "Load STL or GCODE OBJECT\nby PRESSING the OBJECT\nButton ABOVE";
                 ButtonSliceAndPrintFaster.Text = "";
             }
-            else if (treeViewActionObjects.Nodes.Count > 1)
+            else if (treeViewActionObjects.Nodes[0].Nodes.Count > 0)
             {
-                // The text is set from the second root only, the first object after the project
-                // node.
-                if (((ActionObjectTreeNode)treeViewActionObjects.Nodes[1]).ACTIONOBJECT == null)
+                // The text is set from the project node's first object only.
+                if (((ActionObjectTreeNode)treeViewActionObjects.Nodes[0].Nodes[0]).ACTIONOBJECT == null)
                     return;
-                if (((ActionObjectTreeNode)treeViewActionObjects.Nodes[1]).ACTIONOBJECT.actionType == ActionType.STLFile)
+                if (((ActionObjectTreeNode)treeViewActionObjects.Nodes[0].Nodes[0]).ACTIONOBJECT.actionType == ActionType.STLFile)
                 {
                     textBoxEzSliceInstructions.Text = "Orient STL Object for printing, then press Slice and Print";
                     ButtonSliceAndPrintFaster.Text = "Slice STL and Print";
                 }
-                else if (((ActionObjectTreeNode)treeViewActionObjects.Nodes[1]).ACTIONOBJECT.actionType == ActionType.Gcode)
+                else if (((ActionObjectTreeNode)treeViewActionObjects.Nodes[0].Nodes[0]).ACTIONOBJECT.actionType == ActionType.Gcode)
                 {
                     textBoxEzSliceInstructions.Text = "Orient Gcode Object for printing, then press Print";
                     ButtonSliceAndPrintFaster.Text = "Print from GCODE";

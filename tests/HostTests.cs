@@ -146,6 +146,12 @@ namespace Repetrel.Tests
                 string logged = LogAfter(main, () => main.Composer.StartPrintJob());
                 Assert.Contains("T11\nG1 X10 Y10 F1200\nG1 X20 Y10\n", logged.Replace("\r", ""));
                 Assert.Contains("M30 ;End of Print Job", logged);
+                // The easy print button, on for the loaded G-code, prints it too.
+                var button = (Button)main.Composer.Controls.Find("ButtonSliceAndPrintFaster", true).Single();
+                Assert.True(button.Enabled);
+                Assert.Equal("Print from GCODE", button.Text);
+                logged = LogAfter(main, () => Ui.Click(main.Composer, "ButtonSliceAndPrintFaster_Click"));
+                Assert.Contains("T11\nG1 X10 Y10 F1200\nG1 X20 Y10\n", logged.Replace("\r", ""));
             });
         }
 
