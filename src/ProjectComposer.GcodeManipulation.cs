@@ -1187,7 +1187,7 @@ namespace Repetrel
                     NudDiameter.Value = 9.525M;
                     break;
                 case "7/16":
-                    NudDiameter.Value = 11.0998M;
+                    NudDiameter.Value = 11.1125M;
                     break;
                 case "1/2":
                     NudDiameter.Value = 12.7M;
