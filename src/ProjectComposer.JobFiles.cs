@@ -430,8 +430,9 @@ namespace Repetrel
             float X0 = (PocketWidthX - ToolDiameter ) / 2.0f;
             float X1 = (PocketWidthX - ToolDiameter ) / 2.0f;
             float Y1 = (PocketHeightY - ToolDiameter ) / 2.0f;
-            // A pocket no taller than the tool falls back to the X half-extent.
-            if (Y1 < 0.001) Y1 = X1;
+            // A pocket with no height falls back to the X half-extent, a square; one no taller
+            // than the tool is cut along its middle line.
+            if (PocketHeightY < 0.001) Y1 = X1;
             bool landscape = true;
 
             if (PocketWidthX < PocketHeightY) landscape = false;

@@ -6,7 +6,7 @@ using Xunit;
 namespace Repetrel.Tests
 {
     /// <summary>
-    /// Slips seen by use: pocket start, Save as and print after a failed slice.
+    /// Slips seen by use: pocket start and slot, Save as and print after a failed slice.
     /// </summary>
     public class SlipFixTests
     {
@@ -21,6 +21,10 @@ namespace Repetrel.Tests
                 var lines = File.ReadAllLines(ComposerTests.Objects(composer).Last().ACTIONOBJECT.FULLFILENAME);
                 Assert.StartsWith("G0 X45 Y40 Z", lines[0]);
                 Assert.StartsWith("G1 E.1 F" + composer.NudFeedRate.Value + " X45 Y40 Z", lines[1]);
+                // A slot as high as the tool is cut along its middle line.
+                ModeAndHistoryTests.Field<NumericUpDown>(composer, "NUDPocketDeltaY").Value = 3;
+                Ui.Click(composer, "button16_Click");
+                Assert.All(File.ReadAllLines(ComposerTests.Objects(composer).Last().ACTIONOBJECT.FULLFILENAME), line => Assert.Matches(" Y40( |$)", line));
             });
         }
 
