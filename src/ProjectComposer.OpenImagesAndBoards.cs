@@ -628,15 +628,15 @@ namespace Repetrel
         {
             SetEventAndControlToActionObject(actionObject);
 
-            // EasyEDA raw exports are converted into a sibling file. Everything before the first
-            // '&' in the full path is kept and ".pcb_centers.csv" is appended, so
-            // "board&_raw_easyeda.csv" becomes "board.pcb_centers.csv". A '&' in a folder name
-            // would cut the path at that earlier point.
+            // EasyEDA raw exports are converted into a sibling file. Everything before the last
+            // '&' in the full path, the one of the "&_raw_easyeda.csv" ending, is kept and
+            // ".pcb_centers.csv" is appended, so "board&_raw_easyeda.csv" becomes
+            // "board.pcb_centers.csv" in the same folder.
             if (actionObject.fullFileName.ToUpper().EndsWith("&_RAW_EASYEDA.CSV"))
             {
                 ImportEasyEdaPnPDataToActionObject(actionObject.fullFileName);
                 string newfileName = actionObject.fullFileName;
-                int index = newfileName.IndexOf('&');
+                int index = newfileName.LastIndexOf('&');
                 newfileName = newfileName.Substring(0, index);
                 newfileName += ".pcb_centers.csv";
                 // The target file is created empty when missing, so the writer delegate always has
