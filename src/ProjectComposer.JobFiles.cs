@@ -246,16 +246,15 @@ namespace Repetrel
                     return;
                 
             }
-            // This runs only when the tree holds exactly the project node plus one object. Node 1
-            // is that object.
-            if (treeViewActionObjects.Nodes.Count == 2)
+            // This runs only when the project node holds exactly one object, its node 0.
+            if (treeViewActionObjects.Nodes[0].Nodes.Count == 1)
             {
-                if (((ActionObjectTreeNode)treeViewActionObjects.Nodes[1]).ACTIONOBJECT.actionType == ActionType.STLFile)
+                if (((ActionObjectTreeNode)treeViewActionObjects.Nodes[0].Nodes[0]).ACTIONOBJECT.actionType == ActionType.STLFile)
                 {
                     if (SliceandgenerateGcode(true))
                         PrintAfterSlice = 20;
                 }
-                else if (((ActionObjectTreeNode)treeViewActionObjects.Nodes[1]).ACTIONOBJECT.actionType == ActionType.Gcode)
+                else if (((ActionObjectTreeNode)treeViewActionObjects.Nodes[0].Nodes[0]).ACTIONOBJECT.actionType == ActionType.Gcode)
                 {
 
                     StoreGUIToActionObject();
@@ -431,8 +430,9 @@ namespace Repetrel
             float X0 = (PocketWidthX - ToolDiameter ) / 2.0f;
             float X1 = (PocketWidthX - ToolDiameter ) / 2.0f;
             float Y1 = (PocketHeightY - ToolDiameter ) / 2.0f;
-            // A pocket no taller than the tool falls back to the X half-extent.
-            if (Y1 < 0.001) Y1 = X1;
+            // A pocket with no height falls back to the X half-extent, a square; one no taller
+            // than the tool is cut along its middle line.
+            if (PocketHeightY < 0.001) Y1 = X1;
             bool landscape = true;
 
             if (PocketWidthX < PocketHeightY) landscape = false;
