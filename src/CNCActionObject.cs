@@ -665,12 +665,6 @@ namespace Repetrel
                 switch (GS.compressedCommand)
                 {
                     case 50:
-                        // The position is updated here and then again inside DrawLineForGCodeMove.
-                        // The drawn line starts from the position already moved to.
-                        if (GS.hasX) LastGcodeX = GS.x * scaleX;
-                        if (GS.hasY) LastGcodeY = GS.y * scaleY;
-                        if (GS.hasZ) LastGcodeZ = GS.z * scaleZ;
-
                         DrawLineForGCodeMove(GS, Color.DimGray);
                         break;
                     case 1:
@@ -695,11 +689,11 @@ namespace Repetrel
                     case 7:
                         break;
                     case 8:
-                        // Offset from the last position: X and Y take the negated difference added
-                        // to xOffset/yOffset, while Z takes the difference with its sign kept.
+                        // Offset from the last position: each axis takes the negated difference
+                        // added to xOffset/yOffset/zOffset.
                         if (GS.hasX) G92Offsetx = xOffset + -1.0f * (GS.x - LastGcodeX);
                         if (GS.hasY) G92Offsety = yOffset + -1.0f * (GS.y - LastGcodeY);
-                        if (GS.hasZ) G92Offsetz = zOffset + GS.z - LastGcodeZ;
+                        if (GS.hasZ) G92Offsetz = zOffset + -1.0f * (GS.z - LastGcodeZ);
                         break;
                     case 9:
                         break;
@@ -829,10 +823,6 @@ namespace Repetrel
             float AngleIncrement = 10;
             int AngleCount = (360 / (int)AngleIncrement);
 
-            ArcCenterX *= scaleX;
-            ArcCenterY *= scaleY;
-
-
             for (int i = AngleCount, j = 0; j < i; j++)
             {
                 inAngle = (float)StartAngle / Rad2Deg;
@@ -916,18 +906,12 @@ namespace Repetrel
             if (GS.hasI) ICenter = GS.i * scaleX;
             if (GS.hasJ) JCenter = GS.j * scaleY;
             Radius = (float)Math.Sqrt((ICenter * ICenter) + (JCenter * JCenter));
-            Radius *= scaleX;
 
 
             float tempX;
             float tempY;
             tempX = LastGcodeX + ICenter;
             tempY = LastGcodeY + JCenter;
-
-
-            tempX *= scaleX;  //scaling test
-            tempY *= scaleY;
-
 
             JCenter *= -1;
             ICenter *= -1;
@@ -976,12 +960,10 @@ namespace Repetrel
                     // and end 90° gives 90; start 90° and end 0° gives 270.
                     ArcDistance = EndAngle - StartAngle;
 
-                    if (ArcDistance > 0.0f)
+                    if (ArcDistance < 0.0f)
                     {
-                        ArcDistance *= -1.0f;
+                        ArcDistance += 360.0f;
                     }
-                    ArcDistance = ArcDistance % 360.0f;
-                    ArcDistance *= -1.0f;
                 }
 
             }

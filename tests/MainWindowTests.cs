@@ -82,12 +82,15 @@ namespace Repetrel.Tests
                 string cnc = Path.Combine(HostTests.Dir("cnc"), "square.nc");
                 File.WriteAllText(cnc, "N10 G0 X100 Y100 Z5\nN20 G1 Z-1 F100\nN30 G1 X200 Y100\nN40 G1 X200 Y200\nN50 M30\n");
                 Ui.Picking(() => Ui.Click(composer, "aDDCNCFILEToolStripMenuItem_Click"), cnc);
-                Assert.IsType<CNCActionObject>(ComposerTests.Objects(composer).Single().ACTIONOBJECT);
+                var part = Assert.IsType<CNCActionObject>(ComposerTests.Objects(composer).Single().ACTIONOBJECT);
                 Assert.Contains("G1 X200 Y200", composer.RTBGCodeEditor.Text);
                 // The view paints its cuts in red.
                 main.View.Refresh();
                 using (Bitmap shot = main.View.GrabScreenshot())
                     Assert.Contains(Enumerable.Range(0, shot.Width * shot.Height).Select(i => shot.GetPixel(i % shot.Width, i / shot.Width)), c => c.R > 150 && c.G < 80 && c.B < 80);
+                // The rapid G0 is drawn from where the tool was to its target.
+                var rapid = ImportSlipTests.DrawnLines(main, part).First();
+                Assert.NotEqual(rapid[0], rapid[1]);
             });
         }
     
