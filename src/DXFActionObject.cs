@@ -359,10 +359,8 @@ namespace Repetrel
                                                        0);
             dxfEllipseElement.MajorAxis = (float)obj.MajorAxis;
             dxfEllipseElement.MinorAxis = (float)obj.MinorAxis;
-            // The element's startAngle takes the DXF EndAngle and its endAngle takes the DXF
-            // StartAngle.
-            dxfEllipseElement.startAngle = (float)obj.EndAngle;
-            dxfEllipseElement.endAngle = (float)obj.StartAngle;
+            dxfEllipseElement.startAngle = (float)obj.StartAngle;
+            dxfEllipseElement.endAngle = (float)obj.EndAngle;
             // generate this Ellipses toolpath
             dxfEllipseElement.ResamplePoints();
 

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
+using netDxf;
+using netDxf.Entities;
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
 using Xunit;
@@ -11,7 +13,8 @@ using Vector3 = OpenTK.Vector3;
 namespace Repetrel.Tests
 {
     /// <summary>
-    /// Imported objects in the 3-D view and in their G-code: CNC arcs, G92 and scale.
+    /// Imported objects in the 3-D view and in their G-code: CNC arcs, G92 and scale, and
+    /// a DXF's elliptical arc.
     /// </summary>
     public class ImportSlipTests
     {
@@ -71,6 +74,25 @@ namespace Repetrel.Tests
                     // The G12 circle of diameter 4 is about the point it starts from, (30,0).
                     Assert.Contains(lines, l => Near(l[1], 30 + 2, 0, 4));
                 }
+            });
+        }
+
+        [Fact]
+        public void DxfEllipticalArcIsCutFromItsStartToItsEndAngle()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                var doc = new DxfDocument();
+                doc.AddEntity(new Ellipse { Center = new netDxf.Vector3(50, 50, 0), MajorAxis = 20, MinorAxis = 10, StartAngle = 0, EndAngle = 90 });
+                string dxf = Path.Combine(HostTests.Dir("ellipse"), "quarter.dxf");
+                doc.Save(dxf);
+                Ui.Picking(() => Ui.Click(composer, "addDXFFileToolStripMenuItem_Click"), dxf);
+                var node = ComposerTests.Objects(composer).Single();
+                Ui.DismissingMessages(() => composer.ProcessActionObjectTreeNode(node));
+                var cuts = ShapeTests.FeedPoints(node.ACTIONOBJECT.GcodeEditor.Text);
+                // The quarter from 0 to 90 degrees ends at (50,55) and keeps right of and above the centre.
+                Assert.All(cuts, p => Assert.True(p.X > 49.99f && p.Y > 49.99f, $"{p.X}, {p.Y}"));
+                Assert.Contains(cuts, p => Math.Abs(p.X - 50) < 0.01f && Math.Abs(p.Y - 55) < 0.01f);
             });
         }
     }

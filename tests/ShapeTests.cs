@@ -20,7 +20,7 @@ namespace Repetrel.Tests
         /// <summary>
         /// The X/Y points the G1 moves of a G-code text reach.
         /// </summary>
-        static List<PointF2> FeedPoints(string gcode)
+        internal static List<PointF2> FeedPoints(string gcode)
         {
             var points = new List<PointF2>();
             foreach (Match m in Regex.Matches(gcode, @"^G1 X(-?[\d.]+) Y(-?[\d.]+)", RegexOptions.Multiline))
@@ -28,7 +28,7 @@ namespace Repetrel.Tests
             return points;
         }
 
-        struct PointF2 { public float X, Y; public PointF2(float x, float y) { X = x; Y = y; } }
+        internal struct PointF2 { public float X, Y; public PointF2(float x, float y) { X = x; Y = y; } }
 
         static string WriteDxf()
         {
