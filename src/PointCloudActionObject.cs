@@ -113,7 +113,7 @@ namespace Repetrel
             float z = 0.0f;
             float x = 0.0f;
             float y = 0.0f;
-            probePoint3Ds.Clear();
+            ResetProbePoint3Ds();
             foreach (var codeBytes in GcodeEditor.gcodeBytesList)
             {
                 GCodeShort gshort = new GCodeShort(codeBytes);

@@ -16,12 +16,13 @@ namespace Repetrel.Tests
         {
             ComposerTests.WithComposer(composer =>
             {
-                string dir = HostTests.Dir("cloudsurface"), moves = "G90\n", answers = "";
+                string dir = HostTests.Dir("cloudsurface"), moves = "G90\n", answers = "", raised = "";
                 for (int y = 0; y <= 40; y += 10)
                     for (int x = 0; x <= 40; x += 10)
                     {
                         moves += $"G0 X{x} Y{y} Z5\nG30 ;probe\n";
                         answers += $">TO X{x} Y{y} Z{x * 0.01 + y * 0.02}\n";
+                        raised += $">TO X{x} Y{y} Z{1 + x * 0.01 + y * 0.02}\n";
                     }
                 File.WriteAllText(Path.Combine(dir, "answered.pcd"), moves + "M30\n" + answers);
                 File.WriteAllText(Path.Combine(dir, "moves.pcd"), moves + "M30\n");
@@ -33,6 +34,13 @@ namespace Repetrel.Tests
                     Assert.Equal(points, probed.Count);
                     Assert.Equal(triangles, cloud.listMesh.Count);
                 }
+                // Changed on disk to new answers, the file is reloaded and the bars are measured
+                // from the new lowest one.
+                var first = (PointCloudActionObject)ComposerTests.Objects(composer)[0].ACTIONOBJECT;
+                File.WriteAllText(Path.Combine(dir, "answered.pcd"), moves + "M30\n" + raised);
+                HostTests.PumpUntil(() => first.ProbeMaxZ > 2.1);
+                Assert.Equal(1, first.ProbeMinZ, 3);
+                Assert.Equal(2.2, first.ProbeMaxZ, 3);
             });
         }
     }
