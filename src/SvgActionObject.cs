@@ -79,7 +79,7 @@ namespace Repetrel
                 XMax = YMax = float.MinValue;
                 ZMin = 0;
                 if (!SingleForceLayer)
-                    ZMax = float.MinValue;
+                    ZMax = 0;
                 ListLayerInfos.Clear();
                 float LastZvalue = 0;
                 int layerIndex = 0;
@@ -462,8 +462,9 @@ namespace Repetrel
         public void generateGCode(bool GenerateOffsetsOnly, bool Generate4thAxisVectorTracking)
         {
             StringBuilder gcode = new StringBuilder();
-            // Every move's start and end pass through this matrix before being written.
-            OpenTK.Matrix4 transfo = GetTransformMatrix(true);
+            // Every move's start and end pass through this matrix before being written. It is
+            // the matrix without scale, because the moves already hold the scale.
+            OpenTK.Matrix4 transfo = GetTransformMatrixWithoutScale(xOffset, yOffset, zOffset, true);
             if (HasLayer)
             {
                 gcode.Append(Properties.Resources.gcodeHeaderLayerString);

@@ -7,7 +7,7 @@ using Xunit;
 namespace Repetrel.Tests
 {
     /// <summary>
-    /// Slips seen by use: the editor's Replace, and the SVG polyline.
+    /// Slips seen by use: the editor's Replace, and the SVG polyline, scaled and raised.
     /// </summary>
     public class SlipTests
     {
@@ -53,6 +53,14 @@ namespace Repetrel.Tests
                 Assert.Equal(5, svg.ShapesList.Count);
                 Ui.DismissingMessages(() => composer.ProcessActionObjectTreeNode(node));
                 Assert.Contains("G0 X61 Y11\nG1 Z0 F1000\nG1 X83 Y11 Z0 F1000\nG1 X83 Y37 Z0 F1000\nG0 Z5\n", svg.GcodeEditor.Text.Replace("\r", ""));
+                // Scaled by 2 and raised by 3 in the offset panel, the G-code holds the shape as
+                // the view shows it: twice as large about the centre (41.5,45), at Z3.
+                composer.treeViewActionObjects.SetSelectNode(node);
+                var panel = ModeAndHistoryTests.Field<Panel.OffsetPanel>(composer, "panelOffset");
+                panel.XSCALE = panel.YSCALE = 2;
+                panel.ZOFFSET = 3;
+                Ui.DismissingMessages(() => composer.ProcessActionObjectTreeNode(node));
+                Assert.Contains("G0 X80.5 Y-23\nG1 Z3 F1000\nG1 X124.5 Y-23 Z3 F1000\nG1 X124.5 Y29 Z3 F1000\nG0 Z8\n", svg.GcodeEditor.Text.Replace("\r", ""));
             });
         }
     }
