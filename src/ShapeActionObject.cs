@@ -115,14 +115,14 @@ namespace Repetrel
             foreach (ZalnotraElement shape in DrawShpesList)
             {
                 Color shapeColor = color;
-                if (shape.ProfileOffsetOnly) color = Color.DarkGray;
-                if (ISSELECTED && shape == SelectedSubElement) color = Color.Green;
+                if (shape.ProfileOffsetOnly) shapeColor = Color.DarkGray;
+                if (ISSELECTED && shape == SelectedSubElement) shapeColor = Color.Green;
                 if (LastIsMouseOver && displayinfo.MouseButtons == MouseButtons.None)
                 {
-                    color = GetOverColor(color);
+                    shapeColor = GetOverColor(shapeColor);
                 }
 
-                GLUtils.SetGLMaterialColor(color, true);
+                GLUtils.SetGLMaterialColor(shapeColor, true);
 
                 if (shape.IsOutline)
                 {
@@ -192,7 +192,7 @@ namespace Repetrel
                                 CrossInRect |= IsCrossRectAndLine(selectRect, t.Vertices[0].ToPointF(), t.Vertices[1].ToPointF());
                                 CrossInRect |= IsCrossRectAndLine(selectRect, t.Vertices[1].ToPointF(), t.Vertices[2].ToPointF());
                                 CrossInRect |= IsCrossRectAndLine(selectRect, t.Vertices[2].ToPointF(), t.Vertices[0].ToPointF());
-                                IsSelelctedForSelection = CrossInRect;
+                                IsSelelctedForSelection |= CrossInRect;
                             }
                             if (!NowIsMouseOver && testRayThruTriangle(t.Vertices[0].ToVector3(), t.Vertices[1].ToVector3(), t.Vertices[2].ToVector3(), pickStartPoint, pickEndPoint, out intersect))
                             {

@@ -1,0 +1,83 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using netDxf;
+using netDxf.Entities;
+using Xunit;
+using Point = System.Drawing.Point;
+
+namespace Repetrel.Tests
+{
+    /// <summary>
+    /// Slips seen by use in imported objects and the 3-D view: the colours and rubber-band
+    /// selection of drawings, serial text, text in a reopened project, a drill group's G-code
+    /// object, PRN plots, SVG groups and a G-code file changed on disk.
+    /// </summary>
+    public class ObjectSlipTests
+    {
+        // Where a point on the bed shows in the view, by the view's own camera.
+        static Point OnScreen(View3D view, float x, float y)
+        {
+            const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+            OpenTK.Matrix4 m = (OpenTK.Matrix4)typeof(View3D).GetField("view", Private).GetValue(view) * (OpenTK.Matrix4)typeof(View3D).GetField("projection", Private).GetValue(view);
+            OpenTK.Vector4 c = OpenTK.Vector4.Transform(new OpenTK.Vector4(x, y, 0, 1), m);
+            return new Point((int)((c.X / c.W + 1) / 2 * view.Width), (int)((1 - c.Y / c.W) / 2 * view.Height));
+        }
+
+        // Selects an element in its object's element tree, which is filled on the object's next
+        // timer tick and shown on the Properties tab.
+        static void SelectElement(ProjectComposer composer, ActionObject drawing, ZalnotraElement element)
+        {
+            HostTests.PumpUntil(() => element.TreeNode != null);
+            Ui.Click(composer, "propertiesToolStripMenuItem_Click");
+            Application.DoEvents();
+            drawing.treeViewElements.SelectedNode = element.TreeNode;
+        }
+
+        [Fact]
+        public void ASelectedElementAloneIsGreenAndARubberBandOverOnePadSelectsTheBoard()
+        {
+            HostTests.WithMainWindow(main =>
+            {
+                ProjectComposer composer = main.Composer;
+                string dir = HostTests.Dir("shapeslip"), dxf = Path.Combine(dir, "lines.dxf"), gerber = Path.Combine(dir, "pads.gtl");
+                var doc = new DxfDocument();
+                doc.AddEntity(new Line(new Vector2(0, 5), new Vector2(30, 5)));
+                doc.AddEntity(new Line(new Vector2(50, 5), new Vector2(80, 5)));
+                doc.Save(dxf);
+                composer.openDXFandAdd2Treeview(dxf);
+                var drawing = (DXFActionObject)ComposerTests.Objects(composer).Single().ACTIONOBJECT;
+                drawing.xOffset = composer.bedWidth / 2 - 40;
+                drawing.yOffset = composer.bedDepth / 2;
+                SelectElement(composer, drawing, drawing.SortedShapesList.First(s => s.StartPoint.X < 40));
+                main.View.Refresh();
+                bool Near(float x, float y, Func<Color, bool> match)
+                {
+                    Point p = OnScreen(main.View, drawing.xOffset + x, drawing.yOffset + y);
+                    using (Bitmap shot = main.View.GrabScreenshot())
+                        return Enumerable.Range(-3, 7).SelectMany(dx => Enumerable.Range(-3, 7).Select(dy => shot.GetPixel(p.X + dx, p.Y + dy))).Any(match);
+                }
+                Assert.True(Near(15, 5, c => c.G > c.R + 60 && c.G > c.B + 60));
+                // The other element keeps the selected object's orange, lit to a yellow.
+                Assert.True(Near(65, 5, c => c.R > 200 && c.B < 100));
+
+                // Two pads 40 mm apart; the band is dragged over the first one only.
+                composer.DeleteAllObjects();
+                File.WriteAllText(gerber, "%FSLAX24Y24*%\n%MOMM*%\n%ADD11R,2.0X2.0*%\nD11*\nX0Y0D03*\nX400000Y0D03*\nM02*\n");
+                composer.openGBRandAdd2Treeview(gerber);
+                var board = ComposerTests.Objects(composer).Single().ACTIONOBJECT;
+                float x0 = board.xOffset = composer.bedWidth / 2 - 20, y0 = board.yOffset = composer.bedDepth / 2;
+                main.View.Refresh();
+                HostTests.Mouse(main.View, "OnMouseDown", MouseButtons.Left, OnScreen(main.View, x0 - 6, y0 - 6));
+                HostTests.Mouse(main.View, "OnMouseMove", MouseButtons.Left, OnScreen(main.View, x0 + 6, y0 + 6));
+                HostTests.Mouse(main.View, "OnMouseUp", MouseButtons.Left, OnScreen(main.View, x0 + 6, y0 + 6));
+                Assert.True(board.ISSELECTED);
+                Assert.Same(board.treeNode, composer.treeViewActionObjects.SelectedNode);
+            });
+        }
+    }
+}
