@@ -268,8 +268,8 @@ namespace Repetrel
                 if (RepeatNum == 1 || (RepeatXOffset == 0f && RepeatYOffset == 0)) return;
 
                 // Each call to UpdateText(int) replaces TextPath, so the repeat lists must be
-                // added before UpdateRepeatPathPoints reads them, and TextPath ends holding the
-                // last cell's text.
+                // added before UpdateRepeatPathPoints reads them, and the base cell's text is set
+                // back after the last cell.
                 for (int i = 1; i < RepeatNum; i++)
                 {
                     RepeatMoves3D.Add(new List<BeginEndMove3D>());
@@ -277,6 +277,7 @@ namespace Repetrel
                     UpdateText(SERIALNUMBER + i);
                     UpdateRepeatPathPoints(i - 1);
                 }
+                UpdateText(SERIALNUMBER);
             }
             else
             {

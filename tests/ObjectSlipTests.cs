@@ -38,6 +38,13 @@ namespace Repetrel.Tests
             drawing.treeViewElements.SelectedNode = element.TreeNode;
         }
 
+        static Control TextPanel(ProjectComposer composer, string name) =>
+            ModeAndHistoryTests.Field<Control>(composer, "panelText").Controls.Find(name, true).Single();
+
+        // The Text panel's Create button lies on a tab page not shown, where PerformClick does nothing.
+        static void CreateText(ProjectComposer composer) =>
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(TextPanel(composer, "btnCreate"), new object[] { EventArgs.Empty });
+
         [Fact]
         public void ASelectedElementAloneIsGreenAndARubberBandOverOnePadSelectsTheBoard()
         {
@@ -77,6 +84,31 @@ namespace Repetrel.Tests
                 HostTests.Mouse(main.View, "OnMouseUp", MouseButtons.Left, OnScreen(main.View, x0 + 6, y0 + 6));
                 Assert.True(board.ISSELECTED);
                 Assert.Same(board.treeNode, composer.treeViewActionObjects.SelectedNode);
+            });
+        }
+
+        [Fact]
+        public void SerialTextKeepsItsFirstNumberInTheBaseCellAfterAPanelEdit()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                TextPanel(composer, "txtPhrase").Text = "N";
+                TextPanel(composer, "txtboxFont").Text = System.ComponentModel.TypeDescriptor.GetConverter(typeof(Font)).ConvertToString(new Font(FontFamily.GenericSansSerif, 20));
+                ((RadioButton)TextPanel(composer, "rdSerial")).Checked = true;
+                ((NumericUpDown)TextPanel(composer, "NUDSerialNumber")).Value = 100;
+                CreateText(composer);
+                var text = Assert.IsType<FontActionObject>(ComposerTests.Objects(composer).Single().ACTIONOBJECT);
+                // Repeat 3 by 2, 30 mm apart: cells 100 to 105.
+                composer.NUDXRepeatOffset.Value = 30;
+                composer.NUDRepeatNumberX.Value = 3;
+                composer.NUDRepeatNumberY.Value = 2;
+                Assert.Equal(5, text.RepeatMoves3D.Count);
+                var baseCell = text.Moves3D.Select(m => m.end.ToPointF()).ToList();
+                // An edit on the Text panel, with its Preview on, builds the base cell again.
+                ((CheckBox)TextPanel(composer, "CBPreview")).Checked = true;
+                ((NumericUpDown)TextPanel(composer, "NUDLineSpace")).Value = 0.5m;
+                Assert.Equal(0.5f, text.LINESPACE);
+                Assert.Equal(baseCell, text.Moves3D.Select(m => m.end.ToPointF()));
             });
         }
     }
