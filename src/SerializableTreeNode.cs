@@ -275,11 +275,10 @@ namespace Repetrel
                     this.setSerializableData(stlObj);
                     return new ActionObjectTreeNode(stlObj);
                 case ActionType.Text:
-                    // The Text case sets the path straight from fileName and does not load the
-                    // file here.
                     FontActionObject fontObj = new FontActionObject();
                     fontObj.TEXT = this.text;
                     fontObj.FULLFILENAME = this.fileName;
+                    fontObj.LoadFile(fontObj.FULLFILENAME, false);
                     this.setSerializableData(fontObj);
                     return new ActionObjectTreeNode(fontObj);
                 case ActionType.Project:

@@ -111,5 +111,28 @@ namespace Repetrel.Tests
                 Assert.Equal(baseCell, text.Moves3D.Select(m => m.end.ToPointF()));
             });
         }
+
+        [Fact]
+        public void AReopenedProjectsTextHasTheFontAndProfileOfItsFile()
+        {
+            HostTests.WithMainWindow(main =>
+            {
+                ProjectComposer composer = main.Composer;
+                string font = System.ComponentModel.TypeDescriptor.GetConverter(typeof(Font)).ConvertToString(new Font(FontFamily.GenericSerif, 30));
+                TextPanel(composer, "txtPhrase").Text = "Kept";
+                TextPanel(composer, "txtboxFont").Text = font;
+                ((ComboBox)TextPanel(composer, "CBType")).SelectedIndex = 2;
+                CreateText(composer);
+                string file = Path.Combine(HostTests.Dir("textproject"), "text.hyproj");
+                var menu = (ToolStripMenuItem)main.MainMenuStrip.Items["Project"];
+                Ui.Picking(() => menu.DropDownItems["SaveProject"].PerformClick(), file);
+                Ui.Picking(() => menu.DropDownItems["OpenProject"].PerformClick(), file);
+
+                Assert.Equal(2, ComposerTests.Objects(composer).Length);
+                var reopened = Assert.IsType<FontActionObject>(ComposerTests.Objects(composer).Last().ACTIONOBJECT);
+                Assert.Equal(font, reopened.FontString);
+                Assert.Equal(ProfileOptionType.Outset, reopened.ProfileOptionType);
+            });
+        }
     }
 }
