@@ -221,7 +221,7 @@ namespace Repetrel
             // Create the G-code header and based on the options selected by the user
             Sb.Append(actionObject.CreateGcodeHeader());
             //create the transform matrix from the start position
-            OpenTK.Matrix4 transMatrix = actionObject.GetTransformMatrixWithoutScale(actionObject.xOffset, actionObject.yOffset, actionObject.zOffset, true);
+            OpenTK.Matrix4 transMatrix = actionObject.GetTransformMatrix(actionObject.xOffset, actionObject.yOffset);
             //get path as gcode
             GenerateGcode(Sb, transMatrix);
             if (IsAttachHeader)

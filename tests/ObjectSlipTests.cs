@@ -134,5 +134,32 @@ namespace Repetrel.Tests
                 Assert.Equal(ProfileOptionType.Outset, reopened.ProfileOptionType);
             });
         }
+
+        [Fact]
+        public void AHoleOfAScaledDxfGoesWhereTheObjectsGcodePutsIt()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                var doc = new DxfDocument();
+                doc.AddEntity(new LwPolyline(new[] { new LwPolylineVertex(0, 0, 0), new LwPolylineVertex(40, 0, 0), new LwPolylineVertex(40, 40, 0), new LwPolylineVertex(0, 40, 0) }) { IsClosed = true });
+                doc.AddEntity(new Circle { Center = new Vector3(30, 20, 0), Radius = 1 });
+                string dxf = Path.Combine(HostTests.Dir("drillslip"), "plate.dxf");
+                doc.Save(dxf);
+                composer.openDXFandAdd2Treeview(dxf);
+                var node = ComposerTests.Objects(composer).Single();
+                var plate = (DXFActionObject)node.ACTIONOBJECT;
+                plate.scaleX = plate.scaleY = 2;
+                Ui.DismissingMessages(() => composer.ProcessActionObjectTreeNode(node));
+                string Hole(string gcode) => Regex.Match(gcode, @"G0 (X\S+ Y\S+)\t\t;go to center of hole").Groups[1].Value;
+                // 10 mm right of the centre (20, 20), twice as far at scale 2.
+                string own = Hole(plate.GcodeEditor.Text);
+                Assert.Equal("X40.00 Y20.00", own);
+
+                SelectElement(composer, plate, plate.DrillGroup.ChildObjects.Single());
+                Ui.Click(composer, "TSMISubnodeToGcodeActionObject_Click");
+                var exported = Assert.IsType<GcodeActionObject>(ComposerTests.Objects(composer).Last().ACTIONOBJECT);
+                Assert.Equal(own, Hole(exported.GcodeEditor.Text));
+            });
+        }
     }
 }
