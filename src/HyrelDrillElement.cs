@@ -134,7 +134,7 @@ namespace Repetrel
                     // For peck drilling, the spindle stops, the program pauses for the operator to
                     // load the tool, then the spindle restarts at RPM.
                     Sb.Append("M5 T" + ToolPosition.ToString() + ";stop motor spinning\n");
-                    if (actionObject.Coolant) Sb.Append("M9;turn OFF coolant\n");
+                    if (this.Coolant) Sb.Append("M9;turn OFF coolant\n");
                     Sb.Append("M0 ;load " + tooldia.ToString("0.00") + "mm tool and press START\n" + ";\n");
                     Sb.Append("M3 T" + ToolPosition.ToString() + " S" + RPM.ToString() + ";start motor spinning\n");
                     if (this.Coolant) Sb.Append("M7;turn on coolant\n");
@@ -191,9 +191,8 @@ namespace Repetrel
                 }
                 else if (DrillMode == DrillMode.G84)
                 {
-                    // Tapping emits the full cycle for every hole and uses ToolNumber for H,
-                    // unlike peck drilling which uses ToolPosition.
-                    Sb.Append("G0 Z20 H" + ToolNumber.ToString() + " X" + p1.X.ToString("0.00") + " Y" + p1.Y.ToString("0.00") + "\n");
+                    // Tapping emits the full cycle for every hole.
+                    Sb.Append("G0 Z20 H" + ToolPosition.ToString() + " X" + p1.X.ToString("0.00") + " Y" + p1.Y.ToString("0.00") + "\n");
                     Sb.Append(DrillMode.G84.ToString() + " Z" + ZDown.ToString("0.00") + " F" + this.ZFeedRate.ToString("0.00") + " I" + ZUp.ToString("0.00")
                         + " X" + p1.X.ToString("0.00") + " Y" + p1.Y.ToString("0.00") + " P" + ZStep.ToString() +"\n");
                 }
@@ -201,8 +200,6 @@ namespace Repetrel
 
             //turn off the spindle motor and the coolant
             Sb.Append(string.Format("M5 T{0} ;TurnMotorOff all motors\n", ToolPosition));
-            // Coolant off depends on this element's Coolant, while the G83 set-up checks
-            // actionObject.Coolant.
             if (Coolant) Sb.Append("M9;turn off coolant\n");
             return Sb.ToString();
         }

@@ -200,9 +200,12 @@ namespace Repetrel.Tests
                 var dxf = new DXFActionObject();
                 Assert.True(dxf.LoadFile(WriteDxf()));
                 var hole = (HyrelDrillElement)dxf.DrillGroup.ChildObjects.Single();
+                hole.ToolPosition = 3;
+                hole.Coolant = true;
+                // The tap cycle's H is the tool position, as the peck cycle's is.
                 var cycles = new Dictionary<DrillMode, string>
                 {
-                    { DrillMode.G13, "G13 D" }, { DrillMode.G83, "G83 Z " }, { DrillMode.G84, "G84 Z" },
+                    { DrillMode.G13, "G13 D" }, { DrillMode.G83, "G83 Z " }, { DrillMode.G84, "G0 Z20 H3 X100.00 Y100.00\nG84 Z" },
                 };
                 foreach (var cycle in cycles)
                 {
@@ -210,6 +213,8 @@ namespace Repetrel.Tests
                     string gcode = hole.GenerateGcode(new System.Text.StringBuilder(), OpenTK.Matrix4.Identity);
                     Assert.Contains(cycle.Value, gcode);
                     Assert.Contains("X100.00 Y100.00", gcode);
+                    // The hole's coolant is turned off at the end, and for the peck cycle's tool change too.
+                    Assert.Equal(cycle.Key == DrillMode.G83 ? 2 : 1, Regex.Matches(gcode, "M9;").Count);
                 }
             });
         }
