@@ -126,11 +126,8 @@ namespace Repetrel
                         xysplit = lineString.Substring(2).Split(new char[] { ',' });
                         if (xysplit.Length == 2)
                         {
-                            // This pen-down branch parses with ToInt32 where the pen-up branch
-                            // uses ToSingle, so a fractional coordinate is rejected here and
-                            // throws.
-                            x1 = (float)(System.Convert.ToInt32(xysplit[0]) / 40.0f);
-                            y1 = (float)(System.Convert.ToInt32(xysplit[1].Substring(0, xysplit[1].Length - 2)) / 40.0f);
+                            x1 = (float)(System.Convert.ToSingle(xysplit[0]) / 40.0f);
+                            y1 = (float)(System.Convert.ToSingle(xysplit[1].Substring(0, xysplit[1].Length - 2)) / 40.0f);
                         }
                         move.start.X = fx;
                         move.start.Y = fy;

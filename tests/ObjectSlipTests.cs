@@ -161,5 +161,20 @@ namespace Repetrel.Tests
                 Assert.Equal(own, Hole(exported.GcodeEditor.Text));
             });
         }
+
+        [Fact]
+        public void APrnPlotWithAFractionalPenDownCoordinateOpens()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                string prn = Path.Combine(HostTests.Dir("prnslip"), "plot.prn");
+                File.WriteAllText(prn, "IN;\r\nPU0,0;\r\nPD4000.5,2000;\r\n");
+                composer.openPlotandAdd2Treeview(prn);
+                var plot = Assert.IsType<HPGLActionObject>(composer.treeViewActionObjects.Nodes.Cast<ActionObjectTreeNode>().Last().ACTIONOBJECT);
+                var move = Assert.Single(plot.Moves3D);
+                Assert.Equal(100.0125f, move.end.X, 4);
+                Assert.Equal(50f, move.end.Y, 4);
+            });
+        }
     }
 }
