@@ -40,6 +40,7 @@ namespace Repetrel
                 element.ProfilePreview = ProfilePreview;
                 element.ProfileOffsetOnly = ProfileOffsetOnly;
                 element.ProfileOptionType = ProfileOptionType;
+                element.ProfileFill = ProfileFill;
                 element.UpdatePathPoints(scale, offset, IsOffset);
             }
         }

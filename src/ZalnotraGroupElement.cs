@@ -29,7 +29,7 @@ namespace Repetrel
         }
         /// <summary>
         /// Only children are processed, and the group's own Path, Moves3D and offset lists are left
-        /// untouched. ProfileFill is not copied, so children keep their own.
+        /// untouched.
         /// </summary>
         public override void UpdatePathPoints(Point3D scale, Point3D offset, bool IsOffset = true)
         {
@@ -42,6 +42,7 @@ namespace Repetrel
                 element.ProfilePreview = ProfilePreview;
                 element.ProfileOffsetOnly = ProfileOffsetOnly;
                 element.ProfileOptionType = ProfileOptionType;
+                element.ProfileFill = ProfileFill;
                 element.UpdatePathPoints(scale, offset, IsOffset);
             }
         }

@@ -176,5 +176,27 @@ namespace Repetrel.Tests
                 Assert.Equal(50f, move.end.Y, 4);
             });
         }
+
+        [Fact]
+        public void FillTickedOnAnSvgGroupFillsItsShapes()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                string svg = Path.Combine(HostTests.Dir("groupfill"), "group.svg");
+                File.WriteAllText(svg, "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"100\" height=\"100\"><g><rect x=\"10\" y=\"10\" width=\"30\" height=\"20\"/></g></svg>");
+                composer.openSVGandAdd2Treeview(svg);
+                var drawing = (SvgActionObject)ComposerTests.Objects(composer).Single().ACTIONOBJECT;
+                var group = Assert.IsType<ZalnotraGroupElement>(drawing.ShapesList.Single());
+                var rect = group.ChildObjects.Single();
+                SelectElement(composer, drawing, group);
+                ModeAndHistoryTests.Field<NumericUpDown>(composer, "NUDOffsetSpace").Value = 1;
+                composer.CBOffsetPreview.Checked = true;
+                ModeAndHistoryTests.Field<RadioButton>(composer, "RDProfileInset").Checked = true;
+                Assert.Single(rect.OffsetMoves3D);
+                // Fill adds inset passes until the rectangle is filled.
+                composer.CBOffsetFill.Checked = true;
+                Assert.True(rect.OffsetMoves3D.Count > 1);
+            });
+        }
     }
 }
