@@ -180,6 +180,7 @@ namespace Repetrel
 				Thread W = new Thread(ReadBigGcodeFile);
 				W.Start(this);
 			}
+			IsFileUpdating = false;
 			if( RequestEnabledPTC())
 			{
 				// The print-time estimate runs on its own thread. totalPrintTime and

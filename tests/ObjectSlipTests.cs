@@ -198,5 +198,23 @@ namespace Repetrel.Tests
                 Assert.True(rect.OffsetMoves3D.Count > 1);
             });
         }
+
+        [Fact]
+        public void AGcodeFileChangedOnDiskIsReloaded()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                string file = Path.Combine(HostTests.Dir("gcodereload"), "part.gcode");
+                File.WriteAllText(file, "G1 X10 Y10 F600\n");
+                composer.openGCodeandAdd2Treeview(file, 0, 0, 0);
+                var gcode = ComposerTests.Objects(composer).Single().ACTIONOBJECT;
+                // The print time is worked out from the file first.
+                HostTests.PumpUntil(() => !gcode.IsCalculatingTime);
+                File.WriteAllText(file, "G1 X30 Y30 F600\n");
+                File.SetLastWriteTime(file, DateTime.Now.AddSeconds(2));
+                HostTests.PumpUntil(() => gcode.GcodeEditor.Text.Contains("X30"));
+                Assert.Contains("G1 X30 Y30", gcode.GcodeEditor.Text);
+            });
+        }
     }
 }
