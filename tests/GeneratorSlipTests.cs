@@ -18,10 +18,8 @@ namespace Repetrel.Tests
         {
             ComposerTests.WithComposer(composer =>
             {
-                string dir = HostTests.Dir("polar"), pcode = Path.Combine(dir, "part.pcode");
-                File.WriteAllText(Path.Combine(dir, "part.gcode"), "G1 X110 Y100 F1000\nG1 X113.4 Y100\nG1 X113.9 Y100\n;end\n");
-                composer.openGCodeandAdd2Treeview(Path.Combine(dir, "part.gcode"), 0, 0, 0);
-                composer.treeViewActionObjects.SelectedNode = ComposerTests.Objects(composer).Single();
+                EditorJobTests.Open(composer, "polar", "G1 X110 Y100 F1000\nG1 X113.4 Y100\nG1 X113.9 Y100\n;end\n");
+                string pcode = Path.ChangeExtension(ComposerTests.Objects(composer).Single().ACTIONOBJECT.FULLFILENAME, ".pcode");
                 Ui.Click(composer, "convertToPolarGCodeToolStripMenuItem_Click");
                 string text = "";
                 HostTests.PumpUntil(() => { try { text = File.ReadAllText(pcode); } catch (IOException) { } return text.Contains(";end"); });
@@ -40,9 +38,7 @@ namespace Repetrel.Tests
         {
             ComposerTests.WithComposer(composer =>
             {
-                string gcode = Path.Combine(HostTests.Dir("autoraft"), "part.gcode");
-                File.WriteAllText(gcode, "G1 X50 Y60 ;skirt\nG1 X100 Y60 ;skirt\nG1 X100 Y110 ;skirt\nG1 X50 Y110 ;skirt\nG1 X70 Y80 E1\n");
-                composer.openGCodeandAdd2Treeview(gcode, 0, 0, 0);
+                EditorJobTests.Open(composer, "autoraft", "G1 X50 Y60 ;skirt\nG1 X100 Y60 ;skirt\nG1 X100 Y110 ;skirt\nG1 X50 Y110 ;skirt\nG1 X70 Y80 E1\n");
                 composer.tabControlActionObjectProperties.SelectedTab = composer.TPGcode;
                 Ui.Click(composer, "toolStripMenuItem15_Click");
                 // Auto raft reads the editor the menu item above left in FCTBGCODEEditor.

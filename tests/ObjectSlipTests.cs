@@ -204,10 +204,9 @@ namespace Repetrel.Tests
         {
             ComposerTests.WithComposer(composer =>
             {
-                string file = Path.Combine(HostTests.Dir("gcodereload"), "part.gcode");
-                File.WriteAllText(file, "G1 X10 Y10 F600\n");
-                composer.openGCodeandAdd2Treeview(file, 0, 0, 0);
+                EditorJobTests.Open(composer, "gcodereload", "G1 X10 Y10 F600\n");
                 var gcode = ComposerTests.Objects(composer).Single().ACTIONOBJECT;
+                string file = gcode.FULLFILENAME;
                 // The print time is worked out from the file first.
                 HostTests.PumpUntil(() => !gcode.IsCalculatingTime);
                 File.WriteAllText(file, "G1 X30 Y30 F600\n");

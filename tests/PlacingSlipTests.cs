@@ -48,12 +48,8 @@ namespace Repetrel.Tests
         {
             ComposerTests.WithComposer(composer =>
             {
-                string dir = HostTests.Dir("treedrop");
                 foreach (string name in new[] { "a", "b", "c" })
-                {
-                    File.WriteAllText(Path.Combine(dir, name + ".gcode"), "G1 X10 Y10 F600\n");
-                    composer.openGCodeandAdd2Treeview(Path.Combine(dir, name + ".gcode"), 0, 0, 0);
-                }
+                    EditorJobTests.Open(composer, name, "G1 X10 Y10 F600\n");
                 var tree = composer.treeViewActionObjects;
                 var nodes = ComposerTests.Objects(composer);
                 void Drop(TreeNode dragged, TreeNode onto)
