@@ -37,11 +37,19 @@ namespace Repetrel.Tests
             {
                 GcodeEditor ed = EditorJobTests.Open(composer, "editorslips",
                     "G21\nG0 X3 Y0\nG1 X0\nG2 X13 Y0 I5 J0\nG1 X5 E1 ; fiber\nT1\nT12\nG1 X10 Y10\nG1\nG0\n");
-                // Shift + hover on the one-word first row shows its description.
+                // Shift + hover on the one-word first row shows its description, over its start
+                // and past its end.
+                EditorJobTests.Show(composer.TPGcode);
                 Control area = ed.Controls.Find("editor", true).Single();
-                HoldingShift(() => HostTests.Mouse(area, "OnMouseMove", MouseButtons.None, Point.Empty));
                 var toolTip = (ToolTip)typeof(GcodeEditor).GetField("toolTip", Private).GetValue(ed);
-                Assert.StartsWith("G21 ", ((Control)typeof(ToolTip).GetField("tooltip_window", Private).GetValue(toolTip)).Text);
+                var tip = (Control)typeof(ToolTip).GetField("tooltip_window", Private).GetValue(toolTip);
+                foreach (Point p in new[] { Point.Empty, new Point(400, 0) })
+                {
+                    toolTip.Hide(ed);
+                    HoldingShift(() => HostTests.Mouse(area, "OnMouseMove", MouseButtons.None, p));
+                    Assert.True(tip.Visible);
+                    Assert.StartsWith("G21 ", tip.Text);
+                }
 
                 EditorJobTests.Item(ed, "toolStripMenuItemRefreshGcode").PerformClick();
                 Assert.Equal(UpdateGcodeStatus.Edit, composer.WORKINGACTIONOBJECT.UpdateGcodeStatus);

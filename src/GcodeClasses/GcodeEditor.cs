@@ -1858,7 +1858,7 @@ namespace Repetrel.GcodeClasses
                         if (index == 0)
                         { beginsWithSpace = true; }
 
-                        if (word[index] == ' ') { beginsWithSpace = true; }
+                        if (index < word.Length && word[index] == ' ') { beginsWithSpace = true; }
                         if (endOfWord == word.Length) { endsWithSpace = true; }
 
                         else if (word[endOfWord] == ' ') { endsWithSpace = true; }
