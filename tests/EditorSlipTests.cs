@@ -51,8 +51,12 @@ namespace Repetrel.Tests
                     Assert.StartsWith("G21 ", tip.Text);
                 }
 
+                // With live refresh off, Refresh GCode still schedules the refresh.
+                EditorJobTests.Item(ed, "toolStripButtonRefresh").PerformClick();
+                HostTests.PumpUntil(() => (int)typeof(GcodeEditor).GetField("changedCounter", Private).GetValue(ed) == 0);
                 EditorJobTests.Item(ed, "toolStripMenuItemRefreshGcode").PerformClick();
                 Assert.Equal(UpdateGcodeStatus.Edit, composer.WORKINGACTIONOBJECT.UpdateGcodeStatus);
+                Assert.Equal(1, typeof(GcodeEditor).GetField("changedCounter", Private).GetValue(ed));
 
                 // The arc on line 4 starts at the nearest X (G1 X0) and the nearest Y (G0 X3 Y0):
                 // (0,0), centre (5,0), and X13 lies 8 from it. From X3 Y0 the arc would pass.

@@ -4999,7 +4999,7 @@ namespace Repetrel.GcodeClasses
         {
             parentObject.UpdateGcodeStatus = UpdateGcodeStatus.Edit;
            
-            Changed();  
+            Changed(true);  
         }
 
         #region Component Designer generated code
