@@ -972,8 +972,8 @@ namespace Repetrel
         private void toolStripMenuItem15_Click(object sender, EventArgs e)
         {
             // Unlike GenerateAutoRaft_click, this points FCTBGCODEEditor at the visible editor
-            // first, so the skirt is read from that editor.
-            FCTBGCODEEditor = getVisibleFCTB();
+            // first, if one is shown, so the skirt is read from that editor.
+            FCTBGCODEEditor = getVisibleFCTB() ?? FCTBGCODEEditor;
             float MinX = 300;
             float MinY = 0;
             float MaxX = 235;

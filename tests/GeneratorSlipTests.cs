@@ -39,6 +39,9 @@ namespace Repetrel.Tests
             ComposerTests.WithComposer(composer =>
             {
                 EditorJobTests.Open(composer, "autoraft", "G1 X50 Y60 ;skirt\nG1 X100 Y60 ;skirt\nG1 X100 Y110 ;skirt\nG1 X50 Y110 ;skirt\nG1 X70 Y80 E1\n");
+                // With the object's editor not on show, the item reads the current editor, which has no skirt.
+                Assert.Equal(new[] { "dimension to small to print raft, do you have a skirt on your gcode model, you must have a skirt for autoraft to work" },
+                    Ui.DismissingMessages(() => Ui.Click(composer, "toolStripMenuItem15_Click")));
                 composer.tabControlActionObjectProperties.SelectedTab = composer.TPGcode;
                 Ui.Click(composer, "toolStripMenuItem15_Click");
                 // Auto raft reads the editor the menu item above left in FCTBGCODEEditor.
