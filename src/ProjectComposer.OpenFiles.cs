@@ -766,7 +766,7 @@ namespace Repetrel
                 stlActionObject.stlTriangleList.Add(tri);
 
             }
-            addNode(TreeNodeType.STL, stlActionObject, stlActionObject.TEXT, stlActionObject.FULLFILENAME);
+            addNode(TreeNodeType.STL, stlActionObject, stlActionObject.TEXT, null, stlActionObject.FULLFILENAME);
             latestNode.ACTIONOBJECT = (ActionObject)stlActionObject;
             LoadDefaultSTLRecipeSettings(stlActionObject);
             writeGUIToActionObject(stlActionObject);

@@ -18,10 +18,6 @@ namespace Repetrel.Tests
         internal static ActionObjectTreeNode[] Objects(ProjectComposer composer) =>
             composer.treeViewActionObjects.Nodes[0].Nodes.Cast<ActionObjectTreeNode>().ToArray();
 
-        // Boolean results are added beside the project's root node.
-        static ActionObjectTreeNode[] Results(ProjectComposer composer) =>
-            composer.treeViewActionObjects.Nodes.Cast<ActionObjectTreeNode>().Skip(1).ToArray();
-
         [Fact]
         public void GcodeAndDxfOpenIntoTheTreeAndTheProjectPrintFileHoldsBoth()
         {
@@ -114,7 +110,7 @@ namespace Repetrel.Tests
 
                 var menu = composer.treeViewActionObjects.ContextMenuStrip.Items;
                 menu["unionToolStripMenuItem"].PerformClick();
-                var union = (STLActionObject)Results(composer).Last().ACTIONOBJECT;
+                var union = (STLActionObject)Objects(composer).Last().ACTIONOBJECT;
                 Assert.Equal("Result UNION ", union.TEXT);
                 float Width(STLActionObject s) =>
                     s.stlTriangleList.SelectMany(t => new[] { t.p1.X, t.p2.X, t.p3.X }).Max()
@@ -123,7 +119,7 @@ namespace Repetrel.Tests
 
                 union.SUPPRESSED = true;
                 menu["subtractToolStripMenuItem"].PerformClick();
-                var difference = (STLActionObject)Results(composer).Last().ACTIONOBJECT;
+                var difference = (STLActionObject)Objects(composer).Last().ACTIONOBJECT;
                 Assert.Equal("Result Difference", difference.TEXT);
                 Assert.Equal(10, Width(difference), 2);
             });
