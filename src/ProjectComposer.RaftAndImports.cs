@@ -24,6 +24,7 @@ namespace Repetrel
                 node.Nodes.Clear();
                 deleteNode(node);
             }
+            ConfigureEnableEzPrintButtons();
             RequestRedraw3D?.Invoke();
         }
 

@@ -109,6 +109,7 @@ namespace Repetrel.Tests
                 Assert.Equal(new[] { "0,0", "30,0", "0,40", "30,40" }, objects.Select(o => $"{o.xOffset - objects[0].xOffset},{o.yOffset - objects[0].yOffset}"));
                 Ui.DismissingMessages(() => Ui.Click(composer, "toolStripMenuItemAllDelete_Click"));
                 Assert.Empty(composer.treeViewActionObjects.Nodes[0].Nodes);
+                Assert.False(ModeAndHistoryTests.Field<Button>(composer, "ButtonSliceAndPrintFaster").Enabled);
             });
         }
 
