@@ -749,8 +749,10 @@ namespace Repetrel
 
                 Point3D newPos = new Point3D();
                 Point3D offSet = new Point3D();
+                LastCartesionFeedRate = LastPolarFeedRate = LastDiscRotationA = LastArmRotationB = 0;
 
-                // newPos starts at the origin, so the first move is interpolated from (0,0,0).
+                // newPos starts at the origin, so the first move is interpolated from (0,0,0),
+                // and the feeds and angles at zero, so each conversion of a file gives the same lines.
                 foreach (byte[] line in actionObject.GcodeEditor.gcodeBytesList)
                 {
                     GCodeShort gs = new GCodeShort(line);

@@ -18,11 +18,16 @@ namespace Repetrel.Tests
         {
             ComposerTests.WithComposer(composer =>
             {
+                string Convert()
+                {
+                    string pcode = Path.ChangeExtension(composer.GetSelectedActionObject().FULLFILENAME, ".pcode"), converted = "";
+                    File.Delete(pcode);
+                    Ui.Click(composer, "convertToPolarGCodeToolStripMenuItem_Click");
+                    HostTests.PumpUntil(() => { try { converted = File.ReadAllText(pcode); } catch (IOException) { } return converted.Contains(";end"); });
+                    return converted;
+                }
                 EditorJobTests.Open(composer, "polar", "G1 X110 Y100 F1000\nG1 X113.4 Y100\nG1 X113.9 Y100\n;end\n");
-                string pcode = Path.ChangeExtension(ComposerTests.Objects(composer).Single().ACTIONOBJECT.FULLFILENAME, ".pcode");
-                Ui.Click(composer, "convertToPolarGCodeToolStripMenuItem_Click");
-                string text = "";
-                HostTests.PumpUntil(() => { try { text = File.ReadAllText(pcode); } catch (IOException) { } return text.Contains(";end"); });
+                string text = Convert();
                 var feeds = Regex.Matches(text, @"F([\d.]+)").Cast<Match>().Select(m => float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)).ToList();
                 // The feeds of the second move's first step (to X111) and last segment (X112 to
                 // X113.4), then of the short third move: with the default polar settings each is
@@ -30,6 +35,11 @@ namespace Repetrel.Tests
                 Assert.Equal(705.6, feeds[feeds.Count - 4], 1);
                 Assert.Equal(736.2, feeds[feeds.Count - 2], 1);
                 Assert.Equal(749.7, feeds[feeds.Count - 1], 1);
+                // Each conversion starts from the same feeds and angles: the same file gives the
+                // same lines, and a file with no F word gets no feed from the one before.
+                Assert.Equal(text, Convert());
+                EditorJobTests.Open(composer, "polarnofeed", "G1 X110 Y100\nG1 X113.4 Y100\n;end\n");
+                Assert.DoesNotContain(" F", Convert());
             });
         }
 
