@@ -64,6 +64,7 @@ namespace Repetrel.Tests
                 ((CheckBox)Find(panel, "cbScaffoldZebraMode")).Checked = true;
                 string[] square = Create(Panel.SCAFFOLDSHAPETYPE.RECT);
                 Assert.Contains("\nT1\n", square[1]);
+                Assert.Contains("<0>\nT0\n", square[2]);
                 AssertSecondCopyIsTheFirstMoved30InX(square);
 
                 // Layers 1 mm apart from Z 0.5, copy 2 stretched twice in Z, up to Z 3.2.

@@ -2412,7 +2412,7 @@ namespace Repetrel.Panel
         if (info.LayerZ * RateZ + FirstPoint.Z > EndZ)
           continue;
         result.AppendLine(String.Format(";announce new layer <{0}>", numMovesPerHeightCalc));
-        if (preHead != -1 && preHead != info.LayerToolIndex)
+        if (preHead != info.LayerToolIndex)
         {
           result.AppendLine(String.Format("T{0}", info.LayerToolIndex));
         }
