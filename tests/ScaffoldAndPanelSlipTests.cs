@@ -150,6 +150,14 @@ namespace Repetrel.Tests
                 Set("NUDEndX", -3);
                 Set("NUDEndY", 4);
                 Assert.Equal(new PointF(-3, 4), End("G2"));
+                // With S 4 to (0, 5), and counter-clockwise with S 3 to (0, -5).
+                Set("NUDEndX", 0);
+                Set("NUDEndY", 5);
+                Set("NUDParamS", 4);
+                Assert.Equal(new PointF(0, 5), End("G2"));
+                Set("NUDEndY", -5);
+                Set("NUDParamS", 3);
+                Assert.Equal(new PointF(0, -5), End("G3"));
             });
         }
     }

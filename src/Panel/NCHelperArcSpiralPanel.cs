@@ -809,7 +809,9 @@ namespace Repetrel.Panel
 				angleNext = (float)(dAngle / segs);
 			}
 
-			int NumSeg = (int)Math.Abs(dAngle / angleNext) + 1;
+			// Steps enough to reach the end; the slack keeps a float quotient such as 4.0000005
+			// from adding a step past it.
+			int NumSeg = (int)Math.Ceiling(Math.Abs(dAngle / angleNext) - 0.001f);
 
 			float angleCurr = angle1;
 			for (int i = 0; i <= NumSeg; i++)
