@@ -125,25 +125,32 @@ namespace Repetrel.Tests
             {
                 var panel = ModeAndHistoryTests.Field<Panel.NCHelperArcSpiralPanel>(composer, "panelNcHelperArcSpiral");
                 void Set(string name, decimal value) => ((NumericUpDown)Find(panel, name)).Value = value;
-                PointF End(string type)
+                List<Point3D> Preview(string type)
                 {
                     ((ComboBox)Find(panel, "CMBType")).SelectedItem = type;
                     Ui.Click(panel, "CMBType_DropDownClosed");
-                    var preview = (List<List<Point3D>>)typeof(Panel.NCHelperArcSpiralPanel).GetField("point3Ds", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(panel);
-                    Point3D last = preview.Single().Last();
+                    return ((List<List<Point3D>>)typeof(Panel.NCHelperArcSpiralPanel).GetField("point3Ds", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(panel)).Single();
+                }
+                PointF End(string type)
+                {
+                    Point3D last = Preview(type).Last();
                     return new PointF((float)System.Math.Round(last.X, 1), (float)System.Math.Round(last.Y, 1));
                 }
 
-                // From (0, 0) about (5, 0), pitch 5, one lap: out to (12.5, 0),
+                // From (0, 0) about (5, 0), pitch 5, one lap: out to (12.5, 0), G2.2 turning
+                // counter-clockwise (first down) and G3.2 clockwise,
                 Set("NUDParamI", 5);
                 Set("NUDParamJ", 0);
                 Set("NUDEndX", 12.5m);
                 Set("NUDParamP", 5);
                 Assert.Equal(new PointF(12.5f, 0), End("G2.2"));
+                Assert.True(Preview("G2.2")[1].Y < 0);
                 Assert.Equal(new PointF(12.5f, 0), End("G3.2"));
-                // and in to (7.5, 0).
+                Assert.True(Preview("G3.2")[1].Y > 0);
+                // and in to (7.5, 0), G3.2 counter-clockwise.
                 Set("NUDEndX", 7.5m);
                 Assert.Equal(new PointF(7.5f, 0), End("G3.2"));
+                Assert.True(Preview("G3.2")[1].Y < 0);
 
                 // From (-5, 0) about (0, 0) clockwise to (-3, 4).
                 Set("NUDStartX", -5);

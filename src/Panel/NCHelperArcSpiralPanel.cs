@@ -451,7 +451,7 @@ namespace Repetrel.Panel
 						ProcessArchimedesSpiral(ptCenter,
 							pitch,
 							startAngle, ptEnd, radius,
-							laps, R, cwccw, 
+							laps, R, !cwccw, 
 							(float)NUDParamS.Value);
 					}
 					break;
