@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace Repetrel.Tests
@@ -41,6 +42,17 @@ namespace Repetrel.Tests
                 HostTests.PumpUntil(() => first.ProbeMaxZ > 2.1);
                 Assert.Equal(1, first.ProbeMinZ, 3);
                 Assert.Equal(2.2, first.ProbeMaxZ, 3);
+                // The watcher raises the change events of one write on pool threads at once (here
+                // raised so, its own raising off); the file's text is then in the editor once.
+                var changed = typeof(FileSystemWatcher).GetMethod("OnChanged", BindingFlags.NonPublic | BindingFlags.Instance);
+                for (int i = 0; i < 20; i++)
+                {
+                    string text = moves + "M30\n" + (i % 2 == 0 ? answers : raised);
+                    first.fileSystemWatcher.EnableRaisingEvents = false;
+                    File.WriteAllText(Path.Combine(dir, "answered.pcd"), text);
+                    Task.WaitAll(Enumerable.Range(0, 4).Select(_ => Task.Run(() => changed.Invoke(first.fileSystemWatcher, new object[] { new FileSystemEventArgs(WatcherChangeTypes.Changed, dir, "answered.pcd") }))).ToArray());
+                    Assert.Equal(text, first.GcodeEditor.Text.Replace("\r", ""));
+                }
             });
         }
     }
