@@ -236,7 +236,7 @@ namespace Repetrel
 
 		/// <summary>
 		/// Drops the old head flags and forces a collection before re-reading, then starts again
-		/// with 15 cleared flags.
+		/// with 15 cleared flags. The preview is rebuilt from the text read and redrawn.
 		/// </summary>
 		public override void ReloadFile()
 		{
@@ -249,6 +249,7 @@ namespace Repetrel
 			}
 			headsUsed = new bool[15];
 			GcodeEditor.ReadFile(FULLFILENAME, true);
+			UpdateVisualGcode();
 		}
 		/// <summary>
 		/// The G92 offset is the object's placement plus the active work-offset, per axis. For

@@ -211,8 +211,10 @@ namespace Repetrel.Tests
                 HostTests.PumpUntil(() => !gcode.IsCalculatingTime);
                 File.WriteAllText(file, "G1 X30 Y30 F600\n");
                 File.SetLastWriteTime(file, DateTime.Now.AddSeconds(2));
-                HostTests.PumpUntil(() => gcode.GcodeEditor.Text.Contains("X30"));
+                HostTests.PumpUntil(() => gcode.GcodeEditor.Text.Contains("X30") && gcode.totalRapidMoveLength > 40);
                 Assert.Contains("G1 X30 Y30", gcode.GcodeEditor.Text);
+                // The preview is built again from the new text: its move is 30 * sqrt 2 long.
+                Assert.Equal(42.43, gcode.totalRapidMoveLength, 2);
             });
         }
     }
