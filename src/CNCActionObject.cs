@@ -625,6 +625,7 @@ namespace Repetrel
             // Selected parts use colour slot 8, so HeadFilamentColors needs at least 9 entries.
             if (isSelected == true) { FilamentColor = HeadFilamentColors[8]; }
             setG92Offsets();
+            LastGcodeX = LastGcodeY = LastGcodeZ = 0; // each pass starts from the origin
             Utils.GLUtils.SetGLMaterialColor(FilamentColor, true);
 
 
@@ -690,10 +691,14 @@ namespace Repetrel
                         break;
                     case 8:
                         // Offset from the last position: each axis takes the negated difference
-                        // added to xOffset/yOffset/zOffset.
+                        // added to xOffset/yOffset/zOffset, and the last position takes the new
+                        // coordinates, so the next move starts where the tool is.
                         if (GS.hasX) G92Offsetx = xOffset + -1.0f * (GS.x - LastGcodeX);
                         if (GS.hasY) G92Offsety = yOffset + -1.0f * (GS.y - LastGcodeY);
                         if (GS.hasZ) G92Offsetz = zOffset + -1.0f * (GS.z - LastGcodeZ);
+                        if (GS.hasX) LastGcodeX = GS.x * scaleX;
+                        if (GS.hasY) LastGcodeY = GS.y * scaleY;
+                        if (GS.hasZ) LastGcodeZ = GS.z * scaleZ;
                         break;
                     case 9:
                         break;

@@ -65,12 +65,14 @@ namespace Repetrel.Tests
                 {
                     panel.XSCALE = panel.YSCALE = panel.ZSCALE = s;
                     var lines = DrawnLines(main, part).Select(l => l.Select(p => (p - new Vector3(part.xOffset, part.yOffset, part.zOffset)) / s).ToArray()).ToList();
-                    // Each line starts in X and Y where the one before ended.
+                    // Each pass starts from the origin, not from where the pass before ended, and
+                    // each line starts in X and Y where the one before ended.
+                    Assert.True(Near(lines[0][0], 0, 0, 0), $"scale {s}: {lines[0][0]}");
                     for (int i = 1; i < lines.Count; i++)
                         Assert.True(Near(lines[i][0], lines[i - 1][1].X, lines[i - 1][1].Y, lines[i][0].Z), $"scale {s}, line {i}: {lines[i - 1][1]} to {lines[i][0]}");
-                    // The G3 turns three quarters to (10,0); after G92 Z0 the Z-1 is 1 below Z5.
+                    // The G3 turns three quarters to (10,0); after G92 Z0 the Z-1 goes from Z5 to 1 below.
                     Assert.Contains(lines, l => Near(l[1], 10, 0, 5));
-                    Assert.Contains(lines, l => Near(l[1], 10, 0, 4));
+                    Assert.Contains(lines, l => Near(l[0], 10, 0, 5) && Near(l[1], 10, 0, 4));
                     // The G12 circle of diameter 4 is about the point it starts from, (30,0).
                     Assert.Contains(lines, l => Near(l[1], 30 + 2, 0, 4));
                 }
