@@ -690,12 +690,12 @@ namespace Repetrel
                     case 7:
                         break;
                     case 8:
-                        // Offset from the last position: each axis takes the negated difference
-                        // added to xOffset/yOffset/zOffset, and the last position takes the new
-                        // coordinates, so the next move starts where the tool is.
-                        if (GS.hasX) G92Offsetx = xOffset + -1.0f * (GS.x - LastGcodeX);
-                        if (GS.hasY) G92Offsety = yOffset + -1.0f * (GS.y - LastGcodeY);
-                        if (GS.hasZ) G92Offsetz = zOffset + -1.0f * (GS.z - LastGcodeZ);
+                        // Offset from the last position: each axis adds the negated difference
+                        // from the scaled new coordinate to the offset in force, and the last
+                        // position takes the new coordinates, so the next move starts where the tool is.
+                        if (GS.hasX) G92Offsetx += -1.0f * (GS.x * scaleX - LastGcodeX);
+                        if (GS.hasY) G92Offsety += -1.0f * (GS.y * scaleY - LastGcodeY);
+                        if (GS.hasZ) G92Offsetz += -1.0f * (GS.z * scaleZ - LastGcodeZ);
                         if (GS.hasX) LastGcodeX = GS.x * scaleX;
                         if (GS.hasY) LastGcodeY = GS.y * scaleY;
                         if (GS.hasZ) LastGcodeZ = GS.z * scaleZ;

@@ -55,7 +55,7 @@ namespace Repetrel.Tests
             {
                 ProjectComposer composer = main.Composer;
                 string cnc = Path.Combine(HostTests.Dir("cncview"), "arcs.nc");
-                File.WriteAllText(cnc, "G0 X0 Y10 Z5\nG3 X10 Y0 I0 J-10\nG92 Z0\nG1 Z-1\nG1 X0 Y0\nG2 X20 Y0 I10\nG1 X30 Y0\nG12 I4\n");
+                File.WriteAllText(cnc, "G0 X0 Y10 Z5\nG3 X10 Y0 I0 J-10\nG92 Z0\nG1 Z-1\nG0 Z2\nG92 Z0\nG1 Z-1\nG1 X0 Y0\nG2 X20 Y0 I10\nG92 X5\nG1 X15 Y0\nG12 I4\n");
                 Ui.Picking(() => Ui.Click(composer, "aDDCNCFILEToolStripMenuItem_Click"), cnc);
                 var node = ComposerTests.Objects(composer).Single();
                 var part = node.ACTIONOBJECT;
@@ -66,15 +66,18 @@ namespace Repetrel.Tests
                     panel.XSCALE = panel.YSCALE = panel.ZSCALE = s;
                     var lines = DrawnLines(main, part).Select(l => l.Select(p => (p - new Vector3(part.xOffset, part.yOffset, part.zOffset)) / s).ToArray()).ToList();
                     // Each pass starts from the origin, not from where the pass before ended, and
-                    // each line starts in X and Y where the one before ended.
+                    // each line starts in X and Y where the one before ended (a G92 X5 moves no
+                    // drawn tool).
                     Assert.True(Near(lines[0][0], 0, 0, 0), $"scale {s}: {lines[0][0]}");
                     for (int i = 1; i < lines.Count; i++)
                         Assert.True(Near(lines[i][0], lines[i - 1][1].X, lines[i - 1][1].Y, lines[i][0].Z), $"scale {s}, line {i}: {lines[i - 1][1]} to {lines[i][0]}");
-                    // The G3 turns three quarters to (10,0); after G92 Z0 the Z-1 goes from Z5 to 1 below.
+                    // The G3 turns three quarters to (10,0); after G92 Z0 the Z-1 goes from Z5 to 1 below,
+                    // and after the lift to Z7 and a second G92 Z0 from Z7 to 6.
                     Assert.Contains(lines, l => Near(l[1], 10, 0, 5));
                     Assert.Contains(lines, l => Near(l[0], 10, 0, 5) && Near(l[1], 10, 0, 4));
+                    Assert.Contains(lines, l => Near(l[0], 10, 0, 7) && Near(l[1], 10, 0, 6));
                     // The G12 circle of diameter 4 is about the point it starts from, (30,0).
-                    Assert.Contains(lines, l => Near(l[1], 30 + 2, 0, 4));
+                    Assert.Contains(lines, l => Near(l[1], 30 + 2, 0, 6));
                 }
             });
         }
