@@ -624,6 +624,7 @@ namespace Repetrel
             Color FilamentColor = HeadFilamentColors[index];
             // Selected parts use colour slot 8, so HeadFilamentColors needs at least 9 entries.
             if (isSelected == true) { FilamentColor = HeadFilamentColors[8]; }
+            CurrentG54_9OffsetX = CurrentG54_9OffsetY = CurrentG54_9OffsetZ = 0; // each pass starts with no work offset
             setG92Offsets();
             LastGcodeX = LastGcodeY = LastGcodeZ = 0; // each pass starts from the origin
             Utils.GLUtils.SetGLMaterialColor(FilamentColor, true);

@@ -55,7 +55,7 @@ namespace Repetrel.Tests
             {
                 ProjectComposer composer = main.Composer;
                 string cnc = Path.Combine(HostTests.Dir("cncview"), "arcs.nc");
-                File.WriteAllText(cnc, "G0 X0 Y10 Z5\nG3 X10 Y0 I0 J-10\nG92 Z0\nG1 Z-1\nG0 Z2\nG92 Z0\nG1 Z-1\nG1 X0 Y0\nG2 X20 Y0 I10\nG92 X5\nG1 X15 Y0\nG12 I4\n");
+                File.WriteAllText(cnc, "G0 X0 Y10 Z5\nG3 X10 Y0 I0 J-10\nG92 Z0\nG1 Z-1\nG0 Z2\nG92 Z0\nG1 Z-1\nG1 X0 Y0\nG2 X20 Y0 I10\nG92 X5\nG1 X15 Y0\nG12 I4\nG54 X100\n");
                 Ui.Picking(() => Ui.Click(composer, "aDDCNCFILEToolStripMenuItem_Click"), cnc);
                 var node = ComposerTests.Objects(composer).Single();
                 var part = node.ACTIONOBJECT;
@@ -65,9 +65,9 @@ namespace Repetrel.Tests
                 {
                     panel.XSCALE = panel.YSCALE = panel.ZSCALE = s;
                     var lines = DrawnLines(main, part).Select(l => l.Select(p => (p - new Vector3(part.xOffset, part.yOffset, part.zOffset)) / s).ToArray()).ToList();
-                    // Each pass starts from the origin, not from where the pass before ended, and
-                    // each line starts in X and Y where the one before ended (a G92 X5 moves no
-                    // drawn tool).
+                    // Each pass starts from the origin with no work offset, not from where the pass
+                    // before ended or with the G54 it set, and each line starts in X and Y where the
+                    // one before ended (a G92 X5 moves no drawn tool).
                     Assert.True(Near(lines[0][0], 0, 0, 0), $"scale {s}: {lines[0][0]}");
                     for (int i = 1; i < lines.Count; i++)
                         Assert.True(Near(lines[i][0], lines[i - 1][1].X, lines[i - 1][1].Y, lines[i][0].Z), $"scale {s}, line {i}: {lines[i - 1][1]} to {lines[i][0]}");
