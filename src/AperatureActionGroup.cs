@@ -8,6 +8,7 @@ using OpenTK.Graphics.OpenGL;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.Window;
 using System.Linq;
+using System.Globalization;
 
 
 
@@ -141,8 +142,8 @@ namespace Repetrel
                 if (PadStyle == 'C')
                 {
                     currentRadius = PadCenter;
-                    Sb2.Append("G0 X" + (X - currentRadius).ToString() + " Y" + Y.ToString() + "\n");
-                    Sb2.Append("G2 E.1 F" + zFeedRate + " X" + (X - currentRadius).ToString() + " Y" + Y.ToString() + " J0 I" + currentRadius.ToString() + "\n");
+                    Sb2.Append("G0 X" + (X - currentRadius).ToString(CultureInfo.InvariantCulture) + " Y" + Y.ToString(CultureInfo.InvariantCulture) + "\n");
+                    Sb2.Append("G2 E.1 F" + zFeedRate.ToString(CultureInfo.InvariantCulture) + " X" + (X - currentRadius).ToString(CultureInfo.InvariantCulture) + " Y" + Y.ToString(CultureInfo.InvariantCulture) + " J0 I" + currentRadius.ToString(CultureInfo.InvariantCulture) + "\n");
 
                     // When LINENUM is 0 only the outer circle is written.
                     if (LINENUM == 0) continue;
@@ -150,8 +151,8 @@ namespace Repetrel
                     // rings 0.45, 0.35, 0.25, 0.15, 0.05.
                     while (currentRadius > 0)
                     {
-                        Sb2.Append("G1 E.1 X" + (X - currentRadius).ToString() + " Y" + Y.ToString() + "\n");
-                        Sb2.Append("G2 E.1 X" + (X - currentRadius).ToString() + " Y" + Y.ToString() + " J0 I" + currentRadius.ToString() + "\n");
+                        Sb2.Append("G1 E.1 X" + (X - currentRadius).ToString(CultureInfo.InvariantCulture) + " Y" + Y.ToString(CultureInfo.InvariantCulture) + "\n");
+                        Sb2.Append("G2 E.1 X" + (X - currentRadius).ToString(CultureInfo.InvariantCulture) + " Y" + Y.ToString(CultureInfo.InvariantCulture) + " J0 I" + currentRadius.ToString(CultureInfo.InvariantCulture) + "\n");
                         currentRadius -= ToolDia;
                         if (OutlineOnly) break;
                     }
@@ -165,8 +166,8 @@ namespace Repetrel
                     if (PadCenterX <= 0.001) corner2.X = corner1.X = X;
                     if (PadCenterY <= 0.001) corner2.Y = corner1.Y = Y;
 
-                    Sb2.Append("G0 X" + X.ToString() + " Y" + Y.ToString() + "\n");
-                    Sb2.Append("G1 E.1 F" + zFeedRate + " X" + corner1.X.ToString() + " Y" + corner1.Y.ToString() + "\n");
+                    Sb2.Append("G0 X" + X.ToString(CultureInfo.InvariantCulture) + " Y" + Y.ToString(CultureInfo.InvariantCulture) + "\n");
+                    Sb2.Append("G1 E.1 F" + zFeedRate.ToString(CultureInfo.InvariantCulture) + " X" + corner1.X.ToString(CultureInfo.InvariantCulture) + " Y" + corner1.Y.ToString(CultureInfo.InvariantCulture) + "\n");
                     GenerateGcodeRectangle(Sb2, corner1, corner2);
 
                     if (OutlineOnly) continue;
@@ -187,7 +188,7 @@ namespace Repetrel
                             corner2.Y -= ToolDia;
                             if (corner1.Y > corner2.Y) corner2.Y = corner1.Y = Y;
                         }
-                        Sb2.Append("G1 E.1 X" + corner1.X.ToString() + " Y" + corner1.Y.ToString() + "\n");
+                        Sb2.Append("G1 E.1 X" + corner1.X.ToString(CultureInfo.InvariantCulture) + " Y" + corner1.Y.ToString(CultureInfo.InvariantCulture) + "\n");
                         GenerateGcodeRectangle(Sb2, corner1, corner2);
                     }  // end while
                 } //end if square
@@ -200,10 +201,10 @@ namespace Repetrel
         /// </summary>
         public void GenerateGcodeRectangle(StringBuilder Sb, PointF P1, PointF P2)
         {
-            Sb.Append("G1 E.1  X" + P2.X.ToString() + " Y" + P1.Y.ToString() + "\n");
-            Sb.Append("G1 E.1  X" + P2.X.ToString() + " Y" + P2.Y.ToString() + "\n");
-            Sb.Append("G1 E.1  X" + P1.X.ToString() + " Y" + P2.Y.ToString() + "\n");
-            Sb.Append("G1 E.1  X" + P1.X.ToString() + " Y" + P1.Y.ToString() + "\n");
+            Sb.Append("G1 E.1  X" + P2.X.ToString(CultureInfo.InvariantCulture) + " Y" + P1.Y.ToString(CultureInfo.InvariantCulture) + "\n");
+            Sb.Append("G1 E.1  X" + P2.X.ToString(CultureInfo.InvariantCulture) + " Y" + P2.Y.ToString(CultureInfo.InvariantCulture) + "\n");
+            Sb.Append("G1 E.1  X" + P1.X.ToString(CultureInfo.InvariantCulture) + " Y" + P2.Y.ToString(CultureInfo.InvariantCulture) + "\n");
+            Sb.Append("G1 E.1  X" + P1.X.ToString(CultureInfo.InvariantCulture) + " Y" + P1.Y.ToString(CultureInfo.InvariantCulture) + "\n");
 
         }
 
