@@ -498,8 +498,12 @@ namespace Repetrel
             // These properties are exposed by way of the type's constructor, in the
             // order X, Y, Z.  Hence, the returned collection is sorted.
             //
-            PropertyDescriptorCollection pdc = TypeDescriptor.GetProperties(typeof(Point3D),
-                                                                            attributes);
+            PropertyDescriptorCollection pdc = new PropertyDescriptorCollection(new PropertyDescriptor[]
+            {
+                new FieldPropertyDescriptor(typeof(Point3D).GetField("X")),
+                new FieldPropertyDescriptor(typeof(Point3D).GetField("Y")),
+                new FieldPropertyDescriptor(typeof(Point3D).GetField("Z"))
+            });
 
             return pdc.Sort(new string[] { "X", "Y", "Z" });
         }
@@ -510,6 +514,20 @@ namespace Repetrel
         public override bool GetPropertiesSupported(ITypeDescriptorContext context)
         {
             return true;
+        }
+
+        private sealed class FieldPropertyDescriptor : PropertyDescriptor
+        {
+            private readonly System.Reflection.FieldInfo fieldInfo;
+            public FieldPropertyDescriptor(System.Reflection.FieldInfo fieldInfo) : base(fieldInfo.Name, null) { this.fieldInfo = fieldInfo; }
+            public override Type ComponentType { get { return fieldInfo.DeclaringType; } }
+            public override bool IsReadOnly { get { return false; } }
+            public override Type PropertyType { get { return fieldInfo.FieldType; } }
+            public override bool CanResetValue(object component) { return false; }
+            public override object GetValue(object component) { return fieldInfo.GetValue(component); }
+            public override void ResetValue(object component) { }
+            public override void SetValue(object component, object value) { fieldInfo.SetValue(component, value); OnValueChanged(component, EventArgs.Empty); }
+            public override bool ShouldSerializeValue(object component) { return true; }
         }
 
         #endregion TypeConverter Implementation
