@@ -338,9 +338,9 @@ namespace Repetrel
             workingRect = new RectangleF();
             workingRect.X = xOffset * hRate + topleft.X;
             // Screen Y grows downward while bed Y grows upward. The top edge is therefore the bed
-            // height minus the offset minus the image height in mm (pixels / DPmm), then converted
-            // with vRate.
-            workingRect.Y = (bedHeight - yOffset - workingBitMap.Height / dpm) * vRate + topleft.Y;
+            // height minus the offset minus the scaled image height in mm (pixels / DPmm times
+            // scaleY), then converted with vRate.
+            workingRect.Y = (bedHeight - yOffset - workingBitMap.Height / dpm * scaleY) * vRate + topleft.Y;
             workingRect.Width = workingBitMap.Width / dpm * hRate * scaleX;
             workingRect.Height = workingBitMap.Height / dpm * vRate * scaleY;
 
@@ -582,9 +582,9 @@ namespace Repetrel
             {
                 using (MemoryStream stream = new MemoryStream())
                 {
-                    // Saving uses the bitmap's original format. A bitmap created in memory may
-                    // have a RawFormat that has no encoder.
-                    bitmap.Save(stream, bitmap.RawFormat);
+                    // Saving uses the bitmap's original format. A bitmap created in memory has
+                    // a RawFormat with no encoder, so it is saved as PNG instead.
+                    bitmap.Save(stream, bitmap.RawFormat.Guid == ImageFormat.MemoryBmp.Guid ? ImageFormat.Png : bitmap.RawFormat);
 
 
                     result = stream.ToArray();
