@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text;
@@ -152,6 +153,10 @@ namespace Repetrel
                         DrillActionGroup tempgroup = new DrillActionGroup();
 
                         toolnumberstring = line[0].Substring(1);
+                        int digitCount = 0;
+                        while (digitCount < toolnumberstring.Length && char.IsDigit(toolnumberstring[digitCount]))
+                            digitCount++;
+                        toolnumberstring = toolnumberstring.Substring(0, digitCount);
 
                         // A tool number that is not a plain integer throws here, and that
                         // exception is not caught inside this method.
@@ -159,7 +164,7 @@ namespace Repetrel
 
                         
 
-                        tempgroup.diameter = Convert.ToSingle(line[1]);
+                        tempgroup.diameter = Convert.ToSingle(line[1], CultureInfo.InvariantCulture);
 
                         if(!isMetric)
                         {
