@@ -523,7 +523,7 @@ namespace Repetrel
 
             // During a rectangle selection, the selected state is set from whether any line
             // crossed the rectangle, which may deselect it.
-            if (displayinfo.IsNeedSelection)
+            if (displayinfo.IsNeedSelection && !IsRepeat)
             {
                 ISSELECTED = IsSelelctedForSelection;
                 displayinfo.PickObjectByMouse = false;
@@ -710,7 +710,7 @@ namespace Repetrel
             SB.AppendLine();
             SB.Append(CreateGcodeHeader());
             // Lifts to ZUPCLEAR above the element's Z before any cutting move.
-            SB.Append("\nG0 Z" + (ZUPCLEAR + zOffset).ToString() + "\n");            
+            SB.Append("\nG0 Z" + (ZUPCLEAR + zOffset).ToString(System.Globalization.CultureInfo.InvariantCulture) + "\n");            
             GenerateGCodeWithoutHeader(SB);
             SB.Append(CreateEndingGcode());
 
