@@ -89,9 +89,9 @@ namespace Repetrel
                 font.LINESPACE = linespace;
                 font.ProfileOptionType = profileOption;
                 font.ProfilePreview = preview;
-                // The file name is the phrase itself, so the same phrase always maps to the same
-                // path.
-                fullpath = fullpath + font.TEXT + ".hytxt";
+                // The file name is the phrase, with each character a file name can't hold made '_',
+                // so the same phrase always maps to the same path in the projects folder.
+                fullpath = fullpath + string.Join("_", font.TEXT.Split(Path.GetInvalidFileNameChars())) + ".hytxt";
                 font.FontFunctionIndex = type;
                 font.SERIALNUMBER = serialnumber;
                 switch (type)
