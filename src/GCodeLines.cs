@@ -47,7 +47,10 @@ namespace Repetrel
             // Old buffers are deleted before anything else, so repeated calls do not leave earlier
             // GL buffers allocated.
             if (hasBuf)
+            {
                 GL.DeleteBuffers(3, buf);
+                hasBuf = false;
+            }
             if (method == 0)
                 return;
     
