@@ -582,24 +582,24 @@ namespace Repetrel
                 switch (code)
                 {
                     case 'X':
-                        // float.Parse uses the current culture and throws on malformed numbers,
+                        // float.Parse uses the invariant culture and throws on malformed numbers,
                         // unlike the TryParse used for normal instruction lines.
-                        x = float.Parse(val);
+                        x = float.Parse(val, CultureInfo.InvariantCulture);
                         break;
                     case 'Y':
-                        y = float.Parse(val);
+                        y = float.Parse(val, CultureInfo.InvariantCulture);
                         break;
                     case 'Z':
-                        z = float.Parse(val);
+                        z = float.Parse(val, CultureInfo.InvariantCulture);
                         break;
                     case 'E':
-                        e = float.Parse(val);
+                        e = float.Parse(val, CultureInfo.InvariantCulture);
                         break;
                     case 'F':
-                        f = float.Parse(val);
+                        f = float.Parse(val, CultureInfo.InvariantCulture);
                         break;
                     case 'G':
-                        i = float.Parse(val);
+                        i = float.Parse(val, CultureInfo.InvariantCulture);
                         break;
                     default:
                         break;
@@ -626,7 +626,7 @@ namespace Repetrel
             flags = 1048575;
             // The layer, NewLayer, compressedCommand, Type and tool fields are not reset here, so
             // values from an earlier parse of this object carry over unless overwritten.
-            p = i = j = x = y = z = e = f = s = h = k = a = b = c = d = Constants.UNDEFINED_VALUE;
+            p = i = j = x = y = z = e = f = s = h = k = a = b = c = d = l = r = v = w = Constants.UNDEFINED_VALUE;
 
 
             HeadIndex = (char)Constants.UNDEFINED_VALUE;
@@ -709,6 +709,11 @@ namespace Repetrel
                         case 'J':
                             Processed |= ProcessLastArgument(CmdChar, sValue);
                             CmdChar = 'J';
+                            sValue = "";
+                            break;
+                        case 'K':
+                            Processed |= ProcessLastArgument(CmdChar, sValue);
+                            CmdChar = 'K';
                             sValue = "";
                             break;
                         case 'G':
@@ -805,7 +810,7 @@ namespace Repetrel
                 }
                 // When the line ends on a separator the last argument has already been committed,
                 // so there is nothing left to flush.
-                if (sValue == "") return;
+                if (sValue == "" && CmdChar == ' ') return;
 
                 ProcessLastArgument(CmdChar, sValue);
             }
@@ -853,20 +858,20 @@ namespace Repetrel
                     // formatting equals the original digits. "X10.0" is looked up as "X10", finds
                     // the word "X10.0" and replaces all of it. Without a match the line is left as
                     // it was.
-                    m_Val = "X" + x.ToString();
-                    n_Val = "X" + ((x + xOffset) * scaleX).ToString();
+                    m_Val = "X" + x.ToString(CultureInfo.InvariantCulture);
+                    n_Val = "X" + ((x + xOffset) * scaleX).ToString(CultureInfo.InvariantCulture);
                     retVal = ReplaceFT(retVal, m_Val, n_Val);
                 }
                 if(this.hasY)
                 {
-                    m_Val = "Y" + y.ToString();
-                    n_Val = "Y" + ((y + yOffset) * scaleY).ToString();
+                    m_Val = "Y" + y.ToString(CultureInfo.InvariantCulture);
+                    n_Val = "Y" + ((y + yOffset) * scaleY).ToString(CultureInfo.InvariantCulture);
                     retVal = ReplaceFT(retVal, m_Val, n_Val);
                 }
                 if (this.hasZ)
                 {
-                    m_Val = "Z" + z.ToString();
-                    n_Val = "Z" + ((z + zOffset) * scaleZ).ToString();
+                    m_Val = "Z" + z.ToString(CultureInfo.InvariantCulture);
+                    n_Val = "Z" + ((z + zOffset) * scaleZ).ToString(CultureInfo.InvariantCulture);
                     retVal = ReplaceFT(retVal, m_Val, n_Val);
                 }
 
@@ -909,27 +914,27 @@ namespace Repetrel
 
             }
            
-            if (this.hasX) str = str + " X" + x.ToString();
-            if (this.hasY) str = str + " Y" + y.ToString();
-            if (this.hasZ) str = str + " Z" + z.ToString();
-            if (hasA) str = str + " A" + a.ToString();
-            if (hasB) str = str + " B" + b.ToString();
-            if (hasC) str = str + " C" + c.ToString();
-            if (hasD) str = str + " D" + d.ToString();
+            if (this.hasX) str = str + " X" + x.ToString(CultureInfo.InvariantCulture);
+            if (this.hasY) str = str + " Y" + y.ToString(CultureInfo.InvariantCulture);
+            if (this.hasZ) str = str + " Z" + z.ToString(CultureInfo.InvariantCulture);
+            if (hasA) str = str + " A" + a.ToString(CultureInfo.InvariantCulture);
+            if (hasB) str = str + " B" + b.ToString(CultureInfo.InvariantCulture);
+            if (hasC) str = str + " C" + c.ToString(CultureInfo.InvariantCulture);
+            if (hasD) str = str + " D" + d.ToString(CultureInfo.InvariantCulture);
 
-            if (this.hasI) str = str + " I" + i.ToString();
-            if (this.hasJ) str = str + " J" + j.ToString();
-            if (hasH) str = str + " H" + h.ToString();
-            if (hasK) str = str + " K" + k.ToString();
+            if (this.hasI) str = str + " I" + i.ToString(CultureInfo.InvariantCulture);
+            if (this.hasJ) str = str + " J" + j.ToString(CultureInfo.InvariantCulture);
+            if (hasH) str = str + " H" + h.ToString(CultureInfo.InvariantCulture);
+            if (hasK) str = str + " K" + k.ToString(CultureInfo.InvariantCulture);
 
 
-            if (this.hasP) str = str + " P" + p.ToString();
-            if (this.hasR) str = str + " R" + r.ToString();
-            if (this.hasS) str = str + " S" + s.ToString();
-            if (this.hasF) str = str + " F" + f.ToString();
-            if (this.hasE) str = str + " E" + e.ToString();
-            if (hasV) str = str + " V" + v.ToString();
-            if (hasW) str = str + " W" + w.ToString();
+            if (this.hasP) str = str + " P" + p.ToString(CultureInfo.InvariantCulture);
+            if (this.hasR) str = str + " R" + r.ToString(CultureInfo.InvariantCulture);
+            if (this.hasS) str = str + " S" + s.ToString(CultureInfo.InvariantCulture);
+            if (this.hasF) str = str + " F" + f.ToString(CultureInfo.InvariantCulture);
+            if (this.hasE) str = str + " E" + e.ToString(CultureInfo.InvariantCulture);
+            if (hasV) str = str + " V" + v.ToString(CultureInfo.InvariantCulture);
+            if (hasW) str = str + " W" + w.ToString(CultureInfo.InvariantCulture);
             str += comment;
             return str;
         }
