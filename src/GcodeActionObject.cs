@@ -299,6 +299,7 @@ namespace Repetrel
 							Bitmap newBitmap = (Bitmap)DrawBitmap.Clone();
 							InvertGreyScale(newBitmap);
 							g.DrawImage(newBitmap, rect);
+							newBitmap.Dispose();
 						}
 						else
 							g.DrawImage(DrawBitmap, rect);
@@ -652,7 +653,7 @@ namespace Repetrel
 			SB.Append("G1 E1.0 X" + (leftX).ToString() + " Y" + (topY).ToString() + " ;start of Scaffold\n");
 			float currentY = topY;
 			float currentX = leftX;
-			for (int i = 0; i < NumberLayers; i++)
+			for (int i = 0; i < NumberLayers; i += 2)
 			{
 				SB.Append("M790 ;announce new layer Z=" + (zLevel).ToString() + " \n");
 				SB.Append("G1 Z" + (zLevel).ToString() + ";Go to layer Z position\n");
