@@ -131,16 +131,16 @@ namespace Repetrel.GcodeClasses
                     DescriptionText = HoveredWord + "  Sets the fifth head from left side of yoke as current default head";
                     break;
                 case "T5":
-                    DescriptionText = HoveredWord + "  Sets the first head on the left side of yoke as current default head";
+                    DescriptionText = HoveredWord + "  Sets the sixth head from left side of yoke as current default head";
                     break;
                 case "T6":
-                    DescriptionText = HoveredWord + "  Sets the first head on the left side of yoke as current default head";
+                    DescriptionText = HoveredWord + "  Sets the seventh head from left side of yoke as current default head";
                     break;
                 case "T7":
-                    DescriptionText = HoveredWord + "  Sets the first head on the left side of yoke as current default head";
+                    DescriptionText = HoveredWord + "  Sets the eighth head from left side of yoke as current default head";
                     break;
                 case "T8":
-                    DescriptionText = HoveredWord + "  Sets the first head on the left side of yoke as current default head";
+                    DescriptionText = HoveredWord + "  Sets the ninth head from left side of yoke as current default head";
                     break;
 
 
