@@ -47,7 +47,7 @@ namespace Repetrel
             Point3D oldp = new Point3D();
             float bulge = 0;
             int i = 0;
-            foreach (Point3D p in ControlPoints)
+            foreach (Point3D p in this.IsClosed && Bulges.LastOrDefault() != 0 ? ControlPoints.Concat(ControlPoints.Take(1)) : ControlPoints)
             {
                 if (i == 0)
                 {
@@ -57,8 +57,8 @@ namespace Repetrel
                 else
                 {
                     // The bulge in effect is the one read from the previous vertex, so it shapes
-                    // the segment from oldp to p; the last vertex's bulge is only used when the
-                    // shape is closed elsewhere.
+                    // the segment from oldp to p; the last vertex's bulge is only used by the
+                    // closing segment of a closed shape.
                     if (bulge != 0)
                     {
                         #region calculate an arch bwteen two poits and add the arch to pl list
@@ -73,16 +73,11 @@ namespace Repetrel
                         // Distance from the chord midpoint to the center; at 180° this is zero and
                         // the center sits on the chord.
                         double d = Math.Sqrt(r * r - cd * cd);
-                        // Slope of the chord; a vertical chord divides by zero and gives an
-                        // infinite slope.
-                        double ka = (p.Y - oldp.Y) / (p.X - oldp.X);
-                        double sig = 1;
-                        if (oldp.X < p.X) sig = 1; // if right down, d is postive(arc is concave)
-                        else sig = -1;
                         // The center lies on the perpendicular to the chord through its midpoint,
-                        // offset by d and flipped by sig depending on which way the chord runs.
-                        double centerX = (p.X + oldp.X) / 2f + sig * d * ka / Math.Sqrt(ka * ka + 1);
-                        double centerY = (p.Y + oldp.Y) / 2f - sig * d * 1 / Math.Sqrt(ka * ka + 1);
+                        // offset by d to the side given by the bulge sign and size.
+                        double side = (Math.Abs(bulge) > 1) == (bulge > 0) ? 1 : -1;
+                        double centerX = (p.X + oldp.X) / 2f + side * d * (p.Y - oldp.Y) / (2 * cd);
+                        double centerY = (p.Y + oldp.Y) / 2f - side * d * (p.X - oldp.X) / (2 * cd);
                         //我们需要计算出旋转方向(顺时针or逆时针)和起止角度
                         // 接近1.0的正比例因子表示凸起，远离1.0的比例因子表示顶点之间的锐角
                         // 负因子表示弆形角度。
@@ -144,7 +139,7 @@ namespace Repetrel
                 }
                 // Read after the segment is built, so this vertex's bulge applies to the next
                 // segment.
-                bulge = Bulges[i];
+                bulge = Bulges[i % ControlPoints.Count];
                 i++;
             }
             Path.AddLines(pl.ToArray());
