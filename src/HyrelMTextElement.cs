@@ -144,6 +144,7 @@ namespace Repetrel
                 transform.RotateAt(Rotation, new PointF(rotx, roty), MatrixOrder.Append);
             transform.TransformPoints(pl);
             Path.Reset();
+            if (pl.Length == 0) return;
             // A new path is built from the moved points with the original point types, so separate
             // glyphs and lines keep their structure.
             Path = new GraphicsPath(pl, g.PathTypes);
