@@ -72,25 +72,36 @@ namespace Repetrel
             // Empty text leaves the previous Path, start and end points untouched.
             if (Text.Length == 0) return;
             bool isSpecialca = false;
+            string layoutText = Text;
             //takecare of notes with -,_,. ch characters
             if (Text == "-" || Text == "_" || Text == "." || Text == "~")
             {
                 // A lone dash, underscore, dot or tilde has bounds that make the alignment offsets
-                // off, so a marker character is appended; this changes Text itself, so the marker
-                // stays for later calls and saves.
-                Text = Text + "#";// just add a ch as mark
+                // off, so a marker character is appended to a copy used only for the vertical bounds.
+                layoutText = Text + "#";// just add a ch as mark
                 isSpecialca = true;
             }
             GraphicsPath g = new GraphicsPath();
             StringFormat sf = new StringFormat();
             sf.Alignment = this.Align; // horizontal
             // The glyphs are laid out at the origin first and moved into place below.
-            g.AddString(Text, fm, (int)FontStyle, FontSize, new PointF(0, 0), sf);
+            g.AddString(layoutText, fm, (int)FontStyle, FontSize, new PointF(0, 0), sf);
             //aferr screated a regular graphics path, it is necessary move the path to yoou right origin
             PointF np = new PointF();//new origin
             RectangleF rangeRect = g.GetBounds();
+            if (isSpecialca)
+            {
+                float markY = rangeRect.Y;
+                float markHeight = rangeRect.Height;
+                g.Reset();
+                g.AddString(Text, fm, (int)FontStyle, FontSize, new PointF(0, 0), sf);
+                rangeRect = g.GetBounds();
+                rangeRect.Y = markY;
+                rangeRect.Height = markHeight;
+            }
             PointF[] pl = g.PathPoints;
             byte[] typel = g.PathTypes;
+            if (pl.Length == 0) return;
             switch (Align)
             {
                 case StringAlignment.Near:
