@@ -148,9 +148,9 @@ namespace Repetrel.Panel
 
             string filefullname = textfolderstr;
 
-            // The phrase is the file name as typed, so creating the same phrase again writes over
-            // the same file.
-            filefullname += txtPhrase.Text + ".hytxt";
+            // The phrase is the file name, with each character a file name can't hold made '_', so
+            // creating the same phrase again writes over the same file.
+            filefullname += string.Join("_", txtPhrase.Text.Split(System.IO.Path.GetInvalidFileNameChars())) + ".hytxt";
 
             act.fullFileName = filefullname;
 
