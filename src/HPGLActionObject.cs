@@ -108,10 +108,10 @@ namespace Repetrel
                         if (xysplit.Length == 2)
                         {
                             x1 = (float)(System.Convert.ToSingle(xysplit[0]) / 40.0f);
-                            // The last two characters of the Y field are dropped as a line
-                            // terminator, and dividing by 40 turns plotter units into drawing
+                            // Trailing terminator characters of the Y field are dropped, and
+                            // dividing by 40 turns plotter units into drawing
                             // units, e.g. "PU4000,2000;\r" gives 100, 50.
-                            y1 = (float)(System.Convert.ToSingle(xysplit[1].Substring(0, xysplit[1].Length - 2)) / 40.0f);
+                            y1 = (float)(System.Convert.ToSingle(xysplit[1].TrimEnd(new char[] { ';', '\r', ' ' })) / 40.0f);
                         }
                         move.start.X = fx;
                         move.start.Y = fy;
@@ -157,9 +157,8 @@ namespace Repetrel
                     float minx = 0;
                     float miny = 0;
                     float lastx = 0;
-                    // The layer array is sized by counting "<g id=" occurrences, but it is filled
-                    // on every "</g>", so a group without an id attribute can make count run past
-                    // the end of the array.
+                    // The layer array is sized by counting "<g id=" occurrences, and it grows when
+                    // a "</g>" finds it full, so groups without an id attribute still fit.
                     int occurences = CountStringOccurrences(RTBRawTextDisplay.Text, "<g id=");
                     int count = 0;
                     string[] layerarray = new string[occurences];
@@ -175,6 +174,7 @@ namespace Repetrel
                         }
                         else if (ss.StartsWith("</g>"))
                         {
+                            if (count >= layerarray.Length) Array.Resize(ref layerarray, count + 1);
                             layerarray[count] = tb.ToString();
                             tb.Clear();
                             count++;
