@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Globalization;
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
 using Utils;
@@ -84,8 +85,8 @@ namespace Repetrel
                 if (PadStyle == 'C')
                 {
                     outlineOffset = cirlceApeture;
-                    GCode.Append("G0 X" + (X - outlineOffset).ToString() + " Y" + Y.ToString() + "\n");
-                    GCode.Append("G2 E.1 F" + zFeedRate.ToString() + " X" + (X - outlineOffset).ToString() + " Y" + Y.ToString() + " J0 I" + outlineOffset.ToString() + "\n");
+                    GCode.Append("G0 X" + (X - outlineOffset).ToString(CultureInfo.InvariantCulture) + " Y" + Y.ToString(CultureInfo.InvariantCulture) + "\n");
+                    GCode.Append("G2 E.1 F" + zFeedRate.ToString(CultureInfo.InvariantCulture) + " X" + (X - outlineOffset).ToString(CultureInfo.InvariantCulture) + " Y" + Y.ToString(CultureInfo.InvariantCulture) + " J0 I" + outlineOffset.ToString(CultureInfo.InvariantCulture) + "\n");
                     // When LINENUM is 0 only the outer ring is cut for this pad, and the inner
                     // passes are skipped.
                     if (LINENUM == 0) continue;
@@ -94,8 +95,8 @@ namespace Repetrel
                     // to zero or below.
                     while (outlineOffset > 0)
                     {
-                        GCode.Append("G1 E.1 X" + (X - outlineOffset).ToString() + " Y" + Y.ToString() + "\n");
-                        GCode.Append("G2 E.1 X" + (X - outlineOffset).ToString() + " Y" + Y.ToString() + " J0 I" + outlineOffset.ToString() + "\n");
+                        GCode.Append("G1 E.1 X" + (X - outlineOffset).ToString(CultureInfo.InvariantCulture) + " Y" + Y.ToString(CultureInfo.InvariantCulture) + "\n");
+                        GCode.Append("G2 E.1 X" + (X - outlineOffset).ToString(CultureInfo.InvariantCulture) + " Y" + Y.ToString(CultureInfo.InvariantCulture) + " J0 I" + outlineOffset.ToString(CultureInfo.InvariantCulture) + "\n");
                         outlineOffset -= cutterSeperation;
                         if (OutlineOnly) break;
                     }
@@ -108,8 +109,8 @@ namespace Repetrel
                     // becomes a line along the other axis.
                     if (squareWidth <= 0.001) { rectanglePt2.X = X; rectanglePt1.X = X; }
                     if (squareHeight <= 0.001) { rectanglePt2.Y = Y; rectanglePt1.Y = Y; }
-                    GCode.Append("G0 X" + X.ToString() + " Y" + Y.ToString() + "\n");
-                    GCode.Append("G1 E.1 F" + zFeedRate.ToString() + " X" + rectanglePt1.X.ToString() + " Y" + rectanglePt1.Y.ToString() + "\n");
+                    GCode.Append("G0 X" + X.ToString(CultureInfo.InvariantCulture) + " Y" + Y.ToString(CultureInfo.InvariantCulture) + "\n");
+                    GCode.Append("G1 E.1 F" + zFeedRate.ToString(CultureInfo.InvariantCulture) + " X" + rectanglePt1.X.ToString(CultureInfo.InvariantCulture) + " Y" + rectanglePt1.Y.ToString(CultureInfo.InvariantCulture) + "\n");
                     GenerateGcodeRectangle(GCode, rectanglePt1, rectanglePt2);
                     if (LINENUM == 0) continue;
                     // The rectangle shrinks by 0.2 on each side per pass until both axes meet. An
@@ -136,7 +137,7 @@ namespace Repetrel
                                  rectanglePt2.Y = Y; rectanglePt1.Y = Y;
                             }
                         }
-                        GCode.Append("G1 E.1 X" + rectanglePt1.X.ToString() + " Y" + rectanglePt1.Y.ToString() + "\n");
+                        GCode.Append("G1 E.1 X" + rectanglePt1.X.ToString(CultureInfo.InvariantCulture) + " Y" + rectanglePt1.Y.ToString(CultureInfo.InvariantCulture) + "\n");
                         GenerateGcodeRectangle(GCode, rectanglePt1, rectanglePt2);
                         if (OutlineOnly) break;
                     }
@@ -152,10 +153,10 @@ namespace Repetrel
         /// </summary>
         public  void  GenerateGcodeRectangle(StringBuilder Sb, PointF P1, PointF P2)
         {
-            Sb.Append("G1 E.1  X" + P2.X.ToString() + " Y" + P1.Y.ToString() + "\n");
-            Sb.Append("G1 E.1  X" + P2.X.ToString() + " Y" + P2.Y.ToString() + "\n");
-            Sb.Append("G1 E.1  X" + P1.X.ToString() + " Y" + P2.Y.ToString() + "\n");
-            Sb.Append("G1 E.1  X" + P1.X.ToString() + " Y" + P1.Y.ToString() + "\n");
+            Sb.Append("G1 E.1  X" + P2.X.ToString(CultureInfo.InvariantCulture) + " Y" + P1.Y.ToString(CultureInfo.InvariantCulture) + "\n");
+            Sb.Append("G1 E.1  X" + P2.X.ToString(CultureInfo.InvariantCulture) + " Y" + P2.Y.ToString(CultureInfo.InvariantCulture) + "\n");
+            Sb.Append("G1 E.1  X" + P1.X.ToString(CultureInfo.InvariantCulture) + " Y" + P2.Y.ToString(CultureInfo.InvariantCulture) + "\n");
+            Sb.Append("G1 E.1  X" + P1.X.ToString(CultureInfo.InvariantCulture) + " Y" + P1.Y.ToString(CultureInfo.InvariantCulture) + "\n");
         }
 
         /// <summary>
