@@ -89,13 +89,6 @@ namespace Repetrel
             
             double distanceXY = Point3D.Distance(LastLinePositon, endPoint);
             if (distanceXY < 1) return false;
-            // The 0.001 in the denominator keeps a purely vertical move from dividing by zero.
-            // Such moves are handled by the vertical branch below in any case.
-            float k = (endPoint.Y - LastLinePositon.Y) / (endPoint.X - LastLinePositon.X + 0.001f);
-            
-            double orientation = Math.Atan(k);
-            float theSinus = (float)Math.Cos(orientation);
-                  
             point3Ds.Clear();
             for (float s = 0; s <= distanceXY; s += smallest_e)
             {
@@ -105,9 +98,9 @@ namespace Repetrel
                 if (endPoint.X - LastLinePositon.X == 0f) // vertical line
                 {
                     pointInArc.X = LastLinePositon.X;
-                    if ( (endPoint.Y - LastLinePositon.Y) >= 0) pointInArc.Y = LastLinePositon.Y + s;
-                    else pointInArc.Y = LastLinePositon.Y - s;
-                    pointInArc.Z = endPoint.Z;
+                    if ( (endPoint.Y - LastLinePositon.Y) >= 0) pointInArc.Y = (float)(LastLinePositon.Y + Math.Abs(endPoint.Y - LastLinePositon.Y) / distanceXY * s);
+                    else pointInArc.Y = (float)(LastLinePositon.Y - Math.Abs(endPoint.Y - LastLinePositon.Y) / distanceXY * s);
+                    pointInArc.Z = (float) (LastLinePositon.Z + (endPoint.Z - LastLinePositon.Z) / distanceXY * s);
                 }
                     // 2.2 Horizon line
                 else if ( endPoint.Y - LastLinePositon.Y == 0f)
@@ -122,9 +115,9 @@ namespace Repetrel
                 {
                     // 3. x,y common line
                     pointInArc.X = (float) (LastLinePositon.X + (endPoint.X - LastLinePositon.X) / distanceXY * s);
-                    // Y is derived from the slope k instead of from the distance ratio, so it
+                    // Y is derived from the distance ratio, like X and Z, so it
                     // follows the same straight line as X.
-                    pointInArc.Y = k * (pointInArc.X - LastLinePositon.X) + LastLinePositon.Y;
+                    pointInArc.Y = (float) (LastLinePositon.Y + (endPoint.Y - LastLinePositon.Y) / distanceXY * s);
                     pointInArc.Z = (float) (LastLinePositon.Z + (endPoint.Z - LastLinePositon.Z) / distanceXY * s);
                                         
                 }
@@ -446,7 +439,7 @@ namespace Repetrel
             {
                 // Single-layer mode starts at the layer's first line, except for NC files, files
                 // with no layers, or a layer index past the list, which all start at line 0.
-                if (ListLayerInfos.Count < visual.LastLayer) visual.VisualFirstLineNumber = 0;
+                if (ListLayerInfos.Count <= visual.LastLayer) visual.VisualFirstLineNumber = 0;
                 else if(GcodeFileType == GCODEFILETYPE.NC || numberOfLayersTall==0 )
                     visual.VisualFirstLineNumber = 0;
                 else visual.VisualFirstLineNumber = ListLayerInfos[(int)visual.LastLayer].StartLine;
