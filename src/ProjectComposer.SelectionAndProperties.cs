@@ -394,16 +394,21 @@ namespace Repetrel
                     tool.Append(line + "\n");
                 }
 
-                    if (line.StartsWith("M17"))
+                    else if (line.StartsWith("M17"))
                     {
                         tool.Append(line + "\n");
                         subroutinesStrings.Add(tool.ToString());
                         tool.Clear();
                     }
+                    else
+                    {
+                        tool.Append(line + "\n");
+                    }
 
                 tpaths.Append(line + "\n");
                 
             }
+            if (tool.Length > 0) ToolpathStrings.Add(tool.ToString());
         }
 
         private void saveAsToolStripMenuItem_Click(object sender, EventArgs e)
