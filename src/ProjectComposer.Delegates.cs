@@ -90,7 +90,7 @@ namespace Repetrel {
                 // Setters may be public, internal or protected, but never private. Properties with
                 // no setter at all are skipped.
                 if (targetProperty.GetSetMethod(true) == null || targetProperty.GetSetMethod(true).IsPrivate) continue;
-                if ((targetProperty.GetSetMethod().Attributes & MethodAttributes.Static) != 0) continue;
+                if ((targetProperty.GetSetMethod(true).Attributes & MethodAttributes.Static) != 0) continue;
                 // The source value only has to fit the destination type. A string source property
                 // can fill an object-typed destination, but not the other way round.
                 if (!targetProperty.PropertyType.IsAssignableFrom(srcProp.PropertyType)) continue;
@@ -249,6 +249,8 @@ namespace Repetrel {
 
             switch (RotateAxis) {
                 case "X":
+                    transRotationMatrix *=
+                        Matrix4.CreateRotationX(Angle * 3.1415927f / 180f);
                     GL.Rotate(Angle, Vector3d.UnitX);
                     break;
                 case "Y":
@@ -287,6 +289,7 @@ namespace Repetrel {
                 points[i].Z = Vector4.Dot(transRotationMatrix.Column2, vec4);
             }
 
+            GL.PopMatrix();
             return true;
         }
 
