@@ -316,7 +316,7 @@ namespace Repetrel
             for (int Inode = 0; Inode < node.Nodes.Count; Inode++)
             {
                 ActionObjectTreeNode subNode = (ActionObjectTreeNode)node.Nodes[Inode];
-                if (subNode.ACTIONOBJECT != null)
+                if (parent == null && subNode.ACTIONOBJECT != null)
                     subNode.ACTIONOBJECT.Dispose();
                 // Removing at the current index shifts the next child down into it; the decrement
                 // below keeps the loop from skipping it.
@@ -347,12 +347,9 @@ namespace Repetrel
         }
         public void deleteNode()
         {
-            // Every root is passed to deleteNode, which already removes it from the tree; the
-            // index read after that call then names whichever root moved into slot i, or is out of
-            // range once the tree is empty.
+            // Each selected root is disposed and removed from the tree; unselected roots are kept.
             for (int i = 0; i < treeViewActionObjects.Nodes.Count; i++)
             {
-                deleteNode(treeViewActionObjects.Nodes[i]);
                 if (treeViewActionObjects.SelectedNodes.Contains(treeViewActionObjects.Nodes[i]))
                 {
                     ActionObjectTreeNode selNode = (ActionObjectTreeNode)treeViewActionObjects.Nodes[i];
@@ -455,6 +452,8 @@ namespace Repetrel
         public ActionObjectTreeNode addNode(TreeNodeType treeNodeType, ActionObject ActionObjectToAdd, string text, TreeNodeCollection Nodes, string fileName)
         {
 
+            if (treeViewActionObjects.InvokeRequired)
+                return (ActionObjectTreeNode)treeViewActionObjects.Invoke(new Func<ActionObjectTreeNode>(() => addNode(treeNodeType, ActionObjectToAdd, text, Nodes, fileName)));
             ActionObjectTreeNode baseNode = new ActionObjectTreeNode();
             // A null collection means "add under the project node", i.e. as a child of Nodes[0].
             if (Nodes == null)
@@ -477,9 +476,8 @@ namespace Repetrel
                 FirstActionObjectInList = RemoveExtensionFromFileName(NameOfLastActionObjectAddedToTreeView);
             LastNodeAddedtoTreeView = baseNode;
             SetTreeViewIcon(baseNode);
-            // The node may be built on a worker thread, so adding it to the tree is marshalled to
-            // the UI thread; with BeginInvoke the add can still be pending when the code below
-            // runs.
+            // The node may be built on a worker thread; such calls are marshalled to the UI thread
+            // at the top of this method, so the whole add runs there.
             if (treeViewActionObjects.InvokeRequired)
             {
                 treeViewActionObjects.BeginInvoke(new MethodInvoker(() =>
