@@ -411,6 +411,9 @@ namespace Repetrel
                 obj.scaleX = float.Parse(v[6]);
                 obj.scaleY = float.Parse(v[7]);
                 obj.scaleZ = float.Parse(v[8]);
+                if (obj.actionType == ActionType.DXFFile || obj.actionType == ActionType.CNCFile
+                    || obj.actionType == ActionType.SVG || obj.actionType == ActionType.Gerber)
+                    obj.UpdatePathPoints(true);
             }
         }
 
@@ -471,7 +474,7 @@ namespace Repetrel
         /// </summary>
         public static TextBox GetNumericUpDownTextBox(NumericUpDown nud)
         {
-            TextBox tb = GetPrivateFieldValue(nud, "upDownEdit") as TextBox;
+            TextBox tb = typeof(UpDownBase).GetField("upDownEdit", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(nud) as TextBox;
             return tb;
         }
 
@@ -591,7 +594,7 @@ namespace Repetrel
                 {
                     node.ACTIONELEMENT.Selected = true;
                 }
-                SelectAll(node.Nodes);
+                SelectAllElements(node.Nodes);
             }
         }
 
@@ -779,6 +782,7 @@ namespace Repetrel
                 case ".STL":
                     openSTLandAdd2Treeview(fullFileName, 255);
                     break;
+                case ".STEP":
                 case ".STP":
                     openSTEPandAdd2Treeview(fullFileName);
                     break;
