@@ -479,8 +479,8 @@ namespace Repetrel
         }
         /// <summary>
         /// The switch is keyed on the control's Name, so renaming a spin box silently stops its
-        /// value from being stored. Note that both "NudHeadNum" and "NuDHeadIndex" read
-        /// NudHeadIndex.
+        /// value from being stored. "NudHeadNum" reads the spin box that changed, and
+        /// "NuDHeadIndex" reads NudHeadIndex.
         /// </summary>
         public void SetAllActionObjectNudValues(ActionObject actionObject, NumericUpDown WorkNud)
         {
@@ -488,7 +488,7 @@ namespace Repetrel
             {
 
                 case "NudHeadNum":
-                    actionObject.HeadTypeIndex = (HeadType)(int)(NudHeadIndex.Value);
+                    actionObject.HeadTypeIndex = (HeadType)(int)(WorkNud.Value);
                     break;
 
                 case "NudPower":
