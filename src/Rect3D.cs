@@ -80,6 +80,8 @@ namespace Repetrel
         /// </summary>
         public void Union(Rect3D rc3d)
         {
+            if (rc3d.x1 == float.MaxValue && rc3d.x2 == Single.MinValue)
+                return;
             x1 = Math.Min(x1, rc3d.LeftFrontTop.X);
             y1 = Math.Min(y1, rc3d.LeftFrontTop.Y);
             z1 = Math.Min(z1, rc3d.LeftFrontTop.Z);
