@@ -273,13 +273,16 @@ namespace Repetrel
             #endregion
 
             // Only a following sibling is stored as nextNode, and only one level deep; nothing
-            // from its own subtree or later siblings is saved with it. Its action object must not
-            // be null.
+            // from its own subtree or later siblings is saved with it. Its file name is rewritten
+            // only when it carries an action object.
             if (actionObjectTreeNode.NextNode != null)//for brushing system.
             {
                 _mainNode.nextNode = new SerializableTreeNode((ActionObjectTreeNode)actionObjectTreeNode.NextNode);
-                _mainNode.nextNode.originalFullFileName = _mainNode.nextNode.fileName;
-                _mainNode.nextNode.fileName = InstallationProjectPath + "\\" + Path.GetFileNameWithoutExtension(_projectName) + "\\" + Path.GetFileName(((ActionObjectTreeNode)actionObjectTreeNode.NextNode).ACTIONOBJECT.fullFileName);
+                if (((ActionObjectTreeNode)actionObjectTreeNode.NextNode).ACTIONOBJECT != null)
+                {
+                    _mainNode.nextNode.originalFullFileName = _mainNode.nextNode.fileName;
+                    _mainNode.nextNode.fileName = InstallationProjectPath + "\\" + Path.GetFileNameWithoutExtension(_projectName) + "\\" + Path.GetFileName(((ActionObjectTreeNode)actionObjectTreeNode.NextNode).ACTIONOBJECT.fullFileName);
+                }
             }
             if (actionObjectTreeNode.Nodes.Count > 0)
             {
