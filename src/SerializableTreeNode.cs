@@ -227,8 +227,7 @@ namespace Repetrel
 
         /// <summary>
         /// Same mapping as getActionObject, but wrapped in tree nodes. This one also handles
-        /// Project and TextMessage, and has no PickPlace or SVGFolder cases; those return null and
-        /// the loader drops them.
+        /// Project and TextMessage.
         /// </summary>
         public ActionObjectTreeNode getActionObjectTreeNode()
         {
@@ -305,6 +304,7 @@ namespace Repetrel
                     this.setSerializableData(pcObj);
                     return new ActionObjectTreeNode(pcObj);
                 case ActionType.SVG:
+                case ActionType.SVGFolder:
                     SvgActionObject svgObj = new SvgActionObject();
                     svgObj.FULLFILENAME = this.fileName;
                     this.setSerializableData(svgObj);
@@ -314,6 +314,11 @@ namespace Repetrel
                     gerberObj.FULLFILENAME = this.fileName;
                     this.setSerializableData(gerberObj);
                     return new ActionObjectTreeNode(gerberObj);
+                case ActionType.PickPlace:
+                    PickPlaceActionObject pickPlaceObj = new PickPlaceActionObject();
+                    pickPlaceObj.FULLFILENAME = this.fileName;
+                    this.setSerializableData(pickPlaceObj);
+                    return new ActionObjectTreeNode(pickPlaceObj);
                 case ActionType.STEPFIle:
                     StepActionObject stepObj = new StepActionObject();
                     stepObj.FULLFILENAME = this.fileName;
