@@ -96,8 +96,8 @@ namespace Repetrel
                             {
                                 string svgelement = item.CustomAttributes["z"];
                                 // The attribute is scaled by 1,000,000, so "0.0002" becomes 200.
-                                // float.Parse follows the current culture's decimal separator.
-                                Zvalue = (float.Parse(svgelement) * 1000000);
+                                // float.Parse uses the invariant culture, so the separator is a dot.
+                                Zvalue = (float.Parse(svgelement, System.Globalization.CultureInfo.InvariantCulture) * 1000000);
                                 HasLayer = true;
                             }
                         }
