@@ -58,6 +58,7 @@ namespace Repetrel
       }
       this.ZMax = val1;
       this.ZMin = 0.0f;
+      this.SelectedLayerIndex = -1;
       return true;
     }
 
