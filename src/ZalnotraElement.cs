@@ -387,9 +387,9 @@ namespace Repetrel
                 sb.Append(actionObject.ClearTextAndReadRecipe(actionObject.PRERECIPEFORGCODE));
             sb.Append(actionObject.CreateGcodeHeader());
             // Lifts to the clearance height plus the Z offset before any move.
-            sb.Append("\nG0 Z" + (actionObject.ZUPCLEAR + actionObject.zOffset).ToString() + "\n");
+            sb.Append("\nG0 Z" + (actionObject.ZUPCLEAR + actionObject.zOffset).ToString(System.Globalization.CultureInfo.InvariantCulture) + "\n");
             // The work offset is written with two decimals.
-            sb.AppendLine("G54 X" + actionObject.xOffset.ToString("0.00") + " Y" + actionObject.yOffset.ToString("0.00"));
+            sb.AppendLine("G54 X" + actionObject.xOffset.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + " Y" + actionObject.yOffset.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
             OpenTK.Matrix4 transMatrix = actionObject.GetTransformMatrix(false);
             List<BeginEndMove3D> alllines = new List<BeginEndMove3D>();
             if (!ProfileOffsetOnly)
@@ -421,17 +421,19 @@ namespace Repetrel
         {
             GraphicsPath p = new GraphicsPath();
             List<PointF> points = new List<PointF>();
-            // The first move's start is compared against the end of a freshly created
-            // BeginEndMove3D.
+            // The first move's start is always added; later starts are compared against the
+            // previous move's end.
             BeginEndMove3D last = new BeginEndMove3D();
+            bool isFirst = true;
             foreach (var subline in Moves3D)
             {
-                if (last.end.ToPointF() != subline.start.ToPointF())
+                if (isFirst || last.end.ToPointF() != subline.start.ToPointF())
                 {
                     points.Add(subline.start.ToPointF());
                 }
                 points.Add(subline.end.ToPointF());
                 last = subline;
+                isFirst = false;
             }
             if (points.Count == 0) return null;
             p.AddLines(points.ToArray());
