@@ -60,6 +60,7 @@ namespace Repetrel
             Path.Reset();
             Path.AddLine(new PointF((float)Position.X - 1, (float)Position.Y),
                 new PointF((float)Position.X + 1, (float)Position.Y));
+            Path.StartFigure();
             Path.AddLine(new PointF((float)Position.X, (float)Position.Y - 1),
                 new PointF((float)Position.X, (float)Position.Y + 1));
             UpdateRange();
@@ -195,6 +196,11 @@ namespace Repetrel
             // MajorAxis and MinorAxis are the full width and height of the bounding box, not
             // semi-axes.
             Path.AddArc(CenterPoint.X + Offset.X - MajorAxis / 2, CenterPoint.Y + Offset.Y - MinorAxis / 2, MajorAxis, MinorAxis, startAngle, sweepAngle);
+            using (Matrix rotation = new Matrix())
+            {
+                rotation.RotateAt(Rotation, new PointF(CenterPoint.X + Offset.X, CenterPoint.Y + Offset.Y));
+                Path.Transform(rotation);
+            }
             Path.Flatten(null, 0.05f);
             // Start and end follow the flattened path.
             startPoint.FromPointF(Path.PathPoints[0]);
@@ -210,6 +216,7 @@ namespace Repetrel
             ellipse.MinorAxis = (double)MinorAxis;
             ellipse.StartAngle = (double)startAngle;
             ellipse.EndAngle = (double)endAngle;
+            ellipse.Rotation = (double)Rotation;
             ellipse.Color = new netDxf.AciColor(LineColor);
             ellipse.IsVisible = Visible;
             doc.AddEntity(ellipse);
@@ -304,7 +311,7 @@ namespace Repetrel
                     (double)point.Y,
                     (double)point.Z));
             }
-            netDxf.Entities.Polyline polyline = new netDxf.Entities.Polyline(controlPoints);
+            netDxf.Entities.Polyline polyline = new netDxf.Entities.Polyline(controlPoints, IsClosed);
             polyline.Color = new netDxf.AciColor(LineColor);
             polyline.IsVisible = Visible;
             doc.AddEntity(polyline);

@@ -11,8 +11,6 @@ namespace netDxf.Entities
         // Major axis end point relative to the centre, axis ratio and parameters as read.
         private Vector3 axisPoint;
         private double ratio = 1, startParameter, endParameter = 2 * Math.PI;
-        // Direction of the first axis, degrees from the X axis.
-        private double rotation;
 
         public Ellipse() : base("ELLIPSE")
         {
@@ -23,6 +21,8 @@ namespace netDxf.Entities
         public double MinorAxis { get; set; }
         public double StartAngle { get; set; }
         public double EndAngle { get; set; }
+        // Direction of the first axis, degrees from the X axis.
+        public double Rotation { get; set; }
 
         internal override void Read(int code, string value)
         {
@@ -59,7 +59,7 @@ namespace netDxf.Entities
             // longer axis is upright. Turning the frame by k quarter turns adds k * 90 to the
             // polar angles.
             int k = (int)Math.Round(r / 90);
-            rotation = r - k * 90;
+            Rotation = r - k * 90;
             bool swap = k % 2 != 0;
             MajorAxis = 2 * (swap ? b : a);
             MinorAxis = 2 * (swap ? a : b);
@@ -75,7 +75,7 @@ namespace netDxf.Entities
 
         internal override void WriteData(DxfWriter w)
         {
-            double a = MajorAxis / 2, b = MinorAxis / 2, rot = rotation;
+            double a = MajorAxis / 2, b = MinorAxis / 2, rot = Rotation;
             double start = StartAngle, end = EndAngle;
             if (b > a)
             {

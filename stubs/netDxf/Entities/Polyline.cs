@@ -28,6 +28,11 @@ namespace netDxf.Entities
             Vertexes.AddRange(vertexes);
         }
 
+        public Polyline(IEnumerable<PolylineVertex> vertexes, bool isClosed) : this(vertexes)
+        {
+            IsClosed = isClosed;
+        }
+
         public List<PolylineVertex> Vertexes { get; } = new List<PolylineVertex>();
         public bool IsClosed { get; internal set; }
 
