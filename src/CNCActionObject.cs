@@ -1165,9 +1165,9 @@ namespace Repetrel
             int jX;
 
             // Each loop writes two layers, one with lines along one axis and one with lines along
-            // the other. So Z rises by 2 × ScaffoldLayerHeight per loop, and there are 2 ×
-            // numberOfLayers layers in all.
-            for (int i = 0; i < numberOfLayers; i++)
+            // the other. So Z rises by 2 × ScaffoldLayerHeight per loop, and i counts both, giving
+            // numberOfLayers layers (one more when it is odd).
+            for (int i = 0; i < numberOfLayers; i += 2)
             {
                 GcodeStringBuilder.Append("M790 ;announce new layer Z=" + CZHeight.ToString() + " \n");
                 GcodeStringBuilder.Append("G1 Z" + CZHeight.ToString() + ";Go to layer Z position\n");
