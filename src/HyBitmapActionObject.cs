@@ -123,6 +123,7 @@ namespace Repetrel
 					Bitmap img = (Bitmap)DrawBitmap.Clone();
 					InvertGreyScale(img);
 					g.DrawImage(img, r);
+					img.Dispose();
 				}
 				else
 					g.DrawImage(DrawBitmap, r);
