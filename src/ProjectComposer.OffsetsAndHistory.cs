@@ -1,5 +1,6 @@
 using System;
 using System.Drawing.Drawing2D;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -395,22 +396,22 @@ namespace Repetrel
         /// <summary>
         /// The string must hold nine comma-separated values in the order offset X Y Z, rotation X Y
         /// Z, scale X Y Z. Any other count leaves the object unchanged. The values are parsed with
-        /// the current culture, so it must match the one GetParamString used.
+        /// the invariant culture, as GetParamString writes them.
         /// </summary>
         public void MoveActionObjectWithParamString(ActionObject obj, string Param)
         {
             string[] v = Param.Split(new char[] { ',' });
             if (v.Length == 9)
             {
-                obj.xOffset = float.Parse(v[0]);
-                obj.yOffset = float.Parse(v[1]);
-                obj.zOffset = float.Parse(v[2]);
-                obj.rotationX = float.Parse(v[3]);
-                obj.rotationY = float.Parse(v[4]);
-                obj.rotationZ = float.Parse(v[5]);
-                obj.scaleX = float.Parse(v[6]);
-                obj.scaleY = float.Parse(v[7]);
-                obj.scaleZ = float.Parse(v[8]);
+                obj.xOffset = float.Parse(v[0], CultureInfo.InvariantCulture);
+                obj.yOffset = float.Parse(v[1], CultureInfo.InvariantCulture);
+                obj.zOffset = float.Parse(v[2], CultureInfo.InvariantCulture);
+                obj.rotationX = float.Parse(v[3], CultureInfo.InvariantCulture);
+                obj.rotationY = float.Parse(v[4], CultureInfo.InvariantCulture);
+                obj.rotationZ = float.Parse(v[5], CultureInfo.InvariantCulture);
+                obj.scaleX = float.Parse(v[6], CultureInfo.InvariantCulture);
+                obj.scaleY = float.Parse(v[7], CultureInfo.InvariantCulture);
+                obj.scaleZ = float.Parse(v[8], CultureInfo.InvariantCulture);
                 if (obj.actionType == ActionType.DXFFile || obj.actionType == ActionType.CNCFile
                     || obj.actionType == ActionType.SVG || obj.actionType == ActionType.Gerber)
                     obj.UpdatePathPoints(true);
