@@ -70,6 +70,10 @@ namespace Repetrel.Tests
                 var text = Assert.IsType<FontActionObject>(Last(composer));
                 Assert.Equal("First", text.TEXT);
                 Assert.Equal((HeadType)0, text.HeadTypeIndex);
+                // A phrase that a file name can't hold still makes its text.
+                Find("txtPhrase").Text = "1/2";
+                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Find("btnCreate"), new object[] { EventArgs.Empty });
+                Assert.Equal("1/2", Assert.IsType<FontActionObject>(Last(composer)).TEXT);
             });
         }
     }

@@ -153,12 +153,15 @@ namespace Repetrel.Tests
                 var doc = new DxfDocument();
                 doc.AddEntity(new LwPolyline(new[] { new LwPolylineVertex(0, 0, 0), new LwPolylineVertex(10, 0, 0), new LwPolylineVertex(10, 10, 0), new LwPolylineVertex(0, 10, 0) }) { IsClosed = true });
                 doc.AddEntity(new LwPolyline(new[] { new LwPolylineVertex(0, 20, 1), new LwPolylineVertex(10, 20, 0) }));
+                // A bulge of tan(22.5°) turns a quarter circle to the left, round (5,35).
+                doc.AddEntity(new LwPolyline(new[] { new LwPolylineVertex(0, 30, System.Math.Tan(System.Math.PI / 8)), new LwPolylineVertex(10, 30, 0) }));
                 string path = TempFile("profile.dxf");
                 doc.Save(path);
                 var dxf = new DXFActionObject();
                 dxf.LoadFile(path);
                 var square = dxf.SortedShapesList.Cast<HyrelLwPolylineElement>().Single(e => e.IsClosed);
-                var bulge = dxf.SortedShapesList.Cast<HyrelLwPolylineElement>().Single(e => !e.IsClosed);
+                var bulge = dxf.SortedShapesList.Cast<HyrelLwPolylineElement>().Single(e => !e.IsClosed && e.ControlPoints[0].Y == 20);
+                var quarter = dxf.SortedShapesList.Cast<HyrelLwPolylineElement>().Single(e => e.ControlPoints[0].Y == 30);
 
                 foreach (var dir in new[] { DirectionType.CW, DirectionType.CCW })
                 {
@@ -170,6 +173,7 @@ namespace Repetrel.Tests
 
                 Assert.Contains(bulge.Moves3D, m => System.Math.Abs(m.end.X - 5) < 0.2 && System.Math.Abs(m.end.Y - 15) < 0.2);
                 Assert.All(bulge.Moves3D, m => Assert.InRange(System.Math.Sqrt((m.end.X - 5) * (m.end.X - 5) + (m.end.Y - 20) * (m.end.Y - 20)), 4.95, 5.05));
+                Assert.All(quarter.Moves3D, m => Assert.InRange(System.Math.Sqrt((m.end.X - 5) * (m.end.X - 5) + (m.end.Y - 35) * (m.end.Y - 35)), 7.0, 7.15));
             });
         }
 
@@ -253,7 +257,7 @@ namespace Repetrel.Tests
             {
                 string dir = HostTests.Dir("drill");
                 string drl = Path.Combine(dir, "board.drl"), header = Path.Combine(dir, "header.rcp");
-                File.WriteAllText(drl, "M48\nMETRIC\nT01C1.0\nT02C2.5\nT03C3.0\n%\nT01\nX1000Y2000\nX3000Y2000\nT02\nX5000Y5000\nM30\n");
+                File.WriteAllText(drl, "M48\nMETRIC\nT01C1.0\nT02F200S55C2.5\nT03C3.0\n%\nT01\nX1000Y2000\nX3000Y2000\nT02\nX5000Y5000\nM30\n");
                 File.WriteAllText(header, "G21 ;header recipe\n");
                 composer.openDRLandAdd2Treeview(drl);
                 var node = composer.treeViewActionObjects.Nodes[0].Nodes.Cast<ActionObjectTreeNode>().Last();
