@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using OpenTK;
@@ -124,7 +125,7 @@ namespace Repetrel
             float tooldia = Diameter * actionObject.scaleX;
             // Rise to ZUp plus the object's Z offset first, so the move to the first hole clears
             // the work.
-            Sb.Append("\nG0 Z" + (ZUp + actionObject.zOffset).ToString() + "\n");// clearnace it 
+            Sb.Append("\nG0 Z" + (ZUp + actionObject.zOffset).ToString(CultureInfo.InvariantCulture) + "\n");// clearnace it 
             Sb.Append(";drill action Tool " + ToolNumber.ToString() + " D=" + (tooldia).ToString("0.00") + "\n");
             switch (DrillMode)
             {
@@ -136,7 +137,7 @@ namespace Repetrel
                     Sb.Append("M5 T" + ToolPosition.ToString() + ";stop motor spinning\n");
                     if (this.Coolant) Sb.Append("M9;turn OFF coolant\n");
                     Sb.Append("M0 ;load " + tooldia.ToString("0.00") + "mm tool and press START\n" + ";\n");
-                    Sb.Append("M3 T" + ToolPosition.ToString() + " S" + RPM.ToString() + ";start motor spinning\n");
+                    Sb.Append("M3 T" + ToolPosition.ToString() + " S" + RPM.ToString(CultureInfo.InvariantCulture) + ";start motor spinning\n");
                     if (this.Coolant) Sb.Append("M7;turn on coolant\n");
                     break;
                 default:
@@ -149,52 +150,52 @@ namespace Repetrel
                 if (DrillMode == DrillMode.G02 || DrillMode == DrillMode.G03)
                 {
                     float r1 = (tooldia) / 2;
-                    Sb.Append("G0 X" + (p1.X - tooldia / 2).ToString("0.00") + " Y" + (p1.Y).ToString("0.00") + "\t\t;go to center of hole to be bored\n");
-                    Sb.Append(DrillMode.ToString() + " X" + (p1.X - tooldia / 2).ToString("0.00") + " Y" + (p1.Y).ToString("0.00") + " I" + (r1).ToString("0.00") + " J0.00 E1.0;\n");
+                    Sb.Append("G0 X" + (p1.X - tooldia / 2).ToString("0.00", CultureInfo.InvariantCulture) + " Y" + (p1.Y).ToString("0.00", CultureInfo.InvariantCulture) + "\t\t;go to center of hole to be bored\n");
+                    Sb.Append(DrillMode.ToString() + " X" + (p1.X - tooldia / 2).ToString("0.00", CultureInfo.InvariantCulture) + " Y" + (p1.Y).ToString("0.00", CultureInfo.InvariantCulture) + " I" + (r1).ToString("0.00", CultureInfo.InvariantCulture) + " J0.00 E1.0;\n");
                 }
                 else if (DrillMode == DrillMode.G12 || DrillMode == DrillMode.G13)
                 {
 
-                    Sb.Append("G0 Z" + ZUp.ToString() + "\t\t\t\t;lift head to be sure we are clear\n");
-                    Sb.Append("G0 X" + p1.X.ToString("0.00") + " Y" + p1.Y.ToString("0.00") + "\t\t;go to center of hole to be bored\n");
-                    Sb.Append("G1 Z" + ZDown.ToString("0.00") + " F" + this.ZFeedRate.ToString("0.00") + "\t\t\t;Drop down into clearance hole\n");
+                    Sb.Append("G0 Z" + ZUp.ToString(CultureInfo.InvariantCulture) + "\t\t\t\t;lift head to be sure we are clear\n");
+                    Sb.Append("G0 X" + p1.X.ToString("0.00", CultureInfo.InvariantCulture) + " Y" + p1.Y.ToString("0.00", CultureInfo.InvariantCulture) + "\t\t;go to center of hole to be bored\n");
+                    Sb.Append("G1 Z" + ZDown.ToString("0.00", CultureInfo.InvariantCulture) + " F" + this.ZFeedRate.ToString("0.00", CultureInfo.InvariantCulture) + "\t\t\t;Drop down into clearance hole\n");
                     // Stepover between passes: with a 10 mm hole, a 2 mm tool and 90% overlap, the
                     // pitch is 10 - 1.8 = 8.2.
                     float pitch = tooldia - ToolDiameter * Overlap / 100;
-                    Sb.Append(DrillMode.ToString() + " D" + actionObject.ToolDiameter.ToString("0.00") + " F" + this.ZFeedRate.ToString() + " I" + pitch.ToString("0.00") + " J" + (tooldia).ToString("0.00") + " E1.0;\n");
+                    Sb.Append(DrillMode.ToString() + " D" + actionObject.ToolDiameter.ToString("0.00", CultureInfo.InvariantCulture) + " F" + this.ZFeedRate.ToString(CultureInfo.InvariantCulture) + " I" + pitch.ToString("0.00", CultureInfo.InvariantCulture) + " J" + (tooldia).ToString("0.00", CultureInfo.InvariantCulture) + " E1.0;\n");
                 }
                 else if (DrillMode == DrillMode.G83)
                 {
 
                     if (ifGenerateCycleOnceFlag)
                     {
-                        Sb.Append("G0 Z20 H" + ToolPosition.ToString() + " X" + p1.X.ToString("0.00") + " Y" + p1.Y.ToString("0.00") + "\n");
-                        Sb.Append(DrillMode.ToString() + " Z " + ZDown.ToString("0.00") + " F" + ZFeedRate.ToString("0.00") + " I" + ZUp.ToString("0.00") + " X" + p1.X.ToString("0.00") + " Y" + p1.Y.ToString("0.00") +  " P" + ZStep.ToString("0.00"));
-                        Sb.Append(" D" + tooldia.ToString("0.00"));
+                        Sb.Append("G0 Z20 H" + ToolPosition.ToString() + " X" + p1.X.ToString("0.00", CultureInfo.InvariantCulture) + " Y" + p1.Y.ToString("0.00", CultureInfo.InvariantCulture) + "\n");
+                        Sb.Append(DrillMode.ToString() + " Z " + ZDown.ToString("0.00", CultureInfo.InvariantCulture) + " F" + ZFeedRate.ToString("0.00", CultureInfo.InvariantCulture) + " I" + ZUp.ToString("0.00", CultureInfo.InvariantCulture) + " X" + p1.X.ToString("0.00", CultureInfo.InvariantCulture) + " Y" + p1.Y.ToString("0.00", CultureInfo.InvariantCulture) +  " P" + ZStep.ToString("0.00", CultureInfo.InvariantCulture));
+                        Sb.Append(" D" + tooldia.ToString("0.00", CultureInfo.InvariantCulture));
                         // Q and R are only written when positive, so zero or negative values fall
                         // back to the controller's defaults.
                         if (ZQStep > 0)
                         {
-                            Sb.Append(" Q" + ZQStep.ToString("0.00"));
+                            Sb.Append(" Q" + ZQStep.ToString("0.00", CultureInfo.InvariantCulture));
                         }
                         if (ZPosition > 0)
                         {
-                            Sb.Append(" R" + ZPosition.ToString("0.00"));
+                            Sb.Append(" R" + ZPosition.ToString("0.00", CultureInfo.InvariantCulture));
                         }
                         Sb.AppendLine();
                         ifGenerateCycleOnceFlag = false;
                     }
                     else
                     {
-                        Sb.Append(DrillMode.ToString() + " X" + p1.X.ToString("0.00") + " Y" + p1.Y.ToString("0.00") + "\n");
+                        Sb.Append(DrillMode.ToString() + " X" + p1.X.ToString("0.00", CultureInfo.InvariantCulture) + " Y" + p1.Y.ToString("0.00", CultureInfo.InvariantCulture) + "\n");
                     }
                 }
                 else if (DrillMode == DrillMode.G84)
                 {
                     // Tapping emits the full cycle for every hole.
-                    Sb.Append("G0 Z20 H" + ToolPosition.ToString() + " X" + p1.X.ToString("0.00") + " Y" + p1.Y.ToString("0.00") + "\n");
-                    Sb.Append(DrillMode.G84.ToString() + " Z" + ZDown.ToString("0.00") + " F" + this.ZFeedRate.ToString("0.00") + " I" + ZUp.ToString("0.00")
-                        + " X" + p1.X.ToString("0.00") + " Y" + p1.Y.ToString("0.00") + " P" + ZStep.ToString() +"\n");
+                    Sb.Append("G0 Z20 H" + ToolPosition.ToString() + " X" + p1.X.ToString("0.00", CultureInfo.InvariantCulture) + " Y" + p1.Y.ToString("0.00", CultureInfo.InvariantCulture) + "\n");
+                    Sb.Append(DrillMode.G84.ToString() + " Z" + ZDown.ToString("0.00", CultureInfo.InvariantCulture) + " F" + this.ZFeedRate.ToString("0.00", CultureInfo.InvariantCulture) + " I" + ZUp.ToString("0.00", CultureInfo.InvariantCulture)
+                        + " X" + p1.X.ToString("0.00", CultureInfo.InvariantCulture) + " Y" + p1.Y.ToString("0.00", CultureInfo.InvariantCulture) + " P" + ZStep.ToString(CultureInfo.InvariantCulture) +"\n");
                 }
             }
 
