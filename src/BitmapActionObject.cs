@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Resources;
 using System.IO;
+using System.Globalization;
 using System.Xml.XPath;
 using System.Xml.Xsl;
 using System.Drawing.Imaging;
@@ -481,7 +482,7 @@ namespace Repetrel
             workBuilder.Append("G53 ; clear all fixture offsets\n");
             workBuilder.Append("M620 T" + GetHeadAddress() + " E1 F" + PWMFrequency.ToString() + " D0; enable laser\n");
             workBuilder.Append("M622 F" + FEEDRATE + " S1.00 D63; setup raster controls\n");
-            workBuilder.Append("M624 X" + xOffset + " Y" + yOffset + " I" + PixelPitchXinMM.ToString() + " J" + PixelPitchYinMM.ToString() + " ; setup image\n\n");
+            workBuilder.Append("M624 X" + xOffset.ToString(CultureInfo.InvariantCulture) + " Y" + yOffset.ToString(CultureInfo.InvariantCulture) + " I" + PixelPitchXinMM.ToString(CultureInfo.InvariantCulture) + " J" + PixelPitchYinMM.ToString(CultureInfo.InvariantCulture) + " ; setup image\n\n");
             return workBuilder.ToString();
 
         }
