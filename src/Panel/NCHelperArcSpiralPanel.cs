@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 using Utils;
 using static Utils.GLUtils;
@@ -249,28 +250,28 @@ namespace Repetrel.Panel
 			// at the start position. Start Z is not written.
 			string szCommand = "G0 ";
 
-			szCommand += "X" + NUDStartX.Value.ToString("");
-			szCommand += " Y" + NUDStartY.Value.ToString("") + "\n";
+			szCommand += "X" + NUDStartX.Value.ToString("", CultureInfo.InvariantCulture);
+			szCommand += " Y" + NUDStartY.Value.ToString("", CultureInfo.InvariantCulture) + "\n";
 			szCommand += CMBType.Text;
 
 			// End X/Y are left out for G2.1 and G3.1, where the end is not given, and also
 			// whenever they are zero.
-			if (NUDEndX.Value != 0 && CMBType.Text.IndexOf(".1") == -1) szCommand += " X" + NUDEndX.Value.ToString();
-			if (NUDEndY.Value != 0 && CMBType.Text.IndexOf(".1") == -1) szCommand += " Y" + NUDEndY.Value.ToString();
-			if (NUDParamI.Value != 0) szCommand += " I" + NUDParamI.Value.ToString();
-			if (NUDParamJ.Value != 0) szCommand += " J" + NUDParamJ.Value.ToString();
+			if (NUDEndX.Value != 0 && CMBType.Text.IndexOf(".1") == -1) szCommand += " X" + NUDEndX.Value.ToString(CultureInfo.InvariantCulture);
+			if (NUDEndY.Value != 0 && CMBType.Text.IndexOf(".1") == -1) szCommand += " Y" + NUDEndY.Value.ToString(CultureInfo.InvariantCulture);
+			if (NUDParamI.Value != 0) szCommand += " I" + NUDParamI.Value.ToString(CultureInfo.InvariantCulture);
+			if (NUDParamJ.Value != 0) szCommand += " J" + NUDParamJ.Value.ToString(CultureInfo.InvariantCulture);
 			// S is written only when it is above the 0.3333 default.
-			if ((float)NUDParamS.Value > 0.3333) szCommand += " S" + NUDParamS.Value.ToString();
+			if ((float)NUDParamS.Value > 0.3333) szCommand += " S" + NUDParamS.Value.ToString(CultureInfo.InvariantCulture);
 			// P, L and R are written only for dotted types, i.e. the spiral and 3-space variants.
 			// L is omitted at its default of 1.
 			if (CMBType.Text.IndexOf(".") > 0)
 			{
-				if (NUDParamP.Value != 0) szCommand += " P" + NUDParamP.Value.ToString();
-				if (NUDParamL.Value != 1) szCommand += " L" + NUDParamL.Value.ToString();
-				if (NUDParamR.Value != 0) szCommand += " R" + NUDParamR.Value.ToString();
+				if (NUDParamP.Value != 0) szCommand += " P" + NUDParamP.Value.ToString(CultureInfo.InvariantCulture);
+				if (NUDParamL.Value != 1) szCommand += " L" + NUDParamL.Value.ToString(CultureInfo.InvariantCulture);
+				if (NUDParamR.Value != 0) szCommand += " R" + NUDParamR.Value.ToString(CultureInfo.InvariantCulture);
 			}
-			if (NUDParamE.Value != 0) szCommand += " E" + NUDParamE.Value.ToString();
-			if (NUDParamF.Value != 0) szCommand += " F" + NUDParamF.Value.ToString();
+			if (NUDParamE.Value != 0) szCommand += " E" + NUDParamE.Value.ToString(CultureInfo.InvariantCulture);
+			if (NUDParamF.Value != 0) szCommand += " F" + NUDParamF.Value.ToString(CultureInfo.InvariantCulture);
 
 			TXTGcode.Text = szCommand;
 
