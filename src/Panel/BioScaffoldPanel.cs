@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
@@ -300,8 +301,8 @@ namespace Repetrel.Panel
       // G2.1 line. That line carries I/J as the negated coordinates of p, P as the ring spacing
       // (0 for a single loop) and L as the loop count. Example: p = (−11, 0) with FirstPoint
       // (11, 0) gives G0 X0.00 Y0.00 and G2.1 I11.00 J0.00.
-      res = string.Format("G0 X{0} Y{1} Z{2} {3}\n", (p.X + FirstPoint.X).ToString("0.00"), (p.Y + FirstPoint.Y).ToString("0.00"), Z, h1Code);
-      res += string.Format("G2.1 I{0} J{1} P{2} L{3} R0", (-p.X).ToString("0.00"), (-p.Y).ToString("0.00"), skirtTimes == 1 ? 0 : gap, skirtTimes);
+      res = string.Format(CultureInfo.InvariantCulture, "G0 X{0} Y{1} Z{2} {3}\n", (p.X + FirstPoint.X).ToString("0.00", CultureInfo.InvariantCulture), (p.Y + FirstPoint.Y).ToString("0.00", CultureInfo.InvariantCulture), Z, h1Code);
+      res += string.Format(CultureInfo.InvariantCulture, "G2.1 I{0} J{1} P{2} L{3} R0", (-p.X).ToString("0.00", CultureInfo.InvariantCulture), (-p.Y).ToString("0.00", CultureInfo.InvariantCulture), skirtTimes == 1 ? 0 : gap, skirtTimes);
 
       return res;
     }
@@ -2164,11 +2165,11 @@ namespace Repetrel.Panel
       actionObject.FEEDRATE = (int)this.projectComposer.NudFeedRate.Value;
       if (this.projectComposer.HeadTemp > 0)
       {
-        tmp.AppendLine(String.Format("M104 S{0} T{1}", this.projectComposer.HeadTemp.ToString("0.0"), this.projectComposer.HeadIndex));
+        tmp.AppendLine(String.Format("M104 S{0} T{1}", this.projectComposer.HeadTemp.ToString("0.0", CultureInfo.InvariantCulture), this.projectComposer.HeadIndex));
       }
       if (this.projectComposer.BedTemp > 0)
       {
-        tmp.AppendLine("M104 S" + this.projectComposer.BedTemp.ToString("0.0") + " T91");
+        tmp.AppendLine("M104 S" + this.projectComposer.BedTemp.ToString("0.0", CultureInfo.InvariantCulture) + " T91");
       }
 
       if (this.cbScaffoldZebraMode.Checked == false)
@@ -2198,8 +2199,8 @@ namespace Repetrel.Panel
       }
       tmp.Append(tmpRecipe);
       tmp.Append("N1;syncronize motion line counter" + "\n" + "T" + tmpHeadIndex.ToString() + " " + "\n");
-      tmp.Append("M756 S" + z.ToString() + "; Set Layer height for Calculations" + "\n");
-      if (this.cbScaffoldAddM660ToGcode.Checked) tmp.Append("M660 H1 Z" + this.NudScaffoldM660HeadOffset.Value.ToString() + " ;prepare Head offset" + "\n");
+      tmp.Append("M756 S" + z.ToString(CultureInfo.InvariantCulture) + "; Set Layer height for Calculations" + "\n");
+      if (this.cbScaffoldAddM660ToGcode.Checked) tmp.Append("M660 H1 Z" + this.NudScaffoldM660HeadOffset.Value.ToString(CultureInfo.InvariantCulture) + " ;prepare Head offset" + "\n");
       // Lets the first G0 of this program carry H1.
       this.IsInsertedHParam = false;
 
@@ -2219,7 +2220,7 @@ namespace Repetrel.Panel
       }
 
       if (!OffsetPt.IsZero()) 
-      tmp.AppendLine("G54 X" + OffsetPt.X.ToString("0.00") + " Y" + OffsetPt.Y.ToString("0.00"));
+      tmp.AppendLine("G54 X" + OffsetPt.X.ToString("0.00", CultureInfo.InvariantCulture) + " Y" + OffsetPt.Y.ToString("0.00", CultureInfo.InvariantCulture));
 
 
       int xNum = (int)this.projectComposer.NUDRepeatNumberX.Value;
@@ -2303,7 +2304,7 @@ namespace Repetrel.Panel
                 {
                   if (bias.Length == 0) break;
                   // Expects the bias text to be one letter followed by a number, as in F1500.
-                  feedRate = float.Parse(bias.Substring(1));
+                  feedRate = float.Parse(bias.Substring(1), CultureInfo.InvariantCulture);
                   tmp.AppendLine(("G1 " + bias));
                 }
                 break;
@@ -2319,9 +2320,9 @@ namespace Repetrel.Panel
         }
       }
 
-      tmp.AppendLine("M721 S" + this.NudScaffoldM721S.Value.ToString("0") + " E" + this.NudScaffoldM721E.Value.ToString("0") + " P" + this.NudScaffoldM721P.Value.ToString("0") + " I" + this.NudScaffoldM721I.Value.ToString("0") + " T" + this.NudScaffoldM721T.Value.ToString() + " ; Unprime");
+      tmp.AppendLine("M721 S" + this.NudScaffoldM721S.Value.ToString("0", CultureInfo.InvariantCulture) + " E" + this.NudScaffoldM721E.Value.ToString("0", CultureInfo.InvariantCulture) + " P" + this.NudScaffoldM721P.Value.ToString("0", CultureInfo.InvariantCulture) + " I" + this.NudScaffoldM721I.Value.ToString("0", CultureInfo.InvariantCulture) + " T" + this.NudScaffoldM721T.Value.ToString(CultureInfo.InvariantCulture) + " ; Unprime");
       tmp.AppendLine(string.Format("G4 S1; wait for unprime"));
-      tmp.AppendLine(string.Format("G0 Z{0}", this.projectComposer.NudZUpClear.Value.ToString("0")));
+      tmp.AppendLine(string.Format("G0 Z{0}", this.projectComposer.NudZUpClear.Value.ToString("0", CultureInfo.InvariantCulture)));
 
       Z = (float)(float)this.projectComposer.NudZUpClear.Value;
 
@@ -2419,7 +2420,7 @@ namespace Repetrel.Panel
         preHead = info.LayerToolIndex;
 
         result.AppendLine(";---");
-        result.AppendLine(String.Format("M756 S{0}", info.LayerHeight));
+        result.AppendLine(String.Format(CultureInfo.InvariantCulture, "M756 S{0}", info.LayerHeight));
         result.AppendLine("M790 ;execute any new layer actions"); // lets the controller run its layer-change actions
         // In zebra mode the first layer gets M104 at the start temperature, and each later layer
         // adds the delta. For example, 30 and 0.5 give 30, 30.5, 31. A start of 0 skips this.
@@ -2428,13 +2429,13 @@ namespace Repetrel.Panel
           if (headIndex != 0f)
           {
             if (numMovesPerHeightCalc == 0)
-              result.AppendLine("M104 S" + headIndex.ToString() + " ;adjust temperature incrementally");
+              result.AppendLine("M104 S" + headIndex.ToString(CultureInfo.InvariantCulture) + " ;adjust temperature incrementally");
             else
             {
               if (headDeltaTemp != 0f)
               {
                 headIndex += headDeltaTemp;
-                result.AppendLine("M104 S" + headIndex.ToString() + " ;adjust temperature incrementally");
+                result.AppendLine("M104 S" + headIndex.ToString(CultureInfo.InvariantCulture) + " ;adjust temperature incrementally");
               }
             }
           }
@@ -2453,7 +2454,7 @@ namespace Repetrel.Panel
               result.AppendLine(tmp);
               break;
             case 'F':
-              FeedRate = float.Parse(tmp.Substring(1));
+              FeedRate = float.Parse(tmp.Substring(1), CultureInfo.InvariantCulture);
               break;
           }
 
@@ -2489,19 +2490,19 @@ namespace Repetrel.Panel
               {
                 string h1Code = "H1";
                 IsInsertedHParam = true;
-                result.AppendLine(string.Format("G0 X{0} Y{1} Z{2} {3}\n;---", pt.X.ToString("0.00"), pt.Y.ToString("0.00"), zVal, h1Code));
-                result.AppendLine("G1 F" + FeedRate.ToString("#"));
+                result.AppendLine(string.Format(CultureInfo.InvariantCulture, "G0 X{0} Y{1} Z{2} {3}\n;---", pt.X.ToString("0.00", CultureInfo.InvariantCulture), pt.Y.ToString("0.00", CultureInfo.InvariantCulture), zVal, h1Code));
+                result.AppendLine("G1 F" + FeedRate.ToString("#", CultureInfo.InvariantCulture));
                 isFirst = false;
               }
               else if (isFirst)
               {
-                result.AppendLine(string.Format("G0 X{0} Y{1} Z{2}", pt.X.ToString("0.00"), pt.Y.ToString("0.00"), zVal));
-                result.AppendLine("G1 F" + FeedRate.ToString("#"));
+                result.AppendLine(string.Format(CultureInfo.InvariantCulture, "G0 X{0} Y{1} Z{2}", pt.X.ToString("0.00", CultureInfo.InvariantCulture), pt.Y.ToString("0.00", CultureInfo.InvariantCulture), zVal));
+                result.AppendLine("G1 F" + FeedRate.ToString("#", CultureInfo.InvariantCulture));
                 isFirst = false;
               }
               else
               {
-                result.AppendLine("G1 X" + pt.X.ToString("0.00") + " Y" + pt.Y.ToString("0.00") + " E1" + " ; skirt");
+                result.AppendLine("G1 X" + pt.X.ToString("0.00", CultureInfo.InvariantCulture) + " Y" + pt.Y.ToString("0.00", CultureInfo.InvariantCulture) + " E1" + " ; skirt");
               }
 
             }
@@ -2510,7 +2511,7 @@ namespace Repetrel.Panel
 
         }
         else
-          result.AppendLine(String.Format("G1 Z{0} {1}F{2} ; move to next layer ({3})", ((info.LayerZ * RateZ) + FirstPoint.Z).ToString("0.###"), E1Command, tmpFeadRate.ToString("#"), numMovesPerHeightCalc));
+          result.AppendLine(String.Format("G1 Z{0} {1}F{2} ; move to next layer ({3})", ((info.LayerZ * RateZ) + FirstPoint.Z).ToString("0.###", CultureInfo.InvariantCulture), E1Command, tmpFeadRate.ToString("#", CultureInfo.InvariantCulture), numMovesPerHeightCalc));
 
         isFirst = true;
         foreach (Point3D endPt in info.AvoidPoints)
@@ -2520,11 +2521,11 @@ namespace Repetrel.Panel
           pt.Z = endPt.Z * RateZ + FirstPoint.Z;
           if (isFirst)
           {
-            result.AppendLine("G1 X" + pt.X.ToString("0.00") + " Y" + pt.Y.ToString("0.00") + " " + E1Command + " ; move to first Avoid internel Jupm point");
-            result.AppendLine("G1 F" + FeedRate.ToString("#"));
+            result.AppendLine("G1 X" + pt.X.ToString("0.00", CultureInfo.InvariantCulture) + " Y" + pt.Y.ToString("0.00", CultureInfo.InvariantCulture) + " " + E1Command + " ; move to first Avoid internel Jupm point");
+            result.AppendLine("G1 F" + FeedRate.ToString("#", CultureInfo.InvariantCulture));
           }
           else
-            result.AppendLine("G1 X" + pt.X.ToString("0.00") + " Y" + pt.Y.ToString("0.00") + " " + E1Command + " ; Avoid internel Jupm point");
+            result.AppendLine("G1 X" + pt.X.ToString("0.00", CultureInfo.InvariantCulture) + " Y" + pt.Y.ToString("0.00", CultureInfo.InvariantCulture) + " " + E1Command + " ; Avoid internel Jupm point");
           isFirst = false;
         }
 
@@ -2546,8 +2547,8 @@ namespace Repetrel.Panel
             if (IsInsertedHParam == false)
             {
               IsInsertedHParam = true;
-              result.AppendLine("G0 X" + pt.X.ToString("0.00") + " Y" + pt.Y.ToString("0.00") + " Z" + pt.Z.ToString("0.00") + " H1");
-              result.AppendLine("G1 F" + FeedRate.ToString("#"));
+              result.AppendLine("G0 X" + pt.X.ToString("0.00", CultureInfo.InvariantCulture) + " Y" + pt.Y.ToString("0.00", CultureInfo.InvariantCulture) + " Z" + pt.Z.ToString("0.00", CultureInfo.InvariantCulture) + " H1");
+              result.AppendLine("G1 F" + FeedRate.ToString("#", CultureInfo.InvariantCulture));
               once = true;
               isFirst = false;
             }
@@ -2558,12 +2559,12 @@ namespace Repetrel.Panel
                 if (!IsLineFeadRate)
                 {
                   cc = FeedRate;
-                  result.AppendLine("G1 F" + FeedRate.ToString("#"));
+                  result.AppendLine("G1 F" + FeedRate.ToString("#", CultureInfo.InvariantCulture));
                 }
                 if (once)
-                  result.AppendLine(("G1 X" + pt.X.ToString("0.00") + " Y" + pt.Y.ToString("0.00") + " " + "E1" + " ; move to first perimeter point"));
+                  result.AppendLine(("G1 X" + pt.X.ToString("0.00", CultureInfo.InvariantCulture) + " Y" + pt.Y.ToString("0.00", CultureInfo.InvariantCulture) + " " + "E1" + " ; move to first perimeter point"));
                 else
-                  result.AppendLine(String.Format("G1 X{0} Y{1} {2} ; move to first perimeter point", pt.X, pt.Y, E1Command));
+                  result.AppendLine(String.Format(CultureInfo.InvariantCulture, "G1 X{0} Y{1} {2} ; move to first perimeter point", pt.X, pt.Y, E1Command));
                 isFirst = false;
                 once = false;
               }
@@ -2576,13 +2577,13 @@ namespace Repetrel.Panel
                   if (cc != tmpFeadRate)
                   {
                     cc = tmpFeadRate;
-                    result.AppendLine(("G1 X" + pt.X.ToString("0.00") + " Y" + pt.Y.ToString("0.00") + " " + "E1" + " F" + tmpFeadRate.ToString("#") + " ; perimeter"));
+                    result.AppendLine(("G1 X" + pt.X.ToString("0.00", CultureInfo.InvariantCulture) + " Y" + pt.Y.ToString("0.00", CultureInfo.InvariantCulture) + " " + "E1" + " F" + tmpFeadRate.ToString("#", CultureInfo.InvariantCulture) + " ; perimeter"));
                   }
                   else
-                    result.AppendLine(("G1 X" + pt.X.ToString("0.00") + " Y" + pt.Y.ToString("0.00") + " " + "E1" + "; perimeter"));
+                    result.AppendLine(("G1 X" + pt.X.ToString("0.00", CultureInfo.InvariantCulture) + " Y" + pt.Y.ToString("0.00", CultureInfo.InvariantCulture) + " " + "E1" + "; perimeter"));
                 }
                 else
-                  result.AppendLine(("G1 X" + pt.X.ToString("0.00") + " Y" + pt.Y.ToString("0.00") + " " + "E1" + " ; perimeter"));
+                  result.AppendLine(("G1 X" + pt.X.ToString("0.00", CultureInfo.InvariantCulture) + " Y" + pt.Y.ToString("0.00", CultureInfo.InvariantCulture) + " " + "E1" + " ; perimeter"));
               }
 
               if (IsLineFeadRate)
@@ -2611,8 +2612,8 @@ namespace Repetrel.Panel
             if (IsInsertedHParam == false)
             {
               IsInsertedHParam = true;
-              result.AppendLine("G0 X" + pt.X.ToString("0.00") + " Y" + pt.Y.ToString("0.00") + " Z" + pt.Z.ToString("0.00") + " H1");
-              result.AppendLine("G1 F" + FeedRate.ToString("#"));
+              result.AppendLine("G0 X" + pt.X.ToString("0.00", CultureInfo.InvariantCulture) + " Y" + pt.Y.ToString("0.00", CultureInfo.InvariantCulture) + " Z" + pt.Z.ToString("0.00", CultureInfo.InvariantCulture) + " H1");
+              result.AppendLine("G1 F" + FeedRate.ToString("#", CultureInfo.InvariantCulture));
               once = true;
               isFirst = false;
             }
@@ -2621,12 +2622,12 @@ namespace Repetrel.Panel
               if (!IsLineFeadRate)
               {
                 cc = FeedRate;
-                result.AppendLine("G1 F" + FeedRate.ToString("#"));
+                result.AppendLine("G1 F" + FeedRate.ToString("#", CultureInfo.InvariantCulture));
               }
               if (once)
-                result.AppendLine("G1 X" + pt.X.ToString("0.00") + " Y" + pt.Y.ToString("0.00") + " " + "E1" + "; move to first infill point");
+                result.AppendLine("G1 X" + pt.X.ToString("0.00", CultureInfo.InvariantCulture) + " Y" + pt.Y.ToString("0.00", CultureInfo.InvariantCulture) + " " + "E1" + "; move to first infill point");
               else
-                result.AppendLine("G1 X" + pt.X.ToString("0.00") + " Y" + pt.Y.ToString("0.00") + " " + E1Command + "; move to first infill point");
+                result.AppendLine("G1 X" + pt.X.ToString("0.00", CultureInfo.InvariantCulture) + " Y" + pt.Y.ToString("0.00", CultureInfo.InvariantCulture) + " " + E1Command + "; move to first infill point");
               isFirst = false;
               once = false;
             }
@@ -2637,13 +2638,13 @@ namespace Repetrel.Panel
                 if (cc != tmpFeadRate)
                 {
                   cc = tmpFeadRate;
-                  result.AppendLine("G1 X" + pt.X.ToString("0.00") + " Y" + pt.Y.ToString("0.00") + " " + "E1" + " F" + tmpFeadRate.ToString("#") + "; infill");
+                  result.AppendLine("G1 X" + pt.X.ToString("0.00", CultureInfo.InvariantCulture) + " Y" + pt.Y.ToString("0.00", CultureInfo.InvariantCulture) + " " + "E1" + " F" + tmpFeadRate.ToString("#", CultureInfo.InvariantCulture) + "; infill");
                 }
                 else
-                  result.AppendLine("G1 X" + pt.X.ToString("0.00") + " Y" + pt.Y.ToString("0.00") + " " + "E1" + "; infill");
+                  result.AppendLine("G1 X" + pt.X.ToString("0.00", CultureInfo.InvariantCulture) + " Y" + pt.Y.ToString("0.00", CultureInfo.InvariantCulture) + " " + "E1" + "; infill");
               }
               else
-                result.AppendLine("G1 X" + pt.X.ToString("0.00") + " Y" + pt.Y.ToString("0.00") + " " + "E1" + " ; infill");
+                result.AppendLine("G1 X" + pt.X.ToString("0.00", CultureInfo.InvariantCulture) + " Y" + pt.Y.ToString("0.00", CultureInfo.InvariantCulture) + " " + "E1" + " ; infill");
 
               if (IsLineFeadRate)
               {
