@@ -3,6 +3,7 @@ using Repetrel;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
@@ -85,17 +86,17 @@ namespace Repetrel
             p = new PointF((float)(currentradius * Math.Cos(angle)), (float)(currentradius * Math.Sin(angle)));
             if (MQFLAG)
             {
-                sb.Append("G0 X" + (p.X + centerX).ToString() + " Y" + (p.Y + centerY).ToString() +
-                          "H1 Z" + NudZUpClear.Value.ToString() + "\n");
+                sb.Append("G0 X" + (p.X + centerX).ToString(CultureInfo.InvariantCulture) + " Y" + (p.Y + centerY).ToString(CultureInfo.InvariantCulture) +
+                          "H1 Z" + NudZUpClear.Value.ToString(CultureInfo.InvariantCulture) + "\n");
             }
             else
             {
-                sb.Append("G0 X" + (p.X + centerX).ToString() + " Y" + (p.Y + centerY).ToString() +
-                          " Z" + NudZUpClear.Value.ToString() + "\n");
+                sb.Append("G0 X" + (p.X + centerX).ToString(CultureInfo.InvariantCulture) + " Y" + (p.Y + centerY).ToString(CultureInfo.InvariantCulture) +
+                          " Z" + NudZUpClear.Value.ToString(CultureInfo.InvariantCulture) + "\n");
             }
 
-            sb.Append("G1 X" + (p.X + centerX).ToString() + " Y" + (p.Y + centerY).ToString() + " Z" +
-                      zZoreHeight.ToString() + " F" + feedrate.ToString() +
+            sb.Append("G1 X" + (p.X + centerX).ToString(CultureInfo.InvariantCulture) + " Y" + (p.Y + centerY).ToString(CultureInfo.InvariantCulture) + " Z" +
+                      zZoreHeight.ToString(CultureInfo.InvariantCulture) + " F" + feedrate.ToString(CultureInfo.InvariantCulture) +
                       " E1.0 \n");
 
             // Archimedean spiral traced inward. The angle step is 1/radius, so each step covers
@@ -113,7 +114,7 @@ namespace Repetrel
                 // decremented, so float error does not pile up from step to step.
                 currentradius = (radiusx / 2.0) - (angle * gapbetweenrings);
                 p = new PointF((float)(currentradius * Math.Cos(angle)), (float)(currentradius * Math.Sin(angle)));
-                sb.Append("G1 X" + (p.X + centerX).ToString() + " Y" + (p.Y + centerY).ToString() + " E1.0 \n");
+                sb.Append("G1 X" + (p.X + centerX).ToString(CultureInfo.InvariantCulture) + " Y" + (p.Y + centerY).ToString(CultureInfo.InvariantCulture) + " E1.0 \n");
             }
 
             sb.Append("G0 Z5;lift head up off spiral toe pad \n");
@@ -190,22 +191,22 @@ namespace Repetrel
 
             sb.Append(gcodeContent);
             sb.Append("M790 ;announce new layer\n");
-            sb.Append("M756 S" + ScaffoldLayerHeight + "; Set Layer height for Calculations\n");
+            sb.Append("M756 S" + ScaffoldLayerHeight.ToString(CultureInfo.InvariantCulture) + "; Set Layer height for Calculations\n");
             sb.Append(";insert skirt\n");
             sb.Append(";specify head here if more than 1 head, use M104 Txx Sxxx \n");
-            sb.Append("G0 X" + (startX - 11f).ToString() + " Y" + (starY - 11f).ToString() + " ;go to start position\n");
-            sb.Append("G1 Z" + Z + " ;Move to first layer Z height\n");
-            sb.Append("G1 E1.0 F" + NudFeedRate.Value.ToString() + " X" + (endX + 11f) + " Y" + (starY - 11f) +
+            sb.Append("G0 X" + (startX - 11f).ToString(CultureInfo.InvariantCulture) + " Y" + (starY - 11f).ToString(CultureInfo.InvariantCulture) + " ;go to start position\n");
+            sb.Append("G1 Z" + Z.ToString(CultureInfo.InvariantCulture) + " ;Move to first layer Z height\n");
+            sb.Append("G1 E1.0 F" + NudFeedRate.Value.ToString(CultureInfo.InvariantCulture) + " X" + (endX + 11f).ToString(CultureInfo.InvariantCulture) + " Y" + (starY - 11f).ToString(CultureInfo.InvariantCulture) +
                       " ;start printing skirt.\n");
-            sb.Append("G1 E1.0 X" + (endX + 11f) + " Y" + (endY + 11f) + " ;skirt\n");
-            sb.Append("G1 E1.0 X" + (startX - 11f) + " Y" + (endY + 11f) + " ;skirt.\n");
-            sb.Append("G1 E1.0 X" + (startX - 11f) + " Y" + (starY - 11f) + " ;skirt.\n");
-            sb.Append("G1 E1.0 X" + (startX - 10f) + " Y" + (starY - 10f) + " ;Next internal skirt.\n");
-            sb.Append("G1 E1.0 X" + (endX + 10f) + " Y" + (starY - 10f) + " ;start printing skirt.\n");
-            sb.Append("G1 E1.0 X" + (endX + 10f) + " Y" + (endY + 10f) + " ;skirt\n");
-            sb.Append("G1 E1.0 X" + (startX - 10f) + " Y" + (endY + 10f) + " ;skirt.\n");
-            sb.Append("G1 E1.0 X" + (startX - 10f) + " Y" + (starY - 10f) + " ;skirt.\n");
-            sb.Append("G1 E1.0 X" + startX + " Y" + starY + " ;start of Scaffold\n");
+            sb.Append("G1 E1.0 X" + (endX + 11f).ToString(CultureInfo.InvariantCulture) + " Y" + (endY + 11f).ToString(CultureInfo.InvariantCulture) + " ;skirt\n");
+            sb.Append("G1 E1.0 X" + (startX - 11f).ToString(CultureInfo.InvariantCulture) + " Y" + (endY + 11f).ToString(CultureInfo.InvariantCulture) + " ;skirt.\n");
+            sb.Append("G1 E1.0 X" + (startX - 11f).ToString(CultureInfo.InvariantCulture) + " Y" + (starY - 11f).ToString(CultureInfo.InvariantCulture) + " ;skirt.\n");
+            sb.Append("G1 E1.0 X" + (startX - 10f).ToString(CultureInfo.InvariantCulture) + " Y" + (starY - 10f).ToString(CultureInfo.InvariantCulture) + " ;Next internal skirt.\n");
+            sb.Append("G1 E1.0 X" + (endX + 10f).ToString(CultureInfo.InvariantCulture) + " Y" + (starY - 10f).ToString(CultureInfo.InvariantCulture) + " ;start printing skirt.\n");
+            sb.Append("G1 E1.0 X" + (endX + 10f).ToString(CultureInfo.InvariantCulture) + " Y" + (endY + 10f).ToString(CultureInfo.InvariantCulture) + " ;skirt\n");
+            sb.Append("G1 E1.0 X" + (startX - 10f).ToString(CultureInfo.InvariantCulture) + " Y" + (endY + 10f).ToString(CultureInfo.InvariantCulture) + " ;skirt.\n");
+            sb.Append("G1 E1.0 X" + (startX - 10f).ToString(CultureInfo.InvariantCulture) + " Y" + (starY - 10f).ToString(CultureInfo.InvariantCulture) + " ;skirt.\n");
+            sb.Append("G1 E1.0 X" + startX.ToString(CultureInfo.InvariantCulture) + " Y" + starY.ToString(CultureInfo.InvariantCulture) + " ;start of Scaffold\n");
 
             //Go from left to right
 
@@ -216,7 +217,7 @@ namespace Repetrel
             for (int i = 0; i < NumLayers; i++) // for each scaffold layer
             {
                 sb.Append("M790 ;announce new layer Z=" + Z + " \n");
-                sb.Append("G1 Z" + Z + ";Go to layer Z position\n");
+                sb.Append("G1 Z" + Z.ToString(CultureInfo.InvariantCulture) + ";Go to layer Z position\n");
                 lineCount = 0;
                 // Each row gets its own timing code, whose value grows by primeDeltaTime per row.
                 // A row with its printed value can then be matched to the result. Example: start
@@ -229,32 +230,32 @@ namespace Repetrel
                     switch (FunctionIndex)
                     {
                         case 0: //head pressure (prime)
-                            sb.Append("M722 T" + headNumber + " P" + primetime.ToString() + " \n");
+                            sb.Append("M722 T" + headNumber + " P" + primetime.ToString(CultureInfo.InvariantCulture) + " \n");
                             break;
                         case 1: // echo head pressure (prime)
-                            sb.Append("M721 T" + headNumber + " P" + primetime.ToString() + " \n");
+                            sb.Append("M721 T" + headNumber + " P" + primetime.ToString(CultureInfo.InvariantCulture) + " \n");
                             break;
                         case 2: // head pressure (extrude)
-                            sb.Append("M722 T" + headNumber + " E" + primetime.ToString() + " \n");
+                            sb.Append("M722 T" + headNumber + " E" + primetime.ToString(CultureInfo.InvariantCulture) + " \n");
                             break;
                         case 3: // echo head pressure (exturde)
-                            sb.Append("M721 T" + headNumber + " E" + primetime.ToString() + " \n");
+                            sb.Append("M721 T" + headNumber + " E" + primetime.ToString(CultureInfo.InvariantCulture) + " \n");
                             break;
                     }
 
                     // Each row is four 20-unit dashes with 5-unit gaps, taking 95 units from
                     // startX whatever ScaffoldDeltaX is.
-                    sb.Append("G0 X" + startX.ToString() + " Y" + curY.ToString() + "; Go to beginning of line \n");
-                    sb.Append("G1 E1.0 F" + FEEDRATE.ToString() + " X" + (startX + 20).ToString() +
+                    sb.Append("G0 X" + startX.ToString(CultureInfo.InvariantCulture) + " Y" + curY.ToString(CultureInfo.InvariantCulture) + "; Go to beginning of line \n");
+                    sb.Append("G1 E1.0 F" + FEEDRATE.ToString() + " X" + (startX + 20).ToString(CultureInfo.InvariantCulture) +
                               " ;First dash mark\n");
-                    sb.Append("G0 X" + (startX + 25).ToString() + " ;First space\n");
-                    sb.Append("G1 E1.0 F" + FEEDRATE.ToString() + " X" + (startX + 45).ToString() +
+                    sb.Append("G0 X" + (startX + 25).ToString(CultureInfo.InvariantCulture) + " ;First space\n");
+                    sb.Append("G1 E1.0 F" + FEEDRATE.ToString() + " X" + (startX + 45).ToString(CultureInfo.InvariantCulture) +
                               " ;First dash mark\n");
-                    sb.Append("G0 X" + (startX + 50).ToString() + " ;First space\n");
-                    sb.Append("G1 E1.0 F" + FEEDRATE.ToString() + " X" + (startX + 70).ToString() +
+                    sb.Append("G0 X" + (startX + 50).ToString(CultureInfo.InvariantCulture) + " ;First space\n");
+                    sb.Append("G1 E1.0 F" + FEEDRATE.ToString() + " X" + (startX + 70).ToString(CultureInfo.InvariantCulture) +
                               " ;First dash mark\n");
-                    sb.Append("G0 X" + (startX + 75).ToString() + " ;First space\n");
-                    sb.Append("G1 E1.0 F" + FEEDRATE.ToString() + " X" + (startX + 95).ToString() +
+                    sb.Append("G0 X" + (startX + 75).ToString(CultureInfo.InvariantCulture) + " ;First space\n");
+                    sb.Append("G1 E1.0 F" + FEEDRATE.ToString() + " X" + (startX + 95).ToString(CultureInfo.InvariantCulture) +
                               " ;First dash mark\n");
 
                     primetime = primetime + primeDeltaTime;
@@ -267,8 +268,8 @@ namespace Repetrel
                 curY = starY;
                 curX = startX;
                 Z = Z + ScaffoldLayerHeight;
-                sb.Append("G0 Z" + Z + " \n");
-                sb.Append("G0 X" + curX.ToString() + " Y" + curY.ToString() + " \n");
+                sb.Append("G0 Z" + Z.ToString(CultureInfo.InvariantCulture) + " \n");
+                sb.Append("G0 X" + curX.ToString(CultureInfo.InvariantCulture) + " Y" + curY.ToString(CultureInfo.InvariantCulture) + " \n");
             }
 
             // G91 makes the Z move relative, 5 units up from wherever the head is, before G90
@@ -833,7 +834,7 @@ namespace Repetrel
             Tindex++;
             t = t.Substring(Tindex);
             var offset = CurrentZAbsolutePosition - 50.0f;
-            InsertGcodetoRTBEditor("M660 H" + t + " Z" + offset + " ;Set Head Z offset");
+            InsertGcodetoRTBEditor("M660 H" + t + " Z" + offset.ToString(CultureInfo.InvariantCulture) + " ;Set Head Z offset");
         }
 
         private void waterLinePrintToolStripMenuItem_Click(object sender, EventArgs e)
