@@ -488,10 +488,10 @@ namespace Repetrel
                             LastZ = Start.Z;
                             gcode.AppendLine(string.Format("; Filament gcode;announce new layer <{0}>", LayerCount));
                             gcode.AppendLine(";---");
-                            gcode.AppendLine(string.Format("M756 S{0}", LastZ));
+                            gcode.AppendLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "M756 S{0}", LastZ));
                             gcode.AppendLine("M790 ;execute any new layer actions");
-                            gcode.AppendLine(string.Format("G1 Z{0} F{1} ; move to next layer ({2})", LastZ, FEEDRATE, LayerCount));
-                            gcode.AppendLine(string.Format("G1 X{0} Y{1}", Start.X, Start.Y));
+                            gcode.AppendLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "G1 Z{0} F{1} ; move to next layer ({2})", LastZ, FEEDRATE, LayerCount));
+                            gcode.AppendLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "G1 X{0} Y{1}", Start.X, Start.Y));
                             gcode.AppendLine(string.Format("G1 F{0}", FEEDRATE));
                             LayerCount++;
                         }
@@ -501,13 +501,13 @@ namespace Repetrel
                         // comparison uses exact float equality.
                         if (!FirstLine && (LastEndPoint.X == Start.X && LastEndPoint.Y == Start.Y))
                         {
-                            gcode.AppendLine(string.Format("G1 X{0} Y{1} E{2}", end.X, end.Y, .1));
+                            gcode.AppendLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "G1 X{0} Y{1} E{2}", end.X, end.Y, .1));
                             relativeE += .01f;
                         }
                         else
                         {
-                            gcode.AppendLine(string.Format("G1 X{0} Y{1}", Start.X, Start.Y));
-                            gcode.AppendLine(string.Format("G1 X{0} Y{1} E0.1", end.X, end.Y));
+                            gcode.AppendLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "G1 X{0} Y{1}", Start.X, Start.Y));
+                            gcode.AppendLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "G1 X{0} Y{1} E0.1", end.X, end.Y));
                         }
                         LastEndPoint = end;
                         FirstLine = false;
@@ -548,7 +548,7 @@ namespace Repetrel
             // The spindle stops, the head moves to the tool change spot, and M0 pauses for the
             // operator before the spindle restarts.
             gcode.AppendLine(@"M5 T" + GetHeadAddress() + ";stop motor spinning");
-            gcode.AppendLine(@"G0 X" + ToolChangeLocationX + " Y" + ToolChangeLocationY + " Z" + ToolChangeLocationZ + "H0 ");
+            gcode.AppendLine(@"G0 X" + ToolChangeLocationX.ToString(System.Globalization.CultureInfo.InvariantCulture) + " Y" + ToolChangeLocationY.ToString(System.Globalization.CultureInfo.InvariantCulture) + " Z" + ToolChangeLocationZ.ToString(System.Globalization.CultureInfo.InvariantCulture) + "H0 ");
             gcode.AppendLine(@"M0 ;load" + toolDiameter + "mm and press START");
             gcode.AppendLine(@"M3 T" + GetHeadAddress() + " S" + LASERPOWER + ";start motor spinning");
             gcode.AppendLine(";");
