@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
+using System.Globalization;
 using System.Text;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -412,7 +413,7 @@ namespace Repetrel
                 output.Append(globalProject.CreateGcodeHeader());
                 // The first move raises the head to ZUPCLEAR plus the project Z offset before any
                 // object is drawn.
-                output.Append("\nG0 Z" + (globalProject.ZUPCLEAR + globalProject.zOffset).ToString() + "\n");
+                output.Append("\nG0 Z" + (globalProject.ZUPCLEAR + globalProject.zOffset).ToString(CultureInfo.InvariantCulture) + "\n");
 
                 //ROW: Write repeat Gcode
                 //COLUMN: Project/Gerber/Write Repeat Gcode Modification
@@ -573,15 +574,15 @@ namespace Repetrel
                 Convertion.ConvertCartesionToPolarCoodinate(newPos.X, newPos.Y, info, ref Aangle, ref Bangle);
 
                 sz = gcodeString;
-                if (gs.hasZ) sz += " Z" + gs.z.ToString("0.000");
-                sz += " A" + Aangle.ToString("0.000");
-                sz += " B" + Bangle.ToString("0.000");
+                if (gs.hasZ) sz += " Z" + gs.z.ToString("0.000", CultureInfo.InvariantCulture);
+                sz += " A" + Aangle.ToString("0.000", CultureInfo.InvariantCulture);
+                sz += " B" + Bangle.ToString("0.000", CultureInfo.InvariantCulture);
                 // In this short-move branch the deltas come from the
                 // LastDiscRotationA/LastArmRotationB members, which persist across calls. The
                 // local copies used further down start from them.
                 discMovement = Math.Abs(Aangle - LastDiscRotationA);
                 armMovement = Math.Abs(Bangle - LastArmRotationB);
-                if (gs.hasE) sz += " E" + gs.e.ToString("0.0000");
+                if (gs.hasE) sz += " E" + gs.e.ToString("0.0000", CultureInfo.InvariantCulture);
                 // A feed rate is only derived for G1 moves with nonzero length, and F is written
                 // only when it differs from the last emitted polar feed, so repeated equal feeds
                 // stay implicit.
@@ -589,7 +590,7 @@ namespace Repetrel
                 {
                     polarDistance = Convertion.CalculateFeedRate((float)linearDistance, discMovement, armMovement, this.LastCartesionFeedRate);
                     if (polarDistance != LastPolarFeedRate)
-                        sz += " F" + polarDistance.ToString("0.0000");
+                        sz += " F" + polarDistance.ToString("0.0000", CultureInfo.InvariantCulture);
 
                     LastPolarFeedRate = polarDistance;
                 }
@@ -657,12 +658,12 @@ namespace Repetrel
                     Convertion.ConvertCartesionToPolarCoodinate(newNewPos.X, newNewPos.Y, info, ref Aangle, ref Bangle);
                     // Z is written with offset.Z removed here, while the final line below writes
                     // the raw gs.z.
-                    if (lastNewPos.Z != newNewPos.Z) sz += " Z" + (newNewPos.Z - offset.Z).ToString("0.000");
+                    if (lastNewPos.Z != newNewPos.Z) sz += " Z" + (newNewPos.Z - offset.Z).ToString("0.000", CultureInfo.InvariantCulture);
                     // A and B are only written when they change from the previous step. On the
                     // first step they are compared with the last move's angles.
-                    if (lastDiscRotationA != Aangle) sz += " A" + Aangle.ToString("0.000");
-                    if (lastArmRotationB != Bangle) sz += " B" + Bangle.ToString("0.000");
-                    if (gs.hasE) sz += " E" + gs.e.ToString("0.0000");
+                    if (lastDiscRotationA != Aangle) sz += " A" + Aangle.ToString("0.000", CultureInfo.InvariantCulture);
+                    if (lastArmRotationB != Bangle) sz += " B" + Bangle.ToString("0.000", CultureInfo.InvariantCulture);
+                    if (gs.hasE) sz += " E" + gs.e.ToString("0.0000", CultureInfo.InvariantCulture);
 
                     if (gs.compressedCommand == 1 && lastDistance > 0)
                     {
@@ -671,7 +672,7 @@ namespace Repetrel
                         polarDistance = Convertion.CalculateFeedRate((float)lastDistance, discMovement, armMovement, this.LastCartesionFeedRate);
 
                         if (polarDistance != LastPolarFeedRate)
-                            sz += " F" + polarDistance.ToString("0.0000");
+                            sz += " F" + polarDistance.ToString("0.0000", CultureInfo.InvariantCulture);
 
                         LastPolarFeedRate = polarDistance;
                     }
@@ -701,10 +702,10 @@ namespace Repetrel
             lastDistance = Point3D.Distance(lastNewPos, newPos);
 
             sz = gcodeString;
-            if (gs.hasZ) sz += " Z" + gs.z.ToString("0.000");
-            if (lastDiscRotationA != Aangle) sz += " A" + Aangle.ToString("0.000");
-            if (lastArmRotationB != Bangle) sz += " B" + Bangle.ToString("0.000");
-            if (gs.hasE) sz += " E" + gs.e.ToString("0.0000");
+            if (gs.hasZ) sz += " Z" + gs.z.ToString("0.000", CultureInfo.InvariantCulture);
+            if (lastDiscRotationA != Aangle) sz += " A" + Aangle.ToString("0.000", CultureInfo.InvariantCulture);
+            if (lastArmRotationB != Bangle) sz += " B" + Bangle.ToString("0.000", CultureInfo.InvariantCulture);
+            if (gs.hasE) sz += " E" + gs.e.ToString("0.0000", CultureInfo.InvariantCulture);
 
             if (gs.compressedCommand == 1 && lastDistance > 0)
             {
@@ -712,7 +713,7 @@ namespace Repetrel
                 armMovement = Math.Abs(Bangle - lastArmRotationB);
                 polarDistance = Convertion.CalculateFeedRate((float)lastDistance, discMovement, armMovement, this.LastCartesionFeedRate);
                 if (polarDistance != LastPolarFeedRate)
-                    sz += " F" + polarDistance.ToString("0.0000");
+                    sz += " F" + polarDistance.ToString("0.0000", CultureInfo.InvariantCulture);
 
                 LastPolarFeedRate = polarDistance;
             }
