@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Xml.Serialization;
@@ -585,14 +586,14 @@ namespace Repetrel
 			string damCode = ("M790 ;announce new layer\n");
 			damCode += ";insert AutoDam for laser sinter\n";
 			damCode += ("T0 ;select abs head position 0\n");
-			damCode += ("G0 X" + (Dam0 - 20).ToString() + " Y" + YCenter.ToString() + " ;go to start position\n");
-			damCode += ("G1 E.1 X" + (Dam0 - 15).ToString() + " Y" + YCenter.ToString() + " ;go to start positionof first circle\n");
-			damCode += ("G2 E.1 X" + (Dam0 - 15).ToString() + " Y" + YCenter.ToString() + " I" + (Xdelta / 2 + 25).ToString() + " J0 ;make outer circle\n");
-			damCode += ("G1 E.1 X" + Dam0.ToString() + " Y" + YCenter.ToString() + " ;go to start positionof first circle\n");
-			damCode += ("G2 E.1 X" + Dam0.ToString() + " Y" + YCenter.ToString() + " I" + (Xdelta / 2 + 10).ToString() + " J0 ;make inner circle\n");
+			damCode += ("G0 X" + (Dam0 - 20).ToString(CultureInfo.InvariantCulture) + " Y" + YCenter.ToString(CultureInfo.InvariantCulture) + " ;go to start position\n");
+			damCode += ("G1 E.1 X" + (Dam0 - 15).ToString(CultureInfo.InvariantCulture) + " Y" + YCenter.ToString(CultureInfo.InvariantCulture) + " ;go to start positionof first circle\n");
+			damCode += ("G2 E.1 X" + (Dam0 - 15).ToString(CultureInfo.InvariantCulture) + " Y" + YCenter.ToString(CultureInfo.InvariantCulture) + " I" + (Xdelta / 2 + 25).ToString(CultureInfo.InvariantCulture) + " J0 ;make outer circle\n");
+			damCode += ("G1 E.1 X" + Dam0.ToString(CultureInfo.InvariantCulture) + " Y" + YCenter.ToString(CultureInfo.InvariantCulture) + " ;go to start positionof first circle\n");
+			damCode += ("G2 E.1 X" + Dam0.ToString(CultureInfo.InvariantCulture) + " Y" + YCenter.ToString(CultureInfo.InvariantCulture) + " I" + (Xdelta / 2 + 10).ToString(CultureInfo.InvariantCulture) + " J0 ;make inner circle\n");
 			damCode += ("G0 X0 Y0 ;get out of the way so we can add more material\n");
 			damCode += ("M0 T200000 ;Add material Now \n");
-			damCode += ("G0 X" + (XCenter).ToString() + " Y" + YCenter.ToString() + " ;go to start position\n");
+			damCode += ("G0 X" + (XCenter).ToString(CultureInfo.InvariantCulture) + " Y" + YCenter.ToString(CultureInfo.InvariantCulture) + " ;go to start position\n");
 			damCode += ("T1 ;select Laser in head position 1\n");
 			StringBuilder SB = new StringBuilder();
 			SB.Append(GCODEText);
@@ -633,65 +634,65 @@ namespace Repetrel
 			SB.Append(string.Format("M109 T{0} S{1:0.###} ;set Head Temp\n", Head2ElemntNum, LASERPOWER));
 
 			SB.Append("M790 ;announce new layer\n");
-			SB.Append("M756 S" + ScaffoldLayerHeight.ToString() + "; Set Layer height for Calculations\n");
+			SB.Append("M756 S" + ScaffoldLayerHeight.ToString(CultureInfo.InvariantCulture) + "; Set Layer height for Calculations\n");
 			SB.Append(";insert skirt\n");
 			SB.Append(";specify head here if more than 1 head, use M104 Txx Sxxx \n");
 			// Two rectangles are traced as the skirt, 11 and 10 units outside the lattice bounds.
-			SB.Append("G0 X" + (leftX - 11).ToString() + " Y" + (topY - 11).ToString() + " ;go to start position\n");
-			SB.Append("G1 Z" + zLevel.ToString() + " ;Move to first layer Z height\n");
-			SB.Append("G1 E1.0 F" + FEEDRATE.ToString() + " X" + (RightX + 11).ToString() + " Y" + (topY - 11).ToString() + " ;start printing skirt.\n");
-			SB.Append("G1 E1.0 X" + (RightX + 11).ToString() + " Y" + (BottomY + 11).ToString() + " ;skirt\n");
-			SB.Append("G1 E1.0 X" + (leftX - 11).ToString() + " Y" + (BottomY + 11).ToString() + " ;skirt.\n");
-			SB.Append("G1 E1.0 X" + (leftX - 11).ToString() + " Y" + (topY - 11).ToString() + " ;skirt.\n");
+			SB.Append("G0 X" + (leftX - 11).ToString(CultureInfo.InvariantCulture) + " Y" + (topY - 11).ToString(CultureInfo.InvariantCulture) + " ;go to start position\n");
+			SB.Append("G1 Z" + zLevel.ToString(CultureInfo.InvariantCulture) + " ;Move to first layer Z height\n");
+			SB.Append("G1 E1.0 F" + FEEDRATE.ToString() + " X" + (RightX + 11).ToString(CultureInfo.InvariantCulture) + " Y" + (topY - 11).ToString(CultureInfo.InvariantCulture) + " ;start printing skirt.\n");
+			SB.Append("G1 E1.0 X" + (RightX + 11).ToString(CultureInfo.InvariantCulture) + " Y" + (BottomY + 11).ToString(CultureInfo.InvariantCulture) + " ;skirt\n");
+			SB.Append("G1 E1.0 X" + (leftX - 11).ToString(CultureInfo.InvariantCulture) + " Y" + (BottomY + 11).ToString(CultureInfo.InvariantCulture) + " ;skirt.\n");
+			SB.Append("G1 E1.0 X" + (leftX - 11).ToString(CultureInfo.InvariantCulture) + " Y" + (topY - 11).ToString(CultureInfo.InvariantCulture) + " ;skirt.\n");
 
-			SB.Append("G1 E1.0 X" + (leftX - 10).ToString() + " Y" + (topY - 10).ToString() + " ;Next internal skirt.\n");
-			SB.Append("G1 E1.0 X" + (RightX + 10).ToString() + " Y" + (topY - 10).ToString() + " ;start printing skirt.\n");
-			SB.Append("G1 E1.0 X" + (RightX + 10).ToString() + " Y" + (BottomY + 10).ToString() + " ;skirt\n");
-			SB.Append("G1 E1.0 X" + (leftX - 10).ToString() + " Y" + (BottomY + 10).ToString() + " ;skirt.\n");
-			SB.Append("G1 E1.0 X" + (leftX - 10).ToString() + " Y" + (topY - 10).ToString() + " ;skirt.\n");
+			SB.Append("G1 E1.0 X" + (leftX - 10).ToString(CultureInfo.InvariantCulture) + " Y" + (topY - 10).ToString(CultureInfo.InvariantCulture) + " ;Next internal skirt.\n");
+			SB.Append("G1 E1.0 X" + (RightX + 10).ToString(CultureInfo.InvariantCulture) + " Y" + (topY - 10).ToString(CultureInfo.InvariantCulture) + " ;start printing skirt.\n");
+			SB.Append("G1 E1.0 X" + (RightX + 10).ToString(CultureInfo.InvariantCulture) + " Y" + (BottomY + 10).ToString(CultureInfo.InvariantCulture) + " ;skirt\n");
+			SB.Append("G1 E1.0 X" + (leftX - 10).ToString(CultureInfo.InvariantCulture) + " Y" + (BottomY + 10).ToString(CultureInfo.InvariantCulture) + " ;skirt.\n");
+			SB.Append("G1 E1.0 X" + (leftX - 10).ToString(CultureInfo.InvariantCulture) + " Y" + (topY - 10).ToString(CultureInfo.InvariantCulture) + " ;skirt.\n");
 
-			SB.Append("G1 E1.0 X" + (leftX).ToString() + " Y" + (topY).ToString() + " ;start of Scaffold\n");
+			SB.Append("G1 E1.0 X" + (leftX).ToString(CultureInfo.InvariantCulture) + " Y" + (topY).ToString(CultureInfo.InvariantCulture) + " ;start of Scaffold\n");
 			float currentY = topY;
 			float currentX = leftX;
 			for (int i = 0; i < NumberLayers; i += 2)
 			{
 				SB.Append("M790 ;announce new layer Z=" + (zLevel).ToString() + " \n");
-				SB.Append("G1 Z" + (zLevel).ToString() + ";Go to layer Z position\n");
+				SB.Append("G1 Z" + (zLevel).ToString(CultureInfo.InvariantCulture) + ";Go to layer Z position\n");
 
 				// Each pass moves two spacings, so an odd line count leaves the last spacing
 				// unfilled.
 				for (int j = 0; j < NumberLinesY / 2; j++)
 				{
 					// add line to bottom right
-					SB.Append("G1 E1.0 F" + FEEDRATE.ToString() + " X" + (RightX).ToString() + " Y" + (currentY).ToString() + "; Go to layer Z position\n");
+					SB.Append("G1 E1.0 F" + FEEDRATE.ToString() + " X" + (RightX).ToString(CultureInfo.InvariantCulture) + " Y" + (currentY).ToString(CultureInfo.InvariantCulture) + "; Go to layer Z position\n");
 					currentY = currentY + ScaffoldLineSpace;
-					SB.Append("G1 E1.0 X" + (RightX).ToString() + " Y" + (currentY).ToString() + "; Go to layer Z position\n");
+					SB.Append("G1 E1.0 X" + (RightX).ToString(CultureInfo.InvariantCulture) + " Y" + (currentY).ToString(CultureInfo.InvariantCulture) + "; Go to layer Z position\n");
 
-					SB.Append("G1 E1.0 X" + (leftX).ToString() + " Y" + (currentY).ToString() + "; Go to layer Z position\n");
+					SB.Append("G1 E1.0 X" + (leftX).ToString(CultureInfo.InvariantCulture) + " Y" + (currentY).ToString(CultureInfo.InvariantCulture) + "; Go to layer Z position\n");
 					currentY = currentY + ScaffoldLineSpace;
-					SB.Append("G1 E1.0 X" + (leftX).ToString() + " Y" + (currentY).ToString() + "; Go to layer Z position\n");
+					SB.Append("G1 E1.0 X" + (leftX).ToString(CultureInfo.InvariantCulture) + " Y" + (currentY).ToString(CultureInfo.InvariantCulture) + "; Go to layer Z position\n");
 				}
-				SB.Append("G1 E1.0 X" + (RightX).ToString() + " Y" + (currentY).ToString() + "; Go to layer Z position\n");
+				SB.Append("G1 E1.0 X" + (RightX).ToString(CultureInfo.InvariantCulture) + " Y" + (currentY).ToString(CultureInfo.InvariantCulture) + "; Go to layer Z position\n");
 
 				// next is going up... then right...
 				zLevel = zLevel + ScaffoldLayerHeight;
 				SB.Append("M790 ;announce new layer Z=" + (zLevel).ToString() + " \n");
-				SB.Append("G1 Z" + (zLevel).ToString() + ";Go to layer Z position\n");
+				SB.Append("G1 Z" + (zLevel).ToString(CultureInfo.InvariantCulture) + ";Go to layer Z position\n");
 				currentX = RightX;
 				for (int j = 0; j < NumberLinesX / 2; j++)
 				{
 					// add line to bottom right
-					SB.Append("G1 E1.0 F" + FEEDRATE.ToString() + " Y" + (topY).ToString() + " X" + (currentX).ToString() + "; Go to layer Z position\n");
+					SB.Append("G1 E1.0 F" + FEEDRATE.ToString() + " Y" + (topY).ToString(CultureInfo.InvariantCulture) + " X" + (currentX).ToString(CultureInfo.InvariantCulture) + "; Go to layer Z position\n");
 					currentX = currentX - ScaffoldLineSpace;
-					SB.Append("G1 E1.0 Y" + (topY).ToString() + " X" + (currentX).ToString() + "; Go to layer Z position\n");
+					SB.Append("G1 E1.0 Y" + (topY).ToString(CultureInfo.InvariantCulture) + " X" + (currentX).ToString(CultureInfo.InvariantCulture) + "; Go to layer Z position\n");
 
-					SB.Append("G1 E1.0 Y" + (BottomY).ToString() + " X" + (currentX).ToString() + "; Go to layer Z position\n");
+					SB.Append("G1 E1.0 Y" + (BottomY).ToString(CultureInfo.InvariantCulture) + " X" + (currentX).ToString(CultureInfo.InvariantCulture) + "; Go to layer Z position\n");
 					currentX = currentX - ScaffoldLineSpace;
-					SB.Append("G1 E1.0 Y" + (BottomY).ToString() + " X" + (currentX).ToString() + "; Go to layer Z position\n");
+					SB.Append("G1 E1.0 Y" + (BottomY).ToString(CultureInfo.InvariantCulture) + " X" + (currentX).ToString(CultureInfo.InvariantCulture) + "; Go to layer Z position\n");
 				}
 				currentY = topY;
 				currentX = leftX;
-				SB.Append("G1 E1.0 X" + (currentX).ToString() + " Y" + (currentY).ToString() + "; Go to layer Z position\n");
+				SB.Append("G1 E1.0 X" + (currentX).ToString(CultureInfo.InvariantCulture) + " Y" + (currentY).ToString(CultureInfo.InvariantCulture) + "; Go to layer Z position\n");
 				zLevel = zLevel + ScaffoldLayerHeight;
 			} // for
 			// Raises Z by 5 in relative mode, then returns to absolute mode before homing.
