@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Diagnostics;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -4486,7 +4487,7 @@ namespace Repetrel.GcodeClasses
             float zOffsetvisualG54 = parentObject.visual.G54OffsetZ;
             // Writes a new G54 row with the owner's X and Y offsets below the cursor row, then
             // asks the owner to reset its offset.
-            byte[] g54 = Encoding.ASCII.GetBytes("G54 X" + parentObject.xOffset.ToString("0.00") + " Y" + parentObject.yOffset.ToString("0.00"));
+            byte[] g54 = Encoding.ASCII.GetBytes("G54 X" + parentObject.xOffset.ToString("0.00", CultureInfo.InvariantCulture) + " Y" + parentObject.yOffset.ToString("0.00", CultureInfo.InvariantCulture));
             gcodeBytesList.Insert(row + 1, g54);
 
             PositionShowCursor(true);
@@ -4524,12 +4525,12 @@ namespace Repetrel.GcodeClasses
             z += parentObject.zOffset;
                 if (pg54 == -1)
                 {
-                    byte[] g54 = Encoding.ASCII.GetBytes("G54 X" + x.ToString("0.00") + " Y" + y.ToString("0.00"));
+                    byte[] g54 = Encoding.ASCII.GetBytes("G54 X" + x.ToString("0.00", CultureInfo.InvariantCulture) + " Y" + y.ToString("0.00", CultureInfo.InvariantCulture));
                     gcodeBytesList.Insert(row + 1, g54);
                 }
                 else
                 {
-                    gcodeBytesList[pg54] = Encoding.ASCII.GetBytes("G54 X" + x.ToString("0.00") + " Y" + y.ToString("0.00"));
+                    gcodeBytesList[pg54] = Encoding.ASCII.GetBytes("G54 X" + x.ToString("0.00", CultureInfo.InvariantCulture) + " Y" + y.ToString("0.00", CultureInfo.InvariantCulture));
                 }
 
 
