@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.IO.Packaging;
 using System.IO.Ports;
@@ -291,7 +292,7 @@ namespace Repetrel
             // file, so the absolute move follows a known reference.
             if (this.FCTBGCODEEditor.IndexOf("G28", true, -1) != null) //look for simple word home 
             {//if Gcode contains a home command it should be ok to change the values.
-                string NewLine = "G0 X" + xyNew.X.ToString() + " Y" + xyNew.Y.ToString();
+                string NewLine = "G0 X" + xyNew.X.ToString(CultureInfo.InvariantCulture) + " Y" + xyNew.Y.ToString(CultureInfo.InvariantCulture);
                 this.FCTBGCODEEditor.ReplaceLine(NewLine,FCTBGCODEEditor.row,true);
             }
         }
@@ -736,7 +737,7 @@ namespace Repetrel
                 GCodePosition GP = GcodePositions[i];
                 if (first)
                 {
-                    sb.AppendLine(string.Format("G0 X{0} Y{1}", GP.X, GP.Y));
+                    sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "G0 X{0} Y{1}", GP.X, GP.Y));
                     first = false;
                 }
                 else
@@ -756,8 +757,8 @@ namespace Repetrel
                             // X and Y are emitted only when they differ from the previous emitted
                             // point, matching modal Gcode; a reversed segment with no change emits
                             // just the command word.
-                            if (lastX != GP.X) sb.Append(string.Format(" X{0}", GP.X));
-                            if (lastY != GP.Y) sb.Append(string.Format(" Y{0}", GP.Y));
+                            if (lastX != GP.X) sb.Append(string.Format(CultureInfo.InvariantCulture, " X{0}", GP.X));
+                            if (lastY != GP.Y) sb.Append(string.Format(CultureInfo.InvariantCulture, " Y{0}", GP.Y));
                             if (GPl.GS.hasI)
                                 i_value = GPl.GS.i;
                             if (GPl.GS.hasJ)
@@ -770,15 +771,15 @@ namespace Repetrel
                             center_Y = GPl.Y - j_value;
                             i_value = GP.X - center_X;
                             j_value = GP.Y - center_Y;
-                            sb.Append(string.Format(" I{0}", i_value));
-                            sb.Append(string.Format(" J{0}", j_value));
-                            sb.Append(string.Format(" E{0}", .1 ));
+                            sb.Append(string.Format(CultureInfo.InvariantCulture, " I{0}", i_value));
+                            sb.Append(string.Format(CultureInfo.InvariantCulture, " J{0}", j_value));
+                            sb.Append(string.Format(CultureInfo.InvariantCulture, " E{0}", .1 ));
                             sb.AppendLine();
                             break;
                         case 3://counter clockwise arc
                             sb.Append("G2");
-                            if (lastX != GP.X) sb.Append(string.Format(" X{0}", GP.X));
-                            if (lastY != GP.Y) sb.Append(string.Format(" Y{0}", GP.Y));
+                            if (lastX != GP.X) sb.Append(string.Format(CultureInfo.InvariantCulture, " X{0}", GP.X));
+                            if (lastY != GP.Y) sb.Append(string.Format(CultureInfo.InvariantCulture, " Y{0}", GP.Y));
                             if (GPl.GS.hasI)
                                 i_value = GPl.GS.i;
                             if (GPl.GS.hasJ)
@@ -787,22 +788,22 @@ namespace Repetrel
                             center_Y = GPl.Y - j_value;
                             i_value = GP.X - center_X;
                             j_value = GP.Y - center_Y;
-                            sb.Append(string.Format(" I{0}", i_value));
-                            sb.Append(string.Format(" J{0}", j_value));
-                            sb.Append(string.Format(" E{0}", .1));
+                            sb.Append(string.Format(CultureInfo.InvariantCulture, " I{0}", i_value));
+                            sb.Append(string.Format(CultureInfo.InvariantCulture, " J{0}", j_value));
+                            sb.Append(string.Format(CultureInfo.InvariantCulture, " E{0}", .1));
                             sb.AppendLine();
                             break;
                         case 50://rapid move
                             sb.Append("G0");
-                            if (lastX != GP.X) sb.Append(string.Format(" X{0}", GP.X));
-                            if (lastY != GP.Y) sb.Append(string.Format(" Y{0}", GP.Y));
+                            if (lastX != GP.X) sb.Append(string.Format(CultureInfo.InvariantCulture, " X{0}", GP.X));
+                            if (lastY != GP.Y) sb.Append(string.Format(CultureInfo.InvariantCulture, " Y{0}", GP.Y));
                             sb.AppendLine();
                             break;
                         case 1://move
                             sb.Append("G1");
-                            if (lastX != GP.X) sb.Append(string.Format(" X{0}", GP.X));
-                            if (lastY != GP.Y) sb.Append(string.Format(" Y{0}", GP.Y));
-                            sb.Append(string.Format(" E{0}", .1));
+                            if (lastX != GP.X) sb.Append(string.Format(CultureInfo.InvariantCulture, " X{0}", GP.X));
+                            if (lastY != GP.Y) sb.Append(string.Format(CultureInfo.InvariantCulture, " Y{0}", GP.Y));
+                            sb.Append(string.Format(CultureInfo.InvariantCulture, " E{0}", .1));
                             sb.AppendLine();
                             break;
                     }
@@ -842,7 +843,7 @@ namespace Repetrel
                 sb.Append(";---\n");
 
                 //advance to next layer 
-                sb.Append("M756 " + currentLayerHeight.ToString() + "\n");
+                sb.Append("M756 " + currentLayerHeight.ToString(CultureInfo.InvariantCulture) + "\n");
                 sb.Append("M790 ;execute any new layer actions\n");
                 // On the very first layer only the start temperature is set and a lead-in move to
                 // the start point is made; zero start coordinates are omitted, so (0,0) means no
@@ -851,14 +852,14 @@ namespace Repetrel
                 {
                     if (CurrentZebraTemperature != 0)
                     {
-                        sb.Append("M104 S" + CurrentZebraTemperature.ToString() + ";adjust temperature incrementally\n");
+                        sb.Append("M104 S" + CurrentZebraTemperature.ToString(CultureInfo.InvariantCulture) + ";adjust temperature incrementally\n");
                     }
 
                     if (LineStartX != 0 || LineStartY != 0)
                     {
                         sb.Append("G1");
-                        if (LineStartX != 0) sb.Append(string.Format(" X{0}", LineStartX));
-                        if (LineStartY != 0) sb.Append(string.Format(" Y{0}", LineStartY));
+                        if (LineStartX != 0) sb.Append(string.Format(CultureInfo.InvariantCulture, " X{0}", LineStartX));
+                        if (LineStartY != 0) sb.Append(string.Format(CultureInfo.InvariantCulture, " Y{0}", LineStartY));
                         sb.Append(" E0.1 \n");
                     }
                 }
@@ -867,10 +868,10 @@ namespace Repetrel
                 if (NudZebraDeltaTemp.Value != 0 && LayerNumber != 0)
                 {
                     CurrentZebraTemperature += (float)NudZebraDeltaTemp.Value;
-                    sb.Append("M104 S" + CurrentZebraTemperature.ToString() + ";adjust temperature incrementally\n");
+                    sb.Append("M104 S" + CurrentZebraTemperature.ToString(CultureInfo.InvariantCulture) + ";adjust temperature incrementally\n");
                 }
 
-                sb.Append("\nG1 Z" + currentLayerHeight.ToString() + " F250.000 ; move to next layer (" + LayerNumber.ToString() + ")\n");
+                sb.Append("\nG1 Z" + currentLayerHeight.ToString(CultureInfo.InvariantCulture) + " F250.000 ; move to next layer (" + LayerNumber.ToString() + ")\n");
                 sb.Append(";---\n");
 
                 //functional extrusion
@@ -889,17 +890,17 @@ namespace Repetrel
                     sb.Append(";announce new layer <" + LayerNumber.ToString() + ">\n; ---\n");
 
 
-                    sb.Append("M756 " + currentLayerHeight.ToString() + "\n");
+                    sb.Append("M756 " + currentLayerHeight.ToString(CultureInfo.InvariantCulture) + "\n");
                     sb.Append("M790 ;execute any new layer actions\n");
 
                     if (NudZebraDeltaTemp.Value != 0)
                     {
                         CurrentZebraTemperature += (float)NudZebraDeltaTemp.Value;
-                        sb.Append("M104 S" + CurrentZebraTemperature.ToString() + ";adjust temperature incrementally\n");
+                        sb.Append("M104 S" + CurrentZebraTemperature.ToString(CultureInfo.InvariantCulture) + ";adjust temperature incrementally\n");
                     }
 
 
-                    sb.Append("\nG1 Z" + currentLayerHeight.ToString() + " F250.000 ; move to next layer (" + LayerNumber.ToString() + ")\n");
+                    sb.Append("\nG1 Z" + currentLayerHeight.ToString(CultureInfo.InvariantCulture) + " F250.000 ; move to next layer (" + LayerNumber.ToString() + ")\n");
                     sb.Append(";---\n");
                     //functional extrusion
                     sb.Append(SubroutineInReverseForExtrusionReturnTrip + "\n");
