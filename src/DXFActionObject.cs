@@ -9,6 +9,7 @@ using Repetrel.utils;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -966,7 +967,7 @@ namespace Repetrel
         public void ConvertAndCheckX(string xString, out double x1)
         {
             // X
-            x1 = Convert.ToDouble(xString);
+            x1 = Convert.ToDouble(xString, CultureInfo.InvariantCulture);
 
             // round to 3 decimal places
             x1 = Math.Round(x1, 3, MidpointRounding.ToEven);
@@ -983,7 +984,7 @@ namespace Repetrel
         public void ConvertAndCheckY(string yString, out double y1)
         {
             // Y
-            y1 = Convert.ToDouble(yString);
+            y1 = Convert.ToDouble(yString, CultureInfo.InvariantCulture);
 
             // round to 3 decimal places
 
@@ -1082,7 +1083,7 @@ namespace Repetrel
             gcode.AppendLine(";Rough Percent=" + this.OverLap.ToString());
             gcode.AppendLine(";");
             gcode.AppendLine("M5 T" + GetHeadAddress() + ";stop motor spinning");
-            gcode.AppendLine("G0 X" + this.ToolChangeLocationX + " Y" + this.ToolChangeLocationY + " Z" + this.ToolChangeLocationZ + "H0 ");
+            gcode.AppendLine("G0 X" + this.ToolChangeLocationX.ToString(CultureInfo.InvariantCulture) + " Y" + this.ToolChangeLocationY.ToString(CultureInfo.InvariantCulture) + " Z" + this.ToolChangeLocationZ.ToString(CultureInfo.InvariantCulture) + "H0 ");
             gcode.AppendLine("M0 ;load" + this.toolDiameter.ToString() + "mm and press START");
             gcode.AppendLine("M3 T" + GetHeadAddress() + " S" + this.LASERPOWER + ";start motor spinning");
             gcode.AppendLine(";");
