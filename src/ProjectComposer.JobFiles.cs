@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
@@ -462,9 +463,9 @@ namespace Repetrel
             float feedrate = (float)NudFeedRate.Value;
             P1 = new PointF(XCenter - XX1, YCenter - YY1);
             P2 = new PointF(XCenter + XX1, YCenter + YY1);
-            GEODE.Append("G0 X" + P1.X + " Y" + P1.Y + " Z" + NudZUpClear.Value + "\n");
+            GEODE.Append("G0 X" + P1.X.ToString(CultureInfo.InvariantCulture) + " Y" + P1.Y.ToString(CultureInfo.InvariantCulture) + " Z" + NudZUpClear.Value.ToString(CultureInfo.InvariantCulture) + "\n");
  
-            GEODE.Append("G1 E.1 F" + feedrate + " X" + P1.X + " Y" + P1.Y +" Z"+ZStartDepth+"\n");
+            GEODE.Append("G1 E.1 F" + feedrate.ToString(CultureInfo.InvariantCulture) + " X" + P1.X.ToString(CultureInfo.InvariantCulture) + " Y" + P1.Y.ToString(CultureInfo.InvariantCulture) +" Z"+ZStartDepth.ToString(CultureInfo.InvariantCulture)+"\n");
 
             // Steps under 0.1 are refused before any file is written. The header and first moves
             // already in the builder are discarded.
@@ -489,7 +490,7 @@ namespace Repetrel
                     P1.Y = YCenter - YY1;
                     P2.X = XCenter + XX1;
                     P2.Y = YCenter + YY1;
-                    GEODE.Append("G1 E.1 X" + P1.X + " Y" + P1.Y + "\n");
+                    GEODE.Append("G1 E.1 X" + P1.X.ToString(CultureInfo.InvariantCulture) + " Y" + P1.Y.ToString(CultureInfo.InvariantCulture) + "\n");
                     GenerateGcodeRectangle(GEODE, P1, P2);
 
                 }
@@ -518,10 +519,10 @@ namespace Repetrel
         /// </summary>
         public void GenerateGcodeRectangle(StringBuilder Sb, PointF P1, PointF P2)
         {
-            Sb.Append("G1 E.1  X" + P2.X + " Y" + P1.Y + "\n");
-            Sb.Append("G1 E.1  X" + P2.X + " Y" + P2.Y + "\n");
-            Sb.Append("G1 E.1  X" + P1.X + " Y" + P2.Y + "\n");
-            Sb.Append("G1 E.1  X" + P1.X + " Y" + P1.Y + "\n");
+            Sb.Append("G1 E.1  X" + P2.X.ToString(CultureInfo.InvariantCulture) + " Y" + P1.Y.ToString(CultureInfo.InvariantCulture) + "\n");
+            Sb.Append("G1 E.1  X" + P2.X.ToString(CultureInfo.InvariantCulture) + " Y" + P2.Y.ToString(CultureInfo.InvariantCulture) + "\n");
+            Sb.Append("G1 E.1  X" + P1.X.ToString(CultureInfo.InvariantCulture) + " Y" + P2.Y.ToString(CultureInfo.InvariantCulture) + "\n");
+            Sb.Append("G1 E.1  X" + P1.X.ToString(CultureInfo.InvariantCulture) + " Y" + P1.Y.ToString(CultureInfo.InvariantCulture) + "\n");
 
         }
 
