@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.IO.Packaging;
 using System.Windows.Forms;
@@ -400,16 +401,16 @@ namespace Repetrel
 			{
 				sbgcCode.Append(";drill action Tool " + dtList.ToolNumber + " D=" + dtList.Diameter + "\n");
 				sbgcCode.Append("M5 T" + (TheDXFObject.ToolPosition + 10) + ";stop motor spinning\n");
-				sbgcCode.Append("G0 X" + TheDXFObject.ToolChangeLocationX + " Y" + TheDXFObject.ToolChangeLocationY + " Z" + TheDXFObject.ToolChangeLocationZ + "\n");
+				sbgcCode.Append("G0 X" + TheDXFObject.ToolChangeLocationX.ToString(CultureInfo.InvariantCulture) + " Y" + TheDXFObject.ToolChangeLocationY.ToString(CultureInfo.InvariantCulture) + " Z" + TheDXFObject.ToolChangeLocationZ.ToString(CultureInfo.InvariantCulture) + "\n");
 				sbgcCode.Append("M0 ;load " + dtList.Diameter + "mm tool and press START\n");
 				sbgcCode.Append("M3 T" + (TheDXFObject.ToolPosition + 10) + " S5000;start motor spinning\n");
 				foreach (System.Drawing.PointF point in dtList.drillCenters)
 				{
 					// Hole centres are DXF-relative, so the object's placement offset is added to
 					// get machine coordinates.
-					sbgcCode.Append("G0 X" + (point.X + TheDXFObject.xOffset) + " Y" + (+point.Y + TheDXFObject.yOffset) + "\n");
-					sbgcCode.Append("G1 Z" + TheDXFObject.ZDOWN + " F" + TheDXFObject.FEEDRATE + "\n");
-					sbgcCode.Append("G0 Z" + TheDXFObject.ZUPCLEAR + "\n");
+					sbgcCode.Append("G0 X" + (point.X + TheDXFObject.xOffset).ToString(CultureInfo.InvariantCulture) + " Y" + (+point.Y + TheDXFObject.yOffset).ToString(CultureInfo.InvariantCulture) + "\n");
+					sbgcCode.Append("G1 Z" + TheDXFObject.ZDOWN.ToString(CultureInfo.InvariantCulture) + " F" + TheDXFObject.FEEDRATE + "\n");
+					sbgcCode.Append("G0 Z" + TheDXFObject.ZUPCLEAR.ToString(CultureInfo.InvariantCulture) + "\n");
 				}
 			}
 			RTBRawText.Text = sbgcCode.ToString();
@@ -470,7 +471,7 @@ namespace Repetrel
 			
 			RTBRawText.GotoFirstLine();
 			
-			string replacementString = "M3 T" + toolPosition.ToString() + " S" + spindlePower.ToString() + ";turn on spindle \n";
+			string replacementString = "M3 T" + toolPosition.ToString() + " S" + spindlePower.ToString(CultureInfo.InvariantCulture) + ";turn on spindle \n";
 			var afterParse = new StringBuilder();
 			afterParse.Append(RTBRawText.Text);
 			afterParse.Append(";" + System.DateTime.Now.ToString() + "\n");
@@ -539,7 +540,7 @@ namespace Repetrel
 			SBGCode.Append("T1         ;select head with offsets activated\n");
 			SBGCode.Append("M756 Z.20  ;goto first point\n");
 			SBGCode.Append("G1 Z.20 F250;goto first point\n");
-			SBGCode.Append("G1 " + feedRate + " E1.0 X" + leftBottom.X.ToString() + "Y" + leftBottom.Y.ToString() + " goto first point\n");
+			SBGCode.Append("G1 " + feedRate + " E1.0 X" + leftBottom.X.ToString(CultureInfo.InvariantCulture) + "Y" + leftBottom.Y.ToString(CultureInfo.InvariantCulture) + " goto first point\n");
 			SBGCode.Append("\n");
 
 			int dwellTime = (int)NUDDwellTime.Value;
@@ -616,7 +617,7 @@ namespace Repetrel
 						if (i > 7) drillSeperation = 2;
 						if (DrillPointPosCounter > drillSeperation)
 						{
-							PrintGcode.Append("G1 E1.0 " + feedRate + " X" + worklist.X.ToString() + " Y" + worklist.Y.ToString() + "\n");
+							PrintGcode.Append("G1 E1.0 " + feedRate + " X" + worklist.X.ToString(CultureInfo.InvariantCulture) + " Y" + worklist.Y.ToString(CultureInfo.InvariantCulture) + "\n");
 							// A dip to Z .1 and back to .20 leaves a visible mark at each drill
 							// point. The same point is recorded for the drill file.
 							PrintGcode.Append("G1 Z.1 F200 E1.0 \n");
@@ -627,12 +628,12 @@ namespace Repetrel
 						}
 						else
 						{
-							PrintGcode.Append("G1 E1.0 " + feedRate + " X" + worklist.X.ToString() + " Y" + worklist.Y.ToString() + "\n");
+							PrintGcode.Append("G1 E1.0 " + feedRate + " X" + worklist.X.ToString(CultureInfo.InvariantCulture) + " Y" + worklist.Y.ToString(CultureInfo.InvariantCulture) + "\n");
 						}
 					}
 					else
 					{
-						PrintGcode.Append("G1 E1.0 " + feedRate + " X" + worklist.X.ToString() + " Y" + worklist.Y.ToString() + "\n");
+						PrintGcode.Append("G1 E1.0 " + feedRate + " X" + worklist.X.ToString(CultureInfo.InvariantCulture) + " Y" + worklist.Y.ToString(CultureInfo.InvariantCulture) + "\n");
 					}
 					Radius += extrusionWidth;
 					DrillPointPosCounter++;
@@ -688,7 +689,7 @@ namespace Repetrel
 			StringBuilder DrillSBGCode = new StringBuilder();
 			DrillSBGCode.Append("M48 \n");
 			DrillSBGCode.Append("METRIC,0000.00\n");
-			DrillSBGCode.Append("T01C" + NudDiameter.Value.ToString() + "\n");
+			DrillSBGCode.Append("T01C" + NudDiameter.Value.ToString(CultureInfo.InvariantCulture) + "\n");
 			DrillSBGCode.Append("%\n");
 			DrillSBGCode.Append("T01\n");
 			int tempX = 0;
@@ -780,13 +781,13 @@ namespace Repetrel
 			float extrusionWidth = (float)NudExtrusionWidth.Value;
 			while (numberOfIterations > 0)
 			{
-				SBGCode.Append("G1 E1.0 " + feedRate + " X" + WorkingOrigin.X.ToString() + " Y" + WorkingOrigin.Y.ToString() + "\n");   //origin
-				SBGCode.Append("G1 E1.0 " + feedRate + " X" + WorkingLimitXY.X.ToString() + " Y" + WorkingOrigin.Y.ToString() + "\n");    //go right
-				SBGCode.Append("G1 E1.0 " + feedRate + " X" + WorkingLimitXY.X.ToString() + " Y" + WorkingLimitXY.Y.ToString() + "\n");    //go up
-				SBGCode.Append("G1 E1.0 " + feedRate + " X" + WorkingOrigin.X.ToString() + " Y" + WorkingLimitXY.Y.ToString() + "\n");     //go left
+				SBGCode.Append("G1 E1.0 " + feedRate + " X" + WorkingOrigin.X.ToString(CultureInfo.InvariantCulture) + " Y" + WorkingOrigin.Y.ToString(CultureInfo.InvariantCulture) + "\n");   //origin
+				SBGCode.Append("G1 E1.0 " + feedRate + " X" + WorkingLimitXY.X.ToString(CultureInfo.InvariantCulture) + " Y" + WorkingOrigin.Y.ToString(CultureInfo.InvariantCulture) + "\n");    //go right
+				SBGCode.Append("G1 E1.0 " + feedRate + " X" + WorkingLimitXY.X.ToString(CultureInfo.InvariantCulture) + " Y" + WorkingLimitXY.Y.ToString(CultureInfo.InvariantCulture) + "\n");    //go up
+				SBGCode.Append("G1 E1.0 " + feedRate + " X" + WorkingOrigin.X.ToString(CultureInfo.InvariantCulture) + " Y" + WorkingLimitXY.Y.ToString(CultureInfo.InvariantCulture) + "\n");     //go left
 				// Closes the loop one width above the start, so the next pass begins on the inner
 				// ring rather than retracing the corner.
-				SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingOrigin.X).ToString() + " Y" + (WorkingOrigin.Y + extrusionWidth).ToString() + "\n");  //go down
+				SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingOrigin.X).ToString(CultureInfo.InvariantCulture) + " Y" + (WorkingOrigin.Y + extrusionWidth).ToString(CultureInfo.InvariantCulture) + "\n");  //go down
 				WorkingOrigin.X += extrusionWidth;
 				WorkingOrigin.Y += extrusionWidth;
 				WorkingLimitXY.X -= extrusionWidth;
@@ -802,29 +803,29 @@ namespace Repetrel
 		{
 			string feedRate = "F" + ((int)NudFeedRate.Value).ToString();
 			float extrusionWidth = (float)NudExtrusionWidth.Value;
-			SBGCode.Append("G0 X" + (WorkingOrigin.X - 1).ToString() + " Y" + (WorkingOrigin.Y - 1).ToString() + "\n");   //origin
-			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingOrigin.X + 1).ToString() + " Y" + (WorkingOrigin.Y - 1).ToString() + "\n");   //origin
-			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingOrigin.X + 1).ToString() + " Y" + (WorkingOrigin.Y).ToString() + "\n");   //origin
-			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingOrigin.X).ToString() + " Y" + (WorkingOrigin.Y).ToString() + "\n");   //origin
-			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingLimitXY.X - 1).ToString() + " Y" + (WorkingOrigin.Y).ToString() + "\n");    //go right
-			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingLimitXY.X - 1).ToString() + " Y" + (WorkingOrigin.Y - 1).ToString() + "\n");    //go right
-			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingLimitXY.X + 1).ToString() + " Y" + (WorkingOrigin.Y - 1).ToString() + "\n");    //go right
-			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingLimitXY.X + 1).ToString() + " Y" + (WorkingOrigin.Y + 1).ToString() + "\n");    //go right
-			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingLimitXY.X + 0).ToString() + " Y" + (WorkingOrigin.Y + 1).ToString() + "\n");    //go right
-			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingLimitXY.X - 0).ToString() + " Y" + (WorkingLimitXY.Y - 1).ToString() + "\n"); //go up
-			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingLimitXY.X + 1).ToString() + " Y" + (WorkingLimitXY.Y - 1).ToString() + "\n"); //go up
-			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingLimitXY.X + 1).ToString() + " Y" + (WorkingLimitXY.Y + 1).ToString() + "\n");  //go up
-			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingLimitXY.X - 1).ToString() + " Y" + (WorkingLimitXY.Y + 1).ToString() + "\n");  //go up
-			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingLimitXY.X - 1).ToString() + " Y" + (WorkingLimitXY.Y + 0).ToString() + "\n");  //go up
-			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingOrigin.X + 1).ToString() + " Y" + (WorkingLimitXY.Y - 0).ToString() + "\n");   //go left
-			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingOrigin.X + 1).ToString() + " Y" + (WorkingLimitXY.Y + 1).ToString() + "\n");   //go left
-			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingOrigin.X - 1).ToString() + " Y" + (WorkingLimitXY.Y + 1).ToString() + "\n");   //go left
-			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingOrigin.X - 1).ToString() + " Y" + (WorkingLimitXY.Y - 1).ToString() + "\n");   //go left
-			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingOrigin.X - 0).ToString() + " Y" + (WorkingLimitXY.Y - 1).ToString() + "\n");   //go left
-			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingOrigin.X + 0).ToString() + " Y" + (WorkingOrigin.Y + 1).ToString() + "\n");     //go down
-			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingOrigin.X - 1).ToString() + " Y" + (WorkingOrigin.Y + 1).ToString() + "\n");     //go down
-			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingOrigin.X - 1).ToString() + " Y" + (WorkingOrigin.Y - 1).ToString() + "\n");     //go down
-			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingOrigin.X - 0).ToString() + " Y" + (WorkingOrigin.Y - 1).ToString() + "\n");     //go down
+			SBGCode.Append("G0 X" + (WorkingOrigin.X - 1).ToString(CultureInfo.InvariantCulture) + " Y" + (WorkingOrigin.Y - 1).ToString(CultureInfo.InvariantCulture) + "\n");   //origin
+			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingOrigin.X + 1).ToString(CultureInfo.InvariantCulture) + " Y" + (WorkingOrigin.Y - 1).ToString(CultureInfo.InvariantCulture) + "\n");   //origin
+			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingOrigin.X + 1).ToString(CultureInfo.InvariantCulture) + " Y" + (WorkingOrigin.Y).ToString(CultureInfo.InvariantCulture) + "\n");   //origin
+			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingOrigin.X).ToString(CultureInfo.InvariantCulture) + " Y" + (WorkingOrigin.Y).ToString(CultureInfo.InvariantCulture) + "\n");   //origin
+			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingLimitXY.X - 1).ToString(CultureInfo.InvariantCulture) + " Y" + (WorkingOrigin.Y).ToString(CultureInfo.InvariantCulture) + "\n");    //go right
+			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingLimitXY.X - 1).ToString(CultureInfo.InvariantCulture) + " Y" + (WorkingOrigin.Y - 1).ToString(CultureInfo.InvariantCulture) + "\n");    //go right
+			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingLimitXY.X + 1).ToString(CultureInfo.InvariantCulture) + " Y" + (WorkingOrigin.Y - 1).ToString(CultureInfo.InvariantCulture) + "\n");    //go right
+			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingLimitXY.X + 1).ToString(CultureInfo.InvariantCulture) + " Y" + (WorkingOrigin.Y + 1).ToString(CultureInfo.InvariantCulture) + "\n");    //go right
+			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingLimitXY.X + 0).ToString(CultureInfo.InvariantCulture) + " Y" + (WorkingOrigin.Y + 1).ToString(CultureInfo.InvariantCulture) + "\n");    //go right
+			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingLimitXY.X - 0).ToString(CultureInfo.InvariantCulture) + " Y" + (WorkingLimitXY.Y - 1).ToString(CultureInfo.InvariantCulture) + "\n"); //go up
+			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingLimitXY.X + 1).ToString(CultureInfo.InvariantCulture) + " Y" + (WorkingLimitXY.Y - 1).ToString(CultureInfo.InvariantCulture) + "\n"); //go up
+			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingLimitXY.X + 1).ToString(CultureInfo.InvariantCulture) + " Y" + (WorkingLimitXY.Y + 1).ToString(CultureInfo.InvariantCulture) + "\n");  //go up
+			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingLimitXY.X - 1).ToString(CultureInfo.InvariantCulture) + " Y" + (WorkingLimitXY.Y + 1).ToString(CultureInfo.InvariantCulture) + "\n");  //go up
+			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingLimitXY.X - 1).ToString(CultureInfo.InvariantCulture) + " Y" + (WorkingLimitXY.Y + 0).ToString(CultureInfo.InvariantCulture) + "\n");  //go up
+			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingOrigin.X + 1).ToString(CultureInfo.InvariantCulture) + " Y" + (WorkingLimitXY.Y - 0).ToString(CultureInfo.InvariantCulture) + "\n");   //go left
+			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingOrigin.X + 1).ToString(CultureInfo.InvariantCulture) + " Y" + (WorkingLimitXY.Y + 1).ToString(CultureInfo.InvariantCulture) + "\n");   //go left
+			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingOrigin.X - 1).ToString(CultureInfo.InvariantCulture) + " Y" + (WorkingLimitXY.Y + 1).ToString(CultureInfo.InvariantCulture) + "\n");   //go left
+			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingOrigin.X - 1).ToString(CultureInfo.InvariantCulture) + " Y" + (WorkingLimitXY.Y - 1).ToString(CultureInfo.InvariantCulture) + "\n");   //go left
+			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingOrigin.X - 0).ToString(CultureInfo.InvariantCulture) + " Y" + (WorkingLimitXY.Y - 1).ToString(CultureInfo.InvariantCulture) + "\n");   //go left
+			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingOrigin.X + 0).ToString(CultureInfo.InvariantCulture) + " Y" + (WorkingOrigin.Y + 1).ToString(CultureInfo.InvariantCulture) + "\n");     //go down
+			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingOrigin.X - 1).ToString(CultureInfo.InvariantCulture) + " Y" + (WorkingOrigin.Y + 1).ToString(CultureInfo.InvariantCulture) + "\n");     //go down
+			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingOrigin.X - 1).ToString(CultureInfo.InvariantCulture) + " Y" + (WorkingOrigin.Y - 1).ToString(CultureInfo.InvariantCulture) + "\n");     //go down
+			SBGCode.Append("G1 E1.0 " + feedRate + " X" + (WorkingOrigin.X - 0).ToString(CultureInfo.InvariantCulture) + " Y" + (WorkingOrigin.Y - 1).ToString(CultureInfo.InvariantCulture) + "\n");     //go down
 
 		}
 
