@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Diagnostics;
+using System.Globalization;
 using System.Xml.Serialization;
 using System.Linq;
 using System.IO.Ports;
@@ -1030,9 +1031,9 @@ namespace Repetrel
         private void insertG54OffsetToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // Inserts a G54 line at the current absolute X and Y, wrapped in newlines so it sits
-            // on a line of its own. The numbers use ToString, so they follow the current culture's
-            // decimal separator.
-            String str = "\nG54 X" + CurrentXAbsolutePosition.ToString() + " Y" + CurrentYAbsolutePosition.ToString() + "\n";
+            // on a line of its own. The numbers use the invariant culture, so the decimal
+            // separator is a dot.
+            String str = "\nG54 X" + CurrentXAbsolutePosition.ToString(CultureInfo.InvariantCulture) + " Y" + CurrentYAbsolutePosition.ToString(CultureInfo.InvariantCulture) + "\n";
             GcodeEditor fctb = getVisibleFCTB();
             if (fctb == null) return;
             fctb.InsertCommand(str);
