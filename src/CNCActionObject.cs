@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using OpenTK.Graphics.OpenGL;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 using System.Text;
@@ -1085,14 +1086,14 @@ namespace Repetrel
             String NewText = "M790 ;announce new layer\n";
             NewText += ";insert AutoDam for laser sinter\n";
             NewText += "T0 ;select abs head position 0\n";
-            NewText += "G0 X" + (xPos - 20).ToString() + " Y" + YCenter.ToString() + " ;go to start position\n";
-            NewText += "G1 E.1 X" + (xPos - 15).ToString() + " Y" + YCenter.ToString() + " ;go to start positionof first circle\n";
-            NewText += "G2 E.1 X" + (xPos - 15).ToString() + " Y" + YCenter.ToString() + " I" + (Xdelta / 2.0f + 25).ToString() + " J0 ;make outer circle\n";
-            NewText += "G1 E.1 X" + xPos.ToString() + " Y" + YCenter.ToString() + " ;go to start positionof first circle\n";
-            NewText += "G2 E.1 X" + xPos.ToString() + " Y" + YCenter.ToString() + " I" + (Xdelta / 2.0f + 10).ToString() + " J0 ;make inner circle\n";
+            NewText += "G0 X" + (xPos - 20).ToString(CultureInfo.InvariantCulture) + " Y" + YCenter.ToString(CultureInfo.InvariantCulture) + " ;go to start position\n";
+            NewText += "G1 E.1 X" + (xPos - 15).ToString(CultureInfo.InvariantCulture) + " Y" + YCenter.ToString(CultureInfo.InvariantCulture) + " ;go to start positionof first circle\n";
+            NewText += "G2 E.1 X" + (xPos - 15).ToString(CultureInfo.InvariantCulture) + " Y" + YCenter.ToString(CultureInfo.InvariantCulture) + " I" + (Xdelta / 2.0f + 25).ToString(CultureInfo.InvariantCulture) + " J0 ;make outer circle\n";
+            NewText += "G1 E.1 X" + xPos.ToString(CultureInfo.InvariantCulture) + " Y" + YCenter.ToString(CultureInfo.InvariantCulture) + " ;go to start positionof first circle\n";
+            NewText += "G2 E.1 X" + xPos.ToString(CultureInfo.InvariantCulture) + " Y" + YCenter.ToString(CultureInfo.InvariantCulture) + " I" + (Xdelta / 2.0f + 10).ToString(CultureInfo.InvariantCulture) + " J0 ;make inner circle\n";
             NewText += "G0 X0 Y0 ;get out of the way so we can add more material\n";
             NewText += "M0 T200000 ;Add material Now \n";
-            NewText += "G0 X" + XCenter.ToString() + " Y" + YCenter.ToString() + " ;go to start position\n";
+            NewText += "G0 X" + XCenter.ToString(CultureInfo.InvariantCulture) + " Y" + YCenter.ToString(CultureInfo.InvariantCulture) + " ;go to start position\n";
              NewText += "T1 ;select Laser in head position 1\n";
 
 
@@ -1139,24 +1140,24 @@ namespace Repetrel
 
 
             GcodeStringBuilder.Append("M790 ;announce new layer\n");
-            GcodeStringBuilder.Append("M756 S" + ScaffoldLayerHeight.ToString() + "; Set Layer height for Calculations\n");
+            GcodeStringBuilder.Append("M756 S" + ScaffoldLayerHeight.ToString(CultureInfo.InvariantCulture) + "; Set Layer height for Calculations\n");
 
             GcodeStringBuilder.Append(";insert skirt\n");
             GcodeStringBuilder.Append(";specify head here if more than 1 head, use M104 Txx Sxxx \n");
             //go to start of skirt
-            GcodeStringBuilder.Append("G0 X" + (YPos - 11).ToString() + " Y" + (XPos - 11).ToString() + " ;go to start position\n");
-            GcodeStringBuilder.Append("G1 Z" + ScaffoldLayerHeight.ToString() + " ;Move to first layer Z height\n");
-            GcodeStringBuilder.Append("G1 E1.0 F" + FEEDRATE.ToString() +  " X" + (YPos2 + 11).ToString() + " Y" + (XPos - 11).ToString() + " ;start printing skirt.\n");
-            GcodeStringBuilder.Append("G1 E1.0 X" + (YPos2 + 11).ToString() + " Y" + (XPos2 + 11).ToString() + " ;skirt\n");
-            GcodeStringBuilder.Append("G1 E1.0 X" + (YPos - 11).ToString() + " Y" + (XPos2 + 11).ToString() + " ;skirt.\n");
-            GcodeStringBuilder.Append("G1 E1.0 X" + (YPos - 11).ToString() + " Y" + (XPos - 11).ToString() + " ;skirt.\n");
-            GcodeStringBuilder.Append("G1 E1.0 X" + (YPos - 10).ToString() + " Y" + (XPos - 10).ToString() + " ;Next internal skirt.\n");
-            GcodeStringBuilder.Append("G1 E1.0 X" + (YPos2 + 10).ToString() + " Y" + (XPos - 10).ToString() + " ;start printing skirt.\n");
-            GcodeStringBuilder.Append("G1 E1.0 X" + (YPos2 + 10).ToString() + " Y" + (XPos2 + 10).ToString() + " ;skirt\n");
-            GcodeStringBuilder.Append("G1 E1.0 X" + (YPos - 10).ToString() + " Y" + (XPos2 + 10).ToString() + " ;skirt.\n");
-            GcodeStringBuilder.Append("G1 E1.0 X" + (YPos - 10).ToString() + " Y" + (XPos - 10).ToString() + " ;skirt.\n");
+            GcodeStringBuilder.Append("G0 X" + (YPos - 11).ToString(CultureInfo.InvariantCulture) + " Y" + (XPos - 11).ToString(CultureInfo.InvariantCulture) + " ;go to start position\n");
+            GcodeStringBuilder.Append("G1 Z" + ScaffoldLayerHeight.ToString(CultureInfo.InvariantCulture) + " ;Move to first layer Z height\n");
+            GcodeStringBuilder.Append("G1 E1.0 F" + FEEDRATE.ToString() +  " X" + (YPos2 + 11).ToString(CultureInfo.InvariantCulture) + " Y" + (XPos - 11).ToString(CultureInfo.InvariantCulture) + " ;start printing skirt.\n");
+            GcodeStringBuilder.Append("G1 E1.0 X" + (YPos2 + 11).ToString(CultureInfo.InvariantCulture) + " Y" + (XPos2 + 11).ToString(CultureInfo.InvariantCulture) + " ;skirt\n");
+            GcodeStringBuilder.Append("G1 E1.0 X" + (YPos - 11).ToString(CultureInfo.InvariantCulture) + " Y" + (XPos2 + 11).ToString(CultureInfo.InvariantCulture) + " ;skirt.\n");
+            GcodeStringBuilder.Append("G1 E1.0 X" + (YPos - 11).ToString(CultureInfo.InvariantCulture) + " Y" + (XPos - 11).ToString(CultureInfo.InvariantCulture) + " ;skirt.\n");
+            GcodeStringBuilder.Append("G1 E1.0 X" + (YPos - 10).ToString(CultureInfo.InvariantCulture) + " Y" + (XPos - 10).ToString(CultureInfo.InvariantCulture) + " ;Next internal skirt.\n");
+            GcodeStringBuilder.Append("G1 E1.0 X" + (YPos2 + 10).ToString(CultureInfo.InvariantCulture) + " Y" + (XPos - 10).ToString(CultureInfo.InvariantCulture) + " ;start printing skirt.\n");
+            GcodeStringBuilder.Append("G1 E1.0 X" + (YPos2 + 10).ToString(CultureInfo.InvariantCulture) + " Y" + (XPos2 + 10).ToString(CultureInfo.InvariantCulture) + " ;skirt\n");
+            GcodeStringBuilder.Append("G1 E1.0 X" + (YPos - 10).ToString(CultureInfo.InvariantCulture) + " Y" + (XPos2 + 10).ToString(CultureInfo.InvariantCulture) + " ;skirt.\n");
+            GcodeStringBuilder.Append("G1 E1.0 X" + (YPos - 10).ToString(CultureInfo.InvariantCulture) + " Y" + (XPos - 10).ToString(CultureInfo.InvariantCulture) + " ;skirt.\n");
             //go to start of scaffold
-            GcodeStringBuilder.Append("G1 E1.0 X" + YPos.ToString() + " Y" + XPos.ToString() + " ;start of Scaffold\n");
+            GcodeStringBuilder.Append("G1 E1.0 X" + YPos.ToString(CultureInfo.InvariantCulture) + " Y" + XPos.ToString(CultureInfo.InvariantCulture) + " ;start of Scaffold\n");
             
 
             float ZPos = XPos;
@@ -1170,39 +1171,39 @@ namespace Repetrel
             for (int i = 0; i < numberOfLayers; i += 2)
             {
                 GcodeStringBuilder.Append("M790 ;announce new layer Z=" + CZHeight.ToString() + " \n");
-                GcodeStringBuilder.Append("G1 Z" + CZHeight.ToString() + ";Go to layer Z position\n");
+                GcodeStringBuilder.Append("G1 Z" + CZHeight.ToString(CultureInfo.InvariantCulture) + ";Go to layer Z position\n");
 
                 // Each inner loop prints two lines, so passes / 2 loops are used and an odd pass
                 // count drops one line.
                 for (jY = 0; jY < (numberOfPassesY / 2); jY++)
                 {
-                    GcodeStringBuilder.Append("G1 E1.0 F" + FEEDRATE.ToString() + " X" + YPos2.ToString() + " Y" + ZPos.ToString() + "; Go to layer Z position\n");
+                    GcodeStringBuilder.Append("G1 E1.0 F" + FEEDRATE.ToString() + " X" + YPos2.ToString(CultureInfo.InvariantCulture) + " Y" + ZPos.ToString(CultureInfo.InvariantCulture) + "; Go to layer Z position\n");
                     ZPos += ScaffoldLineSpace; ;
-                    GcodeStringBuilder.Append("G1 E1.0 X" + YPos2.ToString() + " Y" + ZPos.ToString() + "; Go to layer Z position\n");
-                    GcodeStringBuilder.Append("G1 E1.0 X" + YPos.ToString() + " Y" + ZPos.ToString() + "; Go to layer Z position\n");
+                    GcodeStringBuilder.Append("G1 E1.0 X" + YPos2.ToString(CultureInfo.InvariantCulture) + " Y" + ZPos.ToString(CultureInfo.InvariantCulture) + "; Go to layer Z position\n");
+                    GcodeStringBuilder.Append("G1 E1.0 X" + YPos.ToString(CultureInfo.InvariantCulture) + " Y" + ZPos.ToString(CultureInfo.InvariantCulture) + "; Go to layer Z position\n");
                     ZPos += ScaffoldLineSpace; ;
-                    GcodeStringBuilder.Append("G1 E1.0 X" + YPos.ToString() + " Y" + ZPos.ToString() + "; Go to layer Z position\n");
+                    GcodeStringBuilder.Append("G1 E1.0 X" + YPos.ToString(CultureInfo.InvariantCulture) + " Y" + ZPos.ToString(CultureInfo.InvariantCulture) + "; Go to layer Z position\n");
                 }
 
-                GcodeStringBuilder.Append("G1 E1.0 X" + YPos2.ToString() + " Y" + ZPos.ToString() + "; Go to layer Z position\n");
+                GcodeStringBuilder.Append("G1 E1.0 X" + YPos2.ToString(CultureInfo.InvariantCulture) + " Y" + ZPos.ToString(CultureInfo.InvariantCulture) + "; Go to layer Z position\n");
                 CZHeight += ScaffoldLayerHeight;
                 GcodeStringBuilder.Append("M790 ;announce new layer Z=" + CZHeight.ToString() + " \n");
-                GcodeStringBuilder.Append("G1 Z" + CZHeight.ToString() + ";Go to layer Z position\n");
+                GcodeStringBuilder.Append("G1 Z" + CZHeight.ToString(CultureInfo.InvariantCulture) + ";Go to layer Z position\n");
 
                 YStartPos = YPos2;
                 for (jX = 0; jX < (numberOfPassesX / 2); jX++)
                 {
-                    GcodeStringBuilder.Append("G1 E1.0 F" + FEEDRATE.ToString() + " Y" + XPos.ToString() + " X" + YStartPos.ToString() + "; Go to layer Z position\n");
+                    GcodeStringBuilder.Append("G1 E1.0 F" + FEEDRATE.ToString() + " Y" + XPos.ToString(CultureInfo.InvariantCulture) + " X" + YStartPos.ToString(CultureInfo.InvariantCulture) + "; Go to layer Z position\n");
                     YStartPos -= ScaffoldLineSpace; ;
-                    GcodeStringBuilder.Append("G1 E1.0 Y" + XPos.ToString() + " X" + YStartPos.ToString() + "; Go to layer Z position\n");
-                    GcodeStringBuilder.Append("G1 E1.0 Y" + XPos2.ToString() + " X" + YStartPos.ToString() + "; Go to layer Z position\n");
+                    GcodeStringBuilder.Append("G1 E1.0 Y" + XPos.ToString(CultureInfo.InvariantCulture) + " X" + YStartPos.ToString(CultureInfo.InvariantCulture) + "; Go to layer Z position\n");
+                    GcodeStringBuilder.Append("G1 E1.0 Y" + XPos2.ToString(CultureInfo.InvariantCulture) + " X" + YStartPos.ToString(CultureInfo.InvariantCulture) + "; Go to layer Z position\n");
                     YStartPos -= ScaffoldLineSpace; ;
-                    GcodeStringBuilder.Append("G1 E1.0 Y" + XPos2.ToString() + " X" + YStartPos.ToString() + "; Go to layer Z position\n");
+                    GcodeStringBuilder.Append("G1 E1.0 Y" + XPos2.ToString(CultureInfo.InvariantCulture) + " X" + YStartPos.ToString(CultureInfo.InvariantCulture) + "; Go to layer Z position\n");
                 }
                 // Goes back to the start corner so the next layer pair starts from the same place.
                 ZPos = XPos;
                 YStartPos = YPos;
-                GcodeStringBuilder.Append("G1 E1.0 X" + YStartPos.ToString() + " Y" + ZPos.ToString() + "; Go to layer Z position\n");
+                GcodeStringBuilder.Append("G1 E1.0 X" + YStartPos.ToString(CultureInfo.InvariantCulture) + " Y" + ZPos.ToString(CultureInfo.InvariantCulture) + "; Go to layer Z position\n");
                 CZHeight += ScaffoldLayerHeight;
             }
             
