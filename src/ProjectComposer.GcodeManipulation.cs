@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.Text;
 using System.Windows.Forms;
 using HyrelPrinterControls;
@@ -53,7 +54,7 @@ namespace Repetrel
             {
                 SB6.Append("M721 S10000 T12"+" E"+ DwellTime.ToString() + " P" + Pin.ToString() + "\n");
  
-                SB6.Append("G0 X0"+ " Y" + currY.ToString() + "\n");
+                SB6.Append("G0 X0"+ " Y" + currY.ToString(CultureInfo.InvariantCulture) + "\n");
 
                 // Moves with E1.0 alternate with moves without E, which gives segments of growing
                 // length along each row.
@@ -219,30 +220,30 @@ namespace Repetrel
                         break;
                     case 'X':
                         OutWorkLine = OutWorkLine + "X";
-                        // Convert.ToSingle parses with the current culture and throws
+                        // Convert.ToSingle parses with the invariant culture and throws
                         // FormatException on a value that is not a number, such as a bare "X".
-                        InchX = Convert.ToSingle(StringPart.Substring(1));
-                        OutWorkLine = OutWorkLine + ((25.4f * InchX)).ToString() + " ";
+                        InchX = Convert.ToSingle(StringPart.Substring(1), CultureInfo.InvariantCulture);
+                        OutWorkLine = OutWorkLine + ((25.4f * InchX)).ToString(CultureInfo.InvariantCulture) + " ";
                         break;
                     case 'Y':
                         OutWorkLine = OutWorkLine + "Y";
-                        InchX = Convert.ToSingle(StringPart.Substring(1));
-                        OutWorkLine = OutWorkLine + ((25.4f * InchX)).ToString() + " ";
+                        InchX = Convert.ToSingle(StringPart.Substring(1), CultureInfo.InvariantCulture);
+                        OutWorkLine = OutWorkLine + ((25.4f * InchX)).ToString(CultureInfo.InvariantCulture) + " ";
                         break;
                     case 'Z':
                         OutWorkLine = OutWorkLine + "Z";
-                        InchX = Convert.ToSingle(StringPart.Substring(1));
-                        OutWorkLine = OutWorkLine + ((25.4f * InchX)).ToString() + " ";
+                        InchX = Convert.ToSingle(StringPart.Substring(1), CultureInfo.InvariantCulture);
+                        OutWorkLine = OutWorkLine + ((25.4f * InchX)).ToString(CultureInfo.InvariantCulture) + " ";
                         break;
                     case 'I':
                         OutWorkLine = OutWorkLine + "I";
-                        InchX = Convert.ToSingle(StringPart.Substring(1));
-                        OutWorkLine = OutWorkLine + ((25.4f * InchX)).ToString() + " ";
+                        InchX = Convert.ToSingle(StringPart.Substring(1), CultureInfo.InvariantCulture);
+                        OutWorkLine = OutWorkLine + ((25.4f * InchX)).ToString(CultureInfo.InvariantCulture) + " ";
                         break;
                     case 'J':
                         OutWorkLine = OutWorkLine + "J";
-                        InchX = Convert.ToSingle(StringPart.Substring(1));
-                        OutWorkLine = OutWorkLine + ((25.4f * InchX)).ToString() + " ";
+                        InchX = Convert.ToSingle(StringPart.Substring(1), CultureInfo.InvariantCulture);
+                        OutWorkLine = OutWorkLine + ((25.4f * InchX)).ToString(CultureInfo.InvariantCulture) + " ";
                         break;
                     default:
                         OutWorkLine = OutWorkLine + StringPart + " ";
@@ -1041,7 +1042,7 @@ namespace Repetrel
         {
             float X = (float)panelOffset.XOFFSET;
             float Y = (float)panelOffset.YOFFSET;
-            InsertGcodetoRTBEditor("G54 X" + X.ToString() + " Y" + Y.ToString() + ";use G54 to apply offset to where Gcode is executed");
+            InsertGcodetoRTBEditor("G54 X" + X.ToString(CultureInfo.InvariantCulture) + " Y" + Y.ToString(CultureInfo.InvariantCulture) + ";use G54 to apply offset to where Gcode is executed");
 
             panelOffset.XOFFSET = 0;
             panelOffset.YOFFSET = 0;
@@ -1051,19 +1052,19 @@ namespace Repetrel
 
         private void insertG1MoveFromCurrentAbsoluteLocationToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            InsertGcodetoRTBEditor("G1 X" + CurrentXAbsolutePosition.ToString() + " Y" + CurrentYAbsolutePosition.ToString() + ";use G54 to apply offset to where Gcode is executed");
+            InsertGcodetoRTBEditor("G1 X" + CurrentXAbsolutePosition.ToString(CultureInfo.InvariantCulture) + " Y" + CurrentYAbsolutePosition.ToString(CultureInfo.InvariantCulture) + ";use G54 to apply offset to where Gcode is executed");
 
         }
 
         private void insertG0MoveFromAbsoluteLocationToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            InsertGcodetoRTBEditor("G0 X" + CurrentXAbsolutePosition.ToString() + " Y" + CurrentYAbsolutePosition.ToString() + ";use G54 to apply offset to where Gcode is executed");
+            InsertGcodetoRTBEditor("G0 X" + CurrentXAbsolutePosition.ToString(CultureInfo.InvariantCulture) + " Y" + CurrentYAbsolutePosition.ToString(CultureInfo.InvariantCulture) + ";use G54 to apply offset to where Gcode is executed");
 
         }
 
         private void insertG83CodeFromAbsoluteLocationToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            InsertGcodetoRTBEditor("G83 X" + CurrentXAbsolutePosition.ToString() + " Y" + CurrentYAbsolutePosition.ToString() + ";Drill another Hole");
+            InsertGcodetoRTBEditor("G83 X" + CurrentXAbsolutePosition.ToString(CultureInfo.InvariantCulture) + " Y" + CurrentYAbsolutePosition.ToString(CultureInfo.InvariantCulture) + ";Drill another Hole");
 
         }
 
@@ -1071,31 +1072,31 @@ namespace Repetrel
         {
             // Records the current absolute Z as the offset for head 1. The following handlers do
             // the same for heads 2 to 5.
-            InsertGcodetoRTBEditor("M660 H1 Z" + CurrentZAbsolutePosition.ToString());
+            InsertGcodetoRTBEditor("M660 H1 Z" + CurrentZAbsolutePosition.ToString(CultureInfo.InvariantCulture));
 
         }
 
         private void TSMIGrabToolHeadOffset2_Click(object sender, EventArgs e)
         {
-            InsertGcodetoRTBEditor("M660 H2 Z" + CurrentZAbsolutePosition.ToString());
+            InsertGcodetoRTBEditor("M660 H2 Z" + CurrentZAbsolutePosition.ToString(CultureInfo.InvariantCulture));
 
         }
 
         private void TSMIGrabToolHeadOffset3_Click(object sender, EventArgs e)
         {
-            InsertGcodetoRTBEditor("M660 H3 Z" + CurrentZAbsolutePosition.ToString());
+            InsertGcodetoRTBEditor("M660 H3 Z" + CurrentZAbsolutePosition.ToString(CultureInfo.InvariantCulture));
 
         }
 
         private void TSMIGrabToolHeadOffset4_Click(object sender, EventArgs e)
         {
-            InsertGcodetoRTBEditor("M660 H4 Z" + CurrentZAbsolutePosition.ToString());
+            InsertGcodetoRTBEditor("M660 H4 Z" + CurrentZAbsolutePosition.ToString(CultureInfo.InvariantCulture));
 
         }
 
         private void TSMIGrabToolHeadOffset5_Click(object sender, EventArgs e)
         {
-            InsertGcodetoRTBEditor("M660 H5 Z" + CurrentZAbsolutePosition.ToString());
+            InsertGcodetoRTBEditor("M660 H5 Z" + CurrentZAbsolutePosition.ToString(CultureInfo.InvariantCulture));
 
         }
 
@@ -1113,7 +1114,7 @@ namespace Repetrel
 
 
 
-            string GCodeText = "G83 I" + UpClearance.ToString() + " Z" + ZDrillsDepth.ToString() + " F" + feedRate.ToString() + " P" + NudZStep.Value.ToString() + " ";
+            string GCodeText = "G83 I" + UpClearance.ToString(CultureInfo.InvariantCulture) + " Z" + ZDrillsDepth.ToString(CultureInfo.InvariantCulture) + " F" + feedRate.ToString(CultureInfo.InvariantCulture) + " P" + NudZStep.Value.ToString(CultureInfo.InvariantCulture) + " ";
             string debugtext = "//Drill holes from DXF hole " + textBoxToolDiameter.Text + "\n";
             foreach (string DrillLocation in listBoxDrillCenters.Items)
             {
