@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Diagnostics;
+using System.Globalization;
 using System.Text;
 using System.Windows.Forms;
 using OpenTK.Graphics.OpenGL;
@@ -107,11 +108,11 @@ namespace Repetrel
                         // their previous values and the move repeats the last target.
                         if (xysplit.Length == 2)
                         {
-                            x1 = (float)(System.Convert.ToSingle(xysplit[0]) / 40.0f);
+                            x1 = (float)(System.Convert.ToSingle(xysplit[0], CultureInfo.InvariantCulture) / 40.0f);
                             // Trailing terminator characters of the Y field are dropped, and
                             // dividing by 40 turns plotter units into drawing
                             // units, e.g. "PU4000,2000;\r" gives 100, 50.
-                            y1 = (float)(System.Convert.ToSingle(xysplit[1].TrimEnd(new char[] { ';', '\r', ' ' })) / 40.0f);
+                            y1 = (float)(System.Convert.ToSingle(xysplit[1].TrimEnd(new char[] { ';', '\r', ' ' }), CultureInfo.InvariantCulture) / 40.0f);
                         }
                         move.start.X = fx;
                         move.start.Y = fy;
@@ -126,8 +127,8 @@ namespace Repetrel
                         xysplit = lineString.Substring(2).Split(new char[] { ',' });
                         if (xysplit.Length == 2)
                         {
-                            x1 = (float)(System.Convert.ToSingle(xysplit[0]) / 40.0f);
-                            y1 = (float)(System.Convert.ToSingle(xysplit[1].Substring(0, xysplit[1].Length - 2)) / 40.0f);
+                            x1 = (float)(System.Convert.ToSingle(xysplit[0], CultureInfo.InvariantCulture) / 40.0f);
+                            y1 = (float)(System.Convert.ToSingle(xysplit[1].Substring(0, xysplit[1].Length - 2), CultureInfo.InvariantCulture) / 40.0f);
                         }
                         move.start.X = fx;
                         move.start.Y = fy;
@@ -296,11 +297,11 @@ namespace Repetrel
                 // ".5" are skipped, which can pair the next number with the wrong axis.
                 if (s.Length > 0 && s[0] >= '0' && s[0] <= '9' && s[0] != '-')
                 {
-                    x1 = System.Convert.ToSingle(coordarray[i].Trim(removechar));
+                    x1 = System.Convert.ToSingle(coordarray[i].Trim(removechar), CultureInfo.InvariantCulture);
                     i++;
                     // Assumes a Y value always follows an X value; a lone trailing number makes
                     // this index past the end of the array.
-                    y1 = System.Convert.ToSingle(coordarray[i].Trim(removechar));
+                    y1 = System.Convert.ToSingle(coordarray[i].Trim(removechar), CultureInfo.InvariantCulture);
                     p2 = new Point3D();
                     p2.X = x1;
                     p2.Y = y1;
