@@ -215,8 +215,8 @@ namespace Repetrel
                         // silently.
                         try
                         {
-                            xd=Convert.ToDouble(segment[0]);
-                            yd=Convert.ToDouble(segment[1]);
+                            xd=Convert.ToDouble(segment[0], CultureInfo.InvariantCulture);
+                            yd=Convert.ToDouble(segment[1], CultureInfo.InvariantCulture);
 
                             // The coordinates have no decimal point, so they are scaled by a fixed
                             // factor. Metric: 12345 * 0.01 = 123.45 mm. Inch: 12345 * 0.00254 =
