@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
@@ -569,7 +570,7 @@ namespace Repetrel
         /// </summary>
         public override void GenerateGCodeWithoutHeader(StringBuilder SB)
         {
-            SB.Append("\nG0 Z" + (ZUPCLEAR + zOffset).ToString() + "\n");
+            SB.Append("\nG0 Z" + (ZUPCLEAR + zOffset).ToString(CultureInfo.InvariantCulture) + "\n");
             Matrix4 tf = GetTransformMatrixWithoutScale(xOffset, yOffset, zOffset, true);
 
             List<BeginEndMove3D> list = new List<BeginEndMove3D>();
