@@ -94,7 +94,7 @@ namespace Repetrel
                     }
                 }
                 // Splitting on '\n' alone leaves any '\r' on each line; the coordinate parsing
-                // below relies on the fixed-length tail this leaves.
+                // below trims it with the ';'.
                 filelinearray = entirefile.Split(new char[] { '\n' });
                 foreach (string lineString in filelinearray)
                 {
@@ -128,7 +128,7 @@ namespace Repetrel
                         if (xysplit.Length == 2)
                         {
                             x1 = (float)(System.Convert.ToSingle(xysplit[0], CultureInfo.InvariantCulture) / 40.0f);
-                            y1 = (float)(System.Convert.ToSingle(xysplit[1].Substring(0, xysplit[1].Length - 2), CultureInfo.InvariantCulture) / 40.0f);
+                            y1 = (float)(System.Convert.ToSingle(xysplit[1].TrimEnd(new char[] { ';', '\r', ' ' }), CultureInfo.InvariantCulture) / 40.0f);
                         }
                         move.start.X = fx;
                         move.start.Y = fy;
