@@ -168,12 +168,15 @@ namespace Repetrel.Tests
             ComposerTests.WithComposer(composer =>
             {
                 string prn = Path.Combine(HostTests.Dir("prnslip"), "plot.prn");
-                File.WriteAllText(prn, "IN;\r\nPU0,0;\r\nPD4000.5,2000;\r\n");
+                // The last lines end in a bare line feed and in nothing.
+                File.WriteAllText(prn, "IN;\r\nPU0,0;\r\nPD4000.5,2000;\r\nPU0,2000;\nPD0,4000;");
                 composer.openPlotandAdd2Treeview(prn);
                 var plot = Assert.IsType<HPGLActionObject>(composer.treeViewActionObjects.Nodes.Cast<ActionObjectTreeNode>().Last().ACTIONOBJECT);
-                var move = Assert.Single(plot.Moves3D);
-                Assert.Equal(100.0125f, move.end.X, 4);
-                Assert.Equal(50f, move.end.Y, 4);
+                Assert.Equal(2, plot.Moves3D.Count);
+                Assert.Equal(100.0125f, plot.Moves3D[0].end.X, 4);
+                Assert.Equal(50f, plot.Moves3D[0].end.Y, 4);
+                Assert.Equal(50f, plot.Moves3D[1].start.Y, 4);
+                Assert.Equal(100f, plot.Moves3D[1].end.Y, 4);
             });
         }
 
