@@ -24,6 +24,17 @@ namespace Repetrel.Tests
                 var pocket = Assert.IsType<GcodeActionObject>(Last(composer));
                 Assert.Equal(Path.Combine(Utils.Constants.InstallationPath, "Recipes"), Path.GetDirectoryName(pocket.FULLFILENAME.Replace('\\', '/')));
                 Assert.Contains("G1", File.ReadAllText(pocket.FULLFILENAME));
+                // On a machine whose numbers take a decimal comma the G-code still has points.
+                ModeAndHistoryTests.Field<NumericUpDown>(composer, "NUDPocketCenterX").Value = 10.5m;
+                ModeAndHistoryTests.Field<NumericUpDown>(composer, "NUDPocketDeltaX").Value = 20;
+                ModeAndHistoryTests.Field<NumericUpDown>(composer, "NUDPocketDeltaY").Value = 10;
+                var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                try { Ui.Click(composer, "button16_Click"); }
+                finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+                string gcode = File.ReadAllText(Last(composer).FULLFILENAME);
+                Assert.Matches(@"X-?\d+\.\d", gcode);
+                Assert.DoesNotMatch(@"\d,\d", gcode);
             });
         }
 
