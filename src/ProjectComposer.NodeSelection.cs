@@ -201,7 +201,7 @@ namespace Repetrel
                         listBoxDrillCenters.Items.Clear();
                         foreach (PointF drillPoint in ((DrillActionGroup)WORKINGACTIONOBJECT).drillCenters)
                         {
-                            listBoxDrillCenters.Items.Add("X" + drillPoint.X.ToString() + " Y" + drillPoint.Y.ToString());
+                            listBoxDrillCenters.Items.Add("X" + drillPoint.X.ToString(System.Globalization.CultureInfo.InvariantCulture) + " Y" + drillPoint.Y.ToString(System.Globalization.CultureInfo.InvariantCulture));
                         }
                         break;
 
