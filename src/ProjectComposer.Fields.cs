@@ -345,7 +345,7 @@ namespace Repetrel
         /// This value is 180 divided by pi, about 57.2958, which is the factor that turns radians
         /// into degrees.
         /// </summary>
-        private float TwoPi = (float)(180.0f / Math.PI);
+        private float DegreesPerRadian = (float)(180.0f / Math.PI);
 
         public float CurrentXAbsolutePosition = 0;
         public float CurrentYAbsolutePosition = 0;

@@ -606,7 +606,7 @@ namespace Repetrel
 
 				for (int k = 0; k < 72; k++)
 				{
-					Radians = (float)(Degrees / TwoPi);
+					Radians = (float)(Degrees / DegreesPerRadian);
 					worklist.X = CenterofSpiral.X + (float)(Math.Sin(Radians) * Radius);
 					worklist.Y = CenterofSpiral.Y + (float)(Math.Cos(Radians) * Radius);
 					if (makeDrillMark)
@@ -644,7 +644,8 @@ namespace Repetrel
 		}
 		/// <summary>
 		/// Adds eight points on a circle of Radius around the origin, starting half a step in. The
-		/// Degrees-to-Radians step divides by TwoPi. The caller's list is appended to, not cleared.
+		/// Degrees-to-Radians step divides by DegreesPerRadian. The caller's list is appended to,
+		/// not cleared.
 		/// </summary>
 		public void CreateOctagonPoints(float Radius, List<PointF> workList)
 		{
@@ -654,7 +655,7 @@ namespace Repetrel
 			float Radians = 0;
 			for (int i =0; i<8; i++)
 			{
-				Radians = (float)(Degrees / TwoPi);
+				Radians = (float)(Degrees / DegreesPerRadian);
 				worklist.X = (float)(Math.Sin(Radians) * R);
 				worklist.Y = (float)(Math.Cos(Radians) * R);
 				workList.Add(new PointF(worklist.X,worklist.Y));
@@ -672,7 +673,7 @@ namespace Repetrel
 			float Radians = 0;
 			for(int i =0; i<8; i++)
 			{
-				Radians =(float) (Degrees / TwoPi);
+				Radians =(float) (Degrees / DegreesPerRadian);
 				worklist.X = (float)(Math.Sin(Radians) * R);
 				worklist.Y = (float)(Math.Cos(Radians) * R);
 				workList.Add(new PointF(worklist.X, worklist.Y));
