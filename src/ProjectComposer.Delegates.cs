@@ -250,12 +250,12 @@ namespace Repetrel {
             switch (RotateAxis) {
                 case "X":
                     transRotationMatrix *=
-                        Matrix4.CreateRotationX(Angle * 3.1415927f / 180f);
+                        Matrix4.CreateRotationX(Angle * MathHelper.Pi / 180f);
                     GL.Rotate(Angle, Vector3d.UnitX);
                     break;
                 case "Y":
                     transRotationMatrix *=
-                        Matrix4.CreateRotationY(Angle * 3.1415927f / 180f);
+                        Matrix4.CreateRotationY(Angle * MathHelper.Pi / 180f);
                     GL.Rotate(Angle, Vector3d.UnitY);
                     break;
             }
