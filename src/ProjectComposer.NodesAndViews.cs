@@ -478,17 +478,7 @@ namespace Repetrel
             SetTreeViewIcon(baseNode);
             // The node may be built on a worker thread; such calls are marshalled to the UI thread
             // at the top of this method, so the whole add runs there.
-            if (treeViewActionObjects.InvokeRequired)
-            {
-                treeViewActionObjects.BeginInvoke(new MethodInvoker(() =>
-                {
-                    Nodes.Add(baseNode);
-                }));
-            }
-            else
-            {
-                Nodes.Add(baseNode);
-            }
+            Nodes.Add(baseNode);
 
             // Only fully opaque objects (Alpha 255) that are not drill groups or project nodes are
             // selected on add.
@@ -513,17 +503,7 @@ namespace Repetrel
             {
                 fctbList.Add(baseNode.ACTIONOBJECT.GcodeEditor);
                 baseNode.ACTIONOBJECT.GcodeEditor.Dock = DockStyle.Fill;
-                if (TPGcode.InvokeRequired)
-                {
-                    TPGcode.BeginInvoke(new MethodInvoker(() =>
-                    {
-                        TPGcode.Controls.Add(baseNode.ACTIONOBJECT.GcodeEditor);
-                    }));
-                }
-                else
-                {
-                    TPGcode.Controls.Add(baseNode.ACTIONOBJECT.GcodeEditor);
-                }
+                TPGcode.Controls.Add(baseNode.ACTIONOBJECT.GcodeEditor);
                 setVisibleFCTB(baseNode.ACTIONOBJECT.GcodeEditor);
                 // set up the Elements tree view of the action object and add it to the Properties Section of the composer's GUI
                 ElementsTreeViewsList.Add(baseNode.ACTIONOBJECT.treeViewElements);
