@@ -47,6 +47,9 @@ namespace Repetrel
                 ActionObjectTreeNode dropNode = (ActionObjectTreeNode)treeViewActionObjects.GetNodeAt(treeViewActionObjects.PointToClient(new Point(e.X, e.Y)));
 
                 if (dropNode == null || dropNode == DownDropNode) return;
+                // A node can't go into its own subtree, which is taken out of the tree with it.
+                for (TreeNode parent = dropNode.Parent; parent != null; parent = parent.Parent)
+                    if (parent == DownDropNode) return;
 
                 // The top 20 pixels of the target row mean "place before it"; anything lower makes
                 // the dragged node a child of the target.
@@ -82,8 +85,7 @@ namespace Repetrel
                         treeViewActionObjects.Nodes.Remove(DownDropNode);
                     else
                         DownDropNode.Parent.Nodes.Remove(DownDropNode);
-                    // Dropping onto the lower part of a row appends as the last child. Nothing
-                    // here prevents dropping a node onto one of its own descendants.
+                    // Dropping onto the lower part of a row appends as the last child.
                     dropNode.Nodes.Add(DownDropNode);
                 }
                 treeViewActionObjects.SetSelectNode(DownDropNode);

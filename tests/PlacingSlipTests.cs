@@ -52,10 +52,10 @@ namespace Repetrel.Tests
                     EditorJobTests.Open(composer, name, "G1 X10 Y10 F600\n");
                 var tree = composer.treeViewActionObjects;
                 var nodes = ComposerTests.Objects(composer);
-                void Drop(TreeNode dragged, TreeNode onto)
+                void Drop(TreeNode dragged, TreeNode onto, int down = 2)
                 {
                     HostTests.Mouse(tree, "OnMouseDown", MouseButtons.Left, new System.Drawing.Point(dragged.Bounds.X + 2, dragged.Bounds.Y + 2));
-                    System.Drawing.Point top = tree.PointToScreen(new System.Drawing.Point(onto.Bounds.X + 2, onto.Bounds.Y + 2));
+                    System.Drawing.Point top = tree.PointToScreen(new System.Drawing.Point(onto.Bounds.X + 2, onto.Bounds.Y + down));
                     typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance)
                         .Invoke(tree, new object[] { new DragEventArgs(new DataObject(), 0, top.X, top.Y, DragDropEffects.All, DragDropEffects.Copy) });
                 }
@@ -64,6 +64,12 @@ namespace Repetrel.Tests
                 Assert.Equal(new[] { nodes[0], nodes[2], nodes[1] }, ComposerTests.Objects(composer));
                 Drop(nodes[1], nodes[0]);
                 Assert.Equal(new[] { nodes[1], nodes[0], nodes[2] }, ComposerTests.Objects(composer));
+                // Lower on a row, c goes in as a's child; a dropped onto c, its own child, stays.
+                Drop(nodes[2], nodes[0], 40);
+                nodes[0].Expand();
+                Drop(nodes[0], nodes[2], 40);
+                Assert.Equal(new[] { nodes[1], nodes[0] }, ComposerTests.Objects(composer));
+                Assert.Same(nodes[0], nodes[2].Parent);
             });
         }
 
