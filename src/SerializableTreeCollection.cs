@@ -171,6 +171,7 @@ namespace Repetrel
         public static SerializableTreeCollection convertTreeNodeCollection(TreeNodeCollection Nodes, string _projectName)
         {
 			SerializableTreeCollection stmp = new SerializableTreeCollection();
+			projectFileSources.Clear();
 
 			foreach (ActionObjectTreeNode node in Nodes) //copy instead of pointers.
             {
@@ -179,10 +180,7 @@ namespace Repetrel
                 if (node.ACTIONOBJECT != null)
                 {
                     mainNode.originalFullFileName = mainNode.fileName;
-                    // For example, project "Job.hyproj" and source "D:\parts\a.drl" give
-                    // InstallationProjectPath + "\Job\a.drl". Files with the same name from
-                    // different folders map to the same target.
-                    mainNode.fileName = InstallationProjectPath + "\\" + Path.GetFileNameWithoutExtension(_projectName) + "\\" + Path.GetFileName(node.ACTIONOBJECT.fullFileName);
+                    mainNode.fileName = ProjectFileName(_projectName, node.ACTIONOBJECT.fullFileName);
                 }
                 stmp.children.Add(mainNode);
             }
@@ -204,6 +202,27 @@ namespace Repetrel
 
 
 	
+		/// <summary>
+		/// The project folder's file names given out so far in this save, each with its source.
+		/// </summary>
+		private static Dictionary<string, string> projectFileSources = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+
+		/// <summary>
+		/// Where a source file is saved in the project folder. For example, project "Job.hyproj"
+		/// and source "D:\parts\a.drl" give InstallationProjectPath + "\Job\a.drl". A file of the
+		/// same name from another folder gets a number, as "a_1.drl", so it doesn't overwrite the
+		/// first.
+		/// </summary>
+		private static string ProjectFileName(string _projectName, string sourceFile)
+		{
+			string name = Path.GetFileName(sourceFile);
+			string source;
+			for (int n = 1; projectFileSources.TryGetValue(name, out source) && source != sourceFile; n++)
+				name = Path.GetFileNameWithoutExtension(sourceFile) + "_" + n + Path.GetExtension(sourceFile);
+			projectFileSources[name] = sourceFile;
+			return InstallationProjectPath + "\\" + Path.GetFileNameWithoutExtension(_projectName) + "\\" + name;
+		}
+
 		public static void CopyFilesToProjectDirectory(SerializableTreeCollection treeCollection, string projectName)
 		{
 			// projectName is used as given here, while the save path above strips the extension;
@@ -281,7 +300,7 @@ namespace Repetrel
                 if (((ActionObjectTreeNode)actionObjectTreeNode.NextNode).ACTIONOBJECT != null)
                 {
                     _mainNode.nextNode.originalFullFileName = _mainNode.nextNode.fileName;
-                    _mainNode.nextNode.fileName = InstallationProjectPath + "\\" + Path.GetFileNameWithoutExtension(_projectName) + "\\" + Path.GetFileName(((ActionObjectTreeNode)actionObjectTreeNode.NextNode).ACTIONOBJECT.fullFileName);
+                    _mainNode.nextNode.fileName = ProjectFileName(_projectName, ((ActionObjectTreeNode)actionObjectTreeNode.NextNode).ACTIONOBJECT.fullFileName);
                 }
             }
             if (actionObjectTreeNode.Nodes.Count > 0)
@@ -294,7 +313,7 @@ namespace Repetrel
                     stn.originalFullFileName = stn.fileName;
                     // Every child must carry an action object, since fullFileName is read without
                     // a null check.
-                    stn.fileName = InstallationProjectPath + "\\" + Path.GetFileNameWithoutExtension(_projectName) + "\\" + Path.GetFileName(node.ACTIONOBJECT.fullFileName);
+                    stn.fileName = ProjectFileName(_projectName, node.ACTIONOBJECT.fullFileName);
                     _mainNode.children.Add(stn);
                     // Recursion runs after the child is added, so the stored tree keeps the same
                     // shape and order as the view.

@@ -453,6 +453,10 @@ namespace Repetrel.Tests
                 File.WriteAllText(drl, "M48\nMETRIC\nT01C1.0\n%\nT01\nX1000Y2000\nM30\n");
                 composer.openGCodeandAdd2Treeview(gcode, 10, 20, 0);
                 composer.openDRLandAdd2Treeview(drl);
+                // A file of the same name from another folder keeps its own content.
+                string other = Path.Combine(HostTests.Dir("tree-other"), "part.gcode");
+                File.WriteAllText(other, "G1 X20 Y20 F600\n");
+                composer.openGCodeandAdd2Treeview(other, 0, 0, 0);
                 var saved = composer.treeViewActionObjects.Nodes[0].Nodes;
                 var collection = SerializableTreeCollection.convertTreeNodeCollection(saved, "Job.hyproj");
                 SerializableTreeCollection.CopyFilesToProjectDirectory(collection, "Job");
@@ -461,16 +465,18 @@ namespace Repetrel.Tests
                 using (var stream = File.Create(project)) format.Serialize(stream, collection);
                 File.Delete(gcode);
                 File.Delete(drl);
+                File.Delete(other);
 
                 composer.DeleteAllObjects();
                 composer.OpenandSaveRecent(project);
 
                 var objects = saved.Cast<ActionObjectTreeNode>().Select(n => n.ACTIONOBJECT).ToArray();
-                Assert.Equal(new[] { ActionType.Gcode, ActionType.DrillFile }, objects.Select(o => o.actionType).ToArray());
-                Assert.Equal(new[] { "part.gcode", "board.drl" }, objects.Select(o => Path.GetFileName(o.FULLFILENAME)));
+                Assert.Equal(new[] { ActionType.Gcode, ActionType.DrillFile, ActionType.Gcode }, objects.Select(o => o.actionType).ToArray());
+                Assert.Equal(new[] { "part.gcode", "board.drl", "part_1.gcode" }, objects.Select(o => Path.GetFileName(o.FULLFILENAME)));
                 Assert.Equal(10, objects[0].xOffset);
                 Assert.Equal(20, objects[0].yOffset);
                 Assert.Contains("G1 X10 Y10", objects[0].GcodeEditor.Text);
+                Assert.Contains("G1 X20 Y20", objects[2].GcodeEditor.Text);
                 Assert.Equal(new PointF(10, 20), ((DrillActionObject)objects[1]).toolList.Single().drillCenters.Single());
             });
         }
