@@ -46,6 +46,13 @@ namespace Repetrel.Tests
                 Keys_(ed, Keys.Control | Keys.Y);
                 Assert.Equal("G1 X2 Y5", ed.GetLineText(1));
 
+                // Typing over a selection is one edit, and one Ctrl+Z gives the row back.
+                ed.SelectRange(2, 2);
+                Keys_(ed, Keys.None, "A");
+                Assert.Equal("A", ed.GetLineText(2));
+                Keys_(ed, Keys.Control | Keys.Z);
+                Assert.Equal("G1 X3", ed.GetLineText(2));
+
                 ed.SelectRange(0, 0);
                 ed.Cut();
                 Assert.Equal("", ed.GetLineText(0));

@@ -925,7 +925,7 @@ namespace Repetrel.GcodeClasses
             // The undo entry records the selected text that the character replaces, taken before
             // the selection is deleted.
             cur.AddUndo(new Undo(UndoAction.ReplaceSelection, c.ToString(), GetSelectedString(), col, row, selCol, selRow));
-            if (hasSelection) DeleteSelection(false);
+            if (hasSelection) DeleteSelection(false, false);
             if (gcodeBytesList.Count > 0)
             {
                 string s = Encoding.ASCII.GetString(gcodeBytesList[row]);
@@ -961,7 +961,7 @@ namespace Repetrel.GcodeClasses
             // with the cursor one row down at col 1. The undo entry records the selected text that
             // s replaces.
             cur.AddUndo(new Undo(UndoAction.ReplaceSelection, s, GetSelectedString(), col, row, selCol, selRow));
-            if (hasSelection) DeleteSelection(false);
+            if (hasSelection) DeleteSelection(false, false);
             s = s.Replace("\r\n", "\n");
             s = s.Replace('\r', '\n');
             string[] lines = s.Split(new char[] { '\n' });
@@ -1098,10 +1098,11 @@ namespace Repetrel.GcodeClasses
         }
 
         /// <summary>
-        /// Delete current selection
+        /// Delete current selection. An edit that replaces the selection and records its own undo
+        /// entry passes recordUndo false, so one edit is one undo step.
         /// </summary>
         /// <returns></returns>
-        public void DeleteSelection(bool redraw)
+        public void DeleteSelection(bool redraw, bool recordUndo = true)
         {
             int firstRow = row, firstCol = col;
             int lastRow = selRow, lastCol = selCol;
@@ -1114,7 +1115,7 @@ namespace Repetrel.GcodeClasses
             lastCol = Math.Min(lastCol, gcodeBytesList[lastRow].Length);
             // The undo entry holds the removed text with the unsorted cursor and anchor; Undo
             // sorts them again.
-            cur.AddUndo(new Undo(UndoAction.ReplaceSelection, "", GetSelectedString(), col, row, selCol, selRow));
+            if (recordUndo) cur.AddUndo(new Undo(UndoAction.ReplaceSelection, "", GetSelectedString(), col, row, selCol, selRow));
             // The head of the first row is joined with the tail of the last row, and the rows
             // between are removed.
             gcodeBytesList[firstRow] = Encoding.ASCII.GetBytes(Encoding.ASCII.GetString(gcodeBytesList[firstRow]).Substring(0, firstCol) + Encoding.ASCII.GetString(gcodeBytesList[lastRow]).Substring(lastCol));
