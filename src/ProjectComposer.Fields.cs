@@ -97,15 +97,17 @@ namespace Repetrel
         }
 
         /// <summary>
-        /// Reports false only when reading the folder's access-control list throws
-        /// UnauthorizedAccessException, and true where the platform has no such lists. Any other
-        /// exception, for example for a missing folder, reaches the caller. The returned
-        /// DirectorySecurity itself is not examined.
+        /// Reports false when a file can't be created in the folder or its access-control list
+        /// can't be read (UnauthorizedAccessException), and true where the platform has no such
+        /// lists. Any other exception, for example for a missing folder, reaches the caller. The
+        /// returned DirectorySecurity itself is not examined.
         /// </summary>
         private bool hasWriteAccessToFolder(string folderPath)
         {
             try
             {
+                // Reading the access list needs only read rights, so a file is created and removed.
+                using (File.Create(Path.Combine(folderPath, Path.GetRandomFileName()), 1, FileOptions.DeleteOnClose)) { }
                 DirectorySecurity security = Directory.GetAccessControl(folderPath);
                 return true;
             }
