@@ -401,7 +401,7 @@ namespace Repetrel
                 return;
             }
 
-            if (!File.Exists(fullFileName)) return;
+            if (!File.Exists(fileName)) return;
             if (ToolPaths != null) ToolPaths.Clear();
             if (ToolpathStrings != null) ToolpathStrings.Clear();
             if (subroutinesStrings != null) subroutinesStrings.Clear();

@@ -178,6 +178,11 @@ namespace Repetrel.Tests
                 Assert.Equal(new[] { "Mill Operation", "(DRILL 3MM)", "(END MILL)" }, cnc.ToolPaths.Select(t => t.text));
                 Assert.StartsWith("M6 T12", cnc.ToolPaths[2].GCODEText.TrimStart());
                 Assert.Contains("M30", cnc.ToolPaths[2].GCODEText);
+
+                // A file picked in the dialog loads though the object has no stored name yet.
+                var picked = new CNCActionObject { RTBGCodeEditor = new FastColoredTextBox() };
+                picked.LoadFile(file);
+                Assert.Equal(3, picked.ToolPaths.Count);
             });
         }
 
