@@ -337,6 +337,13 @@ namespace Repetrel.Tests
                 Assert.Contains(after, m => m.start.X == 0 && m.start.Y == 3 && m.end.X == 3 && m.end.Y == 3);
                 Assert.True(back.Delete("circle"));
                 Assert.Null(back.findObject("circle"));
+
+                // A closed spline ends with its closing segment, back at its first point.
+                var spline = Init(new ZalnotraObjectModelSpline(), "spline");
+                spline.setParam(new List<ZalnotraVertex3> { v(0, 0), v(10, 0), v(10, 10) }, true);
+                var moves = new List<BeginEndMove3D>();
+                spline.convertGCodeVertexs(moves);
+                Assert.Contains(moves, m => Math.Abs(m.end.X) < 1e-3 && Math.Abs(m.end.Y) < 1e-3);
             });
         }
         internal static string WriteImage(string file, Func<int, int, System.Drawing.Color> pixel, int width, int height)

@@ -66,8 +66,8 @@ namespace Repetrel.ZalnotraActionObject
         }
 
         /// <summary>
-        /// Flattens the cardinal spline through the control points into line segments at a
-        /// tolerance of 0.1. Each point's GDI+ path type is then mapped onto the program's start,
+        /// Flattens the cardinal spline through the control points, closed when Closed is set, into
+        /// line segments at a tolerance of 0.1. Each point's GDI+ path type is then mapped onto the program's start,
         /// close or normal vertex markers.
         /// </summary>
         public override void resampleVertexs()
@@ -89,7 +89,10 @@ namespace Repetrel.ZalnotraActionObject
             
             // 先用样条曲线求出路径点的集合。
             GraphicsPath path = new GraphicsPath();
-            path.AddCurve(cPoints);
+            if (m_isClosed)
+                path.AddClosedCurve(cPoints);
+            else
+                path.AddCurve(cPoints);
             Matrix mmMatrix = new Matrix();
             mmMatrix.Translate(0, 0);
             path.Flatten(mmMatrix, 0.1F);
