@@ -506,7 +506,7 @@ namespace Repetrel
         {
             ActionObject actionObject = GetSelectedActionObject();
 
-            if (actionObject.actionType != ActionType.Gcode)
+            if (actionObject == null || actionObject.actionType != ActionType.Gcode)
             {
                 MessageBox.Show("Can't convert to Polar Gcode.");
                 return;

@@ -143,7 +143,8 @@ namespace Repetrel
             CreateGcodeJobFile(GcodeFileAddress);
             else
             {
-
+                    // With nothing selected the last job file is left as it is.
+                    if (GetSelectedActionObject() == null) return;
 
                     StreamWriter GcodeWriter = new StreamWriter(GcodeFileAddress);
 

@@ -26,6 +26,10 @@ namespace Repetrel.Tests
                     HostTests.PumpUntil(() => { try { converted = File.ReadAllText(pcode); } catch (IOException) { } return converted.Contains(";end"); });
                     return converted;
                 }
+                // With nothing selected there is nothing to convert or to write as the job.
+                composer.treeViewActionObjects.SelectedNode = null;
+                Assert.Equal(new[] { "Can't convert to Polar Gcode." }, Ui.DismissingMessages(() => Ui.Click(composer, "convertToPolarGCodeToolStripMenuItem_Click")));
+                Ui.Click(composer, "createGcodeFromSelectedObjectForJobToolStripMenuItem_Click");
                 EditorJobTests.Open(composer, "polar", "G1 X110 Y100 F1000\nG1 X113.4 Y100\nG1 X113.9 Y100\n;end\n");
                 string text = Convert();
                 var feeds = Regex.Matches(text, @"F([\d.]+)").Cast<Match>().Select(m => float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)).ToList();
