@@ -78,13 +78,13 @@ namespace Repetrel
             // Empty text leaves the previous Path, start and end points untouched.
             if (Text.Length == 0) return;
             bool isSpecialca = false;
+            string layoutText = Text;
             //takecare of notes with -,_,. ch characters
             if (Text == "-" || Text == "_" || Text == "." || Text == "~")
             {
-                // A lone dash, underscore, dot or tilde gets a marker character so its bounds work
-                // for alignment; this changes Text itself, so the marker stays for later calls and
-                // saves.
-                Text = Text + "#";// just add a ch as mark
+                // A lone dash, underscore, dot or tilde is laid out with a marker character so its
+                // bounds work for alignment; the outline itself is then built from Text alone.
+                layoutText = Text + "#";// just add a ch as mark
                 isSpecialca = true;
             }
             // sl is split by line but not used; AddString lays out the newlines in Text itself.
@@ -94,11 +94,17 @@ namespace Repetrel
             StringFormat sf = new StringFormat();
             sf.Alignment = this.Align; // horizontal
             PointF np = new PointF();//new origin
-            g.AddString(Text, fm, (int)FontStyle, FontSize, new PointF(0, 0), sf);
+            g.AddString(layoutText, fm, (int)FontStyle, FontSize, new PointF(0, 0), sf);
             //aferr screated a regular graphics path, it is necessary move the path to yoou right origin
             PointF[] pl = g.PathPoints;
             // The anchor point is taken from the bounds of the drawn glyphs, not the layout box.
             RectangleF rangrRect = g.GetBounds();
+            if (isSpecialca)
+            {
+                g.Reset();
+                g.AddString(Text, fm, (int)FontStyle, FontSize, new PointF(0, 0), sf);
+                pl = g.PathPoints;
+            }
             switch (Align)
             {
                 case StringAlignment.Near:

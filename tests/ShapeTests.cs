@@ -224,6 +224,20 @@ namespace Repetrel.Tests
         }
 
         [Fact]
+        public void DxfNoteOfALoneDashKeepsItsTextAndDrawsOnlyTheDash()
+        {
+            Ui.Run(() =>
+            {
+                var parent = new HyrelMTextElement();
+                new DXFActionObject().processDxfMTextInfo(new MText { Value = "-", Height = 10 }, 0, parent);
+                var note = Assert.IsType<HyrelMTextElement>(parent.ChildObjects.Single());
+                Assert.Equal("-", note.Text);
+                // A dash is flat: the marker that sets its bounds is not drawn.
+                Assert.InRange(note.Path.GetBounds().Height, 0.1f, 5f);
+            });
+        }
+
+        [Fact]
         public void HpglPlotOpensAndGeneratesGcodeOfItsPenDownMoves()
         {
             ComposerTests.WithComposer(composer =>
