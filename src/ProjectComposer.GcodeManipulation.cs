@@ -917,8 +917,10 @@ namespace Repetrel
             switch (FileExt)
             {
                 case ".JPG":
+                case ".JPEG":
                 case ".PNG":
                 case ".BMP":
+                case ".TIF":
                 case ".TIFF":
                     InsertGcodetoRTBEditor("M792 ;PIC " + MediaFileName);
                     break;

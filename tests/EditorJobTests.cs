@@ -120,6 +120,20 @@ namespace Repetrel.Tests
         }
 
         [Fact]
+        public void PictureMenuInsertsTheMediaCodeOfAJpeg()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                GcodeEditor ed = Open(composer, "media", "G1 X10 Y10\n");
+                Show(composer.TPGcode);
+                string picture = Path.Combine(HostTests.Dir("media"), "part.jpeg");
+                File.WriteAllBytes(picture, new byte[] { 0xFF, 0xD8 });
+                Ui.Picking(() => Ui.Click(composer, "toolStripMenuItem76_Click"), picture);
+                Assert.Contains("M792 ;PIC " + picture, ed.Text);
+            });
+        }
+
+        [Fact]
         public void SaveToFileWritesTheSelectedObjectsEditorAndDrillHolesFindItsNode()
         {
             ComposerTests.WithComposer(composer =>
