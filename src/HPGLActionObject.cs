@@ -222,10 +222,10 @@ namespace Repetrel
                         {
                             {
 
-                                // HPGL coordinates are divided by 39.37 to turn plotter units into
-                                // millimetres, e.g. 3937 becomes 100. The first pen-down segment
+                                // HPGL coordinates are divided by 40 to turn plotter units into
+                                // millimetres, e.g. 4000 becomes 100. The first pen-down segment
                                 // starts from the origin, because oldx and oldy begin at 0.
-                                Create3DVectorForLine(new PointF((float)oldx / 39.370f, (float)oldy / 39.370f), new PointF((float)move4.X / 39.37f, (float)move4.Y / 39.37f));
+                                Create3DVectorForLine(new PointF((float)oldx / 40.0f, (float)oldy / 40.0f), new PointF((float)move4.X / 40.0f, (float)move4.Y / 40.0f));
                             }
                         }
                         // The last position is kept after every absolute plot, pen up or down, so
@@ -250,7 +250,7 @@ namespace Repetrel
 
                             if (PenDown)
                             {
-                                Create3DVectorForLine(new PointF((float)oldx / 39.37f, (float)oldy / 39.37f), new PointF((float)move4.X / 39.37f, (float)move4.Y / 39.37f));
+                                Create3DVectorForLine(new PointF((float)oldx / 40.0f, (float)oldy / 40.0f), new PointF((float)move4.X / 40.0f, (float)move4.Y / 40.0f));
                             }
                             oldx = (float)move4.X;
                             oldy = (float)move4.Y;

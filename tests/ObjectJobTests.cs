@@ -23,7 +23,7 @@ namespace Repetrel.Tests
             ComposerTests.WithComposer(composer =>
             {
                 string plt = Path.Combine(HostTests.Dir("hpgl"), "square.plt");
-                File.WriteAllText(plt, "IN;SP1;PU0,0;PD3937,0,3937,3937;PU;\n");
+                File.WriteAllText(plt, "IN;SP1;PU0,0;PD4000,0,4000,4000;PU;\n");
                 Ui.Picking(() => Ui.Click(composer, "addHPGLFIleToolStripMenuItem_Click"), plt);
                 // Plots open beside the project node.
                 var plot = Assert.IsType<HPGLActionObject>(composer.treeViewActionObjects.Nodes.Cast<ActionObjectTreeNode>().Last().ACTIONOBJECT);

@@ -244,7 +244,7 @@ namespace Repetrel.Tests
             {
                 string dir = HostTests.Dir("hpgl");
                 string plt = Path.Combine(dir, "plot.plt"), header = Path.Combine(dir, "header.rcp");
-                File.WriteAllText(plt, "IN;SP1;PU0,0;PD3937,0,3937,3937;PU7874,0;");
+                File.WriteAllText(plt, "IN;SP1;PU0,0;PD4000,0,4000,4000;PU8000,0;");
                 File.WriteAllText(header, "G21 ;header recipe\n");
                 composer.openPlotandAdd2Treeview(plt);
                 var node = composer.treeViewActionObjects.Nodes.Cast<ActionObjectTreeNode>().Last();
