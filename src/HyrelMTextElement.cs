@@ -97,7 +97,8 @@ namespace Repetrel
             g.AddString(layoutText, fm, (int)FontStyle, FontSize, new PointF(0, 0), sf);
             //aferr screated a regular graphics path, it is necessary move the path to yoou right origin
             PointF[] pl = g.PathPoints;
-            // The anchor point is taken from the bounds of the drawn glyphs, not the layout box.
+            // The anchor point is taken from the bounds of the laid-out glyphs, marker included,
+            // not the layout box.
             RectangleF rangrRect = g.GetBounds();
             if (isSpecialca)
             {

@@ -66,9 +66,9 @@ namespace Repetrel.ZalnotraActionObject
         }
 
         /// <summary>
-        /// Flattens the cardinal spline through the control points, closed when Closed is set, into
-        /// line segments at a tolerance of 0.1. Each point's GDI+ path type is then mapped onto the program's start,
-        /// close or normal vertex markers.
+        /// Flattens the cardinal spline through the control points, closed when Closed is set,
+        /// into line segments at a tolerance of 0.1. Each point's GDI+ path type is then mapped
+        /// onto the program's start, close or normal vertex markers.
         /// </summary>
         public override void resampleVertexs()
         {
