@@ -143,12 +143,11 @@ namespace Repetrel
             CreateGcodeJobFile(GcodeFileAddress);
             else
             {
+                    ActionObject obj = GetSelectedActionObject();
                     // With nothing selected the last job file is left as it is.
-                    if (GetSelectedActionObject() == null) return;
+                    if (obj == null) return;
 
                     StreamWriter GcodeWriter = new StreamWriter(GcodeFileAddress);
-
-                    ActionObject obj = GetSelectedActionObject();
 
                     obj.WriteGcodeFromGcodeEditor(GcodeWriter);
 
