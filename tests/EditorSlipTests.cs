@@ -10,8 +10,8 @@ namespace Repetrel.Tests
 {
     /// <summary>
     /// Slips of the G-code editor: the tooltip of a one-word row, Refresh GCode, the arc check on
-    /// a click, Ctrl+Shift+B, Add Head Type, Delete past a row's end, and the layer moves, selection
-    /// and split.
+    /// a click, Ctrl+Shift+B, Add Head Type, Uncomment, Delete past a row's end, and the layer moves,
+    /// selection and split.
     /// </summary>
     public class EditorSlipTests
     {
@@ -73,6 +73,14 @@ namespace Repetrel.Tests
                     ed.Goto(r);
                     EditorJobTests.Item(ed, "toolStripMenuItemAddHeadType").PerformClick();
                 }
+                Assert.StartsWith("T1 ;  ", ed.GetLineText(5));
+                Assert.StartsWith("T12 ;  ", ed.GetLineText(6));
+
+                // Uncomment takes the ';' off the commented row 5 only; row 6 keeps its T.
+                ed.SelectRange(5, 5);
+                EditorJobTests.Item(ed, "toolStripButtonComment").PerformClick();
+                ed.SelectRange(5, 6);
+                ed.UnCommentOutSelection();
                 Assert.StartsWith("T1 ;  ", ed.GetLineText(5));
                 Assert.StartsWith("T12 ;  ", ed.GetLineText(6));
 

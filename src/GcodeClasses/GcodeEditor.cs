@@ -3873,7 +3873,7 @@ namespace Repetrel.GcodeClasses
                 if (gcodeBytesList[i].Length == 0)
                     continue;
                 string s = Encoding.ASCII.GetString(gcodeBytesList[i]);
-                
+                if (s.StartsWith(";"))
                     gcodeBytesList[i] = Encoding.ASCII.GetBytes(s.Remove(0, 1));
             }
             
