@@ -53,6 +53,15 @@ namespace Repetrel.Tests
                 Keys_(ed, Keys.Control | Keys.Z);
                 Assert.Equal("G1 X3", ed.GetLineText(2));
 
+                // In overwrite mode, Ctrl+Z puts back the character typed over.
+                ed.Goto(2);
+                Keys_(ed, Keys.Insert);
+                Keys_(ed, Keys.None, "M");
+                Assert.Equal("M1 X3", ed.GetLineText(2));
+                Keys_(ed, Keys.Control | Keys.Z);
+                Assert.Equal("G1 X3", ed.GetLineText(2));
+                Keys_(ed, Keys.Insert);
+
                 ed.SelectRange(0, 0);
                 ed.Cut();
                 Assert.Equal("", ed.GetLineText(0));

@@ -922,9 +922,11 @@ namespace Repetrel.GcodeClasses
         /// <param name="c"></param>
         void InsertChar(char c)
         {
-            // The undo entry records the selected text that the character replaces, taken before
-            // the selection is deleted.
-            cur.AddUndo(new Undo(UndoAction.ReplaceSelection, c.ToString(), GetSelectedString(), col, row, selCol, selRow));
+            // The undo entry records the text that the character replaces, taken before the
+            // selection is deleted: the selection, or in overwrite mode the character under the
+            // cursor.
+            string replaced = overwrite && !hasSelection && col < GetLineText(row).Length ? GetLineText(row).Substring(col, 1) : GetSelectedString();
+            cur.AddUndo(new Undo(UndoAction.ReplaceSelection, c.ToString(), replaced, col, row, hasSelection ? selCol : col + replaced.Length, selRow));
             if (hasSelection) DeleteSelection(false, false);
             if (gcodeBytesList.Count > 0)
             {
