@@ -10,8 +10,8 @@ namespace Repetrel.Tests
 {
     /// <summary>
     /// Slips of the G-code editor: the tooltip of a one-word row, Refresh GCode, the arc check on
-    /// a click, Ctrl+Shift+B, Add Head Type, Uncomment, Delete past a row's end, and the layer moves,
-    /// selection and split.
+    /// a click, Ctrl+Shift+B, Add Head Type, Uncomment, Change Head's undo, Delete past a row's
+    /// end, and the layer moves, selection and split.
     /// </summary>
     public class EditorSlipTests
     {
@@ -83,6 +83,15 @@ namespace Repetrel.Tests
                 ed.UnCommentOutSelection();
                 Assert.StartsWith("T1 ;  ", ed.GetLineText(5));
                 Assert.StartsWith("T12 ;  ", ed.GetLineText(6));
+
+                // Change Head puts its T command in place of the current row; Ctrl+Z gives the
+                // row back.
+                ed.Goto(6);
+                string row = ed.GetLineText(6);
+                Ui.Click(composer, "chanePrintHeadToToolStripMenuItem_Click");
+                Assert.Equal("T0 ;Select Head 1 on yoke 1", ed.GetLineText(6));
+                EditorTests.Keys_(ed, Keys.Control | Keys.Z);
+                Assert.Equal(row, ed.GetLineText(6));
 
                 // End on G1 X10 Y10, Down onto G1: Delete joins G0 to it.
                 ed.Goto(7);

@@ -2945,11 +2945,11 @@ namespace Repetrel.GcodeClasses
         /// <returns></returns>
         public bool ReplaceLine(string sz, int line,bool redraw=true)
         {
-            string cutText = GetSelectedString();
+            string cutText = GetLineText(line);
                 
              // Replaces the whole row line with sz and puts both cursor and anchor at its column
-             // 0.
-             cur.AddUndo(new Undo(UndoAction.ReplaceSelection, sz, GetSelectedString(), 0, row, cutText.Length,line));
+             // 0. The undo entry holds the row's old text.
+             cur.AddUndo(new Undo(UndoAction.ReplaceSelection, sz, cutText, 0, line, cutText.Length,line));
              gcodeBytesList[line] = Encoding.ASCII.GetBytes(sz);
            
             selRow = row = line;
