@@ -481,10 +481,12 @@ namespace Repetrel
                     }
 
 
-                    // The tool number comes from the first 'T' anywhere in this operation's text.
+                    // The tool number comes from the first 'T' in this operation's text that a
+                    // digit follows, so the T of a word such as "FLAT" in a comment is passed over.
                     // It uses one or two characters, and the second is kept only if it is a digit:
                     // "T12 M6" gives 12 and "T5 M6" gives 5.
-                    openParenIndex = toolPath.IndexOf("T");
+                    Match toolWord = Regex.Match(toolPath, @"T\s*\d");
+                    openParenIndex = toolWord.Success ? toolWord.Index : -1;
                     if (openParenIndex >= 0)
                     {
                         ParamValueString = toolPath.Substring(openParenIndex + 1).Trim();

@@ -169,14 +169,15 @@ namespace Repetrel.Tests
             {
                 string file = Path.Combine(HostTests.Dir("cnc"), "part.cnc");
                 File.WriteAllText(file, "N10 G21 G90\r\nN20 G0 Z5\r\nN30 M6 T1 (DRILL 3MM)\r\nN40 G81 X10 Y10 Z-2\r\n" +
-                    "N50 M6 T12 (END MILL)\r\nN60 G1 X20 Y0 F300\r\nN70 M30\r\n");
+                    "N50 M6 (FLAT END MILL) T12\r\nN60 G1 X20 Y0 F300\r\nN70 M30\r\n");
                 var cnc = new CNCActionObject { FULLFILENAME = file, TEXT = "part.cnc", RTBGCodeEditor = new FastColoredTextBox() };
                 cnc.LoadFile(file);
 
                 Assert.StartsWith("G21 G90\nG0 Z5\nM6 T1", cnc.GcodeEditor.Text.Replace("\r", ""));
                 Assert.Equal(new[] { 0, 1, 12 }, cnc.ToolPaths.Select(t => t.toolNumber));
-                Assert.Equal(new[] { "Mill Operation", "(DRILL 3MM)", "(END MILL)" }, cnc.ToolPaths.Select(t => t.text));
-                Assert.StartsWith("M6 T12", cnc.ToolPaths[2].GCODEText.TrimStart());
+                // The T of "FLAT" is not taken for the tool word.
+                Assert.Equal(new[] { "Mill Operation", "(DRILL 3MM)", "(FLAT END MILL) T12" }, cnc.ToolPaths.Select(t => t.text));
+                Assert.StartsWith("M6 (FLAT", cnc.ToolPaths[2].GCODEText.TrimStart());
                 Assert.Contains("M30", cnc.ToolPaths[2].GCODEText);
 
                 // A file picked in the dialog loads though the object has no stored name yet.
