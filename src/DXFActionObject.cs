@@ -406,30 +406,34 @@ namespace Repetrel
         // this is a section of an mlineinfo
         public bool processDxfMLineInfo(MLine obj, int index, ZalnotraElement parent = null)
         {
-            ZalnotraMLineElement dxfMLineElement = new ZalnotraMLineElement();
-            dxfMLineElement.ZalnotraShapeType = ZalnotraElementType.MLine;
-            dxfMLineElement.Name = ZalnotraElementType.MLine.ToString();
-            dxfMLineElement.actionObject = this;
-            dxfMLineElement.LineColor = obj.Color.ToColor();
-            dxfMLineElement.Visible = obj.IsVisible;
-            dxfMLineElement.Parent = parent;
-            dxfMLineElement.Index = index;
-            // apply the line attributes
-            dxfMLineElement.StartPoint = new Point3D((float)obj.Vertexes[0].Location.X,
-                                                  (float)obj.Vertexes[0].Location.Y,
-                                                  0);
-            dxfMLineElement.EndPoint = new Point3D((float)obj.Vertexes[1].Location.X,
-                                                (float)obj.Vertexes[1].Location.Y,
-                                                0f);
-            // generate toolpath for this line
-            dxfMLineElement.ResamplePoints();
+            // Each segment, from one vertex to the next, becomes a line element of its own.
+            for (int v = 1; v < obj.Vertexes.Count; v++)
+            {
+                ZalnotraMLineElement dxfMLineElement = new ZalnotraMLineElement();
+                dxfMLineElement.ZalnotraShapeType = ZalnotraElementType.MLine;
+                dxfMLineElement.Name = ZalnotraElementType.MLine.ToString();
+                dxfMLineElement.actionObject = this;
+                dxfMLineElement.LineColor = obj.Color.ToColor();
+                dxfMLineElement.Visible = obj.IsVisible;
+                dxfMLineElement.Parent = parent;
+                dxfMLineElement.Index = index;
+                // apply the line attributes
+                dxfMLineElement.StartPoint = new Point3D((float)obj.Vertexes[v - 1].Location.X,
+                                                      (float)obj.Vertexes[v - 1].Location.Y,
+                                                      0);
+                dxfMLineElement.EndPoint = new Point3D((float)obj.Vertexes[v].Location.X,
+                                                    (float)obj.Vertexes[v].Location.Y,
+                                                    0f);
+                // generate toolpath for this line
+                dxfMLineElement.ResamplePoints();
 
-            // put this object into the parents control object list
-            if (parent != null)
-                parent.ChildObjects.Add(dxfMLineElement);
+                // put this object into the parents control object list
+                if (parent != null)
+                    parent.ChildObjects.Add(dxfMLineElement);
+            }
 
             // end of processDxfLineInfo**************
-            return true;
+            return obj.Vertexes.Count > 1;
         }
 
         // this is a section of an polyline

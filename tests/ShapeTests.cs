@@ -39,6 +39,8 @@ namespace Repetrel.Tests
             var square = new LwPolyline(new[] { new LwPolylineVertex(0, 50, 0), new LwPolylineVertex(20, 50, 0), new LwPolylineVertex(20, 70, 0), new LwPolylineVertex(0, 70, 0) }) { IsClosed = true };
             doc.AddEntity(square);
             doc.AddEntity(new Text { Value = "A", Position = new Vector3(150, 10, 0), Height = 10 });
+            doc.AddEntity(new MLine(new[] { new Vector2(30, 10), new Vector2(40, 10), new Vector2(40, 20) }));
+            doc.AddEntity(new MLine(new[] { new Vector2(30, 30) }));
             string path = TempFile("shapes.dxf");
             doc.Save(path);
             return path;
@@ -65,6 +67,8 @@ namespace Repetrel.Tests
                 var points = FeedPoints(dxf.GcodeEditor.Text);
                 Assert.Contains(points, p => System.Math.Abs(p.X - 40) < 0.01 && System.Math.Abs(p.Y) < 0.01);
                 Assert.Contains(points, p => System.Math.Abs(p.X - 20) < 0.01 && System.Math.Abs(p.Y - 70) < 0.01);
+                // Each segment of a multi-line, up to its last vertex.
+                Assert.Contains(points, p => System.Math.Abs(p.X - 40) < 0.01 && System.Math.Abs(p.Y - 20) < 0.01);
                 Assert.Contains(points, p => System.Math.Abs(System.Math.Sqrt((p.X - 60) * (p.X - 60) + (p.Y - 60) * (p.Y - 60)) - 10) < 0.05);
                 Assert.Contains("Y100.00", dxf.GcodeEditor.Text);
                 Assert.Contains("Z-1", dxf.GcodeEditor.Text);
