@@ -46,8 +46,8 @@ namespace Repetrel
         {
             DrillActionObject returnobject = new DrillActionObject();
 
-            // Only public properties are copied. Public fields, including toolList and the bed
-            // sizes, are not copied and keep their defaults in the clone.
+            // Public properties are copied, and toolList, so the clone has the same tools and
+            // holes. The other public fields, such as the bed sizes, keep their defaults.
             PropertyInfo[] orginalpropertyInfos = this.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public);
 
 
@@ -69,6 +69,7 @@ namespace Repetrel
 
             // actionType is set again explicitly so the clone keeps the source's type.
             returnobject.actionType = this.actionType;
+            returnobject.toolList = new List<DrillActionGroup>(this.toolList);
 
             return returnobject;
         }

@@ -301,6 +301,15 @@ namespace Repetrel.Tests
                     Assert.Contains("X50 Y50", gcode);
                     Assert.Equal(cycle.Key == DrillMode.G81 ? 3 : cycle.Key == DrillMode.G83 ? 2 : 3, Regex.Matches(gcode, Regex.Escape(cycle.Value)).Count);
                 }
+
+                // A copy pasted after the file has gone keeps the tools and holes.
+                File.Delete(drl);
+                composer.treeViewActionObjects.SetSelectNode(node);
+                Ui.Click(composer, "copyToolStripMenuItem1_Click_1");
+                Ui.Click(composer, "pasteToolStripMenuItem1_Click_1");
+                var copy = Assert.IsType<DrillActionObject>(ComposerTests.Objects(composer).Last().ACTIONOBJECT);
+                Assert.NotSame(drill, copy);
+                Assert.Equal(new[] { 2, 1, 0 }, copy.toolList.Select(t => t.drillCenters.Count));
             });
         }
     }
