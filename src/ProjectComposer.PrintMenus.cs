@@ -241,7 +241,7 @@ namespace Repetrel
             DialogResult a = MessageBox.Show("Set current offset to Gcode plus the bias of selected hole xy location?",
                 "Gcode will be changed", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             if (a != DialogResult.Yes) return;
-            PointF xyNew = getValueForXY(listBoxDrillCenters.SelectedItem.ToString());
+            PointF xyNew = getValueForXY(Convert.ToString(listBoxDrillCenters.SelectedItem));
 
         }
 
@@ -281,7 +281,7 @@ namespace Repetrel
             DialogResult a = MessageBox.Show("Set current offset to Gcode plus the bias of selected hole xy location?",
                 "Gcode will be changed", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             if (a != DialogResult.Yes) return;
-            PointF xyNew = getValueForXY(listBoxDrillCenters.SelectedItem.ToString());
+            PointF xyNew = getValueForXY(Convert.ToString(listBoxDrillCenters.SelectedItem));
 
             // The new point is the manual-jog offset minus the hole position, so a hole at (10,5)
             // with jog offset (100,50) yields G0 X90 Y45.

@@ -302,6 +302,22 @@ namespace Repetrel.Tests
                     Assert.Equal(cycle.Key == DrillMode.G81 ? 3 : cycle.Key == DrillMode.G83 ? 2 : 3, Regex.Matches(gcode, Regex.Escape(cycle.Value)).Count);
                 }
 
+                // A right click on the drill-centre list with no hole chosen, answered Yes, takes
+                // no hole.
+                var centers = ModeAndHistoryTests.Field<System.Windows.Forms.ListBox>(composer, "listBoxDrillCenters");
+                System.EventHandler yes = (s, e) =>
+                {
+                    foreach (var box in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                        box.DialogResult = System.Windows.Forms.DialogResult.Yes;
+                };
+                System.Windows.Forms.Application.Idle += yes;
+                try
+                {
+                    HostTests.Mouse(centers, "OnMouseDown", System.Windows.Forms.MouseButtons.Right, System.Drawing.Point.Empty);
+                    HostTests.Mouse(centers, "OnMouseClick", System.Windows.Forms.MouseButtons.Right, System.Drawing.Point.Empty);
+                }
+                finally { System.Windows.Forms.Application.Idle -= yes; }
+
                 // A copy pasted after the file has gone keeps the tools and holes.
                 File.Delete(drl);
                 composer.treeViewActionObjects.SetSelectNode(node);
