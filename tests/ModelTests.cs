@@ -345,6 +345,13 @@ namespace Repetrel.Tests
                 var moves = new List<BeginEndMove3D>();
                 spline.convertGCodeVertexs(moves);
                 Assert.Contains(moves, m => Math.Abs(m.end.X) < 1e-3 && Math.Abs(m.end.Y) < 1e-3);
+
+                // A quarter-circle bulge on a vertical segment, (0,0) up to (0,10), round (5,5).
+                var lw = Init(new ZalnotraObjectModelLwPolyline(), "lw");
+                lw.setParam(new List<ZalnotraVertex3> { v(0, 0), v(0, 10) }, new List<float> { (float)Math.Tan(Math.PI / 8), 0 }, false);
+                moves.Clear();
+                lw.convertGCodeVertexs(moves);
+                Assert.All(moves, m => Assert.InRange(Math.Sqrt((m.end.X - 5) * (m.end.X - 5) + (m.end.Y - 5) * (m.end.Y - 5)), 7.0, 7.15));
             });
         }
         internal static string WriteImage(string file, Func<int, int, System.Drawing.Color> pixel, int width, int height)

@@ -373,6 +373,10 @@ namespace Repetrel.ZalnotraActionObject
                     // 圆心
                     double x = (start.X + vertexLast.X) / 2 + i * r * k / Math.Sqrt(k * k + 1);
                     double y = (start.Y + vertexLast.Y) / 2 - i * r * 1 / Math.Sqrt(k * k + 1);
+                    // A vertical chord has an infinite slope: the centre is level with its
+                    // midpoint, r to the right of an upward chord and to the left of a downward one.
+                    if (double.IsInfinity(k))
+                        x = (start.X + vertexLast.X) / 2 + r * Math.Sign(k);
 
                     // 圆上点到圆心直线斜率
                     double sin_angle = Math.Atan((vertexLast.Y - y) / (vertexLast.X - x));
