@@ -352,6 +352,16 @@ namespace Repetrel.Tests
                 moves.Clear();
                 lw.convertGCodeVertexs(moves);
                 Assert.All(moves, m => Assert.InRange(Math.Sqrt((m.end.X - 5) * (m.end.X - 5) + (m.end.Y - 5) * (m.end.Y - 5)), 7.0, 7.15));
+
+                // Multi-line text turns by its rotation, and takes a size below 1.
+                var mtext = Init(new ZalnotraObjectModelMText(), "mtext");
+                foreach (var (size, rotation) in new[] { (0.5f, 0f), (10f, 90f) })
+                {
+                    mtext.setParam("WIDE TEXT", v(0, 0), ZALNOTRA_TEXT_ALIGN.LEFT, ZALNOTRA_TEXT_VALIGN.TOP, "Arial", size, System.Drawing.FontStyle.Regular, 1000, rotation);
+                    moves.Clear();
+                    mtext.convertGCodeVertexs(moves);
+                }
+                Assert.True(moves.Max(m => m.end.Y) - moves.Min(m => m.end.Y) > 2 * (moves.Max(m => m.end.X) - moves.Min(m => m.end.X)));
             });
         }
         internal static string WriteImage(string file, Func<int, int, System.Drawing.Color> pixel, int width, int height)

@@ -1145,8 +1145,7 @@ namespace Repetrel.ZalnotraActionObject
 
         /// <summary>
         /// The glyphs are always drawn in Arial. FontFamily is used only to measure the wrap box.
-        /// The font size is cut to an int for both measuring and drawing, and the alignment is
-        /// always Near.
+        /// The alignment is always Near.
         /// </summary>
         public override void resampleVertexs()
         {
@@ -1167,7 +1166,7 @@ namespace Repetrel.ZalnotraActionObject
             }
 
             // 改为使用类来求解文本围满矩形框的大小
-            Font cFont = new Font(this.FontFamily, (int)this.FontSize, this.FontStyle);
+            Font cFont = new Font(this.FontFamily, this.FontSize, this.FontStyle);
             // The measured size becomes the layout rectangle, so AddString wraps lines within
             // m_width.
             size = utils.Common.MeasureString(Text, cFont, m_width);
@@ -1176,6 +1175,9 @@ namespace Repetrel.ZalnotraActionObject
 
             GraphicsPath path = new GraphicsPath();
             Matrix m = new Matrix();
+            // As for single-line text, the rotation is about the insertion point, after the
+            // mirroring below.
+            m.RotateAt(m_rotation, new PointF((float)Position.X, (float)Position.Y), MatrixOrder.Append);
 
             StringFormat sf = new StringFormat();
             switch (this.m_align)
@@ -1185,7 +1187,7 @@ namespace Repetrel.ZalnotraActionObject
                     break;
             }
 
-            path.AddString(Text, family, (int)this.FontStyle, (int)this.FontSize, newSize, sf);
+            path.AddString(Text, family, (int)this.FontStyle, this.FontSize, newSize, sf);
 
             PointF[] ret = path.PathPoints;
             for (int i = 0; i < ret.Length; ++i)
