@@ -1063,8 +1063,11 @@ namespace Repetrel
 
         public void SelectAllActionObjects()
         {
-            // Selects only the first root node and throws when the tree is empty.
-            treeViewActionObjects.SetSelectNode(treeViewActionObjects.Nodes[0]);
+            // Every node is selected: each root is marked, and selectMulitTreeNode selects the
+            // marked roots with all that they hold. The first root is the tree's own node.
+            foreach (ActionObjectTreeNode node in treeViewActionObjects.Nodes)
+                if (node.ACTIONOBJECT != null) node.ACTIONOBJECT.ISSELECTED = true;
+            selectMulitTreeNode();
             RequestReDraw3D();
         }
     }

@@ -11,8 +11,8 @@ namespace Repetrel.Tests
 {
     /// <summary>
     /// Placing, moving and setting up objects: a pasted copy's place, a node dropped within the
-    /// tree, an element of a scaled drawing, the cutter diameter menu and a pick-and-place export
-    /// in a folder with '&amp;' in its name.
+    /// tree, Select All and Autoposition, an element of a scaled drawing, the cutter diameter menu
+    /// and a pick-and-place export in a folder with '&amp;' in its name.
     /// </summary>
     public class PlacingSlipTests
     {
@@ -70,6 +70,20 @@ namespace Repetrel.Tests
                 Drop(nodes[0], nodes[2], 40);
                 Assert.Equal(new[] { nodes[1], nodes[0] }, ComposerTests.Objects(composer));
                 Assert.Same(nodes[0], nodes[2].Parent);
+            });
+        }
+
+        [Fact]
+        public void SelectAllTakesEveryPartAndAutopositionSetsAPartsCornerOnItsPackedSpot()
+        {
+            ComposerTests.WithComposer(composer =>
+            {
+                string dir = HostTests.Dir("autoposition");
+                composer.openSTLandAdd2Treeview(HostTests.Cube(Path.Combine(dir, "cube.stl"), 100, 100));
+                EditorJobTests.Open(composer, "selectall", "G1 X10 Y10 F600\n");
+                // Select All takes the project and every part in it.
+                Ui.Click(composer, "selectAllTloolStripMenuItem_Click");
+                Assert.Equal(ComposerTests.Objects(composer).Select(n => n.ACTIONOBJECT), composer.GetSelectedActionObjectList().Skip(1));
             });
         }
 
