@@ -212,10 +212,10 @@ namespace Repetrel
 				foreach (PackerRect rect in rp.vRects)
 				{
 					STLActionObject loadedStlFile = (STLActionObject)(rect.obj);
-					// The part's own bounding box centre is subtracted so that the rect corner,
-					// not the model origin, lands at the packed spot.
-					float xRel = .5f * (loadedStlFile.XMax + loadedStlFile.XMin);
-					float yRel = .5f * (loadedStlFile.YMax + loadedStlFile.YMin);
+					// The part's own bounding box corner is subtracted so that this corner, not
+					// the model origin, lands at the packed spot.
+					float xRel = loadedStlFile.XMin;
+					float yRel = loadedStlFile.YMin;
 
 					float xPos = xExist + xNewBed + rect.x + margins - (xRel);
 					float yPos = yExist + yNewBed + rect.y + margins + (yRel);

@@ -84,6 +84,12 @@ namespace Repetrel.Tests
                 // Select All takes the project and every part in it.
                 Ui.Click(composer, "selectAllTloolStripMenuItem_Click");
                 Assert.Equal(ComposerTests.Objects(composer).Select(n => n.ACTIONOBJECT), composer.GetSelectedActionObjectList().Skip(1));
+
+                // The 20 mm cube packs as 26 mm with its 3 mm margins, in the middle of the bed,
+                // and the layout shifts by 25 in X and 30 in Y.
+                composer.Autoposition();
+                var cube = ComposerTests.Objects(composer)[0].ACTIONOBJECT;
+                Assert.Equal((composer.bedWidth - 26) / 2 + 3 + 25, cube.xOffset + cube.XMin);
             });
         }
 
