@@ -218,7 +218,7 @@ namespace Repetrel
 					float yRel = loadedStlFile.YMin;
 
 					float xPos = xExist + xNewBed + rect.x + margins - (xRel);
-					float yPos = yExist + yNewBed + rect.y + margins + (yRel);
+					float yPos = yExist + yNewBed + rect.y + margins;
 					// The fixed 25 and 30 shift the whole packed layout on the bed after centring.
 					loadedStlFile.xOffset = xPos + 25;
 					loadedStlFile.yOffset = 30 + (yPos - (yRel));

@@ -90,6 +90,7 @@ namespace Repetrel.Tests
                 composer.Autoposition();
                 var cube = ComposerTests.Objects(composer)[0].ACTIONOBJECT;
                 Assert.Equal((composer.bedWidth - 26) / 2 + 3 + 25, cube.xOffset + cube.XMin);
+                Assert.Equal((composer.bedDepth - 26) / 2 + 3 + 30, cube.yOffset + cube.YMin);
             });
         }
 
