@@ -165,6 +165,15 @@ namespace Repetrel.Tests
                 Set("NUDEndY", -5);
                 Set("NUDParamS", 3);
                 Assert.Equal(new PointF(0, -5), End("G3"));
+
+                // With no I and J the spiral grows from the start (10, 0), first toward the end
+                // (10, 2.5).
+                Set("NUDStartX", 10);
+                Set("NUDParamI", 0);
+                Set("NUDEndX", 10);
+                Set("NUDEndY", 2.5m);
+                Point3D first = Preview("G2.2")[0];
+                Assert.True(System.Math.Abs(first.X - 10) < 0.001 && first.Y > 0);
             });
         }
     }

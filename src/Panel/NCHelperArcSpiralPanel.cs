@@ -396,7 +396,7 @@ namespace Repetrel.Panel
 							ptCenter.X = ptStart.X;
 							ptCenter.Y = ptStart.Y;
 							radius = 0;
-							startAngle = AngleFromPoint(ptXYZ.X,ptXYZ.Y, true);
+							startAngle = AngleFromPoint(ptXYZ.X - ptCenter.X, ptXYZ.Y - ptCenter.Y, true);
 						}
 
 						float d1 = (float)Math.Sqrt((ptStart.X - ptCenter.X) * (ptStart.X - ptCenter.X) + (ptStart.Y - ptCenter.Y) * (ptStart.Y - ptCenter.Y));
