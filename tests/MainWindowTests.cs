@@ -106,6 +106,9 @@ namespace Repetrel.Tests
                 HostTests.PumpUntil(() => status.Text.Contains("calculated") && !status.Text.Contains("(calculating)"));
                 // 100 mm at 10 mm/s, with acceleration, and the rapid move back.
                 Assert.Matches(@"^Heads used: 0; estimated [\d:]+, calculated 00:00:11; moves 100 mm, rapid 111.8 mm$", status.Text);
+                // A file that can't be read is told there.
+                ComposerTests.Objects(main.Composer).Single().ACTIONOBJECT.GcodeEditor.ReadFile(gcode + ".gone");
+                Assert.Contains("line.gcode.gone", status.Text);
             });
         }
     

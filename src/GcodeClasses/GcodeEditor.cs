@@ -3108,8 +3108,8 @@ namespace Repetrel.GcodeClasses
         /// <summary>
         /// Loads a file row by row and builds the owner's layer table along the way. Blank lines
         /// are not stored, so row indices, LayerInfo.StartLine and LayerInfo.EndLine count only
-        /// non-empty lines and can differ from line positions in the file. Any exception is
-        /// swallowed, leaving whatever was read up to that point.
+        /// non-empty lines and can differ from line positions in the file. An exception's
+        /// message goes to the owner's error messages, leaving whatever was read up to that point.
         /// </summary>
         public void ReadFile(String filename,bool bUpdate=true)
         {
@@ -3274,8 +3274,9 @@ namespace Repetrel.GcodeClasses
                     ChangedUgently();
 
             }
-            catch
+            catch (Exception ex)
             {
+                parentObject.RequireUpdateErrorMessages?.Invoke(ex.Message);
             }
 
         }
