@@ -245,6 +245,7 @@ namespace Repetrel
                     ftrGray = new AForge.Imaging.Filters.Grayscale(0.2125, 0.7154, 0.0721);
 
                     Bitmap actualGrey = ftrGray.Apply(actualImage);
+                    actualImage.Dispose();
 
                     // create filter 
                     AForge.Imaging.Filters.CannyEdgeDetector edgeDetector;

@@ -312,6 +312,7 @@ namespace Repetrel
             System.Drawing.Image ToDisplayImage = (System.Drawing.Image)BMAO.workingBitMap.Clone();
             if (CBApplyCannyToImage.Checked)
             {
+                ToDisplayImage.Dispose();
                 ToDisplayImage = BMAO.CannyConversion(BMAO.workingBitMap);
 
             }
@@ -352,6 +353,7 @@ namespace Repetrel
             float RotationAngle = panelOffset.XROTATE;
 
             RotateMagnifyandCropImage(ToDisplayImage, outputPictureBox, RotationAngle, FinalLocationOfScaledROI, TodisplayIMagerotateAndMagnificationX, TodisplayIMagerotateAndMagnificationY, UL);
+            ToDisplayImage.Dispose();
 
             if (checkBoxInvertLabelImage.Checked)
             {
