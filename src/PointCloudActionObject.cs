@@ -352,7 +352,7 @@ namespace Repetrel
             {
                 GL.DeleteBuffers(3, bufs);
                 GL.DeleteBuffers(2, edgebufs);
-                GL.DeleteBuffers(1, texture);
+                GL.DeleteTextures(1, texture);
                 GL.DeleteBuffers(1, textureBufferId);
 
             }
@@ -497,7 +497,7 @@ namespace Repetrel
             {
                 GL.DeleteBuffers(3, bufs);
                 GL.DeleteBuffers(2, edgebufs);
-                GL.DeleteBuffers(1, texture);
+                GL.DeleteTextures(1, texture);
                 GL.DeleteBuffers(1, textureBufferId);
 
                 bufs = null;
