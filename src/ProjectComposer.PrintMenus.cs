@@ -763,10 +763,10 @@ namespace Repetrel
                                 i_value = GPl.GS.i;
                             if (GPl.GS.hasJ)
                                 j_value = GPl.GS.j;
-                            // The arc centre is the later point minus its I,J offsets; the new I,J
-                            // are measured from the new start point. E.g. GP (0,0) to GPl (10,0)
-                            // with I-5 J0 has centre (15,0), so the reversed arc starting at
-                            // (10,0) gets I5 J0 and ends at X0.
+                            // The arc centre is GP plus GPl's I,J offsets. The new I,J, GP minus
+                            // (GPl - I,J), measure it from the new start GPl. E.g. GP (0,0) to GPl
+                            // (10,0) with I5 J0 has centre (5,0), so the reversed arc starting at
+                            // (10,0) gets I-5 J0 and ends at X0.
                             center_X = GPl.X - i_value;
                             center_Y = GPl.Y - j_value;
                             i_value = GP.X - center_X;
