@@ -378,7 +378,9 @@ namespace Repetrel
 
                 g.Dispose();
 
+                System.Drawing.Image uninverted = outputPictureBox.Image;
                 outputPictureBox.Image = bmp;
+                uninverted.Dispose();
 
             }
 
@@ -425,6 +427,7 @@ namespace Repetrel
 
             System.Drawing.Image CompleteImage = new Bitmap((int)NUDTargetWidthInPixels.Value, (int)NUDTargetHeightInPixels.Value);
 
+            CapturedRoiImage?.Dispose();
             CapturedRoiImage = new Bitmap(640, 120);
 
 
@@ -435,7 +438,9 @@ namespace Repetrel
 
 
 
+            System.Drawing.Image previousImage = OutputPictureBox.Image;
             OutputPictureBox.Image = CompleteImage;
+            previousImage?.Dispose();
 
 
 
