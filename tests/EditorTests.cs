@@ -60,6 +60,13 @@ namespace Repetrel.Tests
                 Assert.Equal("M1 X3", ed.GetLineText(2));
                 Keys_(ed, Keys.Control | Keys.Z);
                 Assert.Equal("G1 X3", ed.GetLineText(2));
+                // Over a selection it takes the place of the selection alone.
+                ed.Goto(2);
+                ed.selCol = 2;
+                Keys_(ed, Keys.None, "M");
+                Assert.Equal("M X3", ed.GetLineText(2));
+                Keys_(ed, Keys.Control | Keys.Z);
+                Assert.Equal("G1 X3", ed.GetLineText(2));
                 Keys_(ed, Keys.Insert);
 
                 ed.SelectRange(0, 0);

@@ -925,7 +925,8 @@ namespace Repetrel.GcodeClasses
             // The undo entry records the text that the character replaces, taken before the
             // selection is deleted: the selection, or in overwrite mode the character under the
             // cursor.
-            string replaced = overwrite && !hasSelection && col < GetLineText(row).Length ? GetLineText(row).Substring(col, 1) : GetSelectedString();
+            bool overwriteChar = overwrite && !hasSelection && col < GetLineText(row).Length;
+            string replaced = overwriteChar ? GetLineText(row).Substring(col, 1) : GetSelectedString();
             cur.AddUndo(new Undo(UndoAction.ReplaceSelection, c.ToString(), replaced, col, row, hasSelection ? selCol : col + replaced.Length, selRow));
             if (hasSelection) DeleteSelection(false, false);
             if (gcodeBytesList.Count > 0)
@@ -935,9 +936,9 @@ namespace Repetrel.GcodeClasses
                 // slicing.
                 if (col > s.Length)
                     col = s.Length;
-                // Overwrite replaces the character under the cursor. At the end of the row it
-                // appends, as insert mode does.
-                if (overwrite && col < s.Length)
+                // Overwrite replaces the character under the cursor. At the end of the row, or
+                // over a selection, it inserts, as insert mode does.
+                if (overwriteChar)
                     gcodeBytesList[row] = Encoding.ASCII.GetBytes(s.Substring(0, col) + c + s.Substring(col + 1));
                 else
                     gcodeBytesList[row] = Encoding.ASCII.GetBytes(s.Substring(0, col) + c + s.Substring(col));
