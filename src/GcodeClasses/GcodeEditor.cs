@@ -927,7 +927,7 @@ namespace Repetrel.GcodeClasses
             // cursor.
             bool overwriteChar = overwrite && !hasSelection && col < GetLineText(row).Length;
             string replaced = overwriteChar ? GetLineText(row).Substring(col, 1) : GetSelectedString();
-            cur.AddUndo(new Undo(UndoAction.ReplaceSelection, c.ToString(), replaced, col, row, hasSelection ? selCol : col + replaced.Length, selRow));
+            cur.AddUndo(new Undo(UndoAction.ReplaceSelection, c.ToString(), replaced, col, row, overwriteChar ? col + 1 : selCol, selRow));
             if (hasSelection) DeleteSelection(false, false);
             if (gcodeBytesList.Count > 0)
             {
